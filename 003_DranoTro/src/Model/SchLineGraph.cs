@@ -1,0 +1,17 @@
+using System.ComponentModel;
+using DranoTro.IO;
+using Newtonsoft.Json;
+using SkiaSharp;
+
+namespace DranoTro.Model
+{
+    public class SchLineGraph : PartData
+    {
+        /// <summary>
+        /// Left out on save when empty.
+        /// </summary>
+        [DefaultValue("")]
+        public string NetName = string.Empty;
+        public SchLineGraph() { }
+    }
+}
