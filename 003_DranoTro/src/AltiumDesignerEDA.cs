@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using static DranoTro.Model;
+using DranoTro.Model;
 
 namespace DranoTro
 {

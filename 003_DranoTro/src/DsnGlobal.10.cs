@@ -1,7 +1,4 @@
-using DranoTro.Interface;
 using DranoTro.Model;
-using DranoTro.View;
-using DranoTro.ViewModel;
 using SkiaSharp;
 using System;
 using System.Dynamic;
@@ -150,7 +147,7 @@ namespace DranoTro
                         
                         // The library entry is looked up by the part's library reference. It is
                         // read only when the rotation is a multiple of 90 after the wrap below.
-                        var lib = dsn.Libs.Find((info) => info.Name == part.LibraryReference);
+                        var lib = dsn.Libs.Find((info) => info.PackageName == part.Propertys.PackageName);
 
                         // Wraps a negative angle into range, for example -90 to 270. This changes
                         // the source part, so converting the same project again gives different
@@ -221,7 +218,7 @@ namespace DranoTro
                         x = (int)(customSymbol.StartPoint[0] - schPageData.Bbox.Left);
                         y = (int)(customSymbol.StartPoint[1] - schPageData.Bbox.Top);
 
-                        var libSymbol = dsn.Libs.Find((info) => info.Name == customSymbol.LibraryReference);
+                        var libSymbol = dsn.Libs.Find((info) => info.PackageName == customSymbol.Propertys.PackageName);
                         
                         // Half the library box is used for the centre-to-corner shift. Integer
                         // division truncates odd sizes.

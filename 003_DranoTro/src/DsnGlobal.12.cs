@@ -10,7 +10,7 @@ namespace DranoTro
 		/// radians and the large-arc and sweep flags. If the two end points coincide, the final
 		/// division is zero over zero, so the centre comes back as NaN.
 		/// </summary>
-		private static SKPoint CalculateArcCenter(SKPoint start, double radiusX, double radiusY, double rotation, bool largeArc, bool sweep, SKPoint end)
+		private static SKPoint ComputeArcCenter(SKPoint start, double radiusX, double radiusY, double rotation, bool largeArc, bool sweep, SKPoint end)
 		{
 			radiusX = Math.Abs(radiusX);
 			radiusY = Math.Abs(radiusY);
@@ -59,7 +59,7 @@ namespace DranoTro
 			return new SKPoint((float)centerX, (float)centerY);
 		}
 
-		private static DsnGlobal.ArcData ParseArc(string text)
+		private static DsnGlobal.ArcEllipse ConvertToArcEllipse(string text)
 		{
 			// "R" is dropped and "A" becomes a separator, so the first pair gives the start point
 			// and the nine values follow in that order.
@@ -70,35 +70,35 @@ namespace DranoTro
 			{
 				throw new FormatException("Individual values invalid.");
 			}
-			return new DsnGlobal.ArcData
+			return new DsnGlobal.ArcEllipse
 			{
-				Start = new SKPoint(float.Parse(values[0]), float.Parse(values[1])),
+				StartPoint = new SKPoint(float.Parse(values[0]), float.Parse(values[1])),
 				RadiusX = float.Parse(values[2]),
 				RadiusY = float.Parse(values[3]),
-				Rotation = float.Parse(values[4]) * 3.1415926535897931 / 180.0,
-				LargeArc = (values[5] != "0"),
-				Sweep = (values[6] != "0"),
-				End = new SKPoint(float.Parse(values[7]), float.Parse(values[8]))
+				XAxisRotation = float.Parse(values[4]) * 3.1415926535897931 / 180.0,
+				LargeArcFlag = (values[5] != "0"),
+				SweepFlag = (values[6] != "0"),
+				EndPoint = new SKPoint(float.Parse(values[7]), float.Parse(values[8]))
 			};
 		}
 
-		private sealed class ArcData
+		private sealed class ArcEllipse
 		{
-			public SKPoint Start;
+			public SKPoint StartPoint;
 
 			public float RadiusX;
 
 			public float RadiusY;
 
-			public double Rotation;
+			public double XAxisRotation;
 
-			public bool LargeArc;
+			public bool LargeArcFlag;
 
-			public bool Sweep;
+			public bool SweepFlag;
 
-			public SKPoint End;
+			public SKPoint EndPoint;
 
-			public SKRect Bounds;
+			public SKRect Box;
 		}
 	}
 }

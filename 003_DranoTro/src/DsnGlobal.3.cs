@@ -617,7 +617,7 @@ namespace DranoTro
             return pos;
         }
 
-        static uint ParseText(byte[] data, uint pos, SchProject project)
+        static uint ReadDisplayProperty(byte[] data, uint pos, SchProject project)
         {
             // Text records start with byte 39. Any other byte leaves pos unchanged.
             if (data[pos] != 39)
@@ -749,7 +749,7 @@ namespace DranoTro
             // tempHeaderLength gives the number of text records attached to this pin.
             for (int i = 0; (long)i < tempHeaderLength; i++)
             {
-                pos = ParseText(data, pos, project);
+                pos = ReadDisplayProperty(data, pos, project);
             }
             return pos;
         }
@@ -832,7 +832,7 @@ namespace DranoTro
             pos += 2;
             for (int x = 0; x < number; x++)
             {
-                pos = ParseText(data, pos, project);
+                pos = ReadDisplayProperty(data, pos, project);
             }
             // The value is shown only when there is more than one text record.
             if (number > 1)
@@ -966,7 +966,7 @@ namespace DranoTro
             pos += 2;
             for (int x = 0; x < number; x++)
             {
-                pos = ParseText(data, pos, project);
+                pos = ReadDisplayProperty(data, pos, project);
             }
             if (number > 1)
             {

@@ -97,7 +97,7 @@ namespace DranoTro
                     if (item1 != null)
                     {
 
-                        var lib = schProject.Libs.Find(a => a.Name == item1.Name);
+                        var lib = schProject.Libs.Find(a => a.PackageName == item1.Propertys.PackageName);
                         // A part with no library of the same name keeps its flipped point but gets
                         // no centring. The continue also skips the Svg handling below for that
                         // part.
@@ -185,15 +185,14 @@ namespace DranoTro
                     if (part is SchPartData)
                     {
                         // Only parts whose type is SchPartData count, and they are recorded by
-                        // their package name. Placed parts look up their library by Name instead,
-                        // so a library is kept only when some package name matches it.
+                        // their package name, the name their library is stored under.
                         partNames.Add(((SchPartData)(part)).Propertys.PackageName);
                     }
                 }
             }
             // Runs after all pages are done, so each dropped library has already been drawn into
             // any part that used it.
-            schProject.Libs.RemoveAll(e => !partNames.Contains(e.Name));
+            schProject.Libs.RemoveAll(e => !partNames.Contains(e.PackageName));
             return schProject;
         }
 
@@ -325,7 +324,7 @@ namespace DranoTro
                     break;
                 case "Part":
                     var item11 = (SchPartData)(partData);
-                    var lib2 = libDatas.Find(e => e.Name == item11.Name);
+                    var lib2 = libDatas.Find(e => e.PackageName == item11.Propertys.PackageName);
                     if (lib2 != null)
                     {
                         foreach (PartData part in lib2.Datas)
@@ -355,7 +354,7 @@ namespace DranoTro
                     break;
                 case "SubPart":
                     var item12 = (SchPartData)(partData);
-                    var lib3 = libDatas.Find(e => e.Name == item12.Name);
+                    var lib3 = libDatas.Find(e => e.PackageName == item12.Propertys.PackageName);
                     if (lib3 != null)
                     {
                         var aa = new float[2];
@@ -477,7 +476,7 @@ namespace DranoTro
                     break;
                 case "SchComponent":
                     var item13 = (SchPartData)(partData);
-                    var lib4 = libDatas.Find(e => e.Name == item13.Name);
+                    var lib4 = libDatas.Find(e => e.PackageName == item13.Propertys.PackageName);
                     if (lib4 != null)
                     {
                         foreach (PartData part in lib4.Datas)
@@ -515,7 +514,7 @@ namespace DranoTro
                                 if (lib4.PinNameVisable)
                                     item13.Graph.AddRange(LibPin(graph.Path, ((SchLibPinGraph)part).PinName));
                                 if (lib4.PinNumberVisable)
-                                    item13.Graph.AddRange(LibPinNumber(graph.Path, ((SchLibPinGraph)part).PinNum));
+                                    item13.Graph.AddRange(LibPin(graph.Path, ((SchLibPinGraph)part).PinNum));
                             }
                         }
                         // The reference label sits 1 unit above the part's point and the value

@@ -359,12 +359,12 @@ namespace DranoTro
             }
             // The order matters. Each paddef gets its content key first, then pins copy that key
             // by name, and only then is the object link dropped.
-            pcbData.Paddefs.ForEach(f => { f.Key = GetPaddefName(f); });
-            symbolData.Pins.ForEach(f => { f.PaddefName = f.Paddef.Key; });
+            pcbData.Paddefs.ForEach(f => { f.PadName = GetPaddefName(f); });
+            symbolData.Pins.ForEach(f => { f.PadName = f.Paddef.PadName; });
             symbolData.Pins.ForEach(f => { f.Paddef = null; });
             // Paddefs with the same content collapse to one, and the first is kept. Pins already
             // refer to it by name.
-            pcbData.Paddefs = pcbData.Paddefs.GroupBy(f => f.Key).Select(f => f.First()).ToList();
+            pcbData.Paddefs = pcbData.Paddefs.GroupBy(f => f.PadName).Select(f => f.First()).ToList();
             return pcbData;
         }
         //动态转换坐标
@@ -462,10 +462,10 @@ namespace DranoTro
         //生成PcbPaddef的名字
         public static string GetPaddefName(PcbPaddefData paddef)
         {
-            // The name is an MD5 hex digest of the paddef's JSON without Key and Type, so paddefs
+            // The name is an MD5 hex digest of the paddef's JSON without PadName and Type, so paddefs
             // with equal content get equal names.
             var tmpjobj = JObject.FromObject(paddef);
-            tmpjobj.Remove("Key");
+            tmpjobj.Remove("PadName");
             tmpjobj.Remove("Type");
             // Graphs whose data ends in "0Z" are left out of the hash, so paddefs that differ only
             // in those graphs share a name.

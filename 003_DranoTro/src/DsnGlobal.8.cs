@@ -334,13 +334,13 @@ namespace DranoTro
             var prj = jsonDataMain;
             // A null or empty project name falls back to the first sheet's name, and a project
             // with no sheets throws.
-            if (prj.PrjName == null || prj.PrjName == string.Empty)
+            if (prj.ProjectName == null || prj.ProjectName == string.Empty)
             {
-                prj.PrjName = (prj.PrjSheets.ElementAt(0)).SheetName;
+                prj.ProjectName = (prj.Pages.ElementAt(0)).PageName;
             }
             // The file is saved under the projects folder, and a project with the same name is
             // targeted by the same path.
-            string savePath = Path.Combine(DranoTroDsn.GetProjectsPath(), prj.PrjName + ".sch");
+            string savePath = Path.Combine(DranoTroDsn.GetProjectsPath(), prj.ProjectName + ".sch");
             await DsnGlobal.LCSCSchBuildFrame(savePath, jsonDataMain);
 
             CallbackFun(jsonDataMain);

@@ -27,16 +27,16 @@ namespace DranoTro
         /// <param name="model">加标准库列表</param>
         public static DsnPageModel DsnDataAddLibModel(DsnPageModel model, SchPartData def, SchProject dsn)
         {
-            // A library entry whose name matches the part's LibName is already on the page, so
+            // A library entry whose name matches the part's package name is already on the page, so
             // nothing is added again. This keeps repeated parts from producing duplicate library
             // definitions.
-            if (model.lib.Find(t => t.Name == def.LibName) != null)
+            if (model.lib.Find(t => t.Name == def.Propertys.PackageName.Replace('.', '_')) != null)
             {
                 return model;
             }
             // Every library record sharing the part's package name becomes its own library entry,
             // so a multi-part package yields one entry per part index.
-            List<SchPartLibData> list = dsn.Libs.Where(t => t.PackageName == def.PackageName).ToList();
+            List<SchPartLibData> list = dsn.Libs.Where(t => t.PackageName == def.Propertys.PackageName).ToList();
             if (list == null)
             {
                 return model;

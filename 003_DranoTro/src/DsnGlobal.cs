@@ -28,7 +28,7 @@ namespace DranoTro
             return currentIndex - 4;
         }
 
-        public static uint ReadLength(byte[] bytes, uint currentIndex, uint len)
+        public static uint ReadLength(byte[] bytes, uint currentIndex, uint len = 4)
         {
             uint arrLen = 0;
             for (int i = 0; i < len; i++)
@@ -929,6 +929,16 @@ namespace DranoTro
             currentIndex += 8;
 
             return currentIndex;
+        }
+
+        /// <summary>
+        /// A pin's connection point in a pin assignment: a u32 length and that many bytes, which
+        /// are skipped.
+        /// </summary>
+        private static uint ParseSensitivePoint(byte[] bytes, uint currentIndex, SchProject project)
+        {
+            var len = ReadLength(bytes, currentIndex, 4);
+            return currentIndex + 4 + len;
         }
     }
 }

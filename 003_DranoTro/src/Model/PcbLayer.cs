@@ -27,6 +27,10 @@ namespace DranoTro.Model
         /// </summary>
         public bool IsEtch = false;
         /// <summary>
+        /// Type
+        /// </summary>
+        public SideTypeEnum Type;
+        /// <summary>
         /// ViewSurface
         /// </summary>
         [JsonIgnore]
@@ -48,5 +52,10 @@ namespace DranoTro.Model
             IsAntialias = true,
             Typeface = SKTypeface.FromFamilyName(g.cn(-285371062))
         };
+    }
+
+    public enum SideTypeEnum
+    {
+        BOARD_SIDE
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using DranoTro.IO;
 using Newtonsoft.Json;
 using SkiaSharp;
 using System.Windows.Forms;

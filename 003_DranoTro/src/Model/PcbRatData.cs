@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.IO;
-using DranoTro.IO;
 using Newtonsoft.Json;
 using SkiaSharp;
 using System.Windows.Forms;

@@ -1,5 +1,4 @@
 using SkiaSharp;
-using DranoTro.IO;
 using Newtonsoft.Json;
 
 namespace DranoTro.Model

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using DranoTro.IO;
 using Newtonsoft.Json;
 using SkiaSharp;
 

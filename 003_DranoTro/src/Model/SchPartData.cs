@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using DranoTro.IO;
 using Newtonsoft.Json;
 using SkiaSharp;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using System.IO;
-using DranoTro.IO;
 using Newtonsoft.Json;
 using SkiaSharp;
 

@@ -1,4 +1,3 @@
-using DranoTro.IO;
 using Newtonsoft.Json;
 using SkiaSharp;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DranoTro.IO;
 using Newtonsoft.Json;
 using SkiaSharp;
 
