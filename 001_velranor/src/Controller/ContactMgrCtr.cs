@@ -5,7 +5,6 @@ using velranor.View;
 using System.IO;
 using System.Drawing;
 using velranor.Properties;
-using velranor.ClientAPP;
 
 namespace velranor.Controller
 {

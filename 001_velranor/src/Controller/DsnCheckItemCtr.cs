@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using velranor.Model;
 using velranor.View;
-using velranor.ClientAPP;
 
 namespace velranor.Controller
 {

@@ -1,5 +1,3 @@
-using velranor.BLL;
-using velranor.DllHelper;
 using velranor.Model;
 using velranor.View;
 using System;

@@ -2,7 +2,6 @@ using velranor.Properties;
 using System.Windows.Forms;
 using SkiaSharp;
 
-using velranor.Common;
 
 namespace velranor.Controller
 {

@@ -1,16 +1,13 @@
 using System.Collections.Generic;
 using velranor.Controller;
-using velranor.Controller.SU;
 using velranor.Model;
 using velranor.Properties;
 using velranor.View;
-using EDAInterface;
 using SkiaSharp;
 using NPOI.SS.Util;
 using System.IO.Compression;
 using Newtonsoft.Json.Linq;
 using QRCoder;
-using GYEDACTR_Lite;
 
 namespace velranor.Controller
 {

@@ -1,10 +1,7 @@
 using velranor.Model;
-using velranor.Controller.SU;
 using velranor.View;
-using EDAInterface;
 using SkiaSharp;
 using velranor.Properties;
-using velranor.Common;
 using DranoTro;
 
 
@@ -18,7 +15,7 @@ namespace velranor.Controller
             object data = new { name = name, ext = ext };
             // This request goes through the older client to the djimgserver server. Unlike the
             // ReviewMgrCtrl requests, it has no login check.
-            return Global.SendHttpClent(HttpCommonCmd.GetUploadTempToken13002, data, (short)HttpSrvEnum.ServerEnum.djimgserver);
+            return Global.SendHttpClient(HttpCommonCmd.GetUploadTempToken13002, data, (short)HttpSrvEnum.ServerEnum.djimgserver);
         }
         public void GetUploadTempToken13002_Result(HttpUploadFileToken dic, int resultCode)
         {

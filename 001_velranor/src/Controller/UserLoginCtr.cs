@@ -20,7 +20,7 @@ namespace velranor.Controller
             if (CheckNet.IsConnectInternet())
             {
                 // Both the old and the new HTTP clients start a session and share one callback.
-                HttpClient.getInstance().SendHttp(HttpServiceUrlEnum.eMainUrl, "InitSession", new ak(), "", processSessionCallback, (short)0);
+                HttpClient.getInstance().SendHttp(HttpServiceUrlEnum.apiaccount, "InitSession", new ak(), "", processSessionCallback, (short)0);
                 NewHttpsClient.getInstance().InitSession(processSessionCallback);
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using EDA_Frame;
-using velranor.Class;
 namespace velranor.Model
 {
     //原来的数据结构以及方法函数:CreateSVG

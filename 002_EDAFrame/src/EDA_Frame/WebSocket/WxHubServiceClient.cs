@@ -1,4 +1,3 @@
-using velranor.DAO.Entity;
 using velranor.Manager;
 using EDA_Frame.HttpClient;
 using CommonUtility.Extension;

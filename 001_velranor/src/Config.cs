@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace velranor
+{
+    /// <summary>
+    /// The user's preferences, Config\AppConfig.txt; Save writes back what the program changes.
+    /// </summary>
+    public class AppConfig : Singleton<AppConfig>
+    {
+        private string ConfigPath = Global.GetAppDirectory() + @"\Config\AppConfig.txt";
+
+        public AppConfigInfo Info { get; private set; }
+
+        public void Load()
+        {
+            Info = JsonHelper.FromJSON<AppConfigInfo>(FileHelper.FileToString(ConfigPath, Encoding.UTF8)) ?? new AppConfigInfo();
+        }
+
+        public void Save()
+        {
+            File.WriteAllText(ConfigPath, JsonHelper.ToJSON(Info), Encoding.UTF8);
+        }
+    }
+
+    /// <summary>
+    /// Texts of the pages by key, Config\UILang.txt.
+    /// </summary>
+    public class UILangConfig : Singleton<UILangConfig>
+    {
+        private string ConfigPath = Global.GetAppDirectory() + @"\Config\UILang.txt";
+
+        private Dictionary<string, string> texts = new Dictionary<string, string>();
+
+        public void Load()
+        {
+            texts = JsonHelper.FromJSON<Dictionary<string, string>>(FileHelper.FileToString(ConfigPath, Encoding.UTF8)) ?? new Dictionary<string, string>();
+        }
+
+        /// <summary>
+        /// The text for the key, or the key itself where the file has none.
+        /// </summary>
+        public string this[string key]
+        {
+            get { return texts.TryGetValue(key, out string text) ? text : key; }
+        }
+    }
+
+    /// <summary>
+    /// Messages by result code or name, Config\MsgLang.txt.
+    /// </summary>
+    public class MsgLangConfig : Singleton<MsgLangConfig>
+    {
+        private string ConfigPath = Global.GetAppDirectory() + @"\Config\MsgLang.txt";
+
+        private Dictionary<string, string> messages = new Dictionary<string, string>();
+
+        public void Load()
+        {
+            messages = JsonHelper.FromJSON<Dictionary<string, string>>(FileHelper.FileToString(ConfigPath, Encoding.UTF8)) ?? new Dictionary<string, string>();
+        }
+
+        /// <summary>
+        /// The message for the key; a key the file lacks gives the "Error" message and the key.
+        /// </summary>
+        public string this[string key]
+        {
+            get
+            {
+                if (messages.TryGetValue(key, out string message))
+                {
+                    return message;
+                }
+                return (messages.TryGetValue("Error", out string error) ? error : "Error") + " " + key;
+            }
+        }
+    }
+}

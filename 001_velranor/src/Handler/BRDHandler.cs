@@ -1,0 +1,12 @@
+namespace velranor.Handler
+{
+    /// <summary>
+    /// Routes for board files.
+    /// </summary>
+    class BRDHandler : BaseHandler
+    {
+        public override void InitHandler()
+        {
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Windows.Forms;
+using velranor.Interface;
+
+namespace velranor.View
+{
+    /// <summary>
+    /// A window of the program: it listens for its view commands while it is open.
+    /// </summary>
+    public class BaseDialog : Form, IView
+    {
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            SetLang();
+            RegisterListen();
+            OpenView();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            CloseView();
+            RemoveListen();
+            base.OnFormClosed(e);
+        }
+
+        public virtual void RegisterListen()
+        {
+        }
+
+        public virtual void RemoveListen()
+        {
+            Global.RemoveViewListen(this);
+        }
+
+        public virtual void OpenView()
+        {
+        }
+
+        public virtual void CloseView()
+        {
+        }
+
+        public virtual void SetLang()
+        {
+        }
+
+        /// <summary>
+        /// Listens for cmd while this window is open.
+        /// </summary>
+        protected void Listen(ViewCmd cmd, Action<object[]> listen)
+        {
+            Global.AddViewListen(cmd, this, listen);
+        }
+    }
+}

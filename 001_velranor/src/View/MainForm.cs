@@ -1,0 +1,86 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using velranor.Controller;
+
+namespace velranor.View
+{
+    /// <summary>
+    /// The program's main window.
+    /// </summary>
+    public class MainForm : BaseDialog
+    {
+        private readonly Label label_user = new Label();
+        private readonly FlowLayoutPanel panel_pages = new FlowLayoutPanel();
+
+        public MainForm(string[] args)
+        {
+            Text = "电路精灵";
+            ClientSize = new Size(480, 320);
+            StartPosition = FormStartPosition.CenterScreen;
+            label_user.Dock = DockStyle.Top;
+            label_user.Height = 30;
+            label_user.TextAlign = ContentAlignment.MiddleLeft;
+            panel_pages.Dock = DockStyle.Fill;
+            Controls.Add(panel_pages);
+            Controls.Add(label_user);
+            AddPage("登录", ShowLoginPage);
+            Application.AddMessageFilter(new MsgFilter());
+        }
+
+        /// <summary>
+        /// A button on the main window that opens a page.
+        /// </summary>
+        protected void AddPage(string name, Action open)
+        {
+            var button = new Button { Text = name, AutoSize = true };
+            button.Click += (s, e) => open();
+            panel_pages.Controls.Add(button);
+        }
+
+        public override void OpenView()
+        {
+            ShowUser();
+        }
+
+        public override void RegisterListen()
+        {
+            Listen(ViewCmd.Login_Update, args => ShowUser());
+            Listen(ViewCmd.Login_Exit, args => ShowUser());
+        }
+
+        private void ShowUser()
+        {
+            label_user.Text = Global.UserData.isLogin ? Global.UserData.userInfo.nickname + " (" + Global.UserData.userInfo.phonenumber + ")" : "未登录";
+        }
+
+        /// <summary>
+        /// Shows the login page and returns when it closes.
+        /// </summary>
+        public void ShowLoginPage()
+        {
+            if (InvokeRequired)
+            {
+                Invoke((Action)ShowLoginPage);
+                return;
+            }
+            using (var page = new LoginPage())
+            {
+                page.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Brings the window to the front.
+        /// </summary>
+        public void activeWindows()
+        {
+            if (WindowState == FormWindowState.Minimized)
+            {
+                WindowState = FormWindowState.Normal;
+            }
+            Show();
+            Activate();
+        }
+    }
+}
