@@ -1,0 +1,60 @@
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using velranor.Manager;
+using velranor.Model;
+using velranor.Servers;
+using Xunit;
+
+namespace velranor.Tests
+{
+    [Collection("Program")]
+    public class DispatchTests
+    {
+        [Fact]
+        public void CloudReply_ReachesItsControllerAndViewCmd()
+        {
+            object[] args = ProgramFixture.WaitViewCmd(ViewCmd.GetServerParam10002_Result,
+                () => IHandlerMgr.getInstance().SendHttpHandler("GetServerParam10002", "{\"Info\":\"maxsize=20\"}", 0, ""));
+
+            Assert.Equal("maxsize=20", ((serverParam)args[0]).Info);
+            Assert.Equal(0, args[1]);
+        }
+
+        [Fact]
+        public void PluginMessage_ReachesItsHandler_AndDisconnectDestroysItsState()
+        {
+            const int port = 19601;
+            var connected = new ManualResetEventSlim();
+            new Thread(() => Server.getInstance().Start("127.0.0.1", port, c => connected.Set())) { IsBackground = true }.Start();
+
+            using (var tcp = Connect(port))
+            {
+                Assert.True(connected.Wait(5000));
+                var writer = new StreamWriter(tcp.GetStream(), new UTF8Encoding(false)) { AutoFlush = true };
+                writer.WriteLine("{\"Command\":\"FileStatus\",\"Data\":{\"Status\":\"Open\",\"FileName\":\"C:\\\\d\\\\amp.dsn\",\"Guid\":\"g1\"}}");
+                Assert.True(SpinWait.SpinUntil(() => Global.CurClient != null, 5000));
+                Assert.Equal("g1", Global.CurClient.Guid);
+                Assert.Equal(((System.Net.IPEndPoint)tcp.Client.LocalEndPoint).Port, Global.CurClient.Port);
+            }
+
+            Assert.True(SpinWait.SpinUntil(() => Global.CurClient == null, 5000));
+        }
+
+        private static TcpClient Connect(int port)
+        {
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    return new TcpClient("127.0.0.1", port);
+                }
+                catch (SocketException) when (i < 50)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
+    }
+}
