@@ -13,9 +13,39 @@ namespace velranor
 
         public AppConfigInfo Info { get; private set; }
 
+        private string ServiceHostPath = Global.GetAppDirectory() + @"\Config\ServiceHost.txt";
+
         public void Load()
         {
             Info = JsonHelper.FromJSON<AppConfigInfo>(FileHelper.FileToString(ConfigPath, Encoding.UTF8)) ?? new AppConfigInfo();
+            string serviceHost = FileHelper.FileToString(ServiceHostPath, Encoding.UTF8).Trim();
+            if (serviceHost.Length > 0)
+            {
+                PointServicesAt(serviceHost);
+            }
+        }
+
+        /// <summary>
+        /// Config\ServiceHost.txt, when it holds an address (e.g. http://127.0.0.1:9700/), sends
+        /// every cloud address of the clients there, each keeping its own path.
+        /// </summary>
+        private static void PointServicesAt(string host)
+        {
+            string[] oldApi = EDA_Frame.HttpClient.HttpClient.getInstance().usrList;
+            for (int i = 0; i < oldApi.Length; i++)
+            {
+                oldApi[i] = OnHost(oldApi[i], host);
+            }
+            EDA_Frame.NewHttpClient.NewHttpsClient.NewApiServiceAddress = OnHost(EDA_Frame.NewHttpClient.NewHttpsClient.NewApiServiceAddress, host);
+            string[] notices = EDA_Frame.WebSocket.WebSocketClient.getInstance().serverUrlList;
+            notices[0] = OnHost(notices[0], host);
+            string[] wx = EDA_Frame.WebSocket.WxHubServiceClient.getInstance().serverUrlList;
+            wx[0] = OnHost(wx[0], host);
+        }
+
+        private static string OnHost(string address, string host)
+        {
+            return host.TrimEnd('/') + new System.Uri(address).PathAndQuery;
         }
 
         public void Save()

@@ -11,14 +11,33 @@ namespace velranor.Tests
     /// </summary>
     public class ProgramFixture
     {
+        /// <summary>
+        /// The cloud stand-in the program is pointed at, as Config\ServiceHost.txt points it.
+        /// </summary>
+        public static CloudService.CloudServer Cloud;
+
         public ProgramFixture()
         {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Cloud = new CloudService.CloudServer(port);
+            Cloud.Start();
+            System.IO.File.WriteAllText(Global.GetAppDirectory() + "/Config/ServiceHost.txt", Cloud.BaseAddress);
+
             AppConfig.getInstance().Load();
             UILangConfig.getInstance().Load();
             MsgLangConfig.getInstance().Load();
             PluginToolsConfig.getInstance().Load();
             DsnCheckBoxItemConfig.getInstance().Load();
             new Register.HandlerList();
+
+            // As Program.Main's start-up thread: the clients, then the session.
+            EDA_Frame.HttpClient.HttpClient.getInstance().InitHttpClientInfo(Global.GetAppPid(), Global.GetAppMT(), Global.GetServiceAgreementVer(), Global.GetAppVersion());
+            EDA_Frame.NewHttpClient.NewHttpsClient.getInstance().InitHttpsClientInfo(Global.GetAppPid(), Global.GetAppMT(), Global.GetServiceAgreementVer(), Global.GetAppVersion());
+            Global.GetCtr<Controller.UserLoginCtr>().InitSession();
+            Assert.True(SpinWait.SpinUntil(() => Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000), "no session");
         }
 
         /// <summary>

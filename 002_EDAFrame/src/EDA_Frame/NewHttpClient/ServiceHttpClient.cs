@@ -23,7 +23,7 @@ namespace EDA_Frame.NewHttpClient
 
     public class NewHttpsClient : Singleton<EDA_Frame.NewHttpClient.NewHttpsClient>
     {
-        private static readonly string NewApiServiceAddress = "https://newapi.service.example/";
+        public static string NewApiServiceAddress = "https://newapi.service.example/";
 
         public void InitHttpsClientInfo(string strPid, string strMT, string strServiceVer, string strVer)
         {
