@@ -201,6 +201,17 @@ namespace CloudService
         }
 
         /// <summary>
+        /// Whether a client is connected to the hub with that user id.
+        /// </summary>
+        public bool HubConnected(string hub, string userId)
+        {
+            lock (hubConnections)
+            {
+                return hubConnections.Values.Any(c => string.Equals(c.Hub, hub, StringComparison.OrdinalIgnoreCase) && c.UserId == userId && c.Events != null);
+            }
+        }
+
+        /// <summary>
         /// Calls method on the client side of every connection to hub made with that user id.
         /// </summary>
         public int SendToHub(string hub, string userId, string method, string message)

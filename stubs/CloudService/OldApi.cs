@@ -73,7 +73,11 @@ namespace CloudService
         private const string ProtocolKey = "<PROTOCOL_KEY>";
         private const string StatProtocolKey = "<STAT_PROTOCOL_KEY>";
 
-        public const int CodeSessionInvalid = 1001;
+        /// <summary>
+        /// The session is unknown (e.g. from before a restart): the client opens a new one and
+        /// signs in again.
+        /// </summary>
+        public const int CodeSessionInvalid = 1;
         public const int CodeSignInvalid = 1002;
         public const int CodeBodyInvalid = 1003;
         public const int CodeNoAction = 1004;
@@ -182,6 +186,17 @@ namespace CloudService
         /// <summary>
         /// Whether the session has been given its 3DES key (SetKey).
         /// </summary>
+        /// <summary>
+        /// Forgets every session, as a restart of the service would.
+        /// </summary>
+        public void DropSessions()
+        {
+            lock (stateLock)
+            {
+                sessions.Clear();
+            }
+        }
+
         public bool SessionKeyed(string sessionId)
         {
             lock (stateLock)

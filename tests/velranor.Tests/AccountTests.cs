@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using velranor.Controller;
+using velranor.Model;
 using Xunit;
 
 namespace velranor.Tests
@@ -7,17 +11,135 @@ namespace velranor.Tests
     [Collection("Program")]
     public class AccountTests
     {
+        private static ProgramFixture fixture;
+        private UserLoginCtr Login => Global.GetCtr<UserLoginCtr>();
+
         [Fact]
-        public void Login_WithRightPassword_SignsInOnBothClients()
+        public void Login_WrongPasswordShowsItsCode_RightOneSignsInOnBothClients()
         {
             ProgramFixture.Cloud.AddUser("13800000001", "abc123", "alice");
-            var login = Global.GetCtr<UserLoginCtr>();
 
-            ProgramFixture.WaitViewCmd(ViewCmd.Login_Update, () => login.Login("13800000001", "abc123", false));
-            Assert.True(SpinWait.SpinUntil(() => Global.UserData.isLogin && login.CurrentUserInfo != null, 10000));
+            object[] failed = ProgramFixture.WaitViewCmd(ViewCmd.Login_Update, () => Login.Login("13800000001", "wrong1", false));
+            Assert.Equal(CloudService.CloudServer.CodeWrongPassword, failed[0]);
 
+            ProgramFixture.SignIn("13800000001", "abc123", "alice");
             Assert.Equal("alice", Global.UserData.userInfo.nickname);
-            Assert.Equal("alice", login.CurrentUserInfo.user.nickname);
+            Assert.Equal("alice", Login.CurrentUserInfo.user.nickname);
+        }
+
+        [Fact]
+        public void Register_ChecksNicknamePhoneAndCode_ThenMakesTheAccount()
+        {
+            var register = Global.GetCtr<UserRegisterCtrl>();
+            register.InitRegisterData();
+            Assert.Equal("PhoneError", ProgramFixture.WaitViewCmd(ViewCmd.Register_IsAvailabAccount, () => register.IsAvailabAccount("2380000"))[0]);
+
+            Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.Register_IsAvailabNickname, () => register.IsAvailabNickname("bob"))[0]);
+            Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.Register_IsAvailabAccount, () => register.IsAvailabAccount("13800000002"))[0]);
+            Assert.True(register.IsAvailabPwd("bob123"));
+            Assert.True(register.SendVerifyCode("13800000002"));
+            Assert.True(SpinWait.SpinUntil(() => ProgramFixture.Cloud.LastSmsCode("13800000002") != null, 5000));
+
+            object[] done = ProgramFixture.WaitViewCmd(ViewCmd.Register_Result,
+                () => register.Register("bob", "13800000002", "bob123", ProgramFixture.Cloud.LastSmsCode("13800000002")));
+            Assert.Equal(0, done[0]);
+            Assert.Equal("bob", ProgramFixture.Cloud.GetUser("13800000002").Nickname);
+            Assert.Equal(CloudService.CloudServer.CodeNicknameTaken, ProgramFixture.WaitViewCmd(ViewCmd.Register_IsAvailabNickname, () => register.IsAvailabNickname("bob"))[0]);
+        }
+
+        [Fact]
+        public void ForgetPassword_WrongCodeRefused_RightCodeLetsThePasswordBeReset()
+        {
+            ProgramFixture.Cloud.AddUser("13800000003", "old123", "carol");
+            var forget = Global.GetCtr<ForgetPWCtrl>();
+            Assert.True(forget.SendVerifyCode("13800000003"));
+            Assert.True(SpinWait.SpinUntil(() => ProgramFixture.Cloud.LastSmsCode("13800000003") != null, 5000));
+            string code = ProgramFixture.Cloud.LastSmsCode("13800000003");
+
+            Assert.Equal("2004", ProgramFixture.WaitViewCmd(ViewCmd.ForgetPW_ShowError, () => forget.CheckVerifyCode(code == "000000" ? "111111" : "000000", "13800000003"))[0]);
+            object[] unlocked = ProgramFixture.WaitViewCmd(ViewCmd.Lock_Control, () => forget.CheckVerifyCode(code, "13800000003"), 10000);
+            while (unlocked.Length < 2 || !(unlocked[1] is string))
+            {
+                unlocked = ProgramFixture.WaitViewCmd(ViewCmd.Lock_Control, () => { });
+            }
+            string token = (string)unlocked[1];
+
+            Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => forget.ResetPassword(token, "new123", "13800000003"))[0]);
+            Assert.Equal("new123", ProgramFixture.Cloud.GetUser("13800000003").Password);
+        }
+
+        [Fact]
+        public void Profile_ShowsInfo_ChangesPassword_UploadsAvatar_SignsOut()
+        {
+            ProgramFixture.SignIn("13800000004", "dan123", "dan");
+
+            object[] info = ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo());
+            Assert.Equal("dan", ((UserInfo)info[1]).nickname);
+
+            Assert.Equal(CloudService.CloudServer.CodeWrongPassword, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => Login.ChangePassWord("nope12", "dan456"))[0]);
+            Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => Login.ChangePassWord("dan123", "dan456"))[0]);
+
+            byte[] png = { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
+            object[] face = ProgramFixture.WaitViewCmd(ViewCmd.Upload_Faceicon, () => Login.UploadFaceicon(System.Convert.ToBase64String(png), "png"));
+            string url = ((UploadFaceiconResult)face[1]).url;
+            Assert.Equal(png, new System.Net.WebClient().DownloadData(url));
+
+            ProgramFixture.WaitViewCmd(ViewCmd.Login_Exit, () => Login.ExitLogin());
+            Assert.True(SpinWait.SpinUntil(() => !Global.UserData.isLogin, 5000));
+            Assert.Equal("dan456", ProgramFixture.Cloud.GetUser("13800000004").Password);
+        }
+
+        [Fact]
+        public void WeChat_ScanOfRegisteredUserSignsIn_UnregisteredScanAsksToRegister()
+        {
+            ProgramFixture.Cloud.AddUser("13800000005", "eve123", "eve");
+            Global.UserData.isLogin = false;
+
+            var code = (WxWebGetCodeInfo)ProgramFixture.WaitViewCmd(ViewCmd.WxGetCode, () => Login.WxWebGetCode())[1];
+            object[] unregistered = ProgramFixture.WaitViewCmd(ViewCmd.WxGetCode, () => ScanWhenConnected(code.code, "13900000000"));
+            Assert.False(((WxGetAccessTokenInfo)unregistered[1]).alreadyregister);
+
+            code = (WxWebGetCodeInfo)ProgramFixture.WaitViewCmd(ViewCmd.WxGetCode, () => Login.WxWebGetCode())[1];
+            ScanWhenConnected(code.code, "13800000005");
+            Assert.True(SpinWait.SpinUntil(() => Global.UserData.isLogin && Global.UserData.userInfo.phonenumber == "13800000005"
+                && Login.CurrentUserInfo != null && Login.CurrentUserInfo.user.nickname == "eve", 10000));
+            Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[0]);
+        }
+
+        /// <summary>
+        /// The scan, once the WeChat hub connection of the code is up.
+        /// </summary>
+        private static void ScanWhenConnected(string code, string phone)
+        {
+            Assert.True(SpinWait.SpinUntil(() => ProgramFixture.Cloud.HubConnected("WxHubService", code), 10000));
+            ProgramFixture.Cloud.WeChatScan(code, phone);
+        }
+
+        [Fact]
+        public void LostSession_OpensANewOne_AndSignsInAgain()
+        {
+            ProgramFixture.SignIn("13800000006", "fay123", "fay");
+            string before = EDA_Frame.HttpClient.HttpClient.getInstance().SessionId;
+            ProgramFixture.Cloud.DropSessions();
+
+            Assert.Equal(1, ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[0]);
+            Assert.True(SpinWait.SpinUntil(() => Global.UserData.sessionId != before && ProgramFixture.Cloud.SessionKeyed(Global.UserData.sessionId), 10000));
+            Assert.Equal("fay", ((UserInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[1]).nickname);
+        }
+
+        [Fact]
+        public void Update_OfferedIsDownloaded_ThenAppliedAtTheNextStart()
+        {
+            string dir = Global.GetAppDirectory();
+            ProgramFixture.Cloud.PublishUpdate("99.0", "UpdateNote.txt", System.Text.Encoding.UTF8.GetBytes("v99"));
+
+            Global.UpdateProgram();
+            Assert.True(File.Exists(dir + "/Update/UpdateNote.txt"));
+
+            Global.ReplaceUpdateProgram();
+            Global.StartUpdateProgram(null);
+            Assert.Equal("v99", File.ReadAllText(dir + "/UpdateNote.txt"));
+            Assert.False(Directory.Exists(dir + "/Update"));
         }
     }
 }

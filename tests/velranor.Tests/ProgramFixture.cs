@@ -41,6 +41,22 @@ namespace velranor.Tests
         }
 
         /// <summary>
+        /// A user of the stand-in, signed in through UserLoginCtr on both clients.
+        /// </summary>
+        public static void SignIn(string phone, string password, string nickname)
+        {
+            if (Cloud.GetUser(phone) == null)
+            {
+                Cloud.AddUser(phone, password, nickname);
+            }
+            var login = Global.GetCtr<Controller.UserLoginCtr>();
+            Assert.True(SpinWait.SpinUntil(() => Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000), "no session");
+            login.Login(phone, password, false);
+            Assert.True(SpinWait.SpinUntil(() => Global.UserData.isLogin && Global.UserData.userInfo.phonenumber == phone
+                && login.CurrentUserInfo != null && login.CurrentUserInfo.user.phoneNumber == phone, 10000), "not signed in");
+        }
+
+        /// <summary>
         /// Waits for the next time the views are sent cmd, and gives its arguments.
         /// </summary>
         public static object[] WaitViewCmd(ViewCmd cmd, Action send, int timeoutMs = 10000)

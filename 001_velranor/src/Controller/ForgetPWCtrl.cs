@@ -65,7 +65,8 @@ namespace velranor.Controller
             }
             else
             {
-                // A passed check unlocks the view controls so the user can enter a new password.
+                // The view stays locked until CheckVerifyCode_Result unlocks it with the token for
+                // the new password.
                 Global.SendViewCmd(ViewCmd.Lock_Control, false);
                 return true;
             }
@@ -102,6 +103,34 @@ namespace velranor.Controller
                 Global.SendViewCmd(ViewCmd.Lock_Control, false);
                 return true;
             }
+        }
+
+        public void SendVerifyCode_Result(int resultCode)
+        {
+            if (resultCode != 0)
+            {
+                Global.SendViewCmd(ViewCmd.ForgetPW_ShowError, resultCode.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Unlocks the view; a passed check hands it the token that ResetPassword takes.
+        /// </summary>
+        public void CheckVerifyCode_Result(int resultCode, System.Collections.Generic.Dictionary<string, string> dic)
+        {
+            if (resultCode != 0)
+            {
+                Global.SendViewCmd(ViewCmd.ForgetPW_ShowError, resultCode.ToString());
+            }
+            string temptoken = null;
+            dic?.TryGetValue("temptoken", out temptoken);
+            Global.SendViewCmd(ViewCmd.Lock_Control, true, temptoken);
+        }
+
+        public void ResetPassword_Result(int resultCode)
+        {
+            Global.SendViewCmd(ViewCmd.Lock_Control, true);
+            Global.SendViewCmd(ViewCmd.Login_ChangePassWord, new object[] { resultCode });
         }
 
         public override void DestroyCtr(int ClientPort)

@@ -1,3 +1,5 @@
+using EDA_Frame.HttpClient;
+using EDA_Frame.WebSocket;
 using velranor.Controller;
 using velranor.Model;
 
@@ -5,7 +7,9 @@ namespace velranor.Handler
 {
     /// <summary>
     /// Routes the account replies (sign-in on both clients, profile, sign-out, password, avatar,
-    /// WeChat code) to UserLoginCtr, and the old client's request to sign in again.
+    /// WeChat code) to UserLoginCtr, and the old client's request to sign in again. A sign-in
+    /// connects the notice hub, a sign-out leaves it, a WeChat code waits for its scan on the
+    /// WeChat hub.
     /// </summary>
     class UserLoginHandler : BaseHandler
     {
@@ -25,6 +29,11 @@ namespace velranor.Handler
         void Login(object o, int resultCode, string keyId)
         {
             Global.GetCtr<UserLoginCtr>().Login_Result(resultCode, JsonHelper.FromJSON<UserData>(o.ToString()));
+            if (Global.UserData.isLogin)
+            {
+                WebSocketClient.getInstance().setExitFlag(0);
+                WebSocketClient.getInstance().InitWebSocketClientInfo(Global.GetAppPid(), Global.GetAppMT(), Global.GetServiceAgreementVer(), Global.GetAppVersion(), Global.UserData.userid.ToString(), Global.UserData.sessionId);
+            }
         }
 
         void NewLogin(object o, int resultCode, string keyId)
@@ -40,6 +49,11 @@ namespace velranor.Handler
         void Cancel(object o, int resultCode, string keyId)
         {
             Global.GetCtr<UserLoginCtr>().ExitLogin_Result(resultCode);
+            if (resultCode == 0)
+            {
+                // Stopping the hub connection waits on the hub, so it is left off this reply's thread.
+                new System.Threading.Thread(WebSocketClient.getInstance().closeWebSocket) { IsBackground = true }.Start();
+            }
         }
 
         void ChangePassWord(object o, int resultCode, string keyId)
@@ -54,7 +68,12 @@ namespace velranor.Handler
 
         void WxWebGetCode(object o, int resultCode, string keyId)
         {
-            Global.GetCtr<UserLoginCtr>().WxWebGetCode_Result(JsonHelper.FromJSON<WxWebGetCodeInfo>(o.ToString()), resultCode, keyId);
+            WxWebGetCodeInfo info = JsonHelper.FromJSON<WxWebGetCodeInfo>(o.ToString());
+            if (resultCode == 0)
+            {
+                WxHubServiceClient.getInstance().InitWxHubServiceClientInfo(Global.GetAppPid(), Global.GetAppMT(), Global.GetServiceAgreementVer(), Global.GetAppVersion(), info.code, HttpClient.getInstance().SessionId);
+            }
+            Global.GetCtr<UserLoginCtr>().WxWebGetCode_Result(info, resultCode, keyId);
         }
 
         void NeedRelogin(object o, int resultCode, string keyId)

@@ -4,7 +4,8 @@ using velranor.Model;
 namespace velranor.Handler
 {
     /// <summary>
-    /// Routes the registration replies to UserRegisterCtrl.
+    /// Routes the registration replies to UserRegisterCtrl, and the SMS code and password reset
+    /// replies to ForgetPWCtrl.
     /// </summary>
     class UserRegisterHandler : BaseHandler
     {
@@ -14,6 +15,9 @@ namespace velranor.Handler
             RegisterHandler(HttpAccountCmd.IsAvailabAccount, IsAvailabAccount);
             RegisterHandler(HttpAccountCmd.Register, Register);
             RegisterHandler(HttpAccountCmd.RegisterWithWx, RegisterWithWx);
+            RegisterHandler(HttpAccountCmd.SendVerifyCode, SendVerifyCode);
+            RegisterHandler(HttpAccountCmd.CheckVerifyCode, CheckVerifyCode);
+            RegisterHandler(HttpAccountCmd.ResetPassword, ResetPassword);
         }
 
         void IsAvailabNickname(object o, int resultCode, string keyId)
@@ -34,6 +38,21 @@ namespace velranor.Handler
         void RegisterWithWx(object o, int resultCode, string keyId)
         {
             Global.GetCtr<UserRegisterCtrl>().RegisterWithWx_Result(resultCode, JsonHelper.FromJSON<UserData>(o.ToString()));
+        }
+
+        void SendVerifyCode(object o, int resultCode, string keyId)
+        {
+            Global.GetCtr<ForgetPWCtrl>().SendVerifyCode_Result(resultCode);
+        }
+
+        void CheckVerifyCode(object o, int resultCode, string keyId)
+        {
+            Global.GetCtr<ForgetPWCtrl>().CheckVerifyCode_Result(resultCode, JsonHelper.FromJSON<System.Collections.Generic.Dictionary<string, string>>(o.ToString()));
+        }
+
+        void ResetPassword(object o, int resultCode, string keyId)
+        {
+            Global.GetCtr<ForgetPWCtrl>().ResetPassword_Result(resultCode);
         }
     }
 }

@@ -1,43 +1,28 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using velranor.Controller;
 
 namespace velranor.View
 {
     /// <summary>
-    /// Sign in with phone number and password; closes once signed in.
+    /// Sign in with phone number and password; closes once signed in. A remembered sign-in is
+    /// kept in AppConfig.
     /// </summary>
-    public class LoginPage : BaseDialog
+    public partial class LoginPage : BaseDialog
     {
-        private readonly TextBox text_phone = new TextBox();
-        private readonly TextBox text_pwd = new TextBox { UseSystemPasswordChar = true };
-        private readonly CheckBox check_remember = new CheckBox { Text = "记住密码" };
-        private readonly Button btn_Login = new Button { Text = "登录" };
-        private readonly Label label_msg = new Label { ForeColor = Color.Red };
-
         public LoginPage()
         {
-            Text = "登录";
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(320, 200);
-            AddRow("手机号", text_phone, 15);
-            AddRow("密码", text_pwd, 50);
-            check_remember.Location = new Point(90, 85);
-            btn_Login.Location = new Point(90, 115);
-            label_msg.Location = new Point(15, 150);
-            label_msg.Size = new Size(290, 40);
-            Controls.AddRange(new Control[] { check_remember, btn_Login, label_msg });
-            AcceptButton = btn_Login;
-            btn_Login.Click += (s, e) => Global.GetCtr<UserLoginCtr>().Login(text_phone.Text.Trim(), text_pwd.Text, check_remember.Checked);
+            InitializeComponent();
         }
 
-        private void AddRow(string name, Control input, int top)
+        public override void OpenView()
         {
-            Controls.Add(new Label { Text = name, Location = new Point(15, top + 3), AutoSize = true });
-            input.Location = new Point(90, top);
-            input.Width = 200;
-            Controls.Add(input);
+            check_remember.Checked = Global.AppCfg.RememberPwd == "1";
+            if (check_remember.Checked)
+            {
+                text_phone.Text = Global.AppCfg.User;
+                text_pwd.Text = Global.AppCfg.Pwd;
+            }
         }
 
         public override void RegisterListen()
@@ -47,14 +32,59 @@ namespace velranor.View
             {
                 if (Global.UserData.isLogin)
                 {
+                    Remember();
                     DialogResult = DialogResult.OK;
                     Close();
                 }
-                else if ((int)args[0] != 0)
+                else if (args[0] is int code && code != 0)
                 {
-                    label_msg.Text = Global.MsgLang[args[0].ToString()];
+                    label_msg.Text = Global.MsgLang[code.ToString()];
                 }
             });
+        }
+
+        private void Remember()
+        {
+            bool remember = check_remember.Checked;
+            Global.AppCfg.RememberPwd = remember ? "1" : "0";
+            Global.AppCfg.AutoLogin = remember ? "1" : "0";
+            Global.AppCfg.User = remember ? text_phone.Text.Trim() : string.Empty;
+            Global.AppCfg.Pwd = remember ? text_pwd.Text : string.Empty;
+            AppConfig.getInstance().Save();
+        }
+
+        private void btn_Login_Click(object sender, EventArgs e)
+        {
+            label_msg.Text = string.Empty;
+            Global.GetCtr<UserLoginCtr>().Login(text_phone.Text.Trim(), text_pwd.Text, check_remember.Checked);
+        }
+
+        private void link_register_Click(object sender, EventArgs e)
+        {
+            using (var page = new RegisterPage())
+            {
+                page.ShowDialog(this);
+            }
+        }
+
+        private void link_forget_Click(object sender, EventArgs e)
+        {
+            using (var page = new ForgetPWPage())
+            {
+                page.ShowDialog(this);
+            }
+        }
+
+        private void link_wx_Click(object sender, EventArgs e)
+        {
+            using (var page = new WxLoginPage())
+            {
+                if (page.ShowDialog(this) == DialogResult.OK)
+                {
+                    DialogResult = DialogResult.OK;
+                    Close();
+                }
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 using velranor.Controller;
 
@@ -25,6 +26,7 @@ namespace velranor.View
             Controls.Add(panel_pages);
             Controls.Add(label_user);
             AddPage("登录", ShowLoginPage);
+            AddPage("个人资料", () => OpenPage(new ProfilePage()));
             Application.AddMessageFilter(new MsgFilter());
         }
 
@@ -41,6 +43,43 @@ namespace velranor.View
         public override void OpenView()
         {
             ShowUser();
+            AutoLogin();
+        }
+
+        /// <summary>
+        /// A remembered sign-in (AppConfig) is made again once the start-up session is open.
+        /// </summary>
+        private void AutoLogin()
+        {
+            if (Global.AppCfg.AutoLogin != "1" || string.IsNullOrEmpty(Global.AppCfg.User))
+            {
+                return;
+            }
+            new Thread(() =>
+            {
+                if (SpinWait.SpinUntil(() => EDA_Frame.HttpClient.HttpClient.getInstance().SessionId.Length > 0, 15000))
+                {
+                    Global.GetCtr<UserLoginCtr>().Login(Global.AppCfg.User, Global.AppCfg.Pwd, true);
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// Opens a page that needs a signed-in user, signing in first when there is none.
+        /// </summary>
+        protected void OpenPage(Form page)
+        {
+            using (page)
+            {
+                if (!Global.UserData.isLogin)
+                {
+                    ShowLoginPage();
+                }
+                if (Global.UserData.isLogin)
+                {
+                    page.ShowDialog(this);
+                }
+            }
         }
 
         public override void RegisterListen()

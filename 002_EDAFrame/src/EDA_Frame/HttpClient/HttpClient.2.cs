@@ -302,6 +302,12 @@ namespace EDA_Frame.HttpClient
                     saveKeyId = lastKeyId;
                     saveObject = lastObject;
                     Singleton<IHandlerMgr>.getInstance().SendHttpHandler(actionId, resultStr, resultCode, keyId);
+                    // A new session, after which NeedRelogin signs in again.
+                    if (reloginFlag == 0)
+                    {
+                        reloginFlag = 1;
+                        SendHttp(HttpServiceUrlEnum.apiaccount, "InitSession", new { AccountId = "" }, "", null, 0);
+                    }
                     return;
                 }
                 initCount = 0;
