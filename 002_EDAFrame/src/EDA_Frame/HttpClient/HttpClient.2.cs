@@ -302,8 +302,8 @@ namespace EDA_Frame.HttpClient
                     saveKeyId = lastKeyId;
                     saveObject = lastObject;
                     Singleton<IHandlerMgr>.getInstance().SendHttpHandler(actionId, resultStr, resultCode, keyId);
-                    // A new session, after which NeedRelogin signs in again.
-                    if (reloginFlag == 0)
+                    // The session is lost: a new one, after which NeedRelogin signs in again.
+                    if (reloginFlag == 0 && info.sessionId.Length > 0)
                     {
                         reloginFlag = 1;
                         SendHttp(HttpServiceUrlEnum.apiaccount, "InitSession", new { AccountId = "" }, "", null, 0);
