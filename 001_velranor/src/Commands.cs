@@ -450,7 +450,8 @@ namespace velranor
         RenameRef,
         SetPlaceOffpageType,
         SetPlacePortType,
-        SwitchStickOrNotStick
+        SwitchStickOrNotStick,
+        DsnCancel
     }
 
     /// <summary>
@@ -479,7 +480,8 @@ namespace velranor
         SetPlaceOffpageType_EndResult,
         AdjustRefAndValue_EndResult,
         RenameRef_EndResult,
-        GetActiveProPages_EndResult
+        GetActiveProPages_EndResult,
+        DsnCancel_EndResult
     }
 }
 

@@ -25,21 +25,16 @@ namespace velranor.Tests
         [Fact]
         public void PluginMessage_ReachesItsHandler_AndDisconnectDestroysItsState()
         {
-            const int port = 19601;
-            var connected = new ManualResetEventSlim();
-            new Thread(() => Server.getInstance().Start("127.0.0.1", port, c => connected.Set())) { IsBackground = true }.Start();
-
-            using (var tcp = Connect(port))
+            using (var tcp = Connect(ProgramFixture.ServerPort))
             {
-                Assert.True(connected.Wait(5000));
                 var writer = new StreamWriter(tcp.GetStream(), new UTF8Encoding(false)) { AutoFlush = true };
                 writer.WriteLine("{\"Command\":\"FileStatus\",\"Data\":{\"Status\":\"Open\",\"FileName\":\"C:\\\\d\\\\amp.dsn\",\"Guid\":\"g1\"}}");
-                Assert.True(SpinWait.SpinUntil(() => Global.CurClient != null, 5000));
+                int port = ((System.Net.IPEndPoint)tcp.Client.LocalEndPoint).Port;
+                Assert.True(SpinWait.SpinUntil(() => Global.CurClient != null && Global.CurClient.Port == port, 5000));
                 Assert.Equal("g1", Global.CurClient.Guid);
-                Assert.Equal(((System.Net.IPEndPoint)tcp.Client.LocalEndPoint).Port, Global.CurClient.Port);
             }
 
-            Assert.True(SpinWait.SpinUntil(() => Global.CurClient == null, 5000));
+            Assert.True(SpinWait.SpinUntil(() => Global.CurClient == null || Global.CurClient.Guid != "g1", 5000));
         }
 
         private static TcpClient Connect(int port)

@@ -38,6 +38,68 @@ namespace velranor.Tests
             EDA_Frame.NewHttpClient.NewHttpsClient.getInstance().InitHttpsClientInfo(Global.GetAppPid(), Global.GetAppMT(), Global.GetServiceAgreementVer(), Global.GetAppVersion());
             Global.GetCtr<Controller.UserLoginCtr>().InitSession();
             Assert.True(SpinWait.SpinUntil(() => Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000), "no session");
+
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            ServerPort = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            new Thread(() => Servers.Server.getInstance().Start("127.0.0.1", ServerPort, null)) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// The port the program's Server listens on for the EDA plug-ins.
+        /// </summary>
+        public static int ServerPort;
+
+        /// <summary>
+        /// A plug-in stand-in with the design open, connected and in front.
+        /// </summary>
+        public static EdaPlugin.Plugin OpenDesign(string path)
+        {
+            var plugin = new EdaPlugin.Plugin(path);
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    plugin.Connect("127.0.0.1", ServerPort);
+                    break;
+                }
+                catch (System.Net.Sockets.SocketException) when (i < 50)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            Assert.True(SpinWait.SpinUntil(() => Global.CurClient != null && Global.CurClient.Port == plugin.LocalPort, 10000), "design not in front");
+            return plugin;
+        }
+
+        /// <summary>
+        /// A design file (DranoTro's JSON project) of one page with the parts given as
+        /// reference, value, footprint and part number.
+        /// </summary>
+        public static string WriteDesign(string name, params string[][] parts)
+        {
+            var project = new DranoTro.Model.SchProject { ProjectName = name };
+            var page = new DranoTro.Model.SchPageData { PageName = "PAGE1" };
+            project.Pages.Add(page);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                var part = new DranoTro.Model.SchPartData { PartType = "Part", StartPoint = new float[] { 100 * (parts.Length - i), 100 } };
+                part.Propertys.Reference = parts[i][0];
+                part.Propertys.Value = parts[i][1];
+                part.Propertys.PCB_Footprint = parts[i][2];
+                part.Propertys.PackageName = parts[i][2];
+                if (parts[i].Length > 3)
+                {
+                    part.UserPropertys["Part Number"] = parts[i][3];
+                    part.UserPropertys["Part Name"] = parts[i][1] + " " + parts[i][2];
+                }
+                page.Parts.Add(part);
+            }
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "velranor-tests", name + ".json");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            System.IO.File.WriteAllText(path, Newtonsoft.Json.JsonConvert.SerializeObject(project));
+            return path;
         }
 
         /// <summary>
@@ -52,7 +114,8 @@ namespace velranor.Tests
             var login = Global.GetCtr<Controller.UserLoginCtr>();
             Assert.True(SpinWait.SpinUntil(() => Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000), "no session");
             login.Login(phone, password, false);
-            Assert.True(SpinWait.SpinUntil(() => Global.UserData.isLogin && Global.UserData.userInfo.phonenumber == phone
+            string name = Cloud.GetUser(phone).Nickname;
+            Assert.True(SpinWait.SpinUntil(() => Global.UserData.isLogin && Global.UserData.userInfo.nickname == name
                 && login.CurrentUserInfo != null && login.CurrentUserInfo.user.phoneNumber == phone, 10000), "not signed in");
         }
 

@@ -216,16 +216,15 @@ namespace velranor.Controller
         public void OnKeyCheckItem_EndResult(int port)
         {
             SetCheckState(port, CheckItemState.CheckEnd);
-            // The count passed is the total number of errors across all ports, not only this
-            // port's.
-            Global.SendViewCmdByPort(ViewCmd.OneKeyCheckItem_Complete, port, _ErrorChildList.Count);
+            // The count passed is this port's number of errors.
+            Global.SendViewCmdByPort(ViewCmd.OneKeyCheckItem_Complete, port, _ErrorChildList.Count(x => x.ClientPort == port));
         }
 
         //取消一键检查 发送
         public void OnCancelOnKeyCheck()
         {
             object info = new HttpIdInfo<string>(Global.CurClient.FileName);
-            // This only resets the local state to None; the info object built above is not sent.
+            Global.SendCmdToClient(EDAClientCmd.DsnCancel, info);
             SetCheckState(Global.CurClient.Port, CheckItemState.None);
         }
 

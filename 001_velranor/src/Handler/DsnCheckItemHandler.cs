@@ -15,6 +15,7 @@ namespace velranor.Handler
             RegisterHandler(EDAClientHandlerCmd.JumpToDsn_EndResult, JumpToDsn_EndResult);
             //处理
             RegisterHandler(EDAClientHandlerCmd.AutoDealwithDsn_EndResult, AutoDealwithDsn_Result);
+            RegisterHandler(EDAClientHandlerCmd.DsnCancel_EndResult, DsnCancel_EndResult);
         }
 
         /// <summary>
@@ -49,9 +50,6 @@ namespace velranor.Handler
             Global.GetCtr<DsnCheckItemCtr>().AutoDealwith_EndResult(results.Data);
         }
 
-        /// <summary>
-        /// Not registered in InitHandler, so no incoming command reaches this method.
-        /// </summary>
         private void DsnCancel_EndResult(object o, Client client)
         {
             ResultModel<BaseResultData> results = JsonHelper.FromJSON<ResultModel<BaseResultData>>(o.ToString());

@@ -27,6 +27,8 @@ namespace velranor.View
             Controls.Add(label_user);
             AddPage("登录", ShowLoginPage);
             AddPage("个人资料", () => OpenPage(new ProfilePage()));
+            AddPage("设计检查", () => new DsnCheckPage().Show(this));
+            AddPage("原理图工具", () => new DsnToolsPage().Show(this));
             Application.AddMessageFilter(new MsgFilter());
         }
 
@@ -86,6 +88,7 @@ namespace velranor.View
         {
             Listen(ViewCmd.Login_Update, args => ShowUser());
             Listen(ViewCmd.Login_Exit, args => ShowUser());
+            Listen(ViewCmd.ShowMainView, args => activeWindows());
         }
 
         private void ShowUser()

@@ -17,24 +17,35 @@ namespace DranoTro.Model
             {
                 case "Segs":
                 case "line":
+                case "Line":
+                case "Wire":
                     return new SchLineGraph();
                 case "Pins":
+                case "Pin":
                     return new SchLibPinGraph();
                 case "Path":
+                case "Box":
                     return new SchBoxGraph();
                 case "Junction":
                     return new SchJunctionGraph();
                 case "Label":
+                case "Text":
+                case "PartText":
                     return new SchTextGraph();
                 case "Ellipse":
                     return new SchEllipseGraph();
                 case "SVG":
+                case "Svg":
                     return new SchSvgGraph();
                 case "WPath":
                 case "WText":
                 case "WPolygon":
+                case "Part":
+                case "SubPart":
+                case "SchComponent":
                     return new SchPartData();
                 case "Pic":
+                case "Picture":
                     return new SchPicGraph();
                 default:
                     return new PartData();
