@@ -92,6 +92,7 @@ namespace velranor.View
                 return;
             }
             tree_errors.Nodes.Clear();
+            label_file.Text = Global.CurClient.FileName;
             label_state.Text = "检查中…";
             Ctrl.OneKeyCheckItemList();
         }
