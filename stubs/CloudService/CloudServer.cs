@@ -27,6 +27,7 @@ namespace CloudService
             BaseAddress = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(BaseAddress);
             RegisterAccount();
+            RegisterBom();
         }
 
         public void Start()

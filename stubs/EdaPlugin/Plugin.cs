@@ -248,8 +248,8 @@ namespace EdaPlugin
                     });
                     break;
                 case "EnterBomViewMode":
-                    var names = data["Stick"]?.ToObject<List<string>>() ?? new List<string>();
-                    Highlighted = Parts().Where(p => BomNames(p.Value).Intersect(names).Any()).Select(p => p.Value.Propertys.Reference).ToList();
+                    var references = data["Stick"]?.ToObject<List<string>>() ?? new List<string>();
+                    Highlighted = Parts().Select(p => p.Value.Propertys.Reference).Where(references.Contains).ToList();
                     break;
                 case "ExitBomViewMode":
                     Highlighted = new List<string>();
@@ -384,14 +384,6 @@ namespace EdaPlugin
         }
 
         /// <summary>
-        /// The BOM names a part is bound to (its "BOM" property, comma-separated).
-        /// </summary>
-        private static List<string> BomNames(SchPartData part)
-        {
-            return part.UserPropertys.TryGetValue("BOM", out string names) ? names.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList() : new List<string>();
-        }
-
-        /// <summary>
         /// The check items by their ids in the app's Config\DsnCheckItemList.txt.
         /// </summary>
         public const string CheckDuplicateRef = "1";
@@ -450,10 +442,12 @@ namespace EdaPlugin
             }
         }
 
+        /// <summary>
+        /// The parts as BOM rows: those with a part number (Stick), and those without (NotPartNumber).
+        /// </summary>
         private object Bom(string partNumberKey, string partNameKey)
         {
             var stick = new List<object>();
-            var notStick = new List<object>();
             var notPartNumber = new List<object>();
             foreach (var p in Parts())
             {
@@ -462,7 +456,6 @@ namespace EdaPlugin
                 part.UserPropertys.TryGetValue(partNameKey ?? string.Empty, out string name);
                 var item = new
                 {
-                    InBomName = BomNames(part),
                     PartNumber = number ?? string.Empty,
                     Value = part.Propertys.Value ?? string.Empty,
                     PartRef = part.Propertys.Reference ?? string.Empty,
@@ -470,20 +463,9 @@ namespace EdaPlugin
                     PCBFootprint = part.Propertys.PCB_Footprint ?? string.Empty,
                     PinNumber = PinCount(part).ToString()
                 };
-                if (string.IsNullOrEmpty(number))
-                {
-                    notPartNumber.Add(item);
-                }
-                else if (item.InBomName.Count > 0)
-                {
-                    stick.Add(item);
-                }
-                else
-                {
-                    notStick.Add(item);
-                }
+                (string.IsNullOrEmpty(number) ? notPartNumber : stick).Add(item);
             }
-            return new { Stick = stick, NotStick = notStick, NotPartNumber = notPartNumber };
+            return new { Stick = stick, NotStick = new object[0], NotPartNumber = notPartNumber };
         }
     }
 }

@@ -25,6 +25,10 @@ namespace velranor.Tests
             Cloud = new CloudService.CloudServer(port);
             Cloud.Start();
             System.IO.File.WriteAllText(Global.GetAppDirectory() + "/Config/ServiceHost.txt", Cloud.BaseAddress);
+            if (System.IO.Directory.Exists(Global.GetAppDirectory() + "/Cache"))
+            {
+                System.IO.Directory.Delete(Global.GetAppDirectory() + "/Cache", true);
+            }
 
             AppConfig.getInstance().Load();
             UILangConfig.getInstance().Load();

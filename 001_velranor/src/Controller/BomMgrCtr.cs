@@ -378,6 +378,7 @@ namespace velranor.Controller
                 HttpBomListInfoResult item = bomList[i];
                 if (item == null)
                 {
+                    BomGroupList.Add(null);
                     continue;
                 }
                 // Each BOM's parts come from the local cache written by the 12020 callback. A BOM
@@ -525,6 +526,11 @@ namespace velranor.Controller
             {
                 return;
             }
+            foreach (BomPageInfo page in info.list)
+            {
+                AddBomPageDataList(new BomItemPageData { BomId = page.autoid, BomName = page.name });
+            }
+            Global.SendViewCmd(ViewCmd.GenerateBom_List_Bind);
         }
         /// <summary>
         /// 10007 更新Bom
@@ -571,6 +577,12 @@ namespace velranor.Controller
             {
                 return;
             }
+            // A new page is added to the local list; a known one is renamed.
+            if (!AddBomPageDataList(new BomItemPageData { BomId = info.autoid, BomName = info.name }))
+            {
+                UpdateItemInBomPageName(info.autoid, info.name);
+            }
+            Global.SendViewCmd(ViewCmd.GenerateBom_List_Bind);
         }
         /// <summary>
         /// 10009 删除
@@ -662,6 +674,7 @@ namespace velranor.Controller
                         list.Add(tmpItem);
                     }
                 }
+                Global.SendViewCmd(ViewCmd.GenerateBom_List_Bind, list);
             }
         }
         #endregion

@@ -111,15 +111,17 @@ namespace velranor.Model
         public List<HttpBomPartInfoResult> list = new List<HttpBomPartInfoResult>();
     }
 
-    public class HttpAddBomInfoResult
+    /// <summary>
+    /// A BOM added to a design: its id (autoid).
+    /// </summary>
+    public class HttpAddBomInfoResult : HttpAddDingInfoResult
     {
-        public Int64 boomchildid;
     }
 
-    public class HttpNewestDsnFileInfoResult
+    /// <summary>
+    /// The newest version of a design file on the cloud.
+    /// </summary>
+    public class HttpNewestDsnFileInfoResult : HttpNewestFileVersionInfo
     {
-        public Int64 autoid;
-        public string version = string.Empty;
-        public string fileurl = string.Empty;
     }
 }

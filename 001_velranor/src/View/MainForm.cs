@@ -29,6 +29,7 @@ namespace velranor.View
             AddPage("个人资料", () => OpenPage(new ProfilePage()));
             AddPage("设计检查", () => new DsnCheckPage().Show(this));
             AddPage("原理图工具", () => new DsnToolsPage().Show(this));
+            AddPage("BOM", () => new BomPage().Show(this));
             Application.AddMessageFilter(new MsgFilter());
         }
 

@@ -1,0 +1,186 @@
+using EDA_Frame.Oss;
+using NPOI.XSSF.UserModel;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using velranor.Controller;
+using velranor.Model;
+using Xunit;
+
+namespace velranor.Tests
+{
+    [Collection("Program")]
+    public class BomTests
+    {
+        private BomMgrCtr Bom => Global.GetCtr<BomMgrCtr>();
+
+        private static readonly string[][] Amplifier =
+        {
+            new[] { "R1", "10k", "0603", "RC0603-10K" },
+            new[] { "R2", "10k", "0603", "RC0603-10K" },
+            new[] { "C1", "100n", "0402", "CC0402-100N" },
+            new[] { "U1", "LM358", "SOIC8" }
+        };
+
+        private EdaPlugin.Plugin OpenGenerated(string name)
+        {
+            var plugin = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign(name, Amplifier));
+            ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.GenerateBOM(Global.CurClient));
+            return plugin;
+        }
+
+        [Fact]
+        public void Generate_GroupsEqualParts_ExportsToExcel_AndShowsThemInTheTool()
+        {
+            object[] fields = null;
+            var view = new System.Windows.Forms.Control();
+            Global.AddViewListen(ViewCmd.FieldNameInfo_Init, view, a => fields = a);
+            var plugin = OpenGenerated("bomgen");
+
+            List<GenerateBOM_Result_Item> parts = Bom.GetALLBomListByPort();
+            Assert.Equal(4, parts.Count);
+            List<BomMgrItem> rows = Bom.GetBomListGroup(parts);
+            Assert.Equal(3, rows.Count);
+            Assert.Equal(new object[] { "R1,R2", 2 }, rows.Where(r => r.Value == "10k").Select(r => new object[] { r.PartRefStrs, r.Count }).Single());
+            Assert.True(SpinWait.SpinUntil(() => fields != null, 5000));
+            Global.RemoveViewListen(view);
+            Assert.Contains("Part Number", ((GetPartPropertyList_EndResult)fields[0]).PartNumberProperty);
+
+            string excel = Path.Combine(Path.GetTempPath(), "velranor-tests", "bom.xlsx");
+            Bom.toExcel(rows, excel);
+            using (var file = File.OpenRead(excel))
+            {
+                var sheet = new XSSFWorkbook(file).GetSheetAt(0);
+                Assert.Equal("位号", sheet.GetRow(0).GetCell(1).StringCellValue);
+                var tenK = Enumerable.Range(1, 3).Select(sheet.GetRow).Single(r => r.GetCell(2).StringCellValue == "10k");
+                Assert.Equal("R1,R2", tenK.GetCell(1).StringCellValue);
+                Assert.Equal(2, tenK.GetCell(6).NumericCellValue);
+            }
+
+            Bom.EnterBomViewMode(Global.CurClient.FileName, parts.Where(p => p.Value == "10k").ToList());
+            Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.SequenceEqual(new[] { "R1", "R2" }), 5000));
+            Bom.ExitBomViewModeByName(Global.CurClient.FileName);
+            Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.Count == 0, 5000));
+            plugin.Close();
+        }
+
+        [Fact]
+        public void LocalBomPages_AddRenameEditAndDelete()
+        {
+            Bom.DelAllItemBomPageData(false);
+            var page = new BomItemPageData { BomId = 7, BomName = "main" };
+            Assert.True(Bom.AddBomPageDataList(page));
+            Assert.False(Bom.AddBomPageDataList(new BomItemPageData { BomId = 7, BomName = "again" }));
+            Bom.UpdateItemInBomPageName(7, "renamed");
+            Bom.SetSelBomPageData(page);
+            Assert.Equal("renamed", Bom.SelBomPageData.BomName);
+
+            var added = new List<GenerateBOM_Result_Item> { new GenerateBOM_Result_Item { PartRef = "R5" } };
+            Assert.Same(added, ProgramFixture.WaitViewCmd(ViewCmd.AddBomItem, () => Bom.AddToBomResult(added))[0]);
+            Bom.DelItemBomPageData(7, false);
+            Assert.Empty(Bom.BomItemPageDataList);
+        }
+
+        [Fact]
+        public void DiagramBomPages_OnTheCloud_AddListRenameSaveReadDelete()
+        {
+            ProgramFixture.SignIn("13800000021", "hal123", "hal");
+            var plugin = OpenGenerated("bompages");
+            Bom.DelAllItemBomPageData(false);
+
+            ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.AddBomPageInfo10007("main"));
+            BomItemPageData page = Bom.BomItemPageDataList.Single();
+            ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.UpdateBomPageInfo10007(page.BomId, "power"));
+            Assert.Equal("power", page.BomName);
+
+            ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => Bom.UpdateItemInBomPageData("power", Bom.GetALLBomListByPort()));
+            var read = (List<GenerateBOM_Result_Item>)ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.GetBomPageDataList10010(page.BomId))[0];
+            Assert.Equal(new[] { "C1", "R1", "R2", "U1" }, read.Select(p => p.PartRef).OrderBy(r => r));
+
+            Bom.DelAllItemBomPageData(false);
+            ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.GetBomPageList10008());
+            Assert.Equal("power", Bom.BomItemPageDataList.Single().BomName);
+            ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.DelBomPage10009(page.BomId));
+            Assert.Empty(Bom.BomItemPageDataList);
+            plugin.Close();
+        }
+
+        /// <summary>
+        /// The upload the BOM page makes with a 12010 token, then its 12012.
+        /// </summary>
+        private void UploadFront(long id)
+        {
+            var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.CheckIsPermissionAndGetToken12010_Result,
+                () => Bom.CheckIsPermissionAndGetToken12010(id, Global.CurClient.Guid, ".json"))[0];
+            OssUploadFileInfo file = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
+                Global.CurClient.FileName, token.fileUploadParam.ossFilename + Path.GetFileName(Global.CurClient.FileName), token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, string.Empty, string.Empty);
+            Assert.True(file.pcbsize > 0, file.pcburl);
+            long before = Bom.GetFileNewestVersion(id, Global.CurClient.Guid)?.model.versign ?? 0;
+            Assert.True(Bom.UploadFileInfo12012(id, Global.CurClient.Guid, file.pcburl, file.pcbmd5, file.filekey, file.pcbsize, string.Empty, new List<HttpSvgInfo>()));
+            // 12012's reply asks for the newest version (12011) itself, which caches it.
+            Assert.True(SpinWait.SpinUntil(() => (Bom.GetFileNewestVersion(id, Global.CurClient.Guid)?.model.versign ?? 0) > before, 5000));
+        }
+
+        [Fact]
+        public void CloudDesign_UploadedVersions_ItsBomsAndParts_AndARepeatedNameIsCaught()
+        {
+            ProgramFixture.SignIn("13800000022", "ida123", "ida");
+            var plugin = OpenGenerated("cloudbom");
+            UploadFront(-1);
+            var files = (List<HttpBomFileList>)ProgramFixture.WaitViewCmd(ViewCmd.GetUserBomList12004_Result, () => Bom.GetUserBomList12004(1))[0];
+            HttpBomFileList file = files.Single(f => f.name == "cloudbom.json");
+            Assert.Same(file, Bom.getBomInfoByStatus(Global.CurClient) == null ? null : files.Single(f => f.autoid == Bom.getBomInfoByStatus(Global.CurClient).autoid));
+
+            UploadFront(file.autoid);
+            var newest = (HttpNewestDsnFileInfoResult)ProgramFixture.WaitViewCmd(ViewCmd.GetNewestVersionFileInfo12011_Result, () => Bom.GetNewestVersionFileInfo12011(file.autoid, file.diagramguid, 1))[0];
+            Assert.Equal(2, newest.model.versign);
+            Assert.Equal(File.ReadAllBytes(plugin.DesignPath), new System.Net.WebClient().DownloadData(newest.model.pcburl));
+
+            ProgramFixture.WaitViewCmd(ViewCmd.GetBomList12014_Result, () => Bom.AddBomBaseInfo12015(file.autoid, file.diagramguid, "A", file.name));
+            Assert.True(Bom.IsRepeatBomName("A"));
+            Assert.False(Bom.IsRepeatBomName("B"));
+            HttpBomListInfoResult bom = Bom.GetBomList(file.autoid, file.name).Single();
+
+            ProgramFixture.WaitViewCmd(ViewCmd.GetBomList12014_Result, () => Bom.ModifyBomName12016(file.autoid, file.diagramguid, bom.boomchildid, "B", file.name));
+            Assert.True(Bom.IsRepeatBomName("B"));
+            ProgramFixture.WaitViewCmd(ViewCmd.GetBomPartInfo12020_Result, () => Bom.AddBomPart12018(file.autoid, file.diagramguid, bom.boomchildid, Bom.GetALLBomListByPort().Where(p => p.Value == "10k").ToList()));
+            Assert.Equal(new[] { "R1", "R2" }, Bom.GetBomPartList(file.autoid, file.diagramguid, bom.boomchildid).Select(p => p.PartRef));
+            Assert.Equal(new[] { "B" }, Bom.GetALLBomListByFileName().Single(p => p.PartRef == "R2").InBomName);
+            ProgramFixture.WaitViewCmd(ViewCmd.GetBomPartInfo12020_Result, () => Bom.UpdateBomPart12019(file.autoid, file.diagramguid, bom.boomchildid, Bom.GetALLBomListByPort().Where(p => p.PartRef == "U1").ToList()));
+            Assert.Equal(new[] { "U1" }, Bom.GetBomPartList(file.autoid, file.diagramguid, bom.boomchildid).Select(p => p.PartRef));
+
+            Bom.DeleteBom12017(file.autoid, file.diagramguid, bom.boomchildid, file.name);
+            Assert.True(SpinWait.SpinUntil(() => !Bom.IsRepeatBomName("B"), 5000));
+            plugin.Close();
+        }
+
+        [Fact]
+        public void CloudDesign_Members_AndTheRightToUpdate()
+        {
+            ProgramFixture.Cloud.AddUser("13800000024", "kim123", "kim");
+            long kim = ProgramFixture.Cloud.GetUser("13800000024").Id;
+            ProgramFixture.SignIn("13800000023", "jon123", "jon");
+            var plugin = OpenGenerated("members");
+            UploadFront(-1);
+            ProgramFixture.WaitViewCmd(ViewCmd.GetUserBomList12004_Result, () => Bom.GetUserBomList12004(1));
+            HttpBomFileList file = Bom.getBomInfoByStatus(Global.CurClient);
+
+            ProgramFixture.WaitViewCmd(ViewCmd.AddMemberInfo12007_Result, () => Bom.AddMemberInfo12007(file.autoid, file.diagramguid, new List<string> { kim.ToString() }));
+            var members = (LocalDingMemberListInfoResult)ProgramFixture.WaitViewCmd(ViewCmd.ChangeGroupMemberInfo, () => Bom.GetBomMemberInfo12005(file.autoid, file.diagramguid, 1))[0];
+            Assert.Equal(2, members.list.Count);
+
+            ProgramFixture.WaitViewCmd(ViewCmd.Message_PermissionChange, () => Bom.ChangeUpdatePermission12008(file.autoid, file.diagramguid, kim));
+            members = (LocalDingMemberListInfoResult)ProgramFixture.WaitViewCmd(ViewCmd.ChangeGroupMemberInfo, () => Bom.GetBomMemberInfo12005(file.autoid, file.diagramguid, 1))[0];
+            Assert.True(members.list.Single(m => m.userid == kim).isuploadowners);
+            ProgramFixture.WaitViewCmd(ViewCmd.Message_PermissionChange, () => Bom.RegainUpdatePermission12009(file.autoid, file.diagramguid, kim));
+
+            ProgramFixture.SignIn("13800000024", "kim123", "kim");
+            Assert.True(Bom.MemberExitProject12013(file.autoid, file.diagramguid));
+            ProgramFixture.SignIn("13800000023", "jon123", "jon");
+            members = (LocalDingMemberListInfoResult)ProgramFixture.WaitViewCmd(ViewCmd.ChangeGroupMemberInfo, () => Bom.GetBomMemberInfo12005(file.autoid, file.diagramguid, 1))[0];
+            Assert.Equal("jon", members.list.Single().nickname);
+            plugin.Close();
+        }
+    }
+}
