@@ -31,6 +31,9 @@ namespace velranor
         /// </summary>
         private static void PointServicesAt(string host)
         {
+            // One host now serves the notice hubs' long-lived connections beside every request,
+            // more than the two connections a host gets by default.
+            System.Net.ServicePointManager.DefaultConnectionLimit = 64;
             string[] oldApi = EDA_Frame.HttpClient.HttpClient.getInstance().usrList;
             for (int i = 0; i < oldApi.Length; i++)
             {

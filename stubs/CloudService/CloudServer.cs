@@ -28,6 +28,7 @@ namespace CloudService
             listener.Prefixes.Add(BaseAddress);
             RegisterAccount();
             RegisterBom();
+            RegisterContacts();
         }
 
         public void Start()
@@ -46,7 +47,7 @@ namespace CloudService
                     {
                         return;
                     }
-                    ThreadPool.QueueUserWorkItem(_ => Serve(context));
+                    new Thread(() => Serve(context)) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();
         }

@@ -116,6 +116,18 @@ namespace CloudService
                         {
                             hubConnections.Remove(conn.Token);
                         }
+                        // The event stream ends, as the client waits for it to.
+                        lock (conn)
+                        {
+                            try
+                            {
+                                conn.Events?.Close();
+                            }
+                            catch (Exception ex) when (ex is IOException || ex is HttpListenerException || ex is ObjectDisposedException)
+                            {
+                            }
+                            conn.Events = null;
+                        }
                     }
                     context.Response.Close();
                     break;
@@ -149,16 +161,20 @@ namespace CloudService
             }
             try
             {
-                while (true)
+                for (int tick = 1; ; tick++)
                 {
-                    Thread.Sleep(10000);
+                    Thread.Sleep(200);
                     lock (conn)
                     {
                         if (conn.Events != stream)
                         {
+                            response.Close();
                             return;
                         }
-                        WriteEvent(stream, "{}");
+                        if (tick % 50 == 0)
+                        {
+                            WriteEvent(stream, "{}");
+                        }
                     }
                 }
             }

@@ -11,13 +11,14 @@ namespace velranor.Tests
     [Collection("Program")]
     public class AccountTests
     {
-        private static ProgramFixture fixture;
         private UserLoginCtr Login => Global.GetCtr<UserLoginCtr>();
 
         [Fact]
         public void Login_WrongPasswordShowsItsCode_RightOneSignsInOnBothClients()
         {
             ProgramFixture.Cloud.AddUser("13800000001", "abc123", "alice");
+            ProgramFixture.SignOut();
+            Assert.True(SpinWait.SpinUntil(() => ProgramFixture.Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000));
 
             object[] failed = ProgramFixture.WaitViewCmd(ViewCmd.Login_Update, () => Login.Login("13800000001", "wrong1", false));
             Assert.Equal(CloudService.CloudServer.CodeWrongPassword, failed[0]);

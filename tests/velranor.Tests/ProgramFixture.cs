@@ -116,11 +116,25 @@ namespace velranor.Tests
                 Cloud.AddUser(phone, password, nickname);
             }
             var login = Global.GetCtr<Controller.UserLoginCtr>();
+            SignOut();
             Assert.True(SpinWait.SpinUntil(() => Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000), "no session");
             login.Login(phone, password, false);
             string name = Cloud.GetUser(phone).Nickname;
             Assert.True(SpinWait.SpinUntil(() => Global.UserData.isLogin && Global.UserData.userInfo.nickname == name
                 && login.CurrentUserInfo != null && login.CurrentUserInfo.user.phoneNumber == phone, 10000), "not signed in");
+        }
+
+        /// <summary>
+        /// The user signed in signs out, leaving the notice hub.
+        /// </summary>
+        public static void SignOut()
+        {
+            if (Global.UserData.isLogin)
+            {
+                string before = Global.UserData.userid.ToString();
+                Global.GetCtr<Controller.UserLoginCtr>().ExitLogin();
+                Assert.True(SpinWait.SpinUntil(() => !Global.UserData.isLogin && !Cloud.HubConnected("NoticeHubService", before), 10000), "not signed out");
+            }
         }
 
         /// <summary>

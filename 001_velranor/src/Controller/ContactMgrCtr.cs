@@ -215,6 +215,13 @@ namespace velranor.Controller
         #endregion
 
         #region 拒绝添加好友20008
+        public bool AddFriendReject20008(long userId, long relaId)
+        {
+            if (!Global.UserData.isLogin)
+                return false;
+            object info = new HttpRelationshipConfrim<long, long>(userId, relaId);
+            return Global.SendHttpClient(HttpContactsCmd.AddFriendReject20008, info, HttpModelCmd.CLOUDSVR_UserPath);
+        }
         /// <summary>
         /// There is no sending method for 20008 in this controller; only the reply is handled.
         /// </summary>

@@ -88,7 +88,7 @@ namespace velranor.Controller
         /// </summary>
         public string localMarketPicturePath()
         {
-            return Folder(@"\Cache\Market\");
+            return Folder("Market");
         }
 
         /// <summary>
@@ -96,14 +96,17 @@ namespace velranor.Controller
         /// </summary>
         public string localPicturePath()
         {
-            return Folder(@"\Cache\Picture\");
+            return Folder("Picture");
         }
 
-        private static string Folder(string relative)
+        /// <summary>
+        /// A folder of the cache, with this system's separators (images are saved under it).
+        /// </summary>
+        private static string Folder(string name)
         {
-            string path = Global.GetAppDirectory() + relative;
+            string path = Path.Combine(Global.GetAppDirectory(), "Cache", name);
             Directory.CreateDirectory(path);
-            return path;
+            return path + Path.DirectorySeparatorChar;
         }
 
         private Dictionary<string, Dictionary<string, string>> Load()

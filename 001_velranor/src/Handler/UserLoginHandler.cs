@@ -29,10 +29,18 @@ namespace velranor.Handler
         void Login(object o, int resultCode, string keyId)
         {
             Global.GetCtr<UserLoginCtr>().Login_Result(resultCode, JsonHelper.FromJSON<UserData>(o.ToString()));
-            if (Global.UserData.isLogin)
+            if (resultCode == 0 && Global.UserData.isLogin)
             {
-                WebSocketClient.getInstance().setExitFlag(0);
-                WebSocketClient.getInstance().InitWebSocketClientInfo(Global.GetAppPid(), Global.GetAppMT(), Global.GetServiceAgreementVer(), Global.GetAppVersion(), Global.UserData.userid.ToString(), Global.UserData.sessionId);
+                string userId = Global.UserData.userid.ToString();
+                string sessionId = Global.UserData.sessionId;
+                // The hub connection of an earlier sign-in goes first; stopping it waits on the hub,
+                // so this is left off the reply's thread.
+                new System.Threading.Thread(() =>
+                {
+                    WebSocketClient.getInstance().closeWebSocket();
+                    WebSocketClient.getInstance().setExitFlag(0);
+                    WebSocketClient.getInstance().InitWebSocketClientInfo(Global.GetAppPid(), Global.GetAppMT(), Global.GetServiceAgreementVer(), Global.GetAppVersion(), userId, sessionId);
+                }) { IsBackground = true }.Start();
             }
         }
 

@@ -12,9 +12,36 @@ namespace velranor.Handler
     /// </summary>
     class WebSocketHandler : BaseHandler
     {
+        /// <summary>
+        /// Notice types (WebSocketLoginNoticeInfo.noticetype) beside 1, the WeChat scan.
+        /// </summary>
+        public const long FriendRequest = 2;
+        public const long FriendAnswered = 3;
+
         public override void InitHandler()
         {
             RegisterHandler(HttpNoticeCmd.WxLoginNotice, WxLoginNotice);
+            RegisterHandler(HttpNoticeCmd.LoginNotice, Notice);
+            RegisterHandler(HttpNoticeCmd.ReceiveMsg, Notice);
+            RegisterHandler(HttpNoticeCmd.GetOutlineMsg, Notice);
+        }
+
+        /// <summary>
+        /// A notice of the notice hub, told now or kept for the user while away.
+        /// </summary>
+        void Notice(object o, int resultCode, string keyId)
+        {
+            WebSocketLoginNoticeInfo notice = JsonHelper.FromJSON<WebSocketLoginNoticeInfo>(o.ToString());
+            switch (notice.noticetype)
+            {
+                case FriendRequest:
+                    Global.GetCtr<ContactMgrCtr>().NewFriendList20004();
+                    break;
+                case FriendAnswered:
+                    Global.GetCtr<ContactMgrCtr>().setChangePageFlag(1);
+                    Global.GetCtr<ContactMgrCtr>().GetContactList20001();
+                    break;
+            }
         }
 
         void WxLoginNotice(object o, int resultCode, string keyId)

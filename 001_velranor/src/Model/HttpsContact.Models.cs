@@ -91,6 +91,7 @@ namespace velranor.Model
     public class HttpContactDataInfo
     {
         public long contactsuserid;
+        public string nickname = string.Empty;
         public string memoname = string.Empty;
         public string faceicon = string.Empty;
     }
@@ -100,16 +101,38 @@ namespace velranor.Model
         public List<HttpContactDataInfo> list = new List<HttpContactDataInfo>();
     }
 
+    /// <summary>
+    /// The user a search found.
+    /// </summary>
     public class HttpSearchContactInfo
     {
+        public long userid;
+        public string nickname = string.Empty;
+        public string faceicon = string.Empty;
+        public bool isfriend;
     }
 
     public class HttpAddFriendResultInfo
     {
+        public bool success;
+    }
+
+    /// <summary>
+    /// A friend request to me: state 0 waiting, 1 accepted, 2 rejected.
+    /// </summary>
+    public class HttpNewFriendInfo
+    {
+        public long relaid;
+        public long userid;
+        public string nickname = string.Empty;
+        public string faceicon = string.Empty;
+        public int state;
+        public bool isread;
     }
 
     public class HttpNewFriendResultInfo
     {
+        public List<HttpNewFriendInfo> list = new List<HttpNewFriendInfo>();
     }
 
     public class HttpUserVipInfo
@@ -119,6 +142,10 @@ namespace velranor.Model
 
     public class HttpVipPackageInfo
     {
+        public long id;
+        public string name = string.Empty;
+        public float price;
+        public int days;
     }
 
     public class HttpVipPackageList
@@ -126,11 +153,18 @@ namespace velranor.Model
         public List<HttpVipPackageInfo> list = new List<HttpVipPackageInfo>();
     }
 
+    /// <summary>
+    /// An order to pay by scanning: its number and the text of its QR code.
+    /// </summary>
     public class HttpQRCodeFromVipPack
     {
+        public string ordernumber = string.Empty;
+        public string qrcode = string.Empty;
+        public float price;
     }
 
     public class HttpPayOrderList
     {
+        public List<HttpQRCodeFromVipPack> list = new List<HttpQRCodeFromVipPack>();
     }
 }

@@ -30,6 +30,7 @@ namespace velranor.View
             AddPage("设计检查", () => new DsnCheckPage().Show(this));
             AddPage("原理图工具", () => new DsnToolsPage().Show(this));
             AddPage("BOM", () => new BomPage().Show(this));
+            AddPage("联系人", () => OpenPage(new ContactsPage()));
             Application.AddMessageFilter(new MsgFilter());
         }
 
