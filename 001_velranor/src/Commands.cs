@@ -49,6 +49,7 @@ namespace velranor
         GetBomList12014_Result,
         GetBomPartInfo12020_Result,
         GetBuyedResource14003_Result,
+        GetCompanyList14104_Result,
         GetCompanyFriendList14105_Result,
         GetComponentTypesList_Result,
         GetComponents_Result,
@@ -302,6 +303,7 @@ namespace velranor
     /// </summary>
     public enum HttpCompanyCmd
     {
+        GetCompanyList14104,
         GetCompanyFriendList14105,
         GetApplyJoinRequest14106,
         ModifyCompanyFriendRemarkName14107,

@@ -29,6 +29,7 @@ namespace CloudService
             RegisterAccount();
             RegisterBom();
             RegisterContacts();
+            RegisterCompany();
         }
 
         public void Start()
@@ -199,6 +200,9 @@ namespace CloudService
                 case "wxscan":
                     WeChatScan(query["code"], query["phone"]);
                     WriteJson(context.Response, new { ok = true });
+                    break;
+                case "company":
+                    WriteJson(context.Response, new { companyid = AddCompany(query["name"], query["admin"]) });
                     break;
                 case "publish":
                     PublishUpdate(query["version"], query["name"], ReadBody(context.Request));

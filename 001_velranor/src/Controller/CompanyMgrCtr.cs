@@ -37,8 +37,7 @@ namespace velranor.Controller
         }
 
         /// <summary>
-        /// Only the login check is made here; with a user logged in, the method always returns
-        /// true.
+        /// My companies; the reply makes the default one current.
         /// </summary>
         public bool GetCompanyList14104()
         {
@@ -51,7 +50,23 @@ namespace velranor.Controller
             {
               
             };
-            return true;
+            return Global.SendHttpClient(HttpCompanyCmd.GetCompanyList14104, ss, 6);
+        }
+
+        public void GetCompanyList14104_Result(HttpCompanyDataListInfo dic, int resultCode, string keyId)
+        {
+            if (resultCode != 0)
+            {
+                MessageBoxDialog dialog = new MessageBoxDialog(MessageBoxType.Error_Mesage);
+                dialog.ShowMessage(Global.MsgLang["Error"] + " 14104", Global.MsgLang[resultCode.ToString()]);
+                dialog.ShowDialog();
+                return;
+            }
+            if (dic == null)
+                return;
+            companyData = dic;
+            currentCompany = dic.list.Find(c => c.isdefault) ?? dic.list.Find(c => c != null);
+            Global.SendViewCmd(ViewCmd.GetCompanyList14104_Result, new object[] { dic });
         }
 
         public bool GetCompanyFriendList14105(long id)

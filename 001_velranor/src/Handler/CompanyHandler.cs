@@ -17,6 +17,7 @@ namespace velranor.Handler
             RegisterHandler(HttpCompanyCmd.DeleteCompanyFriend14108, DeleteCompanyFriend14108);
             RegisterHandler(HttpCompanyCmd.AdminAgreeJoinRequest14109, AdminAgreeJoinRequest14109);
             RegisterHandler(HttpCompanyCmd.AdminRejectJoinRequest14110, AdminRejectJoinRequest14110);
+            RegisterHandler(HttpCompanyCmd.GetCompanyList14104, GetCompanyList14104);
             RegisterHandler(HttpCompanyCmd.SearchCompany14111, SearchCompany14111);
             RegisterHandler(HttpCompanyCmd.GetPreOrderGoodsInfo14112, GetPreOrderGoodsInfo14112);
             RegisterHandler(HttpCompanyCmd.PackagePurchasePreOrder14113, PackagePurchasePreOrder14113);
@@ -67,6 +68,12 @@ namespace velranor.Handler
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
             Global.GetCtr<CompanyMgrCtr>().AdminAgreeJoinRequest14109_Result(cData, arg2, keyId);
+        }
+
+        private void GetCompanyList14104(object o, int arg2, string keyId)
+        {
+            var cData = JsonHelper.FromJSON<Model.HttpCompanyDataListInfo>(o.ToString());
+            Global.GetCtr<CompanyMgrCtr>().GetCompanyList14104_Result(cData, arg2, keyId);
         }
 
         private void AdminRejectJoinRequest14110(object o, int arg2, string keyId)

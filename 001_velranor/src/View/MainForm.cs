@@ -31,6 +31,7 @@ namespace velranor.View
             AddPage("原理图工具", () => new DsnToolsPage().Show(this));
             AddPage("BOM", () => new BomPage().Show(this));
             AddPage("联系人", () => OpenPage(new ContactsPage()));
+            AddPage("企业", () => OpenPage(new CompanyPage()));
             Application.AddMessageFilter(new MsgFilter());
         }
 
