@@ -30,6 +30,7 @@ namespace CloudService
             RegisterBom();
             RegisterContacts();
             RegisterCompany();
+            RegisterLibrary();
         }
 
         public void Start()
@@ -200,6 +201,9 @@ namespace CloudService
                 case "wxscan":
                     WeChatScan(query["code"], query["phone"]);
                     WriteJson(context.Response, new { ok = true });
+                    break;
+                case "category":
+                    WriteJson(context.Response, new { cateid = AddCategory(long.Parse(query["company"]), query["name"], long.Parse(query["parent"] ?? "0")) });
                     break;
                 case "company":
                     WriteJson(context.Response, new { companyid = AddCompany(query["name"], query["admin"]) });

@@ -64,6 +64,11 @@ namespace velranor.Controller
             // request know which company is being paged.
             currentCompanyId = companyId;
             getIndex = index;
+            // The company gets its entry in the library cache when its categories are first read.
+            if (getIndex == 1 && companyPartList.Find(r => r.companyInfo.companyid == companyId) == null)
+            {
+                companyPartList.Add(new HttpCompanyClassPartList { companyInfo = Global.GetCtr<CompanyMgrCtr>().companyData.list.Find(c => c.companyid == companyId) ?? new HttpCompanyDataInfo { companyid = companyId } });
+            }
             // The flat list is reset only on the first page, and only for the currently selected
             // company. Other companies' pages do not clear it.
             if (getIndex == 1 && currentCompanyId == Global.GetCtr<CompanyMgrCtr>().currentCompany.companyid)
@@ -441,8 +446,7 @@ namespace velranor.Controller
             if (resultCode != 0)
             {
                 MessageBoxDialog dialog = new MessageBoxDialog(MessageBoxType.Error_Mesage);
-                // The dialog shows 30001 as its code, while the command is 31001.
-                dialog.ShowMessage(Global.MsgLang["Error"] + " 30001",
+                dialog.ShowMessage(Global.MsgLang["Error"] + " 31001",
                     Global.MsgLang[resultCode.ToString()]);
                 dialog.ShowDialog();
                 return;
@@ -713,8 +717,7 @@ namespace velranor.Controller
             if (resultCode != 0)
             {
                 MessageBoxDialog dialog = new MessageBoxDialog(MessageBoxType.Error_Mesage);
-                // The dialog title says CreateTeam, although this handler serves DestroyTeam.
-                dialog.ShowMessage(Global.MsgLang["Error"] + " CreateTeam",
+                dialog.ShowMessage(Global.MsgLang["Error"] + " DestroyTeam",
                     Global.MsgLang[resultCode.ToString()]);
                 dialog.ShowDialog();
                 return;
@@ -722,7 +725,7 @@ namespace velranor.Controller
             if (dic.code != 0 && dic.code != 200)
             {
                 MessageBoxDialog dialog = new MessageBoxDialog(MessageBoxType.Error_Mesage);
-                dialog.ShowMessage(Global.MsgLang["Error"] + " CreateTeam",
+                dialog.ShowMessage(Global.MsgLang["Error"] + " DestroyTeam",
                     dic.message);
                 dialog.ShowDialog();
                 return;
@@ -1348,19 +1351,6 @@ namespace velranor.Controller
                     dialog.ShowDialog();
                     return ;
                 }
-            }
-            catch (AbandonedMutexException ex)
-            {
-                Console.WriteLine("锁被放弃:" + ex.Message);
-            }
-            finally
-            {
-                // Every download request holds _semaphore until its result arrives, so this
-                // release is the only place the slot is freed. It runs even when an error dialog
-                // has already returned, so a failed download does not leave the next one blocked.
-                _semaphore.Release();
-                // This runs in the finally block, so it also runs after a failed resultCode or a
-                // nonzero dic.code. The result is still parsed and forwarded to the view then.
                 var res = JsonHelper.FromJSON<HttpsDownloadPartFile_Return>(dic.data.ToString());
                 // downloadFlag decides which view receives the file. 1 is set by
                 // DownloadComLibFootprint and goes to the main form, and 2 is set by
@@ -1374,6 +1364,17 @@ namespace velranor.Controller
                 {
                     Global.SendViewCmd(ViewCmd.DownloadComLibPart_Result, new object[] { res });
                 }
+            }
+            catch (AbandonedMutexException ex)
+            {
+                Console.WriteLine("锁被放弃:" + ex.Message);
+            }
+            finally
+            {
+                // Every download request holds _semaphore until its result arrives, so this
+                // release is the only place the slot is freed. It runs even when an error dialog
+                // has already returned, so a failed download does not leave the next one blocked.
+                _semaphore.Release();
             }
         }
         /// <summary>

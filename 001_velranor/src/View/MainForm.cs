@@ -32,6 +32,7 @@ namespace velranor.View
             AddPage("BOM", () => new BomPage().Show(this));
             AddPage("联系人", () => OpenPage(new ContactsPage()));
             AddPage("企业", () => OpenPage(new CompanyPage()));
+            AddPage("器件库", () => OpenPage(new LibraryPage()));
             Application.AddMessageFilter(new MsgFilter());
         }
 
