@@ -31,6 +31,7 @@ namespace CloudService
             RegisterContacts();
             RegisterCompany();
             RegisterLibrary();
+            RegisterMarket();
         }
 
         public void Start()

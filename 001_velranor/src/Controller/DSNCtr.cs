@@ -53,8 +53,8 @@ namespace velranor.Controller
         }
 
         /// <summary>
-        /// Set to null only by SendMarketResPathResult; nothing shown here assigns curClient or
-        /// curResId, so that method answers whoever was stored last.
+        /// The plug-in that last asked for a market resource, and the resource: a fetch by id
+        /// (SendMarketResPathResult) answers it.
         /// </summary>
         Client curClient = null;
         string curResId = string.Empty;
@@ -65,6 +65,8 @@ namespace velranor.Controller
             // match it to its request.
             var ret = new GetMarketResPath();
             ret.ResId = m.ResId;
+            curClient = cli;
+            curResId = m.ResId;
             if (!Global.UserData.isLogin)
             {
                 // Raise the window before showing the login page so the user sees it.
@@ -155,8 +157,9 @@ namespace velranor.Controller
                 else
                     ret.DatPath = Global.GetCtr<MarketCtl>().getFileFromUrl(sf.fileurl, sf.filekey, true);
             }
-            // This reply carries status 3 and "No data" even when a path was resolved.
-            Global.SendResultToClient(curClient, EDAClientCmd.GetMarketResPath_EndResult, ret, 3, "No data");
+            // Status 3 "No data" when no file was had.
+            bool found = ret.DatPath.Length > 0;
+            Global.SendResultToClient(curClient, EDAClientCmd.GetMarketResPath_EndResult, ret, found ? 0 : 3, found ? string.Empty : "No data");
             curClient = null;
         }
 

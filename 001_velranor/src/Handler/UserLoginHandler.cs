@@ -59,6 +59,10 @@ namespace velranor.Handler
             Global.GetCtr<UserLoginCtr>().ExitLogin_Result(resultCode);
             if (resultCode == 0)
             {
+                // The market resources the user bought or uploaded, which decide what the EDA
+                // plug-in may fetch, go with the user.
+                Global.GetCtr<MarketCtl>().buyedFileList.Clear();
+                Global.GetCtr<MarketCtl>().uploadFileList.Clear();
                 // Stopping the hub connection waits on the hub, so it is left off this reply's thread.
                 new System.Threading.Thread(WebSocketClient.getInstance().closeWebSocket) { IsBackground = true }.Start();
             }

@@ -33,6 +33,7 @@ namespace velranor.View
             AddPage("联系人", () => OpenPage(new ContactsPage()));
             AddPage("企业", () => OpenPage(new CompanyPage()));
             AddPage("器件库", () => OpenPage(new LibraryPage()));
+            AddPage("市场", () => OpenPage(new MarketPage()));
             Application.AddMessageFilter(new MsgFilter());
         }
 
