@@ -32,6 +32,7 @@ namespace CloudService
             RegisterCompany();
             RegisterLibrary();
             RegisterMarket();
+            RegisterOutsourcing();
         }
 
         public void Start()

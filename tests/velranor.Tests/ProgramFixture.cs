@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -16,8 +17,58 @@ namespace velranor.Tests
         /// </summary>
         public static CloudService.CloudServer Cloud;
 
+        /// <summary>
+        /// What the program wrote to its log, line by line (the messages it shows the user too).
+        /// </summary>
+        private static readonly List<string> log = new List<string>();
+
+        private class LogWriter : System.IO.TextWriter
+        {
+            private readonly System.IO.TextWriter inner;
+
+            public LogWriter(System.IO.TextWriter inner)
+            {
+                this.inner = inner;
+            }
+
+            public override System.Text.Encoding Encoding => inner.Encoding;
+
+            public override void WriteLine(string value)
+            {
+                lock (log)
+                {
+                    log.Add(value);
+                }
+                inner.WriteLine(value);
+            }
+        }
+
+        /// <summary>
+        /// The message the program shows the user after send, such as an error dialog's text.
+        /// </summary>
+        public static string WaitMessage(Action send, int timeoutMs = 10000)
+        {
+            int start;
+            lock (log)
+            {
+                start = log.Count;
+            }
+            send();
+            string found = null;
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                lock (log)
+                {
+                    found = log.Skip(start).FirstOrDefault(l => l != null && l.Contains(" Message: "));
+                }
+                return found != null;
+            }, timeoutMs), "no message");
+            return found.Substring(found.IndexOf(" Message: ") + 10);
+        }
+
         public ProgramFixture()
         {
+            Console.SetOut(new LogWriter(Console.Out));
             var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             listener.Start();
             int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;

@@ -750,7 +750,7 @@ namespace velranor.Controller
                 return false;
             }
             object obj2 = new { idcardface = idcardface, idcardemblem = idcardemblem };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetYiSkillInformation32028, obj2, 6, "");
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.SignPlatform32029, obj2, 6, "");
         }
 
         public void SignPlatform32029_Result(HttpSignPlatform dic, int resultCode, string keyId)

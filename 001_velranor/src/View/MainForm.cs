@@ -34,6 +34,7 @@ namespace velranor.View
             AddPage("企业", () => OpenPage(new CompanyPage()));
             AddPage("器件库", () => OpenPage(new LibraryPage()));
             AddPage("市场", () => OpenPage(new MarketPage()));
+            AddPage("外包", () => OpenPage(new OutSourcingPage()));
             Application.AddMessageFilter(new MsgFilter());
         }
 
