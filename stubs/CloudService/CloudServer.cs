@@ -33,6 +33,7 @@ namespace CloudService
             RegisterLibrary();
             RegisterMarket();
             RegisterOutsourcing();
+            RegisterReview();
         }
 
         public void Start()

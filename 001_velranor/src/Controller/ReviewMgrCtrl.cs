@@ -181,12 +181,10 @@ namespace velranor.Controller
             }
             else if (dic.code == 0 || dic.code == 200)
             {
-                // The reply is parsed as NewHttpsGetMyTeams_Data and forwarded under
-                // ViewCmd.ComLibPage_GetMyTeam, so whichever view handles that command receives
-                // it.
-                NewHttpsGetMyTeams_Data info = JsonHelper.FromJSON<NewHttpsGetMyTeams_Data>(dic.data.ToString());
+                // The reply is the time-limited link to the shared design's JSON.
+                HttpsDownloadPartFile_Return info = JsonHelper.FromJSON<HttpsDownloadPartFile_Return>(dic.data.ToString());
 
-                Global.SendViewCmd(ViewCmd.ComLibPage_GetMyTeam, info);
+                Global.SendViewCmd(ViewCmd.DownloadJson_Result, info);
             }
             else
             {
@@ -240,11 +238,9 @@ namespace velranor.Controller
             }
             else if (dic.code == 0 || dic.code == 200)
             {
-                // The reply is parsed and forwarded the same way as in DownloadJson_Result, under
-                // ViewCmd.ComLibPage_GetMyTeam.
-                NewHttpsGetMyTeams_Data info = JsonHelper.FromJSON<NewHttpsGetMyTeams_Data>(dic.data.ToString());
+                NewHttpsCreateIssuePins_Return info = JsonHelper.FromJSON<NewHttpsCreateIssuePins_Return>(dic.data.ToString());
 
-                Global.SendViewCmd(ViewCmd.ComLibPage_GetMyTeam, info);
+                Global.SendViewCmd(ViewCmd.GetIssuePins_Result, info);
             }
             else
             {
@@ -298,9 +294,8 @@ namespace velranor.Controller
             }
             else if (dic.code == 0 || dic.code == 200)
             {
-                // The parsed pin is not forwarded, so the view gets no notice of a successful
-                // update.
                 NewHttpsCreateIssuePins_Return info = JsonHelper.FromJSON<NewHttpsCreateIssuePins_Return>(dic.data.ToString());
+                Global.SendViewCmd(ViewCmd.UpdateIssuePins_Result, info);
             }
             else
             {

@@ -46,6 +46,16 @@ namespace velranor.View
         }
 
         /// <summary>
+        /// Shows each item of list by its member (the models keep their values in fields, which
+        /// DisplayMember does not read).
+        /// </summary>
+        protected static void ShowMember(ListControl list, string member)
+        {
+            list.FormattingEnabled = true;
+            list.Format += (s, e) => e.Value = e.ListItem.GetType().GetField(member)?.GetValue(e.ListItem) ?? e.ListItem.GetType().GetProperty(member)?.GetValue(e.ListItem) ?? e.Value;
+        }
+
+        /// <summary>
         /// Listens for cmd while this window is open.
         /// </summary>
         protected void Listen(ViewCmd cmd, Action<object[]> listen)

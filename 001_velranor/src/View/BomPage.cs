@@ -33,9 +33,9 @@ namespace velranor.View
 
         public override void OpenView()
         {
-            list_files.DisplayMember = "name";
-            list_boms.DisplayMember = "name";
-            list_pages.DisplayMember = "BomName";
+            ShowMember(list_files, "name");
+            ShowMember(list_boms, "name");
+            ShowMember(list_pages, "BomName");
             label_file.Text = Global.CurClient == null ? "没有打开的设计" : Global.CurClient.FileName;
             ShowParts(Parts);
         }

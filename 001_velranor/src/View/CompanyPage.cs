@@ -25,9 +25,9 @@ namespace velranor.View
 
         public override void OpenView()
         {
-            list_companies.DisplayMember = "name";
-            list_found.DisplayMember = "name";
-            list_requests.DisplayMember = "nickname";
+            ShowMember(list_companies, "name");
+            ShowMember(list_found, "name");
+            ShowMember(list_requests, "nickname");
             Ctrl.GetCompanyList14104();
         }
 

@@ -28,8 +28,8 @@ namespace velranor.View
 
         public override void OpenView()
         {
-            list_requests.DisplayMember = "nickname";
-            list_packages.DisplayMember = "name";
+            ShowMember(list_requests, "nickname");
+            ShowMember(list_packages, "name");
             Refresh20001();
             Ctrl.NewFriendList20004();
         }

@@ -38,11 +38,11 @@ namespace velranor.View
 
         public override void OpenView()
         {
-            list_classes.DisplayMember = "name";
-            list_parts.DisplayMember = "partname";
-            list_modules.DisplayMember = "lmname";
-            list_teams.DisplayMember = "teamname";
-            list_teamparts.DisplayMember = "title";
+            ShowMember(list_classes, "name");
+            ShowMember(list_parts, "partname");
+            ShowMember(list_modules, "lmname");
+            ShowMember(list_teams, "teamname");
+            ShowMember(list_teamparts, "title");
             Global.GetCtr<CompanyMgrCtr>().GetCompanyList14104();
             Ctrl.GetMyTeams();
         }

@@ -35,6 +35,7 @@ namespace velranor.View
             AddPage("器件库", () => OpenPage(new LibraryPage()));
             AddPage("市场", () => OpenPage(new MarketPage()));
             AddPage("外包", () => OpenPage(new OutSourcingPage()));
+            AddPage("设计审查", () => OpenPage(new ReviewPage()));
             Application.AddMessageFilter(new MsgFilter());
         }
 

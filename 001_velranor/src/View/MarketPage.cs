@@ -27,7 +27,7 @@ namespace velranor.View
 
         public override void OpenView()
         {
-            list_resources.DisplayMember = "resname";
+            ShowMember(list_resources, "resname");
         }
 
         private void Say(string text)

@@ -83,8 +83,8 @@ namespace velranor.View
 
         public override void OpenView()
         {
-            list_orders.DisplayMember = "ordername";
-            list_applies.DisplayMember = "nickname";
+            ShowMember(list_orders, "ordername");
+            ShowMember(list_applies, "nickname");
         }
 
         public override void RegisterListen()
