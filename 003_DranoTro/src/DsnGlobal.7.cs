@@ -482,12 +482,50 @@ namespace DranoTro
                 return sb.ToString();
             }
         }
+        /// <summary>
+        /// The schematic's path text (AddGraphPath: "M…L…" lines and outlines, "T", "P" or "K" and
+        /// a text anchored at its middle, start or end, "A0,0,w,h" an ellipse, "M0,0Mw,h,rx,ry" a
+        /// box, "B1" a junction, "I…" a picture) in the Type~ form that draws the same.
+        /// </summary>
+        private static string SchPathData(string data)
+        {
+            string text = "~" + Paint.TextSize + "~false~" + data.Substring(1);
+            if (data.StartsWith("M0,0M"))
+            {
+                string[] box = data.Substring(5).Split(',');
+                return "Rec~" + Math.Abs(float.Parse(box[0])) + "~" + Math.Abs(float.Parse(box[1])) + "~" + box[2] + "~" + box[3];
+            }
+            switch (data[0])
+            {
+                case 'M':
+                    return "Path~" + data;
+                case 'A':
+                    string[] oval = data.Split(',');
+                    return "Oval~" + Math.Abs(float.Parse(oval[2])) + "~" + Math.Abs(float.Parse(oval[3]));
+                case 'B':
+                    return float.TryParse(data.Substring(1), out _) ? "Circle~" + data.Substring(1) : "Text~L" + text;
+                case 'T':
+                    return "Text~C" + text;
+                case 'P':
+                    return "Text~L" + text;
+                case 'K':
+                    return "Text~E" + text;
+                default:
+                    return "Pic";
+            }
+        }
+
         //获取路径图形
         public static SKPath GetGraphFromData(string Data, float Rot, SKPoint XY)
         {
             SKPath result = new SKPath();
             result.FillType = SKPathFillType.EvenOdd;
             string[] data = Data.Split('~');
+            if (!Enum.IsDefined(typeof(PathType), data[0]))
+            {
+                Data = SchPathData(Data);
+                data = Data.Split('~');
+            }
             // An unknown type name makes Enum.Parse throw.
             switch (Enum.Parse(typeof(PathType), data[0]))
             {
