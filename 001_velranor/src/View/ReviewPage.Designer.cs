@@ -19,6 +19,7 @@ namespace velranor.View
         private System.Windows.Forms.ListBox list_shares;
         private System.Windows.Forms.ListBox list_pins;
         private System.Windows.Forms.ListBox list_design;
+        private System.Windows.Forms.PictureBox picture_design;
         private System.Windows.Forms.Label label_msg;
 
         private void InitializeComponent()
@@ -40,6 +41,7 @@ namespace velranor.View
             this.list_shares = new System.Windows.Forms.ListBox();
             this.list_pins = new System.Windows.Forms.ListBox();
             this.list_design = new System.Windows.Forms.ListBox();
+            this.picture_design = new System.Windows.Forms.PictureBox();
             this.label_msg = new System.Windows.Forms.Label();
             this.SuspendLayout();
             this.btn_share.Location = new System.Drawing.Point(10, 40);
@@ -93,13 +95,15 @@ namespace velranor.View
             this.list_shares.Location = new System.Drawing.Point(10, 70);
             this.list_shares.Size = new System.Drawing.Size(200, 125);
             this.list_design.Location = new System.Drawing.Point(220, 70);
-            this.list_design.Size = new System.Drawing.Size(300, 125);
+            this.list_design.Size = new System.Drawing.Size(140, 125);
+            this.picture_design.Location = new System.Drawing.Point(365, 70);
+            this.picture_design.Size = new System.Drawing.Size(155, 125);
             this.list_pins.Location = new System.Drawing.Point(10, 235);
             this.list_pins.Size = new System.Drawing.Size(510, 100);
             this.label_msg.Location = new System.Drawing.Point(10, 340);
             this.label_msg.Size = new System.Drawing.Size(510, 36);
             this.ClientSize = new System.Drawing.Size(530, 380);
-            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.btn_share, this.btn_mine, this.btn_delshare, this.btn_token, this.btn_open, this.btn_pins, this.btn_pin, this.btn_readpin, this.btn_close, this.btn_delpin, this.text_name, this.text_desc, this.text_code, this.text_pin, this.list_shares, this.list_pins, this.list_design, this.label_msg });
+            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.btn_share, this.btn_mine, this.btn_delshare, this.btn_token, this.btn_open, this.btn_pins, this.btn_pin, this.btn_readpin, this.btn_close, this.btn_delpin, this.text_name, this.text_desc, this.text_code, this.text_pin, this.list_shares, this.list_pins, this.list_design, this.picture_design, this.label_msg });
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "设计审查";
             this.ResumeLayout(false);

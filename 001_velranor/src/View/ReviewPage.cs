@@ -1,8 +1,11 @@
+using DranoTro;
 using DranoTro.Model;
 using EDA_Frame.Oss;
 using Newtonsoft.Json;
+using SkiaSharp;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -123,10 +126,19 @@ namespace velranor.View
         }
 
         /// <summary>
-        /// The shared design's parts, page by page; a pin is put at the part chosen.
+        /// The shared design's parts, page by page (a pin is put at the part chosen), and its first
+        /// page drawn.
         /// </summary>
         private void ShowDesign(SchProject project)
         {
+            SchPageData first = DsnGlobal.GetPagesViewData(project).Pages.FirstOrDefault();
+            if (first != null)
+            {
+                using (SKBitmap bitmap = first.GetBitmap(picture_design.Width, picture_design.Height, SKColors.White))
+                {
+                    picture_design.Image = new Bitmap(new MemoryStream(bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray()));
+                }
+            }
             designParts = project.Pages.SelectMany(page => page.Parts.OfType<SchPartData>().Select(part => new KeyValuePair<string, SchPartData>(page.PageName, part))).ToList();
             list_design.Items.Clear();
             list_design.Items.AddRange(designParts.Select(p => p.Key + "  " + p.Value.Propertys.Reference + "  " + p.Value.Propertys.Value + "  " + p.Value.Propertys.PCB_Footprint).ToArray());
