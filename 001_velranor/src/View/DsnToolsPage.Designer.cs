@@ -12,6 +12,7 @@ namespace velranor.View
         private System.Windows.Forms.Button btn_adjust;
         private System.Windows.Forms.Button btn_rename;
         private System.Windows.Forms.Button btn_module;
+        private System.Windows.Forms.Button btn_symbol;
         private System.Windows.Forms.TextBox text_prefix;
         private System.Windows.Forms.TextBox text_value;
         private System.Windows.Forms.TextBox text_package;
@@ -30,6 +31,7 @@ namespace velranor.View
             this.btn_adjust = new System.Windows.Forms.Button();
             this.btn_rename = new System.Windows.Forms.Button();
             this.btn_module = new System.Windows.Forms.Button();
+            this.btn_symbol = new System.Windows.Forms.Button();
             this.text_prefix = new System.Windows.Forms.TextBox();
             this.text_value = new System.Windows.Forms.TextBox();
             this.text_package = new System.Windows.Forms.TextBox();
@@ -71,6 +73,10 @@ namespace velranor.View
             this.btn_module.Size = new System.Drawing.Size(90, 25);
             this.btn_module.Text = "放置模块";
             this.btn_module.Click += new System.EventHandler(this.btn_module_Click);
+            this.btn_symbol.Location = new System.Drawing.Point(315, 95);
+            this.btn_symbol.Size = new System.Drawing.Size(90, 25);
+            this.btn_symbol.Text = "符号编辑";
+            this.btn_symbol.Click += new System.EventHandler(this.btn_symbol_Click);
             this.text_prefix.Location = new System.Drawing.Point(10, 135);
             this.text_prefix.Size = new System.Drawing.Size(60, 21);
             this.text_value.Location = new System.Drawing.Point(75, 135);
@@ -84,7 +90,7 @@ namespace velranor.View
             this.list_log.Location = new System.Drawing.Point(10, 165);
             this.list_log.Size = new System.Drawing.Size(500, 150);
             this.ClientSize = new System.Drawing.Size(520, 325);
-            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.label_file, this.list_pages, this.label_type, this.num_type, this.btn_stick, this.btn_port, this.btn_offpage, this.btn_adjust, this.btn_rename, this.btn_module, this.text_prefix, this.text_value, this.text_package, this.btn_part, this.list_log });
+            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.label_file, this.list_pages, this.label_type, this.num_type, this.btn_stick, this.btn_port, this.btn_offpage, this.btn_adjust, this.btn_rename, this.btn_module, this.btn_symbol, this.text_prefix, this.text_value, this.text_package, this.btn_part, this.list_log });
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "原理图工具";
             ((System.ComponentModel.ISupportInitialize)(this.num_type)).EndInit();

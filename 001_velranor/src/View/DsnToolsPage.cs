@@ -125,5 +125,26 @@ namespace velranor.View
                 Ctrl.PlaceDsnLibPartModule(front.FileName, new PlaceLibPartData { prefix = text_prefix.Text.Trim(), value = text_value.Text.Trim(), packageName = text_package.Text.Trim() });
             }
         }
+
+        /// <summary>
+        /// A symbol with its footprint, read by DranoTro, in the symbol editor.
+        /// </summary>
+        private void btn_symbol_Click(object sender, EventArgs e)
+        {
+            using (var dialog = new OpenFileDialog())
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                SchProject symbol = Newtonsoft.Json.JsonConvert.DeserializeObject<SchProject>(System.IO.File.ReadAllText(dialog.FileName), new JsonPartDataConverter());
+                if (symbol.PcbData == null)
+                {
+                    Log("没有封装: " + dialog.FileName);
+                    return;
+                }
+                new SymEditer(symbol).Show(this);
+            }
+        }
     }
 }
