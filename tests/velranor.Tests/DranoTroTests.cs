@@ -44,5 +44,52 @@ namespace velranor.Tests
                 Assert.True(picture.Pixels.Count(p => p != SKColors.White) > 100);
             }
         }
+
+        /// <summary>
+        /// An Altium schematic: stream FileHeader, each record a little-endian length (with its
+        /// NUL) and |KEY=VALUE| text; the header's RECORD counts the records after it.
+        /// </summary>
+        private static string SchDoc(params string[] records)
+        {
+            var data = new MemoryStream();
+            foreach (string record in new[] { "|HEADER=Schematic|RECORD=" + records.Length }.Concat(records))
+            {
+                byte[] text = System.Text.Encoding.UTF8.GetBytes(record + "\0");
+                data.Write(System.BitConverter.GetBytes(text.Length), 0, 4);
+                data.Write(text, 0, text.Length);
+            }
+            string path = Path.Combine(Path.GetTempPath(), "velranor-tests", "filter.SchDoc");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.Delete(path);
+            using (var root = OpenMcdf.RootStorage.Create(path))
+            using (var stream = root.CreateStream("FileHeader"))
+            {
+                stream.Write(data.ToArray(), 0, (int)data.Length);
+            }
+            return path;
+        }
+
+        [Fact]
+        public void AltiumSchematic_ReadsPartsPinsWiresAndJunctions()
+        {
+            string path = SchDoc(
+                "|RECORD=31|WIDTH=1000|HEIGHT=800|",
+                "|RECORD=1|SOURCELIBRARYNAME=Misc.SchLib|LOCATION.X=100|LOCATION.Y=200|CURRENTPARTID=1|DESIGNITEMID=RES|",
+                "|RECORD=2|OWNERPARTID=1|NAME=1|DESIGNATOR=1|ELECTRICAL=4|PINCONGLOMERATE=0|PINLENGTH=20|LOCATION.X=80|LOCATION.Y=200|",
+                "|RECORD=14|OWNERPARTID=1|LOCATION.X=100|LOCATION.Y=195|CORNER.X=140|CORNER.Y=205|COLOR=128|ISSOLID=F|AREACOLOR=0|",
+                "|RECORD=44|",
+                "|RECORD=27|LOCATIONCOUNT=2|LOCATION.X1=40|LOCATION.Y1=200|LOCATION.X2=80|LOCATION.Y2=200|LINEWIDTH=1|COLOR=128|",
+                "|RECORD=29|LOCATION.X=60|LOCATION.Y=200|COLOR=128|");
+
+            SchProject project = AltiumDesignerEDA.StreamMyProp(path, new SchProject());
+
+            Assert.Equal("filter", project.Pages.Single().PageName);
+            Assert.Equal(new[] { "POINTPART", "WIRE", "JUNCTION" }, project.Pages[0].Parts.Select(p => p.PartType));
+            Assert.Equal(new[] { "PART_PIN", "BOX" }, project.Libs.Single().Datas.Select(p => p.PartType));
+
+            string prj = Path.ChangeExtension(path, ".PrjPcb");
+            File.WriteAllText(prj, "[Design]\nVersion=1.0\n[Document1]\nDocumentPath=filter.SchDoc\n");
+            Assert.Equal("filter.SchDoc", AltiumDesignerEDA.ParamPrjPcbFile(prj)["Document1"]["DocumentPath"]);
+        }
     }
 }
