@@ -196,11 +196,16 @@ namespace DranoTro
             return schProject;
         }
 
+        /// <summary>
+        /// The Altium reader names its shapes in capitals (POINTPART, WIRE, PART_PIN, …); they are
+        /// drawn as the shapes of the same class.
+        /// </summary>
         static void AddGraphPath(PartData partData, List<SchPartLibData> libDatas)
         {
             switch (partData.PartType)
             {
                 case "Text":
+                case "TEXT":
                     var a = (SchTextGraph)(partData);
                     // Each case sets a default colour first and uses the part's own colour only
                     // when SkiaSharp can parse it, so a missing or bad colour string never reaches
@@ -215,6 +220,7 @@ namespace DranoTro
                     a.Graph.Data = "T" + a.Text;
                     break;
                 case "Pin":
+                case "PART_PIN":
                     var f = (SchLibPinGraph)(partData);
                     f.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(f.Color, out var c3))
@@ -224,6 +230,7 @@ namespace DranoTro
                     f.Graph.Data = "M" + string.Join(",", f.StartPoint) + "L" + string.Join(",", f.EndPoint);
                     break;
                 case "Line":
+                case "LINE":
                     var item = (SchLineGraph)(partData);
                     item.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item.Color, out var c4))
@@ -234,6 +241,7 @@ namespace DranoTro
                     item.Graph.Data = "M" + string.Join(",", item.StartPoint) + "L" + string.Join(",", item.EndPoint);
                     break;
                 case "Box":
+                case "BOX":
                     var item2 = (SchBoxGraph)(partData);
                     item2.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item2.Color, out var f1))
@@ -292,6 +300,7 @@ namespace DranoTro
                     item5.Graph.Data = "I" + item5.StartPoint[0] + "," + item5.StartPoint[1] + "," + item5.EndPoint[0] + "," + item5.EndPoint[1] + "," + item5.Pic;
                     break;
                 case "Wire":
+                case "WIRE":
                     var item6 = (SchLineGraph)(partData);
                     item6.Graph.Color = "#DC202F";
                     if (SKColor.TryParse(item6.Color, out var f6))
@@ -312,6 +321,7 @@ namespace DranoTro
                     item7.Graph.Data = "P" + item7.Text;
                     break;
                 case "Junction":
+                case "JUNCTION":
                     var item8 = (SchJunctionGraph)(partData);
                     item8.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item8.Color, out var f8))
@@ -323,6 +333,7 @@ namespace DranoTro
                     item8.Graph.Data = "B1";
                     break;
                 case "Part":
+                case "POINTPART":
                     var item11 = (SchPartData)(partData);
                     var lib2 = libDatas.Find(e => e.PackageName == item11.Propertys.PackageName);
                     if (lib2 != null)

@@ -86,6 +86,8 @@ namespace velranor.Tests
             Assert.Equal("filter", project.Pages.Single().PageName);
             Assert.Equal(new[] { "POINTPART", "WIRE", "JUNCTION" }, project.Pages[0].Parts.Select(p => p.PartType));
             Assert.Equal(new[] { "PART_PIN", "BOX" }, project.Libs.Single().Datas.Select(p => p.PartType));
+            DsnGlobal.GetPagesViewData(project);
+            Assert.Equal(new[] { 40f, 40f }, new[] { project.Pages[0].Parts[1].Graph.Path.Bounds.Width, ((SchPartData)project.Pages[0].Parts[0]).Graph.Max(g => g.Path.Bounds.Width) });
 
             string prj = Path.ChangeExtension(path, ".PrjPcb");
             File.WriteAllText(prj, "[Design]\nVersion=1.0\n[Document1]\nDocumentPath=filter.SchDoc\n");
