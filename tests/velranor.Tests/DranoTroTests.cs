@@ -93,5 +93,22 @@ namespace velranor.Tests
             File.WriteAllText(prj, "[Design]\nVersion=1.0\n[Document1]\nDocumentPath=filter.SchDoc\n");
             Assert.Equal("filter.SchDoc", AltiumDesignerEDA.ParamPrjPcbFile(prj)["Document1"]["DocumentPath"]);
         }
+
+        [Fact]
+        public void Export_PageToPageModel_AndSavedJsonReloads()
+        {
+            var project = new SchProject { ProjectName = "export" };
+            var page = new SchPageData { PageName = "PAGE1" };
+            project.Pages.Add(page);
+            page.Parts.Add(new SchLineGraph { PartType = "Line", StartPoint = new float[] { 0, 0 }, EndPoint = new float[] { 100, 0 }, LineWidth = 3, NetName = "VCC" });
+            page.Parts.Add(new SchTextGraph { PartType = "Text", StartPoint = new float[] { 10, 10 }, Text = "note" });
+            page.Parts.Add(new SchJunctionGraph { PartType = "Junction", StartPoint = new float[] { 50, 0 } });
+            var reloaded = Newtonsoft.Json.JsonConvert.DeserializeObject<SchProject>(Newtonsoft.Json.JsonConvert.SerializeObject(DsnGlobal.GetPagesViewData(project)), new JsonPartDataConverter());
+
+            DsnPageModel model = DsnGlobal.DsnDataConvertToDsnPageModel(reloaded, "PAGE1");
+
+            Assert.Equal(new[] { "Net", "Text", "Junction" }, model.children.Select(c => c.Name));
+            Assert.Equal("VCC", model.children[0].Property["Net"]);
+        }
     }
 }
