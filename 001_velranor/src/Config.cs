@@ -44,6 +44,7 @@ namespace velranor
             notices[0] = OnHost(notices[0], host);
             string[] wx = EDA_Frame.WebSocket.WxHubServiceClient.getInstance().serverUrlList;
             wx[0] = OnHost(wx[0], host);
+            DranoTro.DsnGlobal.PriceSearchAddress = OnHost(DranoTro.DsnGlobal.PriceSearchAddress, host);
         }
 
         private static string OnHost(string address, string host)

@@ -33,13 +33,18 @@ namespace DranoTro
         }
         #endregion 枚举
 
+        /// <summary>
+        /// Where LoadPriceData asks for a part's prices; a caller may point it elsewhere.
+        /// </summary>
+        public static string PriceSearchAddress = "https://www.digikey.com/marketplace/zh/search";
+
         #region 构建器
         public static async Task LoadPriceData(SchProject project, Action<SchProject> act)
         {
             using var client = new HttpClient();
             try
             {
-                var response = await client.PostAsync("https://www.digikey.com/marketplace/zh/search"
+                var response = await client.PostAsync(PriceSearchAddress
                     , new FormUrlEncodedContent(new[]
                     {
                     new KeyValuePair<string, string>("keywords", project.Libs[0].Part_Number)

@@ -82,6 +82,9 @@ namespace CloudService
                     case "debug":
                         ServeDebug(context, path.Substring(first.Length).Trim('/'));
                         break;
+                    case "marketplace":
+                        ServePrices(context);
+                        break;
                     default:
                         ServeOldApi(context, path);
                         break;

@@ -2,6 +2,9 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Web;
 
 namespace CloudService
 {
@@ -54,6 +57,33 @@ namespace CloudService
             index = Math.Max(1, index);
             max = Math.Max(1, max);
             return new { list = list.Skip((int)((index - 1) * max)).Take((int)max).ToList(), pagenext = list.Count > index * max, total = list.Count };
+        }
+
+        /// <summary>
+        /// The part price search DranoTro posts to (form field keywords): the library part with that
+        /// part number, in the shape the search answers with; Ack 0 when there is none.
+        /// </summary>
+        private void ServePrices(HttpListenerContext context)
+        {
+            var form = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(ReadBody(context.Request)));
+            JObject part;
+            lock (stateLock)
+            {
+                part = libraryParts.FirstOrDefault(p => (string)p["partnumber"] == form["keywords"]);
+            }
+            var products = part == null ? new object[0] : new object[]
+            {
+                new
+                {
+                    PrimaryDatasheet = "/" + (string)part["datasheet"],
+                    ProductDescription = (string)part["partname"],
+                    ManufacturerName = (string)part["manufacturer"] ?? string.Empty,
+                    QuantityAvailable = 0,
+                    StandardPricing = new[] { new { BreakQuantity = 1, TotalPrice = 0 } },
+                    Parameters = (string)part["packagename"]
+                }
+            };
+            WriteJson(context.Response, new { fetchContentResponse = new { Ack = part == null ? 0 : 1, Products = products } });
         }
 
         private static string Hex(string base64Md5)

@@ -47,6 +47,10 @@ namespace velranor.Tests
             Library.ModifyLibraryPartPdf14209(company, part.libid, "rc0603.pdf");
             Assert.True(SpinWait.SpinUntil(() => Parts(company, smd).Single().datasheet == "rc0603.pdf", 5000));
             Assert.Equal("YAGEO", Parts(company, smd).Single().manufacturer);
+            var priced = new DranoTro.Model.SchProject();
+            priced.Libs.Add(new DranoTro.Model.SchPartLibData { Part_Number = "RC0603FR-0710KL" });
+            System.Threading.Tasks.Task.Run(() => DranoTro.DsnGlobal.LoadPriceData(priced, p => { })).Wait();
+            Assert.Equal(new[] { "RC0603", "YAGEO" }, new[] { priced.Libs[0].Description, priced.Libs[0].Part_type });
             part.partvalue = "10kΩ";
             ProgramFixture.WaitViewCmd(ViewCmd.ModifyLibraryPart14213_Result, () => Library.ModifyLibraryPart14213(part));
             var found = (List<HttpComponentInfo>)ProgramFixture.WaitViewCmd(ViewCmd.SearchLibraryPart14212_Result, () => Library.SearchLibraryPart14212("10kΩ", 1))[0];
