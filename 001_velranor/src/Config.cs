@@ -45,6 +45,7 @@ namespace velranor
             string[] wx = EDA_Frame.WebSocket.WxHubServiceClient.getInstance().serverUrlList;
             wx[0] = OnHost(wx[0], host);
             DranoTro.DsnGlobal.PriceSearchAddress = OnHost(DranoTro.DsnGlobal.PriceSearchAddress, host);
+            DranoTro.DsnGlobal.PartSearchAddress = System.Uri.UnescapeDataString(OnHost(DranoTro.DsnGlobal.PartSearchAddress, host));
         }
 
         private static string OnHost(string address, string host)

@@ -303,6 +303,49 @@ namespace DranoTro
         #region 元器件检索
 
         /// <summary>
+        /// Where searchPartAsync asks for a part's symbols ({0} is the part id); a caller may point
+        /// it elsewhere.
+        /// </summary>
+        public static string PartSearchAddress = "https://lceda.cn/api/products/{0}/svgs";
+
+        /// <summary>
+        /// The symbols the search gave (each its title, its origin in dataStr.head and its shape
+        /// records in dataStr.shape) as one project: a library entry per symbol, placed on a page.
+        /// </summary>
+        public static async Task<Model.SchProject> LCSCSchPartGetPrjAsync(JArray symbols)
+        {
+            var project = new Model.SchProject();
+            var page = new Model.SchPageData { PageName = "PAGE1" };
+            project.Pages.Add(page);
+            foreach (JObject symbol in symbols)
+            {
+                var lib = new Model.SchPartLibData { PackageName = (string)symbol["title"], Value = (string)symbol["title"] };
+                JObject head = (JObject)symbol["dataStr"]["head"];
+                LCschToPartDatas(lib, symbol["dataStr"]["shape"].Select(t => (string)t).ToList(), new int[] { (int)head["x"], (int)head["y"] });
+                project.Libs.Add(lib);
+                var part = new Model.SchPartData { PartType = "Part", StartPoint = new float[] { 0, 0 } };
+                part.Propertys.PackageName = lib.PackageName;
+                page.Parts.Add(part);
+            }
+            if (project.ProjectName.Length == 0 && project.Libs.Count > 0)
+            {
+                project.ProjectName = project.Libs[0].PackageName;
+            }
+            return await Task.FromResult(project);
+        }
+
+        /// <summary>
+        /// Saves the project as its JSON at path.
+        /// </summary>
+        public static async Task LCSCSchBuildFrame(string path, Model.SchProject project)
+        {
+            using (var writer = new StreamWriter(path))
+            {
+                await writer.WriteAsync(Newtonsoft.Json.JsonConvert.SerializeObject(project));
+            }
+        }
+
+        /// <summary>
         /// LCSC API下载原理图符号
         /// </summary>
         /// <param name="argument"></param>
@@ -313,7 +356,7 @@ namespace DranoTro
             // Downloads a part's symbol from the online catalogue by the given id and passes the
             // built project to CallbackFun. A non-success status throws before the callback runs.
             HttpClient client = new HttpClient();
-            var Url = $"https://lceda.cn/api/products/{argument}/svgs";
+            var Url = string.Format(PartSearchAddress, argument);
             client.DefaultRequestHeaders.Add("Cookie", "");
             client.DefaultRequestHeaders.Add("Referer", "https://lceda.cn/editor");
             client.DefaultRequestHeaders.Add("User-Agent",

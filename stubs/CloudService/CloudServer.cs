@@ -73,6 +73,9 @@ namespace CloudService
                     case "signalr":
                         ServeHub(context, path.Substring(first.Length).Trim('/'));
                         break;
+                    case "api" when path.StartsWith("api/products/"):
+                        ServePartSymbols(context, path.Split('/')[2]);
+                        break;
                     case "api":
                         ServeNewApi(context, path);
                         break;

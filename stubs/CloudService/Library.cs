@@ -86,6 +86,34 @@ namespace CloudService
             WriteJson(context.Response, new { fetchContentResponse = new { Ack = part == null ? 0 : 1, Products = products } });
         }
 
+        /// <summary>
+        /// The part search DranoTro asks (api/products/{part number}/svgs): a symbol drawn from the
+        /// library part with that number, as LCEDA shape records (a box, its pins half on each side).
+        /// </summary>
+        private void ServePartSymbols(HttpListenerContext context, string partNumber)
+        {
+            JObject part;
+            lock (stateLock)
+            {
+                part = libraryParts.FirstOrDefault(p => (string)p["partnumber"] == Uri.UnescapeDataString(partNumber));
+            }
+            var symbols = new List<object>();
+            if (part != null)
+            {
+                long pins = Math.Max(2, (long?)part["pincount"] ?? 2);
+                long rows = (pins + 1) / 2;
+                var shapes = new List<string> { "R~380~300~0~0~40~" + (rows * 10) + "~#880000~1~0~none~gge1~0" };
+                for (long i = 0; i < pins; i++)
+                {
+                    long x = i % 2 == 0 ? 380 : 420, y = 305 + i / 2 * 10;
+                    shapes.Add("P~show~0~" + (i + 1) + "~" + x + "~" + y + "~" + (i % 2 == 0 ? 180 : 0) + "~pin" + (i + 1)
+                        + "^^" + x + "~" + y + "^^M" + x + " " + y + "h" + (i % 2 == 0 ? -20 : 20) + "^^show~0~0~0~P" + (i + 1) + "^^show~0~0~0~" + (i + 1));
+                }
+                symbols.Add(new { title = (string)part["partname"], dataStr = new { head = new { x = 400, y = 300 }, shape = shapes } });
+            }
+            WriteJson(context.Response, new { success = part != null, result = new { symbol = symbols } });
+        }
+
         private static string Hex(string base64Md5)
         {
             try

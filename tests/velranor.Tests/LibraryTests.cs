@@ -51,6 +51,10 @@ namespace velranor.Tests
             priced.Libs.Add(new DranoTro.Model.SchPartLibData { Part_Number = "RC0603FR-0710KL" });
             System.Threading.Tasks.Task.Run(() => DranoTro.DsnGlobal.LoadPriceData(priced, p => { })).Wait();
             Assert.Equal(new[] { "RC0603", "YAGEO" }, new[] { priced.Libs[0].Description, priced.Libs[0].Part_type });
+            DranoTro.Model.SchProject symbol = null;
+            System.Threading.Tasks.Task.Run(() => DranoTro.DsnGlobal.searchPartAsync("RC0603FR-0710KL", p => symbol = p)).Wait();
+            Assert.Equal(new[] { "Box", "Pin", "Pin" }, symbol.Libs.Single().Datas.Select(d => d.PartType));
+            Assert.Equal(new[] { "1", "2" }, symbol.Libs[0].Datas.OfType<DranoTro.Model.SchLibPinGraph>().Select(p => p.PinNum));
             part.partvalue = "10kΩ";
             ProgramFixture.WaitViewCmd(ViewCmd.ModifyLibraryPart14213_Result, () => Library.ModifyLibraryPart14213(part));
             var found = (List<HttpComponentInfo>)ProgramFixture.WaitViewCmd(ViewCmd.SearchLibraryPart14212_Result, () => Library.SearchLibraryPart14212("10kΩ", 1))[0];
