@@ -526,7 +526,7 @@ namespace DranoTro
                 Data = SchPathData(Data);
                 data = Data.Split('~');
             }
-            // An unknown type name makes Enum.Parse throw.
+            // Every name here is a PathType: other path text was turned into its Type~ form above.
             switch (Enum.Parse(typeof(PathType), data[0]))
             {
                 case PathType.Pic:
