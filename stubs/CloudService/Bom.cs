@@ -66,7 +66,7 @@ namespace CloudService
             OldAction("GetBomPageList10008", r =>
             {
                 var pages = bomPages.Where(p => p.DiagramGuid == r.Str("diagramguid")).ToList();
-                return Reply.Ok(Page(pages.Select(p => (object)new { autoid = p.Id, name = p.Name, diagramguid = p.DiagramGuid }).ToList(), r));
+                return Reply.Ok(Paged(pages.Select(p => new { autoid = p.Id, name = p.Name, diagramguid = p.DiagramGuid }), r.Long("pageindex"), r.Long("pagesize")));
             });
             OldAction("DelBomPage10009", r =>
             {
@@ -99,7 +99,7 @@ namespace CloudService
             OldAction("GetUserBomList12004", r =>
             {
                 var mine = designFiles.Where(f => f.Members.Contains(r.User.Id)).ToList();
-                return Reply.Ok(Page(mine.Select(f => (object)new { autoid = f.Id, name = f.Name, diagramguid = f.Guid }).ToList(), r));
+                return Reply.Ok(Paged(mine.Select(f => new { autoid = f.Id, name = f.Name, diagramguid = f.Guid }), r.Long("pageindex"), r.Long("pagesize")));
             });
             OldAction("GetBomMemberInfo12005", r => OnFile(r, false, f => Reply.Ok(new
             {
@@ -244,16 +244,6 @@ namespace CloudService
                 return Reply.Ok(new { success = true });
             }));
             OldAction("GetBomPartInfo12020", r => OnBom(r, (f, b) => Reply.Ok(new { list = b.Rows })));
-        }
-
-        /// <summary>
-        /// One page of a list (pageindex from 1, pagesize), with whether more follow.
-        /// </summary>
-        private static object Page(List<object> all, Request r)
-        {
-            int size = (int)Math.Max(1, r.Long("pagesize"));
-            int index = (int)Math.Max(1, r.Long("pageindex"));
-            return new { list = all.Skip((index - 1) * size).Take(size).ToList(), pagenext = all.Count > index * size };
         }
 
         /// <summary>

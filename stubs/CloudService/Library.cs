@@ -51,7 +51,10 @@ namespace CloudService
             return companies.Any(c => c.Id == companyId && c.Members.ContainsKey(user.Id));
         }
 
-        private static object Paged(IEnumerable<JToken> all, long index, long max)
+        /// <summary>
+        /// One page of a list (index from 1), whether more follow, and how many there are.
+        /// </summary>
+        private static object Paged<T>(IEnumerable<T> all, long index, long max)
         {
             var list = all.ToList();
             index = Math.Max(1, index);
@@ -65,12 +68,7 @@ namespace CloudService
         /// </summary>
         private void ServePrices(HttpListenerContext context)
         {
-            var form = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(ReadBody(context.Request)));
-            JObject part;
-            lock (stateLock)
-            {
-                part = libraryParts.FirstOrDefault(p => (string)p["partnumber"] == form["keywords"]);
-            }
+            JObject part = PartByNumber(HttpUtility.ParseQueryString(Encoding.UTF8.GetString(ReadBody(context.Request)))["keywords"]);
             var products = part == null ? new object[0] : new object[]
             {
                 new
@@ -92,11 +90,7 @@ namespace CloudService
         /// </summary>
         private void ServePartSymbols(HttpListenerContext context, string partNumber)
         {
-            JObject part;
-            lock (stateLock)
-            {
-                part = libraryParts.FirstOrDefault(p => (string)p["partnumber"] == Uri.UnescapeDataString(partNumber));
-            }
+            JObject part = PartByNumber(Uri.UnescapeDataString(partNumber));
             var symbols = new List<object>();
             if (part != null)
             {
@@ -112,6 +106,31 @@ namespace CloudService
                 symbols.Add(new { title = (string)part["partname"], dataStr = new { head = new { x = 400, y = 300 }, shape = shapes } });
             }
             WriteJson(context.Response, new { success = part != null, result = new { symbol = symbols } });
+        }
+
+        private JObject PartByNumber(string partNumber)
+        {
+            lock (stateLock)
+            {
+                return libraryParts.FirstOrDefault(p => (string)p["partnumber"] == partNumber);
+            }
+        }
+
+        /// <summary>
+        /// Where a file with the request's md5 and content type is uploaded (under key in this
+        /// stand-in's storage), and whether it is there already.
+        /// </summary>
+        private Reply Presigned(string key, NewRequest r)
+        {
+            return Reply.Ok(new
+            {
+                uploadUrl = BaseAddress + "oss/" + key,
+                objectKey = key,
+                expiresAt = DateTime.Now.AddMinutes(15),
+                headers = new Dictionary<string, string> { { "Content-MD5", r.Str("md5") }, { "Content-Type", r.Str("contentType") } },
+                alreadyExists = objects.ContainsKey(key),
+                previewUrl = BaseAddress + "oss/" + key
+            });
         }
 
         private static string Hex(string base64Md5)
@@ -366,22 +385,7 @@ namespace CloudService
                 case "deleteCom":
                     return part != null && team.Parts.Remove(part) ? Reply.Ok(new { uuid }) : Reply.Fail(404, "没有此器件");
                 case "presign":
-                    {
-                        if (part == null)
-                        {
-                            return Reply.Fail(404, "没有此器件");
-                        }
-                        string key = "teamlib/" + Hex(r.Str("md5"));
-                        return Reply.Ok(new
-                        {
-                            uploadUrl = BaseAddress + "oss/" + key,
-                            objectKey = key,
-                            expiresAt = DateTime.Now.AddMinutes(15),
-                            headers = new Dictionary<string, string> { { "Content-MD5", r.Str("md5") }, { "Content-Type", r.Str("contentType") } },
-                            alreadyExists = objects.ContainsKey(key),
-                            previewUrl = BaseAddress + "oss/" + key
-                        });
-                    }
+                    return part == null ? Reply.Fail(404, "没有此器件") : Presigned("teamlib/" + Hex(r.Str("md5")), r);
                 case "confirm":
                     if (part == null || !objects.ContainsKey("teamlib/" + Hex(r.Str("md5"))))
                     {

@@ -54,9 +54,7 @@ namespace CloudService
         {
             string key = r.Str("keyword");
             var list = resources.Where(which).Where(x => key.Length == 0 || ((string)x["resname"]).Contains(key)).Select(x => ResourceFor(r.User, x)).ToList();
-            int size = (int)Math.Max(1, r.Long("pageSize"));
-            int index = (int)Math.Max(1, r.Long("pageindex"));
-            return Reply.Ok(new { list = list.Skip((index - 1) * size).Take(size).ToList(), pagenext = list.Count > index * size });
+            return Reply.Ok(Paged(list, r.Long("pageindex"), r.Long("pageSize")));
         }
 
         private void RegisterMarket()

@@ -71,15 +71,7 @@ namespace CloudService
                     {
                         return Reply.Fail(403, "不是分享者");
                     }
-                    return Reply.Ok(new
-                    {
-                        uploadUrl = BaseAddress + "oss/" + key,
-                        objectKey = key,
-                        expiresAt = DateTime.Now.AddMinutes(15),
-                        headers = new Dictionary<string, string> { { "Content-MD5", r.Str("md5") }, { "Content-Type", r.Str("contentType") } },
-                        alreadyExists = objects.ContainsKey(key),
-                        previewUrl = BaseAddress + "oss/" + key
-                    });
+                    return Presigned(key, r);
                 case "confirmJson":
                     if (share.Owner != r.User.Id)
                     {

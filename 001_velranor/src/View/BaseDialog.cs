@@ -46,6 +46,17 @@ namespace velranor.View
         }
 
         /// <summary>
+        /// A file the user picks, or null when the dialog is cancelled.
+        /// </summary>
+        protected string PickFile()
+        {
+            using (var dialog = new OpenFileDialog())
+            {
+                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
+            }
+        }
+
+        /// <summary>
         /// Shows each item of list by its member (the models keep their values in fields, which
         /// DisplayMember does not read).
         /// </summary>

@@ -109,12 +109,10 @@ namespace velranor.View
             {
                 return;
             }
-            using (var dialog = new OpenFileDialog())
+            string module = PickFile();
+            if (module != null)
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    Ctrl.PlaceDSNModule(front.FileName, new PlaceDSNModuleData { dsnDatPath = dialog.FileName });
-                }
+                Ctrl.PlaceDSNModule(front.FileName, new PlaceDSNModuleData { dsnDatPath = module });
             }
         }
 
@@ -131,20 +129,18 @@ namespace velranor.View
         /// </summary>
         private void btn_symbol_Click(object sender, EventArgs e)
         {
-            using (var dialog = new OpenFileDialog())
+            string file = PickFile();
+            if (file == null)
             {
-                if (dialog.ShowDialog(this) != DialogResult.OK)
-                {
-                    return;
-                }
-                SchProject symbol = Newtonsoft.Json.JsonConvert.DeserializeObject<SchProject>(System.IO.File.ReadAllText(dialog.FileName), new JsonPartDataConverter());
-                if (symbol.PcbData == null)
-                {
-                    Log("没有封装: " + dialog.FileName);
-                    return;
-                }
-                new SymEditer(symbol).Show(this);
+                return;
             }
+            SchProject symbol = Newtonsoft.Json.JsonConvert.DeserializeObject<SchProject>(System.IO.File.ReadAllText(file), new JsonPartDataConverter());
+            if (symbol.PcbData == null)
+            {
+                Log("没有封装: " + file);
+                return;
+            }
+            new SymEditer(symbol).Show(this);
         }
     }
 }

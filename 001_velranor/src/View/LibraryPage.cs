@@ -140,14 +140,6 @@ namespace velranor.View
             }
         }
 
-        private static string PickFile(IWin32Window owner)
-        {
-            using (var dialog = new OpenFileDialog())
-            {
-                return dialog.ShowDialog(owner) == DialogResult.OK ? dialog.FileName : null;
-            }
-        }
-
         private void UploadModule(HttpFileCheckAndGetTokenResult token)
         {
             if (uploadFile == null)
@@ -206,7 +198,7 @@ namespace velranor.View
 
         private void btn_modupload_Click(object sender, EventArgs e)
         {
-            uploadFile = PickFile(this);
+            uploadFile = PickFile();
             if (uploadFile != null) Ctrl.VerifyAndGetTempToken31001(Guid.NewGuid().ToString("N"), Path.GetExtension(uploadFile));
         }
 
@@ -248,7 +240,7 @@ namespace velranor.View
 
         private void UploadPartFile(string target)
         {
-            uploadFile = SelTeamPart == null ? null : PickFile(this);
+            uploadFile = SelTeamPart == null ? null : PickFile();
             uploadTarget = target;
             if (uploadFile != null)
             {

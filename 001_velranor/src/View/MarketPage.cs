@@ -95,13 +95,10 @@ namespace velranor.View
 
         private void btn_publish_Click(object sender, EventArgs e)
         {
-            using (var dialog = new OpenFileDialog())
+            uploadFile = PickFile();
+            if (uploadFile != null)
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    uploadFile = dialog.FileName;
-                    Ctrl.GetTempToken14001();
-                }
+                Ctrl.GetTempToken14001();
             }
         }
     }

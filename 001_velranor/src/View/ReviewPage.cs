@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using SkiaSharp;
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -136,7 +135,7 @@ namespace velranor.View
             {
                 using (SKBitmap bitmap = first.GetBitmap(picture_design.Width, picture_design.Height, SKColors.White))
                 {
-                    picture_design.Image = new Bitmap(new MemoryStream(bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray()));
+                    picture_design.Image = SchViewer.ToImage(bitmap);
                 }
             }
             designParts = project.Pages.SelectMany(page => page.Parts.OfType<SchPartData>().Select(part => new KeyValuePair<string, SchPartData>(page.PageName, part))).ToList();
@@ -146,13 +145,10 @@ namespace velranor.View
 
         private void btn_share_Click(object sender, EventArgs e)
         {
-            using (var dialog = new OpenFileDialog())
+            string design = PickFile();
+            if (design != null)
             {
-                if (dialog.ShowDialog(this) != DialogResult.OK)
-                {
-                    return;
-                }
-                review = MakeReviewFile(dialog.FileName);
+                review = MakeReviewFile(design);
                 Sent(Ctrl.InitShareCom(text_name.Text.Trim(), text_desc.Text.Trim()));
             }
         }
