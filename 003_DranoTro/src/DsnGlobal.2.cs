@@ -557,12 +557,12 @@ namespace DranoTro
             byte partIndexByte = byteBuffer[(int)byteOffset++];
             item.Propertys.PartIndex = partIndexByte;
             byteOffset += 1;
-            source = Project.Libs.Where<SchPartLibData>(lib => lib.PartId == package).ToList<SchPartLibData>();
+            source = Project.Libs.Where<SchPartLibData>(lib => lib.PackageName == package).ToList<SchPartLibData>();
             if ((source != null) && (source.Count > 1))
             {
                 int count = source.Count;
                 int partIndex = source[0].PartIndex;
-                source = Project.Libs.Where<SchPartLibData>(lib => lib.PartId == package && lib.PartIndex == partIndex).ToList<SchPartLibData>();
+                source = Project.Libs.Where<SchPartLibData>(lib => lib.PackageName == package && lib.PartIndex == partIndex).ToList<SchPartLibData>();
                 if (source.Count == count)
                 {
                     return byteOffset;
@@ -572,13 +572,13 @@ namespace DranoTro
                 item.Propertys.Part_Reference += suffixText;
                 return byteOffset;
             }
-            if (Project.Libs.Find(lib => lib.PartId == package) == null)
+            if (Project.Libs.Find(lib => lib.PackageName == package) == null)
             {
                 string partName = package;
                 char suffixChar = Convert.ToChar(Convert.ToChar(g.cn(-285361748)) + partIndexByte);
                 string suffix = (suffixChar).ToString();
                 partName = partName.Remove(partName.Length - suffix.Length, suffix.Length);
-                if (Project.Libs.Find(lib => lib.PartId == partName) != null)
+                if (Project.Libs.Find(lib => lib.PackageName == partName) != null)
                 {
                     item.Propertys.PackageName = partName;
                     item.Propertys.Part_Reference += suffix;
@@ -587,7 +587,7 @@ namespace DranoTro
                 partName = package;
                 suffix = g.cn(-285361424) + (partIndexByte + 1).ToString();
                 partName = partName.Remove(partName.Length - suffix.Length, suffix.Length);
-                if (Project.Libs.Find(lib => lib.PartId == partName) != null)
+                if (Project.Libs.Find(lib => lib.PackageName == partName) != null)
                 {
                     item.Propertys.PackageName = partName;
                     item.Propertys.Part_Reference += suffix;

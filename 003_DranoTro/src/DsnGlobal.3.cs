@@ -722,7 +722,7 @@ namespace DranoTro
 
             SchPartLibData lib = project.Libs.Last();
             SchLibPinGraph pin = new SchLibPinGraph();
-            pin.PartType = "SchLibPinGraph";
+            pin.PartType = "Pin";
             pin.PinName = text;
             pin.PinType = pinName;
             pin.StartPoint = new float[] { x1, y1 };

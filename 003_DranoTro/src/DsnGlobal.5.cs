@@ -70,7 +70,7 @@ namespace DranoTro
             var comp_name2 = comp_name.Replace("\u0016", string.Empty);
 
             var datas = proj.Libs.Where(t => {
-                return (t.PackageName == comp_name2 || t.PartName == comp_name2 || t.Description == comp_name2);
+                return (t.PackageName == comp_name2 || t.Description == comp_name2);
             }).ToList();
 
             SchPartLibData data = null;
@@ -126,7 +126,7 @@ namespace DranoTro
                 for (int j = 0; data != null && j < data.Datas.Count; j++)
                 {
                     var pin = data.Datas[j] as SchLibPinGraph;
-                    if (pin != null && pin.PartType == "PinBody" && pin.PinNum == string.Empty)
+                    if (pin != null && pin.PartType == "Pin" && pin.PinNum == string.Empty)
                     {
                         pin.PinNum = unique_name;
                         break;

@@ -20,4 +20,18 @@ namespace DranoTro
         Extended,
         Compact
     }
+
+    /// <summary>
+    /// Part types the DSN readers give: a component and a line under the names the drawing reads,
+    /// the others under their own.
+    /// </summary>
+    public static class SchPartTypeEnum
+    {
+        public const string ProtelSchComponent = "SchComponent";
+        public const string ProtelSchLineGfx = "Line";
+        public const string ProtelSchPowerObject = "ProtelSchPowerObject";
+        public const string ProtelSchPort = "ProtelSchPort";
+        public const string ProtelSchText = "ProtelSchText";
+        public const string ProtelSchNetLabel = "ProtelSchNetLabel";
+    }
 }

@@ -94,6 +94,111 @@ namespace velranor.Tests
             Assert.Equal("filter.SchDoc", AltiumDesignerEDA.ParamPrjPcbFile(prj)["Document1"]["DocumentPath"]);
         }
 
+        private static byte[] Bytes(params object[] parts)
+        {
+            var data = new MemoryStream();
+            foreach (object part in parts)
+            {
+                byte[] bytes = part is byte[] b ? b : part is string s ? System.Text.Encoding.ASCII.GetBytes(s) : new[] { (byte)(int)part };
+                data.Write(bytes, 0, bytes.Length);
+            }
+            return data.ToArray();
+        }
+
+        private static byte[] U16(int value) => System.BitConverter.GetBytes((ushort)value);
+        private static byte[] U32(int value) => System.BitConverter.GetBytes(value);
+        private static byte[] Str(string text) => Bytes(U16(text.Length), text, 0);
+        private static byte[] Zeros(int count) => new byte[count];
+
+        /// <summary>
+        /// A DSN record: tag, length, four bytes, the FF E4 5C 39 prefix, an empty skipped block,
+        /// then the body; the length counts what follows it less four.
+        /// </summary>
+        private static byte[] Record(int tag, params object[] body)
+        {
+            byte[] inner = Bytes(body);
+            return Bytes(tag, U32(8 + inner.Length), Zeros(4), new byte[] { 0xFF, 0xE4, 0x5C, 0x39 }, U32(0), inner);
+        }
+
+        private static byte[] Wire(int net, int x1, int y1, int x2, int y2, int junction) =>
+            Record(0x14, U32(net), Zeros(4), U32(0), U32(x1), U32(y1), U32(x2), U32(y2), junction, U16(0), U16(0), U32(0), U32(0));
+
+        private static byte[] PartInstance(string reference, int x, int y, int orientation) =>
+            Bytes(0x0D, U32(0), Zeros(32), U16(0), Zeros(4), U32(0), U32(2), U32(1), Str("RES"), U32(0), Zeros(8),
+                U16(x), U16(y), 0, orientation, Zeros(2), U16(0), 0, Str(reference), U32(0), Zeros(10), U16(0), Str(""), 0, 0);
+
+        /// <summary>
+        /// A DSN compound file: the property strings (under the name the reader opens), a library
+        /// holding the symbol RES (a box, a text, pins A and B numbered 1 and 2) and one page,
+        /// PAGE1, with three wires (a junction where the first two meet) and R1, R2.
+        /// </summary>
+        private static string Dsn(string name, bool withProperties, string pageStorage)
+        {
+            byte[] box = Bytes(0x28, 0, U32(40), Zeros(4), U32(10), U32(0), U32(50), U32(20), Zeros(16), Zeros(4), U32(0));
+            byte[] text = Bytes(0x2e, 0, U32(46), Zeros(4), Zeros(16), U32(20), U32(30), U16(0), Zeros(2), Str("RES-TXT"), Zeros(4), U32(0));
+            byte[] symbol = Record(0x18, Str("RES"), Str("RES.Normal"), U32(0), U16(2), box, text, U32(0), U16(60), U16(20), U16(2),
+                Record(26, Str("A"), U32(10), U32(10), U32(0), U32(10), U16(0), U16(0), U32(0), U32(0), U16(0)),
+                Record(26, Str("B"), U32(50), U32(10), U32(60), U32(10), U16(0), U16(0), U32(0), U32(0), U16(0)),
+                U16(0), Str(""), Str(""), Str("R"), Str("1k"), 0, 0);
+            byte[] numbers = Record(0x20, Str(""), Str("RES"), U16(2), Str("1"), 0, Str("2"), 0);
+            byte[] library = Bytes(U16(1), Record(0x06, Str("RES"), Str(""), U16(0), U16(1), symbol),
+                Record(0x1F, Str("RES"), Str(""), Str(""), Str(""), Str(""), U16(1), numbers));
+            byte[] properties = Bytes(Zeros(48), U16(1), U16(0), Zeros(8), Bytes(Enumerable.Repeat(Str(""), 8).ToArray()), Zeros(156),
+                U32(3), Str("10k"), Str("RES.Normal"), Str("ID1"), U16(0), Zeros(8), Str(""));
+            byte[] page = Record(0x0A, Str("PAGE1"), Str(""), U32(0), U32(0), Zeros(16), U32(1100), U32(850), U32(0), Zeros(16), Zeros(48),
+                Zeros(4 + 4 + 8 + 4 + 36), U16(0), U16(0), U16(0), U16(0),
+                U16(3), Wire(1, 10, 10, 100, 10, 0), Wire(2, 100, 10, 100, 60, 1), Wire(3, 200, 200, 300, 200, 0),
+                U16(2), PartInstance("R1", 100, 100, 0), PartInstance("R2", 200, 100, 1), Zeros(12));
+
+            string path = Path.Combine(Path.GetTempPath(), "velranor-tests", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.Delete(path);
+            using (var root = OpenMcdf.RootStorage.Create(path))
+            {
+                void Write(OpenMcdf.Storage storage, string stream, byte[] data)
+                {
+                    using (var s = storage.CreateStream(stream)) s.Write(data, 0, data.Length);
+                }
+                Write(root, "FileHeader", Zeros(4));
+                if (withProperties) Write(root, "\u0001]ocumentOptions", properties);
+                Write(root.CreateStorage("Library"), "RES", library);
+                Write(root.CreateStorage("Storage").CreateStorage("S1").CreateStorage(pageStorage), "PAGE1", page);
+            }
+            return path;
+        }
+
+        [Fact]
+        public void DsnDesign_ReadsLibraryPagePartsWiresAndJoinsNets()
+        {
+            SchProject project = DsnGlobal.StreamProperties(Dsn("filter.DSN", true, "P1"));
+
+            SchPartLibData lib = project.Libs.Single();
+            Assert.Equal(new[] { "R", "RES.Normal" }, new[] { lib.PartPrefix, lib.PartSource });
+            Assert.Equal(new[] { "A1", "B2" }, lib.Datas.OfType<SchLibPinGraph>().Select(p => p.PinName + p.PinNum));
+            Assert.Equal("RES-TXT", lib.Datas.OfType<SchTextGraph>().Single().Text);
+            SchPageData page = project.Pages.Single();
+            Assert.Equal(new[] { "PAGE1", "1100", "850" }, new[] { page.PageName, page.PageSize.Width.ToString(), page.PageSize.Height.ToString() });
+            var parts = page.Parts.OfType<SchPartData>().ToList();
+            Assert.Equal(new[] { "R1 10k 0", "R2 10k 90" }, parts.Select(p => p.Propertys.Reference + " " + p.Propertys.Value + " " + p.Rotation));
+            Assert.Equal(new[] { 100f, 10f }, page.Parts.OfType<SchJunctionGraph>().Single().StartPoint);
+            var wires = page.Parts.OfType<SchLineGraph>().ToList();
+            Assert.Equal(wires[0].NetName, wires[1].NetName);
+            Assert.NotEqual(wires[0].NetName, wires[2].NetName);
+
+            DsnGlobal.GetPagesViewData(project);
+            Assert.True(lib.Datas.OfType<SchLibPinGraph>().All(p => p.Graph.Path.Bounds.Width == 10));
+        }
+
+        [Fact]
+        public void DsnDesign_OnePageByName_WithoutThePropertyStream()
+        {
+            SchProject project = DsnGlobal.StreamProperties(Dsn("image.DSN", false, "Image"), "PAGE1");
+
+            Assert.Equal("PAGE1", project.Pages.Single().PageName);
+            Assert.Equal(new[] { "R1", "R2" }, project.Pages[0].Parts.OfType<SchPartData>().Select(p => p.Propertys.Reference));
+            Assert.All(project.Pages[0].Parts.OfType<SchPartData>(), p => Assert.Null(p.Propertys.Value));
+        }
+
         [Fact]
         public void Export_PageToPageModel_AndSavedJsonReloads()
         {
