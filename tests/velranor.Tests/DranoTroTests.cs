@@ -208,12 +208,27 @@ namespace velranor.Tests
             page.Parts.Add(new SchLineGraph { PartType = "Line", StartPoint = new float[] { 0, 0 }, EndPoint = new float[] { 100, 0 }, LineWidth = 3, NetName = "VCC" });
             page.Parts.Add(new SchTextGraph { PartType = "Text", StartPoint = new float[] { 10, 10 }, Text = "note" });
             page.Parts.Add(new SchJunctionGraph { PartType = "Junction", StartPoint = new float[] { 50, 0 } });
+            page.Parts.Add(new SchPartData { PartType = "Part", StartPoint = new float[] { 60, 40 }, Propertys = new SchPartLibData { PackageName = "RES", Part_Reference = "R1" } });
+            project.Libs.Add(new SchPartLibData { PackageName = "RES", PartPrefix = "R", Value = "1k", BoundingBox = new float[] { 0, 0, 40, 20 } });
             var reloaded = Newtonsoft.Json.JsonConvert.DeserializeObject<SchProject>(Newtonsoft.Json.JsonConvert.SerializeObject(DsnGlobal.GetPagesViewData(project)), new JsonPartDataConverter());
 
             DsnPageModel model = DsnGlobal.DsnDataConvertToDsnPageModel(reloaded, "PAGE1");
 
-            Assert.Equal(new[] { "Net", "Text", "Junction" }, model.children.Select(c => c.Name));
+            Assert.Equal(new[] { "Net", "Text", "Junction", "Part" }, model.children.Select(c => c.Name));
             Assert.Equal("VCC", model.children[0].Property["Net"]);
+            Assert.Equal("R?", model.lib.Single().Property["PartReference"]);
+        }
+
+        [Fact]
+        public void DsnLibrary_ExportsAsPartModel()
+        {
+            SchProject project = DsnGlobal.StreamProperties(Dsn("part.DSN", true, "P1"));
+
+            DsnPartPinLib lib = DsnGlobal.DsnSchProjectConvertToDsnPartModel(project).lib.Single();
+
+            Assert.Equal(new[] { "R", "" }, new[] { lib.Property["Prefix"], lib.Property["JLC_Footprint"] });
+            Assert.Equal(2, lib.children.Count(c => c.Name == "Pin"));
+            Assert.Equal(4, lib.children.Count);
         }
     }
 }

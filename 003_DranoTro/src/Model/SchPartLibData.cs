@@ -27,7 +27,7 @@ namespace DranoTro.Model
         public bool PinNameVisable;
         public bool ValueVisable;
         public bool ReferenceVisable;
-        public string PCB_Footprint;
+        public string PCB_Footprint = string.Empty;
         public int StockNumber;
         public List<PartData> Datas = new List<PartData>();
         public float[] BoundingBox = new float[0];
