@@ -260,6 +260,7 @@ namespace DranoTro
                     item2.Graph.Data = "M0,0M" + (item2.EndPoint[0] - item2.StartPoint[0]) + "," + (item2.EndPoint[1] - item2.StartPoint[1]) + "," + item2.RadiusX + "," + item2.RadiusY;
                     break;
                 case "Svg":
+                case "POLYGON":
                     var item3 = (SchSvgGraph)(partData);
                     item3.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item3.Color, out var f3))
@@ -270,9 +271,11 @@ namespace DranoTro
                     {
                         item3.Graph.IsFill = true;
                     }
-                    item3.Graph.Data = "M" + item3.Svg;
+                    // The Altium reader's path keeps its own leading M.
+                    item3.Graph.Data = item3.Svg.StartsWith("M") ? item3.Svg : "M" + item3.Svg;
                     break;
                 case "Ellipse":
+                case "ELLIPSE":
                     var item4 = (SchEllipseGraph)(partData);
                     item4.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item4.Color, out var f4))

@@ -79,15 +79,18 @@ namespace velranor.Tests
                 "|RECORD=14|OWNERPARTID=1|LOCATION.X=100|LOCATION.Y=195|CORNER.X=140|CORNER.Y=205|COLOR=128|ISSOLID=F|AREACOLOR=0|",
                 "|RECORD=44|",
                 "|RECORD=27|LOCATIONCOUNT=2|LOCATION.X1=40|LOCATION.Y1=200|LOCATION.X2=80|LOCATION.Y2=200|LINEWIDTH=1|COLOR=128|",
-                "|RECORD=29|LOCATION.X=60|LOCATION.Y=200|COLOR=128|");
+                "|RECORD=29|LOCATION.X=60|LOCATION.Y=200|COLOR=128|",
+                "|RECORD=8|LOCATION.X=300|LOCATION.Y=300|RADIUS=20|SECONDARYRADIUS=10|ISSOLID=F|COLOR=128|",
+                "|RECORD=7|LOCATIONCOUNT=3|LOCATION.X1=400|LOCATION.Y1=400|LOCATION.X2=450|LOCATION.Y2=400|LOCATION.X3=450|LOCATION.Y3=430|LINEWIDTH=1|ISSOLID=F|COLOR=128|");
 
             SchProject project = AltiumDesignerEDA.StreamMyProp(path, new SchProject());
 
             Assert.Equal("filter", project.Pages.Single().PageName);
-            Assert.Equal(new[] { "POINTPART", "WIRE", "JUNCTION" }, project.Pages[0].Parts.Select(p => p.PartType));
+            Assert.Equal(new[] { "POINTPART", "WIRE", "JUNCTION", "ELLIPSE", "POLYGON" }, project.Pages[0].Parts.Select(p => p.PartType));
             Assert.Equal(new[] { "PART_PIN", "BOX" }, project.Libs.Single().Datas.Select(p => p.PartType));
             DsnGlobal.GetPagesViewData(project);
             Assert.Equal(new[] { 40f, 40f }, new[] { project.Pages[0].Parts[1].Graph.Path.Bounds.Width, ((SchPartData)project.Pages[0].Parts[0]).Graph.Max(g => g.Path.Bounds.Width) });
+            Assert.Equal(new[] { 40f, 50f }, new[] { project.Pages[0].Parts[3].Graph.Path.Bounds.Width, project.Pages[0].Parts[4].Graph.Path.Bounds.Width });
 
             string prj = Path.ChangeExtension(path, ".PrjPcb");
             File.WriteAllText(prj, "[Design]\nVersion=1.0\n[Document1]\nDocumentPath=filter.SchDoc\n");
