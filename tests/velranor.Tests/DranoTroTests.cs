@@ -133,7 +133,8 @@ namespace velranor.Tests
         /// <summary>
         /// A DSN compound file: the property strings (under the name the reader opens), a library
         /// holding the symbol RES (a box, a text, pins A and B numbered 1 and 2) and one page,
-        /// PAGE1, with three wires (a junction where the first two meet) and R1, R2.
+        /// PAGE1, with three wires (a junction where the first two meet) and R1, R2; beside it a
+        /// stream that starts like a page but has no prefix, which is not a page.
         /// </summary>
         private static string Dsn(string name, bool withProperties, string pageStorage)
         {
@@ -165,7 +166,9 @@ namespace velranor.Tests
                 Write(root, "FileHeader", Zeros(4));
                 if (withProperties) Write(root, "\u0001]ocumentOptions", properties);
                 Write(root.CreateStorage("Library"), "RES", library);
-                Write(root.CreateStorage("Storage").CreateStorage("S1").CreateStorage(pageStorage), "PAGE1", page);
+                OpenMcdf.Storage pages = root.CreateStorage("Storage").CreateStorage("S1").CreateStorage(pageStorage);
+                Write(pages, "PAGE1", page);
+                Write(pages, "NOTE", Bytes(0x0A, U32(4), Zeros(12)));
             }
             return path;
         }
