@@ -77,7 +77,12 @@ namespace velranor.Tests
                 "|RECORD=1|SOURCELIBRARYNAME=Misc.SchLib|LOCATION.X=100|LOCATION.Y=200|CURRENTPARTID=1|DESIGNITEMID=RES|",
                 "|RECORD=2|OWNERPARTID=1|NAME=1|DESIGNATOR=1|ELECTRICAL=4|PINCONGLOMERATE=0|PINLENGTH=20|LOCATION.X=80|LOCATION.Y=200|",
                 "|RECORD=14|OWNERPARTID=1|LOCATION.X=100|LOCATION.Y=195|CORNER.X=140|CORNER.Y=205|COLOR=128|ISSOLID=F|AREACOLOR=0|",
+                "|RECORD=34|NAME=PARTDESIGNATOR|TEXT=R1|",
                 "|RECORD=44|",
+                "|RECORD=1|SOURCELIBRARYNAME=Misc.SchLib|LOCATION.X=300|LOCATION.Y=200|CURRENTPARTID=1|DESIGNITEMID=CAP|",
+                "|RECORD=34|NAME=PARTDESIGNATOR|TEXT=C1|",
+                "|RECORD=44|",
+                "|RECORD=4|LOCATION.X=100|LOCATION.Y=100|TEXT=FILTER|COLOR=0|",
                 "|RECORD=27|LOCATIONCOUNT=2|LOCATION.X1=40|LOCATION.Y1=200|LOCATION.X2=80|LOCATION.Y2=200|LINEWIDTH=1|COLOR=128|",
                 "|RECORD=29|LOCATION.X=60|LOCATION.Y=200|COLOR=128|",
                 "|RECORD=8|LOCATION.X=300|LOCATION.Y=300|RADIUS=20|SECONDARYRADIUS=10|ISSOLID=F|COLOR=128|",
@@ -86,11 +91,13 @@ namespace velranor.Tests
             SchProject project = AltiumDesignerEDA.StreamMyProp(path, new SchProject());
 
             Assert.Equal("filter", project.Pages.Single().PageName);
-            Assert.Equal(new[] { "POINTPART", "WIRE", "JUNCTION", "ELLIPSE", "POLYGON" }, project.Pages[0].Parts.Select(p => p.PartType));
-            Assert.Equal(new[] { "PART_PIN", "BOX" }, project.Libs.Single().Datas.Select(p => p.PartType));
+            var parts = project.Pages[0].Parts;
+            Assert.Equal(new[] { "POINTPART", "POINTPART", "TEXT", "WIRE", "JUNCTION", "ELLIPSE", "POLYGON" }, parts.Select(p => p.PartType));
+            Assert.Equal(new[] { "R1", "C1" }, parts.OfType<SchPartData>().Select(p => p.Propertys.Part_Reference));
+            Assert.Equal(new[] { "PART_PIN", "BOX" }, project.Libs[0].Datas.Select(p => p.PartType));
             DsnGlobal.GetPagesViewData(project);
-            Assert.Equal(new[] { 40f, 40f }, new[] { project.Pages[0].Parts[1].Graph.Path.Bounds.Width, ((SchPartData)project.Pages[0].Parts[0]).Graph.Max(g => g.Path.Bounds.Width) });
-            Assert.Equal(new[] { 40f, 50f }, new[] { project.Pages[0].Parts[3].Graph.Path.Bounds.Width, project.Pages[0].Parts[4].Graph.Path.Bounds.Width });
+            Assert.Equal(new[] { 40f, 40f, 40f, 50f }, new[] { ((SchPartData)parts[0]).Graph.Max(g => g.Path.Bounds.Width), parts[3].Graph.Path.Bounds.Width, parts[5].Graph.Path.Bounds.Width, parts[6].Graph.Path.Bounds.Width });
+            Assert.True(parts[2].Graph.Path.PointCount > 0);
 
             string prj = Path.ChangeExtension(path, ".PrjPcb");
             File.WriteAllText(prj, "[Design]\nVersion=1.0\n[Document1]\nDocumentPath=filter.SchDoc\n");
