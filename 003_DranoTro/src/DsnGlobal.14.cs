@@ -110,19 +110,14 @@ namespace DranoTro
         {
             foreach (SchPageData page in project.Pages)
             {
+                // A whole net is renamed at once, so one pass over the pairs joins every chain.
                 List<SchLineGraph> wires = page.Parts.OfType<SchLineGraph>().Where(w => w.NetName.Length > 0).ToList();
-                bool joined = true;
-                while (joined)
+                foreach (SchLineGraph a in wires)
                 {
-                    joined = false;
-                    foreach (SchLineGraph a in wires)
+                    foreach (SchLineGraph b in wires.Where(b => b.NetName != a.NetName && Touches(a, b)))
                     {
-                        foreach (SchLineGraph b in wires.Where(b => b.NetName != a.NetName && Touches(a, b)))
-                        {
-                            string net = b.NetName;
-                            wires.Where(w => w.NetName == net).ToList().ForEach(w => w.NetName = a.NetName);
-                            joined = true;
-                        }
+                        string net = b.NetName;
+                        wires.Where(w => w.NetName == net).ToList().ForEach(w => w.NetName = a.NetName);
                     }
                 }
             }

@@ -45,6 +45,14 @@ namespace velranor.Tests
             }
         }
 
+        private static string NewTempFile(string name)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "velranor-tests", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.Delete(path);
+            return path;
+        }
+
         /// <summary>
         /// An Altium schematic: stream FileHeader, each record a little-endian length (with its
         /// NUL) and |KEY=VALUE| text; the header's RECORD counts the records after it.
@@ -58,9 +66,7 @@ namespace velranor.Tests
                 data.Write(System.BitConverter.GetBytes(text.Length), 0, 4);
                 data.Write(text, 0, text.Length);
             }
-            string path = Path.Combine(Path.GetTempPath(), "velranor-tests", "filter.SchDoc");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.Delete(path);
+            string path = NewTempFile("filter.SchDoc");
             using (var root = OpenMcdf.RootStorage.Create(path))
             using (var stream = root.CreateStream("FileHeader"))
             {
@@ -161,9 +167,7 @@ namespace velranor.Tests
                 U16(3), Wire(1, 10, 10, 100, 10, 0), Wire(2, 100, 10, 100, 60, 1), Wire(3, 200, 200, 300, 200, 0),
                 U16(2), PartInstance("R1", 100, 100, 0), PartInstance("R2", 200, 100, 1), Zeros(12));
 
-            string path = Path.Combine(Path.GetTempPath(), "velranor-tests", name);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.Delete(path);
+            string path = NewTempFile(name);
             using (var root = OpenMcdf.RootStorage.Create(path))
             {
                 void Write(OpenMcdf.Storage storage, string stream, byte[] data)
