@@ -378,13 +378,14 @@ namespace velranor
 
         /// <summary>
         /// Ends an update that ReplaceUpdateProgram has applied: the Update folder and the flag file
-        /// go, so that the program now starting runs as updated.
+        /// go, and the program starts again as updated (the caller then ends).
         /// </summary>
         public static void StartUpdateProgram(string args)
         {
             Directory.Delete(GetAppDirectory() + "\\Update", true);
             FileHelper.DeleteFile(GetAppDirectory() + "\\UpdateFlag");
             APPDebug.Log("Update applied");
+            Process.Start(new ProcessStartInfo(Application.ExecutablePath, args ?? string.Empty) { UseShellExecute = false });
         }
 
         public static void SetExceptionMsg(Exception ex, string msg)

@@ -66,6 +66,7 @@ namespace velranor
                     }
                     Global.ReplaceUpdateProgram();
                     Global.StartUpdateProgram(null);
+                    return;
                 }
 
                 //另起线程，避免卡顿

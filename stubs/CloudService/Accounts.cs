@@ -70,7 +70,7 @@ namespace CloudService
             });
             OldAction("UploadFaceicon", r =>
             {
-                string key = "faceicon/" + r.User.Id + "." + r.Str("extname").TrimStart('.');
+                string key = "faceicon/" + r.User.Id + "-" + Guid.NewGuid().ToString("N").Substring(0, 8) + "." + r.Str("extname").TrimStart('.');
                 objects[key] = Convert.FromBase64String(r.Str("picdata"));
                 r.User.Faceicon = BaseAddress + "oss/" + key;
                 return Reply.Ok(new { url = r.User.Faceicon });

@@ -42,6 +42,16 @@ namespace EdaPlugin
         private StreamWriter writer;
         private readonly object sendLock = new object();
 
+        /// <summary>
+        /// The check running, item by item, until it ends or is cancelled.
+        /// </summary>
+        private CancellationTokenSource checkRun;
+
+        /// <summary>
+        /// How long the tool takes over one check item.
+        /// </summary>
+        public static int CheckItemMs = 200;
+
         public Plugin(string designPath)
         {
             DesignPath = Path.GetFullPath(designPath);
@@ -96,9 +106,9 @@ namespace EdaPlugin
             tcp.Close();
         }
 
-        public void Send(string command, object data)
+        public void Send(string command, object data, int status = 0, string msg = "")
         {
-            string line = JsonConvert.SerializeObject(new { Command = command, Data = data, Status = 0, Msg = string.Empty });
+            string line = JsonConvert.SerializeObject(new { Command = command, Data = data, Status = status, Msg = msg });
             lock (sendLock)
             {
                 writer.WriteLine(line);
@@ -156,7 +166,7 @@ namespace EdaPlugin
             {
                 case "front":
                 case "close":
-                    Send("FileStatus", new { Status = words[0] == "close" ? "Close" : "Open", FileName = DesignPath, Guid, Pid = System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), PinCount = Parts().Count.ToString() });
+                    Send("FileStatus", new { Status = words[0] == "close" ? "Close" : "Open", FileName = DesignPath, Guid, Pid = System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), PinCount = Parts().Sum(p => PinCount(p.Value)).ToString() });
                     break;
                 case "pages":
                     Send("GetActiveProPages_EndResult", new { Open = new[] { new { ProjectPath = DesignPath, Pages = Design.Pages.Select(p => p.PageName).ToList() } } });
@@ -170,8 +180,14 @@ namespace EdaPlugin
                     Send(words[0] == "packages" ? "GetDsnAllPackageInfo_EndResult" : words[0] == "olbpackages" ? "GetOlbAllPackageInfo_EndResult" : "GetOlbObjectPackageInfo_EndResult", Packages());
                     break;
                 case "marketmodule":
-                    Send("GetMarketModuleData_EndResult", new { pcbBmpPath = string.Empty, pcbDatPath = Path.ChangeExtension(DesignPath, ".brd"), layoutEn = "g2ds" });
-                    break;
+                    {
+                        // The design's board beside it, and which placings its data allows.
+                        string board = Path.ChangeExtension(DesignPath, ".brd");
+                        string text = File.Exists(board) ? File.ReadAllText(board) : null;
+                        Send("GetMarketModuleData_EndResult", new { pcbBmpPath = string.Empty, pcbDatPath = text == null ? string.Empty : board, layoutEn = text == null ? string.Empty : string.Join(",", new[] { "g2ds", "g2ss" }.Where(text.Contains)) },
+                            text == null ? 1 : 0, text == null ? "设计没有PCB模块" : string.Empty);
+                        break;
+                    }
                 case "selfid":
                     Send("GetSelfId", new { });
                     break;
@@ -212,23 +228,22 @@ namespace EdaPlugin
             switch (command)
             {
                 case "DsnCheck":
-                    foreach (JProperty item in data.Properties().Where(p => p.Name != "ProjectPath"))
                     {
-                        foreach (object result in Check(item.Name))
-                        {
-                            Send("DsnCheck_Result", result);
-                        }
+                        List<string> items = data.Properties().Where(p => p.Name != "ProjectPath").Select(p => p.Name).ToList();
+                        var run = checkRun = new CancellationTokenSource();
+                        new Thread(() => CheckItems(items, run.Token)) { IsBackground = true }.Start();
+                        break;
                     }
-                    Send("DsnCheck_EndResult", new { });
-                    break;
                 case "AutoDealwithDsn":
                     foreach (JProperty item in data.Properties().Where(p => p.Name != "ProjectPath" && (string)p.Value == "1"))
                     {
-                        if (item.Name == CheckDuplicateRef)
+                        if (item.Name != CheckDuplicateRef)
                         {
-                            Renumber(Parts().Where(p => Parts().Count(q => q.Value.Propertys.Reference == p.Value.Propertys.Reference) > 1).ToList());
-                            Save();
+                            Send("AutoDealwithDsn_EndResult", new { ClientPort = 0, id = item.Name }, 1, "此项不能自动处理");
+                            continue;
                         }
+                        Renumber(Parts().Where(p => Parts().Count(q => q.Value.Propertys.Reference == p.Value.Propertys.Reference) > 1).ToList());
+                        Save();
                         Send("AutoDealwithDsn_EndResult", new { ClientPort = 0, id = item.Name });
                     }
                     break;
@@ -237,7 +252,11 @@ namespace EdaPlugin
                     Send("JumpToDsn_EndResult", data);
                     break;
                 case "DsnCancel":
-                    Send("DsnCancel_EndResult", new { ClientPort = 0, id = (string)data["id"] });
+                    if (checkRun != null && !checkRun.IsCancellationRequested)
+                    {
+                        checkRun.Cancel();
+                        Send("DsnCancel_EndResult", new { ClientPort = 0, id = (string)data["id"] });
+                    }
                     break;
                 case "GenerateBOM":
                     Send("GenerateBOM_EndResult", Bom((string)data["PartNumberKey"], (string)data["PartNameKey"]));
@@ -257,7 +276,19 @@ namespace EdaPlugin
                 case "PlaceDSNModule":
                     {
                         string path = (string)data["dsnDatPath"];
-                        List<SchPartData> placed = Place(Load(path).Pages.SelectMany(p => p.Parts.OfType<SchPartData>()).ToList());
+                        SchProject module;
+                        try
+                        {
+                            module = Load(path) ?? throw new InvalidDataException(path);
+                        }
+                        catch (Exception ex)
+                        {
+                            Send("SelectModule_EndResult", Selection(new List<SchPartData>(), path), 1, "不是设计文件: " + ex.Message);
+                            break;
+                        }
+                        // The module's symbols come with its parts.
+                        Design.Libs.AddRange(module.Libs.Where(l => !Design.Libs.Any(d => d.PackageName == l.PackageName)));
+                        List<SchPartData> placed = Place(module.Pages.SelectMany(p => p.Parts.OfType<SchPartData>()).ToList());
                         Send("SelectModule_EndResult", Selection(placed, path));
                         break;
                     }
@@ -313,6 +344,26 @@ namespace EdaPlugin
                         break;
                     }
             }
+        }
+
+        /// <summary>
+        /// Checks the items one after another, sending each item's results, until the check ends
+        /// or is cancelled.
+        /// </summary>
+        private void CheckItems(List<string> items, CancellationToken cancelled)
+        {
+            foreach (string id in items)
+            {
+                if (cancelled.WaitHandle.WaitOne(CheckItemMs))
+                {
+                    return;
+                }
+                foreach (object result in Check(id))
+                {
+                    Send("DsnCheck_Result", result);
+                }
+            }
+            Send("DsnCheck_EndResult", new { });
         }
 
         /// <summary>
@@ -443,11 +494,13 @@ namespace EdaPlugin
         }
 
         /// <summary>
-        /// The parts as BOM rows: those with a part number (Stick), and those without (NotPartNumber).
+        /// The parts as BOM rows: those with a part number (Stick), those whose part number field is
+        /// empty (NotStick), and those without the field (NotPartNumber).
         /// </summary>
         private object Bom(string partNumberKey, string partNameKey)
         {
             var stick = new List<object>();
+            var notStick = new List<object>();
             var notPartNumber = new List<object>();
             foreach (var p in Parts())
             {
@@ -463,9 +516,9 @@ namespace EdaPlugin
                     PCBFootprint = part.Propertys.PCB_Footprint ?? string.Empty,
                     PinNumber = PinCount(part).ToString()
                 };
-                (string.IsNullOrEmpty(number) ? notPartNumber : stick).Add(item);
+                (number == null ? notPartNumber : number.Length == 0 ? notStick : stick).Add(item);
             }
-            return new { Stick = stick, NotStick = new object[0], NotPartNumber = notPartNumber };
+            return new { Stick = stick, NotStick = notStick, NotPartNumber = notPartNumber };
         }
     }
 }

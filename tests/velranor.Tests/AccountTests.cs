@@ -85,8 +85,12 @@ namespace velranor.Tests
             string url = ((UploadFaceiconResult)face[1]).url;
             Assert.Equal(png, new System.Net.WebClient().DownloadData(url));
 
+            Assert.Equal(url, Global.UserData.userInfo.faceicon);
+
+            Global.AppCfg.AutoLogin = "1";
             ProgramFixture.WaitViewCmd(ViewCmd.Login_Exit, () => Login.ExitLogin());
-            Assert.True(SpinWait.SpinUntil(() => !Global.UserData.isLogin, 5000));
+            Assert.False(Global.UserData.isLogin);
+            Assert.Equal("0", JsonHelper.FromJSON<AppConfigInfo>(File.ReadAllText(Global.GetAppDirectory() + "/Config/AppConfig.txt")).AutoLogin);
             Assert.Equal("dan456", ProgramFixture.Cloud.GetUser("13800000004").Password);
         }
 
@@ -94,7 +98,7 @@ namespace velranor.Tests
         public void WeChat_ScanOfRegisteredUserSignsIn_UnregisteredScanAsksToRegister()
         {
             ProgramFixture.Cloud.AddUser("13800000005", "eve123", "eve");
-            Global.UserData.isLogin = false;
+            ProgramFixture.SignOut();
 
             var code = (WxWebGetCodeInfo)ProgramFixture.WaitViewCmd(ViewCmd.WxGetCode, () => Login.WxWebGetCode())[1];
             object[] unregistered = ProgramFixture.WaitViewCmd(ViewCmd.WxGetCode, () => ScanWhenConnected(code.code, "13900000000"));
@@ -120,27 +124,53 @@ namespace velranor.Tests
         public void LostSession_OpensANewOne_AndSignsInAgain()
         {
             ProgramFixture.SignIn("13800000006", "fay123", "fay");
-            string before = EDA_Frame.HttpClient.HttpClient.getInstance().SessionId;
-            ProgramFixture.Cloud.DropSessions();
+            // The new session's sign-in must wait for its key, whichever thread runs first.
+            for (int i = 0; i < 10; i++)
+            {
+                string before = EDA_Frame.HttpClient.HttpClient.getInstance().SessionId;
+                ProgramFixture.Cloud.DropSessions();
 
-            Assert.Equal(1, ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[0]);
-            Assert.True(SpinWait.SpinUntil(() => Global.UserData.sessionId != before && ProgramFixture.Cloud.SessionKeyed(Global.UserData.sessionId), 10000));
-            Assert.Equal("fay", ((UserInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[1]).nickname);
+                Assert.Equal(1, ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[0]);
+                Assert.True(SpinWait.SpinUntil(() => Global.UserData.sessionId != before && ProgramFixture.Cloud.SessionKeyed(Global.UserData.sessionId), 10000));
+                Assert.Equal("fay", ((UserInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[1]).nickname);
+            }
         }
 
         [Fact]
-        public void Update_OfferedIsDownloaded_ThenAppliedAtTheNextStart()
+        public void Update_OfferedIsDownloadedOnce_ThenAppliedAndTheNewVersionStarts()
         {
+            // A copy of the program, and a newer version of it that notes its start.
+            string app = Path.Combine(Path.GetTempPath(), "velranor-tests", "app");
+            if (Directory.Exists(app))
+            {
+                Directory.Delete(app, true);
+            }
             string dir = Global.GetAppDirectory();
-            ProgramFixture.Cloud.PublishUpdate("99.0", "UpdateNote.txt", System.Text.Encoding.UTF8.GetBytes("v99"));
+            foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.Contains("/Cache/") && !f.Contains("/Update/")))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(app + file.Substring(dir.Length)));
+                File.Copy(file, app + file.Substring(dir.Length));
+            }
+            string newer = Path.Combine(Path.GetTempPath(), "velranor-tests", "velranor.exe");
+            var built = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
+                new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = newer },
+                "[assembly: System.Reflection.AssemblyVersion(\"99.0\")] class P { static void Main() { System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + \"/started.txt\", \"99.0\"); } }");
+            Assert.False(built.Errors.HasErrors);
+            ProgramFixture.Cloud.PublishUpdate("99.0", "velranor.exe", File.ReadAllBytes(newer));
 
-            Global.UpdateProgram();
-            Assert.True(File.Exists(dir + "/Update/UpdateNote.txt"));
-
-            Global.ReplaceUpdateProgram();
-            Global.StartUpdateProgram(null);
-            Assert.Equal("v99", File.ReadAllText(dir + "/UpdateNote.txt"));
-            Assert.False(Directory.Exists(dir + "/Update"));
+            // The first start downloads it, the next replaces the program and starts it again.
+            using (var first = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "velranor.exe") { WorkingDirectory = app, UseShellExecute = false }))
+            {
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(app + "/Update/velranor.exe") && new FileInfo(app + "/Update/velranor.exe").Length == new FileInfo(newer).Length, 20000));
+                first.Kill();
+                first.WaitForExit();
+            }
+            using (var second = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "velranor.exe") { WorkingDirectory = app, UseShellExecute = false }))
+            {
+                Assert.True(second.WaitForExit(20000));
+            }
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(app + "/started.txt") && File.ReadAllText(app + "/started.txt") == "99.0", 20000));
+            Assert.False(Directory.Exists(app + "/Update"));
         }
     }
 }

@@ -31,6 +31,14 @@ namespace velranor.Tests
             Assert.Equal("1", fixedOne[1]);
             Assert.Equal(new[] { "C1", "R1", "R2" }, EdaPlugin.Plugin.Load(faulty.DesignPath).Pages[0].Parts.Select(p => ((DranoTro.Model.SchPartData)p).Propertys.Reference).OrderBy(r => r));
 
+            // Closed in the tool while its plug-in stays: its results go with it.
+            Assert.NotEmpty(Check.ErrorChildList());
+            faulty.Request("close");
+            Assert.True(SpinWait.SpinUntil(() => Global.CurClient.Port == clean.LocalPort, 5000));
+            faulty.Request("front");
+            Assert.True(SpinWait.SpinUntil(() => Global.CurClient.Port == faulty.LocalPort, 5000));
+            Assert.Empty(Check.ErrorChildList());
+
             Global.DsnCheckItemCfg.checkConfigList.ForEach(i => i.isChecked = 0);
             try
             {
@@ -56,9 +64,18 @@ namespace velranor.Tests
             Check.JumpToDsn(error.Sch, error.PagePos, error.PageName, error.Comment, error.ViewBox);
             Assert.True(SpinWait.SpinUntil(() => plugin.Selected == "R7", 5000));
 
+            // Cancelled as it starts: no result and no end come after.
+            bool completed = false;
+            var view = new System.Windows.Forms.Control();
+            Global.AddViewListen(ViewCmd.OneKeyCheckItem_Complete, view, args => completed = true);
+            Check.OneKeyCheckItemList();
             Check.OnCancelOnKeyCheck();
             Assert.Equal(plugin.DesignPath, (string)plugin.WaitFor("DsnCancel")["Data"]["id"]);
             Assert.Equal(CheckItemState.None, Check.IsCheckState);
+            Thread.Sleep(4 * EdaPlugin.Plugin.CheckItemMs);
+            Global.RemoveViewListen(view);
+            Assert.False(completed);
+            Assert.Empty(Check.ErrorChildList());
             plugin.Close();
         }
 
@@ -87,6 +104,29 @@ namespace velranor.Tests
             placed = (SelectModule_EndResult)ProgramFixture.WaitViewCmd(ViewCmd.SelectModule_EndResult, () => dsn.PlaceDSNModule(front.FileName, new PlaceDSNModuleData { dsnDatPath = module }))[0];
             Assert.Equal(new[] { "R3", "U1" }, placed.Part.Select(p => p.Ref).OrderBy(r => r));
             plugin.Close();
+        }
+
+        [Fact]
+        public void ToolsPage_NamesTheDesignInFront_AsThePluginReportsIt()
+        {
+            using (var page = new View.DsnToolsPage())
+            {
+                page.Show();
+                var first = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("first", new[] { "R1", "10k", "0603" }));
+                var second = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("second", new[] { "C1", "1u", "0603" }));
+                Assert.True(Shows(page, second.DesignPath));
+
+                first.Request("front");
+                first.Request("pages");
+                Assert.True(Shows(page, first.DesignPath));
+                first.Close();
+                second.Close();
+            }
+        }
+
+        private static bool Shows(System.Windows.Forms.Form page, string text)
+        {
+            return SpinWait.SpinUntil(() => { System.Windows.Forms.Application.DoEvents(); return page.Controls.Cast<System.Windows.Forms.Control>().Any(c => c.Text == text); }, 5000);
         }
 
         [Fact]

@@ -173,7 +173,6 @@ namespace velranor.Controller
             WebSocketClient.getInstance().setExitFlag(1);
             ak pars = new ak();
             Global.SendHttpClient(HttpAccountCmd.Cancel, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
-            Global.SendViewCmd(ViewCmd.Login_Exit);
         }
         public void ExitLogin_Result(int resultCode)
         {
@@ -185,7 +184,9 @@ namespace velranor.Controller
                 SetUserData(new UserData());
                 // Turns off auto login so the next start does not sign in again.
                 Global.AppCfg.AutoLogin = "0";
+                AppConfig.getInstance().Save();
                 Global.UserData.isLogin = false;
+                Global.SendViewCmd(ViewCmd.Login_Exit);
                 InitSession();
             }
         }
@@ -220,6 +221,8 @@ namespace velranor.Controller
             // Failed uploads are not reported to the view.
             if (resultCode != 0) return;
 
+            CurUserInfo.userInfo.faceicon = userData.url;
+            CurUserInfo.faceIcon = Global.GetCtr<ContactMgrCtr>().getUserFaceiconFromUrl(userData.url);
             Global.SendViewCmd(ViewCmd.Upload_Faceicon, new object[] { resultCode, userData });
         }
 

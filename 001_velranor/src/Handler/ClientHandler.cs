@@ -30,6 +30,11 @@ namespace velranor.Handler
                     // same editor instance.
                     d.client = client;
                     Global.GetCtr<FileCtr>().FileStatusChange(d);
+                    // A design closed in the tool leaves nothing behind, as when its plug-in goes.
+                    if (d.Status == "Close")
+                    {
+                        Global.DestroyCtr(client.Port);
+                    }
                 }
             }
             catch (Exception ex)

@@ -33,10 +33,11 @@ namespace velranor.Handler
             {
                 string userId = Global.UserData.userid.ToString();
                 string sessionId = Global.UserData.sessionId;
-                // The hub connection of an earlier sign-in goes first; stopping it waits on the hub,
-                // so this is left off the reply's thread.
+                // The hub connection of an earlier sign-in goes first, without reconnecting; stopping
+                // it waits on the hub, so this is left off the reply's thread.
                 new System.Threading.Thread(() =>
                 {
+                    WebSocketClient.getInstance().setExitFlag(1);
                     WebSocketClient.getInstance().closeWebSocket();
                     WebSocketClient.getInstance().setExitFlag(0);
                     WebSocketClient.getInstance().InitWebSocketClientInfo(Global.GetAppPid(), Global.GetAppMT(), Global.GetServiceAgreementVer(), Global.GetAppVersion(), userId, sessionId);

@@ -36,6 +36,7 @@ namespace velranor.View
         {
             Listen(ViewCmd.GetActiveProPages_EndResult, args =>
             {
+                OpenView();
                 list_pages.Items.Clear();
                 foreach (GetActiveProPagesItem item in ((GetActiveProPages_EndResult)args[0]).Open)
                 {

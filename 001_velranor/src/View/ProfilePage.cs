@@ -39,7 +39,7 @@ namespace velranor.View
             });
             Listen(ViewCmd.Upload_Faceicon, args =>
             {
-                picture_face.Image = Global.GetCtr<ContactMgrCtr>().getUserFaceiconFromUrl(((UploadFaceiconResult)args[1]).url);
+                picture_face.Image = Global.UserData.faceIcon;
                 Ctrl.GetUserInfo();
             });
             Listen(ViewCmd.Login_ChangePassWord, args => label_msg.Text = (int)args[0] == 0 ? "密码已修改" : Global.MsgLang[args[0].ToString()]);

@@ -271,12 +271,6 @@ namespace EDA_Frame.HttpClient
                         }
                     }
                     SetKey();
-                    if (reloginFlag != 0)
-                    {
-                        Singleton<IHandlerMgr>.getInstance().SendHttpHandler("NeedRelogin", resultStr, resultCode, keyId);
-                        return;
-                    }
-
                     return;
                 }
                 else
@@ -311,6 +305,13 @@ namespace EDA_Frame.HttpClient
                     return;
                 }
                 initCount = 0;
+                // A new session signs in again once its key is accepted, so the sign-in is sent with that key.
+                if ("SetKey" == actionId && reloginFlag != 0)
+                {
+                    reloginFlag = 0;
+                    Singleton<IHandlerMgr>.getInstance().SendHttpHandler("NeedRelogin", resultStr, resultCode, keyId);
+                    return;
+                }
                 reloginFlag = 0;
                 Singleton<IHandlerMgr>.getInstance().SendHttpHandler(actionId, resultStr, resultCode, keyId);
             }
