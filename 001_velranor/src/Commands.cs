@@ -43,6 +43,7 @@ namespace velranor
         DownloadComLibPart_Result,
         DownloadJson_Result,
         FieldNameInfo_Init,
+        FileStatus_Change,
         ForgetPW_ShowError,
         GenerateBom_List_Bind,
         GetActiveProPages_EndResult,

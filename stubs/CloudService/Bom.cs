@@ -161,7 +161,8 @@ namespace CloudService
                 {
                     return Reply.Fail(CodeNoRight, "没有更新权限");
                 }
-                return Reply.Ok(UploadToken("dsn", r.Str("guid") + "/"));
+                // Each version is stored under its own key.
+                return Reply.Ok(UploadToken("dsn", r.Str("guid") + "/" + Guid.NewGuid().ToString("N").Substring(0, 8) + "/"));
             });
             OldAction("UploadFileInfo12012", r =>
             {

@@ -191,6 +191,13 @@ namespace EdaPlugin
                 case "selfid":
                     Send("GetSelfId", new { });
                     break;
+                case "addtobom":
+                case "removefrombom":
+                    {
+                        string[] refs = words.Length > 1 ? words[1].Split(' ') : new string[0];
+                        Send(words[0] == "addtobom" ? "AddToBomResult" : "RemoveFromBomResult", Parts().Where(p => refs.Contains(p.Value.Propertys.Reference)).Select(p => BomItem(p.Value)).ToList());
+                        break;
+                    }
                 case "marketres":
                     Send("GetMarketResPath", new { ResId = words.Length > 1 ? words[1] : string.Empty, DatPath = string.Empty });
                     break;
@@ -259,7 +266,9 @@ namespace EdaPlugin
                     }
                     break;
                 case "GenerateBOM":
-                    Send("GenerateBOM_EndResult", Bom((string)data["PartNumberKey"], (string)data["PartNameKey"]));
+                    partNumberKey = (string)data["PartNumberKey"] ?? string.Empty;
+                    partNameKey = (string)data["PartNameKey"] ?? string.Empty;
+                    Send("GenerateBOM_EndResult", Bom());
                     Send("GetPartPropertyList_EndResult", new
                     {
                         PartNameProperty = Parts().SelectMany(p => p.Value.UserPropertys.Keys).Distinct().ToList(),
@@ -494,31 +503,41 @@ namespace EdaPlugin
         }
 
         /// <summary>
+        /// The part fields the app last named for part numbers and names.
+        /// </summary>
+        private string partNumberKey = "Part Number";
+        private string partNameKey = "Part Name";
+
+        /// <summary>
         /// The parts as BOM rows: those with a part number (Stick), those whose part number field is
         /// empty (NotStick), and those without the field (NotPartNumber).
         /// </summary>
-        private object Bom(string partNumberKey, string partNameKey)
+        private object Bom()
         {
             var stick = new List<object>();
             var notStick = new List<object>();
             var notPartNumber = new List<object>();
             foreach (var p in Parts())
             {
-                SchPartData part = p.Value;
-                part.UserPropertys.TryGetValue(partNumberKey ?? string.Empty, out string number);
-                part.UserPropertys.TryGetValue(partNameKey ?? string.Empty, out string name);
-                var item = new
-                {
-                    PartNumber = number ?? string.Empty,
-                    Value = part.Propertys.Value ?? string.Empty,
-                    PartRef = part.Propertys.Reference ?? string.Empty,
-                    PartName = name ?? string.Empty,
-                    PCBFootprint = part.Propertys.PCB_Footprint ?? string.Empty,
-                    PinNumber = PinCount(part).ToString()
-                };
-                (number == null ? notPartNumber : number.Length == 0 ? notStick : stick).Add(item);
+                p.Value.UserPropertys.TryGetValue(partNumberKey, out string number);
+                (number == null ? notPartNumber : number.Length == 0 ? notStick : stick).Add(BomItem(p.Value));
             }
             return new { Stick = stick, NotStick = notStick, NotPartNumber = notPartNumber };
+        }
+
+        private object BomItem(SchPartData part)
+        {
+            part.UserPropertys.TryGetValue(partNumberKey, out string number);
+            part.UserPropertys.TryGetValue(partNameKey, out string name);
+            return new
+            {
+                PartNumber = number ?? string.Empty,
+                Value = part.Propertys.Value ?? string.Empty,
+                PartRef = part.Propertys.Reference ?? string.Empty,
+                PartName = name ?? string.Empty,
+                PCBFootprint = part.Propertys.PCB_Footprint ?? string.Empty,
+                PinNumber = PinCount(part).ToString()
+            };
         }
     }
 }

@@ -2,7 +2,8 @@
 // to the program on 127.0.0.1 (port 9601 unless given), announces the design file given on its
 // command line as open, and answers the app's commands from that design. Lines typed on its
 // input send the plug-in's own requests: front, close, pages, select, packages, olbpackages,
-// olbobject, selfid, marketres <id>, marketmodule, quit.
+// olbobject, selfid, marketres <id>, marketmodule, addtobom <ref…>, removefrombom <ref…>,
+// quit.
 using System;
 
 namespace EdaPlugin

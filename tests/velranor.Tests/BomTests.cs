@@ -65,21 +65,72 @@ namespace velranor.Tests
             plugin.Close();
         }
 
-        [Fact]
-        public void LocalBomPages_AddRenameEditAndDelete()
+        private static void Click(System.Windows.Forms.Form page, string button)
         {
-            Bom.DelAllItemBomPageData(false);
-            var page = new BomItemPageData { BomId = 7, BomName = "main" };
-            Assert.True(Bom.AddBomPageDataList(page));
-            Assert.False(Bom.AddBomPageDataList(new BomItemPageData { BomId = 7, BomName = "again" }));
-            Bom.UpdateItemInBomPageName(7, "renamed");
-            Bom.SetSelBomPageData(page);
-            Assert.Equal("renamed", Bom.SelBomPageData.BomName);
+            page.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == button).PerformClick();
+        }
 
-            var added = new List<GenerateBOM_Result_Item> { new GenerateBOM_Result_Item { PartRef = "R5" } };
-            Assert.Same(added, ProgramFixture.WaitViewCmd(ViewCmd.AddBomItem, () => Bom.AddToBomResult(added))[0]);
-            Bom.DelItemBomPageData(7, false);
-            Assert.Empty(Bom.BomItemPageDataList);
+        [Fact]
+        public void BomPage_ViewsAndSavesTheSelectedRows_ItsPageListFollowsTheDesignInFront()
+        {
+            ProgramFixture.SignIn("13800000025", "lea123", "lea");
+            using (var page = new View.BomPage())
+            {
+                page.Show();
+                Assert.Null(Global.CurClient);
+                Click(page, "新建页");
+
+                var plugin = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("bompage", Amplifier));
+                var grid = page.Controls.OfType<System.Windows.Forms.DataGridView>().Single();
+                var pages = page.Controls.OfType<System.Windows.Forms.ListBox>().First();
+                Click(page, "生成BOM");
+                Assert.True(ProgramFixture.Until(() => grid.Rows.Count == 3));
+                grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "10k").Selected = true;
+                Click(page, "BOM视图");
+                Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.SequenceEqual(new[] { "R1", "R2" }), 5000));
+                Click(page, "退出视图");
+                Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.Count == 0, 5000));
+
+                ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.AddBomPageInfo10007("tens"));
+                Assert.True(ProgramFixture.Until(() => pages.Items.Count == 1));
+                pages.SelectedIndex = 0;
+                Assert.True(ProgramFixture.Until(() => grid.Rows.Count == 0));
+                Click(page, "生成BOM");
+                Assert.True(ProgramFixture.Until(() => grid.Rows.Count == 3));
+                grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "10k").Selected = true;
+                ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => Click(page, "保存"));
+                var read = (List<GenerateBOM_Result_Item>)ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.GetBomPageDataList10010(Bom.BomItemPageDataList.Single().BomId))[0];
+                Assert.Equal(new[] { "R1", "R2" }, read.Select(p => p.PartRef).OrderBy(r => r));
+
+                var other = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("bompage2", Amplifier));
+                Assert.True(ProgramFixture.Until(() => pages.Items.Count == 0));
+                plugin.Request("front");
+                Assert.True(ProgramFixture.Until(() => pages.Items.Count == 1 && pages.GetItemText(pages.Items[0]) == "tens"));
+                other.Close();
+                plugin.Close();
+            }
+        }
+
+        [Fact]
+        public void PartsAddedOrRemovedInTheTool_GoToTheSelectedPage_WhichTheyAreShownIn()
+        {
+            ProgramFixture.SignIn("13800000026", "max123", "max");
+            var plugin = OpenGenerated("bomtool");
+            Bom.DelAllItemBomPageData(false);
+            ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.AddBomPageInfo10007("tool"));
+            BomItemPageData page = Bom.BomItemPageDataList.Single();
+            Bom.SetSelBomPageData(page);
+            ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => Bom.UpdateItemInBomPageData("tool", Bom.GetALLBomListByPort().Where(p => p.PartRef == "R1").ToList()));
+
+            ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => plugin.Request("addtobom U1 C1"));
+            ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => plugin.Request("removefrombom R1"));
+            Assert.Equal(new[] { "C1", "U1" }, page.BomItemList.Select(p => p.PartRef).OrderBy(r => r));
+            var read = (List<GenerateBOM_Result_Item>)ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.GetBomPageDataList10010(page.BomId))[0];
+            Assert.Equal(new[] { "C1", "U1" }, read.Select(p => p.PartRef).OrderBy(r => r));
+            Assert.Equal(new[] { "tool" }, Bom.GetALLBomListByPort().Single(p => p.PartRef == "U1").InBomName);
+            Assert.Empty(Bom.GetALLBomListByPort().Single(p => p.PartRef == "R1").InBomName);
+            Bom.SetSelBomPageData(null);
+            plugin.Close();
         }
 
         [Fact]
@@ -176,7 +227,8 @@ namespace velranor.Tests
             ProgramFixture.WaitViewCmd(ViewCmd.Message_PermissionChange, () => Bom.RegainUpdatePermission12009(file.autoid, file.diagramguid, kim));
 
             ProgramFixture.SignIn("13800000024", "kim123", "kim");
-            Assert.True(Bom.MemberExitProject12013(file.autoid, file.diagramguid));
+            var left = (List<HttpBomFileList>)ProgramFixture.WaitViewCmd(ViewCmd.GetUserBomList12004_Result, () => Bom.MemberExitProject12013(file.autoid, file.diagramguid))[0];
+            Assert.DoesNotContain(left, f => f.diagramguid == file.diagramguid);
             ProgramFixture.SignIn("13800000023", "jon123", "jon");
             members = (LocalDingMemberListInfoResult)ProgramFixture.WaitViewCmd(ViewCmd.ChangeGroupMemberInfo, () => Bom.GetBomMemberInfo12005(file.autoid, file.diagramguid, 1))[0];
             Assert.Equal("jon", members.list.Single().nickname);

@@ -23,7 +23,7 @@ namespace velranor.Tests
             ProgramFixture.Cloud.AddUser("13800000031", "lee123", "lee");
             ProgramFixture.Cloud.AddUser("13800000032", "may123", "may");
             ProgramFixture.SignIn("13800000032", "may123", "may");
-            Global.GetCtr<UserLoginCtr>().UploadFaceicon(System.Convert.ToBase64String(File.ReadAllBytes(SamplePng())), "png");
+            ProgramFixture.WaitViewCmd(ViewCmd.Upload_Faceicon, () => Global.GetCtr<UserLoginCtr>().UploadFaceicon(System.Convert.ToBase64String(File.ReadAllBytes(SamplePng())), "png"));
             ProgramFixture.SignIn("13800000031", "lee123", "lee");
 
             var found = (HttpSearchContactInfo)ProgramFixture.WaitViewCmd(ViewCmd.SearchContact20002_Result, () => Contacts.SearchFriend20002("13800000032"))[0];
@@ -53,7 +53,7 @@ namespace velranor.Tests
             RefreshContacts();
             Assert.Empty(Contacts.contactData);
 
-            Contacts.AddFriend20003(may.contactsuserid);
+            ProgramFixture.WaitViewCmd(ViewCmd.AddFriend20003t_Result, () => Contacts.AddFriend20003(may.contactsuserid));
             ProgramFixture.SignIn("13800000032", "may123", "may");
             request = ((HttpNewFriendResultInfo)ProgramFixture.WaitViewCmd(ViewCmd.NewFriendList20004_Result, () => Contacts.NewFriendList20004())[0]).list.Single(r => r.state == 0);
             ProgramFixture.WaitViewCmd(ViewCmd.AddFriendReject20008_Result, () => Contacts.AddFriendReject20008(request.userid, request.relaid));

@@ -126,7 +126,7 @@ namespace velranor.Tests
 
         private static bool Shows(System.Windows.Forms.Form page, string text)
         {
-            return SpinWait.SpinUntil(() => { System.Windows.Forms.Application.DoEvents(); return page.Controls.Cast<System.Windows.Forms.Control>().Any(c => c.Text == text); }, 5000);
+            return ProgramFixture.Until(() => page.Controls.Cast<System.Windows.Forms.Control>().Any(c => c.Text == text));
         }
 
         [Fact]

@@ -183,9 +183,21 @@ namespace velranor.Tests
             if (Global.UserData.isLogin)
             {
                 string before = Global.UserData.userid.ToString();
+                string session = EDA_Frame.HttpClient.HttpClient.getInstance().SessionId;
                 Global.GetCtr<Controller.UserLoginCtr>().ExitLogin();
-                Assert.True(SpinWait.SpinUntil(() => !Global.UserData.isLogin && !Cloud.HubConnected("NoticeHubService", before), 10000), "not signed out");
+                // Signed out, off the hub, and the next session opened with its key.
+                Assert.True(SpinWait.SpinUntil(() => !Global.UserData.isLogin && !Cloud.HubConnected("NoticeHubService", before)
+                    && EDA_Frame.HttpClient.HttpClient.getInstance().SessionId != session && Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000), "not signed out");
             }
+        }
+
+        /// <summary>
+        /// Whether done comes true within the timeout, while this thread's windows take their
+        /// messages.
+        /// </summary>
+        public static bool Until(Func<bool> done, int timeoutMs = 5000)
+        {
+            return SpinWait.SpinUntil(() => { Application.DoEvents(); return done(); }, timeoutMs);
         }
 
         /// <summary>

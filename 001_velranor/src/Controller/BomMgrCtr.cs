@@ -187,6 +187,11 @@ namespace velranor.Controller
             {
                 return;
             }
+            // The selected BOM page takes the parts, each once.
+            if (SelBomPageData != null)
+            {
+                UpdateItemInBomPageData(SelBomPageData.BomName, SelBomPageData.BomItemList.Where(p => !list.Any(x => x.PartRef == p.PartRef)).Concat(list).ToList());
+            }
             Global.SendViewCmd(ViewCmd.AddBomItem, list);
         }
         /// <summary>
@@ -197,6 +202,10 @@ namespace velranor.Controller
             if (list == null)
             {
                 return;
+            }
+            if (SelBomPageData != null)
+            {
+                UpdateItemInBomPageData(SelBomPageData.BomName, SelBomPageData.BomItemList.Where(p => !list.Any(x => x.PartRef == p.PartRef)).ToList());
             }
             Global.SendViewCmd(ViewCmd.RemoveBomItem, list);
         }
@@ -627,6 +636,7 @@ namespace velranor.Controller
             {
                 return false;
             }
+            readBomPageId = autoid;
             var sendData = new
             {
                 autoid = autoid,
@@ -674,9 +684,18 @@ namespace velranor.Controller
                         list.Add(tmpItem);
                     }
                 }
+                // The selected page keeps what was read, so parts added or removed go to that.
+                if (SelBomPageData != null && SelBomPageData.BomId == readBomPageId)
+                {
+                    SelBomPageData.BomItemList = list;
+                }
                 Global.SendViewCmd(ViewCmd.GenerateBom_List_Bind, list);
             }
         }
+        /// <summary>
+        /// The BOM page last read with 10010.
+        /// </summary>
+        private Int64 readBomPageId = -1;
         #endregion
         #region 修改bom文件列表数据
         /// <summary>
@@ -1255,6 +1274,8 @@ namespace velranor.Controller
                 md.ShowDialog();
                 return;
             }
+            // The design left is no longer among the user's.
+            GetUserBomList12004(1);
         }
 
         #endregion

@@ -28,6 +28,7 @@ namespace velranor.Controller
         public void FileStatusChange(FileStatus status)
         {
             status.Port = status.client.Port;
+            FileStatus before = CurClient;
             lock (files)
             {
                 files.RemoveAll(f => f.Port == status.Port && f.FileName == status.FileName);
@@ -36,6 +37,11 @@ namespace velranor.Controller
                     files.Add(status);
                 }
                 CurClient = files.LastOrDefault();
+            }
+            // The views follow the design in front when another comes there.
+            if (before?.Port != CurClient?.Port || before?.FileName != CurClient?.FileName)
+            {
+                Global.SendViewCmd(ViewCmd.FileStatus_Change, CurClient);
             }
         }
 
@@ -54,6 +60,7 @@ namespace velranor.Controller
                 files.RemoveAll(f => f.Port == ClientPort);
                 CurClient = files.LastOrDefault();
             }
+            Global.SendViewCmd(ViewCmd.FileStatus_Change, CurClient);
         }
 
         /// <summary>

@@ -27,9 +27,51 @@ namespace velranor.View
         private BomItemPageData SelPage => list_pages.SelectedItem as BomItemPageData;
 
         /// <summary>
-        /// The parts generated from the design in front.
+        /// The parts generated from the design in front, each with the BOM pages and the cloud BOMs
+        /// it is in.
         /// </summary>
-        private List<GenerateBOM_Result_Item> Parts => Global.CurClient == null ? new List<GenerateBOM_Result_Item>() : Ctrl.GetALLBomListByPort();
+        private List<GenerateBOM_Result_Item> Parts
+        {
+            get
+            {
+                if (Global.CurClient == null)
+                {
+                    return new List<GenerateBOM_Result_Item>();
+                }
+                List<GenerateBOM_Result_Item> parts = Ctrl.GetALLBomListByPort();
+                Ctrl.GetALLBomListByFileName();
+                return parts;
+            }
+        }
+
+        /// <summary>
+        /// The parts of the rows selected, or all when none is.
+        /// </summary>
+        private List<GenerateBOM_Result_Item> Selected
+        {
+            get
+            {
+                List<string> refs = grid_parts.SelectedRows.Cast<DataGridViewRow>().SelectMany(r => r.Cells[0].Value.ToString().Split(',')).ToList();
+                return Parts.Where(p => refs.Count == 0 || refs.Contains(p.PartRef)).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Whether a design is open (told on the page when none is).
+        /// </summary>
+        private bool DesignOpen()
+        {
+            if (Global.CurClient == null)
+            {
+                Say("没有打开的设计");
+            }
+            return Global.CurClient != null;
+        }
+
+        /// <summary>
+        /// The design BOM view mode was entered for.
+        /// </summary>
+        private string viewFile;
 
         public override void OpenView()
         {
@@ -45,8 +87,11 @@ namespace velranor.View
             grid_parts.Rows.Clear();
             foreach (BomMgrItem row in Ctrl.GetBomListGroup(parts) ?? new List<BomMgrItem>())
             {
-                grid_parts.Rows.Add(row.PartRefStrs, row.Value, row.PartNumber, row.PartName, row.PCBFootprint, row.Count);
+                string[] refs = row.PartRefStrs.Split(',');
+                grid_parts.Rows.Add(row.PartRefStrs, row.Value, row.PartNumber, row.PartName, row.PCBFootprint, row.Count,
+                    string.Join(",", parts.Where(p => refs.Contains(p.PartRef)).SelectMany(p => p.InBomName).Distinct()));
             }
+            grid_parts.ClearSelection();
         }
 
         private void Say(string text)
@@ -58,12 +103,23 @@ namespace velranor.View
         {
             Listen(ViewCmd.GenerateBom_List_Bind, args =>
             {
+                // The selected page stays selected while it is listed.
+                binding = true;
                 list_pages.Items.Clear();
                 list_pages.Items.AddRange(Ctrl.BomItemPageDataList.ToArray());
+                list_pages.SelectedItem = Ctrl.SelBomPageData;
+                Ctrl.SetSelBomPageData(SelPage);
+                binding = false;
                 ShowParts(args.Length > 0 && args[0] is List<GenerateBOM_Result_Item> read ? read : Parts);
             });
             Listen(ViewCmd.FieldNameInfo_Init, args => Say("零件属性: " + string.Join(", ", ((GetPartPropertyList_EndResult)args[0]).PartNumberProperty)));
             Listen(ViewCmd.AddBomItem, args => Say("加入BOM: " + string.Join(", ", ((List<GenerateBOM_Result_Item>)args[0]).Select(p => p.PartRef))));
+            Listen(ViewCmd.RemoveBomItem, args => Say("移出BOM: " + string.Join(", ", ((List<GenerateBOM_Result_Item>)args[0]).Select(p => p.PartRef))));
+            Listen(ViewCmd.FileStatus_Change, args =>
+            {
+                OpenView();
+                btn_pages_Click(this, EventArgs.Empty);
+            });
             Listen(ViewCmd.ChangeBomPageDataList10011_Result, args => Say("BOM页已保存"));
             Listen(ViewCmd.GetUserBomList12004_Result, args =>
             {
@@ -116,15 +172,27 @@ namespace velranor.View
 
         private void btn_view_Click(object sender, EventArgs e)
         {
-            if (Global.CurClient != null)
+            if (!DesignOpen())
             {
-                Ctrl.EnterBomViewMode(Global.CurClient.FileName, Parts);
+                return;
+            }
+            viewFile = Global.CurClient.FileName;
+            if (SelBom != null)
+            {
+                Ctrl.EnterBomViewMode(SelFile.autoid, SelFile.diagramguid, SelBom.boomchildid);
+            }
+            else
+            {
+                Ctrl.EnterBomViewMode(viewFile, Selected);
             }
         }
 
         private void btn_exitview_Click(object sender, EventArgs e)
         {
-            Ctrl.ExitBomViewMode();
+            if (viewFile != null)
+            {
+                Ctrl.ExitBomViewModeByName(viewFile);
+            }
         }
 
         private void btn_pages_Click(object sender, EventArgs e)
@@ -135,17 +203,29 @@ namespace velranor.View
 
         private void btn_pageadd_Click(object sender, EventArgs e)
         {
-            Ctrl.AddBomPageInfo10007(text_name.Text.Trim());
+            if (DesignOpen()) Ctrl.AddBomPageInfo10007(text_name.Text.Trim());
         }
 
         private void btn_pagerename_Click(object sender, EventArgs e)
         {
-            if (SelPage != null) Ctrl.UpdateBomPageInfo10007(SelPage.BomId, text_name.Text.Trim());
+            if (SelPage != null && DesignOpen()) Ctrl.UpdateBomPageInfo10007(SelPage.BomId, text_name.Text.Trim());
         }
 
         private void btn_pagedel_Click(object sender, EventArgs e)
         {
-            if (SelPage != null) Ctrl.DelBomPage10009(SelPage.BomId);
+            if (SelPage != null && DesignOpen()) Ctrl.DelBomPage10009(SelPage.BomId);
+        }
+
+        private bool binding;
+
+        private void list_pages_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (binding)
+            {
+                return;
+            }
+            Ctrl.SetSelBomPageData(SelPage);
+            btn_pageread_Click(sender, e);
         }
 
         private void btn_pageread_Click(object sender, EventArgs e)
@@ -155,7 +235,7 @@ namespace velranor.View
 
         private void btn_pagesave_Click(object sender, EventArgs e)
         {
-            if (SelPage != null) Ctrl.UpdateItemInBomPageData(SelPage.BomName, Parts);
+            if (SelPage != null && DesignOpen()) Ctrl.UpdateItemInBomPageData(SelPage.BomName, Selected);
         }
 
         private void btn_files_Click(object sender, EventArgs e)
@@ -169,6 +249,11 @@ namespace velranor.View
             {
                 Ctrl.GetBomList12014(SelFile.autoid, SelFile.name);
                 Members();
+            }
+            else
+            {
+                list_boms.Items.Clear();
+                list_members.Items.Clear();
             }
         }
 
@@ -203,12 +288,12 @@ namespace velranor.View
 
         private void btn_partadd_Click(object sender, EventArgs e)
         {
-            if (SelBom != null) Ctrl.AddBomPart12018(SelFile.autoid, SelFile.diagramguid, SelBom.boomchildid, Parts);
+            if (SelBom != null) Ctrl.AddBomPart12018(SelFile.autoid, SelFile.diagramguid, SelBom.boomchildid, Selected);
         }
 
         private void btn_partupdate_Click(object sender, EventArgs e)
         {
-            if (SelBom != null) Ctrl.UpdateBomPart12019(SelFile.autoid, SelFile.diagramguid, SelBom.boomchildid, Parts);
+            if (SelBom != null) Ctrl.UpdateBomPart12019(SelFile.autoid, SelFile.diagramguid, SelBom.boomchildid, Selected);
         }
 
         private void btn_partread_Click(object sender, EventArgs e)

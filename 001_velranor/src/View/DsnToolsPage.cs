@@ -36,7 +36,6 @@ namespace velranor.View
         {
             Listen(ViewCmd.GetActiveProPages_EndResult, args =>
             {
-                OpenView();
                 list_pages.Items.Clear();
                 foreach (GetActiveProPagesItem item in ((GetActiveProPages_EndResult)args[0]).Open)
                 {
@@ -55,6 +54,7 @@ namespace velranor.View
             Listen(ViewCmd.SwitchStickOrNotStick, args => Log(Result("吸附切换", (SetPlaceReturnResult)args[0])));
             Listen(ViewCmd.SetPlacePortOrOffpageResult, args => Log(Result("类型设置", (SetPlaceReturnResult)args[0])));
             Listen(ViewCmd.ShowMainView, args => OpenView());
+            Listen(ViewCmd.FileStatus_Change, args => OpenView());
         }
 
         private void LogPackages(string kind, DsnPackageInfo info)
