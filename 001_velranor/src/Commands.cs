@@ -14,6 +14,7 @@ namespace velranor
         AddLibraryPart14207_Result,
         AddMemberInfo12007_Result,
         AdminAgreeJoinRequest14109_Result,
+        AddCompanyFriendInfo14117_Result,
         AdminChangeCompanyAdmin14118_Result,
         AdminDismissCompany14119_Result,
         AutoDealwith_GridView_Node_Update,

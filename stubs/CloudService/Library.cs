@@ -16,14 +16,14 @@ namespace CloudService
         public long Owner;
         public readonly Dictionary<long, DateTime> Members = new Dictionary<long, DateTime>();
         public readonly List<JObject> Parts = new List<JObject>();
+        public readonly DateTime Created = DateTime.Now;
     }
 
     public partial class CloudServer
     {
         /// <summary>
-        /// Team seats: a few free ones, more for a VIP owner.
+        /// Team seats of a VIP owner; others have their own seat only.
         /// </summary>
-        public const int FreeSeats = 3;
         public const int VipSeats = 50;
 
         private readonly List<JObject> libraryClasses = new List<JObject>();
@@ -69,18 +69,27 @@ namespace CloudService
         private void ServePrices(HttpListenerContext context)
         {
             JObject part = PartByNumber(HttpUtility.ParseQueryString(Encoding.UTF8.GetString(ReadBody(context.Request)))["keywords"]);
-            var products = part == null ? new object[0] : new object[]
+            var products = new JArray();
+            if (part != null)
             {
-                new
+                var product = new JObject
                 {
-                    PrimaryDatasheet = "/" + (string)part["datasheet"],
-                    ProductDescription = (string)part["partname"],
-                    ManufacturerName = (string)part["manufacturer"] ?? string.Empty,
-                    QuantityAvailable = 0,
-                    StandardPricing = new[] { new { BreakQuantity = 1, TotalPrice = 0 } },
-                    Parameters = (string)part["packagename"]
+                    ["PrimaryDatasheet"] = "/" + (string)part["datasheet"],
+                    ["ProductDescription"] = (string)part["partname"],
+                    ["ManufacturerName"] = (string)part["manufacturer"] ?? string.Empty,
+                    ["Parameters"] = (string)part["packagename"]
+                };
+                // Stock and price as the part record has them (HttpsComLibPartProperty's names).
+                if (!string.IsNullOrEmpty((string)part["Mechanical_StockNumber"]))
+                {
+                    product["QuantityAvailable"] = part["Mechanical_StockNumber"];
                 }
-            };
+                if (part["Prices"] != null)
+                {
+                    product["StandardPricing"] = new JArray(new JObject { ["BreakQuantity"] = 1, ["TotalPrice"] = part["Prices"] });
+                }
+                products.Add(product);
+            }
             WriteJson(context.Response, new { fetchContentResponse = new { Ack = part == null ? 0 : 1, Products = products } });
         }
 
@@ -262,7 +271,7 @@ namespace CloudService
 
         private object TeamInfo(Team t)
         {
-            return new { teamid = t.Id, ownerid = t.Owner, teamname = t.Name, teamDescription = string.Empty, teamCode = t.Code, teamcode = t.Code, expiredtime = DateTime.Now.AddYears(1), createtime = DateTime.Now, updatetime = DateTime.Now };
+            return new { teamid = t.Id, ownerid = t.Owner, teamname = t.Name, teamDescription = string.Empty, teamCode = t.Code, teamcode = t.Code, expiredtime = t.Created.AddYears(1), createtime = t.Created, updatetime = t.Created };
         }
 
         private Team TeamOf(NewRequest r, string field)
@@ -345,7 +354,7 @@ namespace CloudService
 
         private int Seats(long ownerId)
         {
-            return users.First(u => u.Id == ownerId).Vip ? VipSeats : FreeSeats;
+            return users.First(u => u.Id == ownerId).Vip ? VipSeats : 1;
         }
 
         private Reply TeamLibraryAction(NewRequest r)

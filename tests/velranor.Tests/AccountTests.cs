@@ -151,7 +151,7 @@ namespace velranor.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(app + file.Substring(dir.Length)));
                 File.Copy(file, app + file.Substring(dir.Length));
             }
-            string newer = Path.Combine(Path.GetTempPath(), "velranor-tests", "velranor.exe");
+            string newer = ProgramFixture.TempFile("velranor.exe");
             var built = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
                 new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = newer },
                 "[assembly: System.Reflection.AssemblyVersion(\"99.0\")] class P { static void Main() { System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + \"/started.txt\", \"99.0\"); } }");

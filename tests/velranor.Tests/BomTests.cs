@@ -47,7 +47,7 @@ namespace velranor.Tests
             Global.RemoveViewListen(view);
             Assert.Contains("Part Number", ((GetPartPropertyList_EndResult)fields[0]).PartNumberProperty);
 
-            string excel = Path.Combine(Path.GetTempPath(), "velranor-tests", "bom.xlsx");
+            string excel = ProgramFixture.TempFile("bom.xlsx");
             Bom.toExcel(rows, excel);
             using (var file = File.OpenRead(excel))
             {

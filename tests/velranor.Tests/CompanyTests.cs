@@ -78,6 +78,35 @@ namespace velranor.Tests
         }
 
         [Fact]
+        public void CompanyPage_ShowsTheMemberAddedAndTheNewAdmin_AsksJoinRequestsOnlyAsAdmin()
+        {
+            ProgramFixture.Cloud.AddUser("13800000046", "tia123", "tia");
+            ProgramFixture.Cloud.AddUser("13800000047", "ugo123", "ugo");
+            long ugo = ProgramFixture.Cloud.GetUser("13800000047").Id;
+            long company = ProgramFixture.Cloud.AddCompany("页面公司", "13800000046");
+            ProgramFixture.SignIn("13800000046", "tia123", "tia");
+            int mark = ProgramFixture.LogMark();
+            using (var page = new View.CompanyPage())
+            {
+                page.Show();
+                var lists = page.Controls.OfType<System.Windows.Forms.ListBox>().ToList();
+                System.Windows.Forms.ListBox companies = lists[0], members = lists[2];
+                Assert.True(ProgramFixture.Until(() => companies.Items.Count == 1));
+                companies.SelectedIndex = 0;
+                Assert.True(ProgramFixture.Until(() => members.Items.Count == 1));
+
+                Company.AddCompanyFriendInfo14117("乌", ugo, company);
+                Assert.True(ProgramFixture.Until(() => members.Items.Count == 2));
+                Company.AdminChangeCompanyAdmin14118(ugo, company);
+                Assert.True(ProgramFixture.Until(() => members.Items.Cast<string>().Single(m => m.EndsWith("[管理员]")).StartsWith(ugo + " ")));
+
+                // Every request before this one has had its reply.
+                List();
+                Assert.Empty(ProgramFixture.MessagesSince(mark));
+            }
+        }
+
+        [Fact]
         public void Package_OrderedWithInvoice_StaysUnpaid_WithItsTraceNumber()
         {
             ProgramFixture.Cloud.AddUser("13800000045", "sue123", "sue");

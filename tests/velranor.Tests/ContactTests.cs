@@ -63,7 +63,7 @@ namespace velranor.Tests
 
         private static string SamplePng()
         {
-            string path = Path.Combine(Path.GetTempPath(), "velranor-tests", "face.png");
+            string path = ProgramFixture.TempFile("face.png");
             using (var bitmap = new System.Drawing.Bitmap(8, 8))
             {
                 bitmap.SetPixel(1, 1, System.Drawing.Color.Red);

@@ -40,17 +40,9 @@ namespace velranor.Tests
             Assert.True(page.Parts[3].Graph.Path.PointCount > 0 && page.Parts[4].Graph.Path.Bounds.Width > 0);
             using (SKBitmap picture = page.GetBitmap(400, 300, SKColors.White))
             {
-                File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "dranotro-page.png"), picture.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+                File.WriteAllBytes(ProgramFixture.TempFile("dranotro-page.png"), picture.Encode(SKEncodedImageFormat.Png, 100).ToArray());
                 Assert.True(picture.Pixels.Count(p => p != SKColors.White) > 100);
             }
-        }
-
-        private static string NewTempFile(string name)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "velranor-tests", name);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.Delete(path);
-            return path;
         }
 
         /// <summary>
@@ -66,7 +58,7 @@ namespace velranor.Tests
                 data.Write(System.BitConverter.GetBytes(text.Length), 0, 4);
                 data.Write(text, 0, text.Length);
             }
-            string path = NewTempFile("filter.SchDoc");
+            string path = ProgramFixture.TempFile("filter.SchDoc");
             using (var root = OpenMcdf.RootStorage.Create(path))
             using (var stream = root.CreateStream("FileHeader"))
             {
@@ -167,7 +159,7 @@ namespace velranor.Tests
                 U16(3), Wire(1, 10, 10, 100, 10, 0), Wire(2, 100, 10, 100, 60, 1), Wire(3, 200, 200, 300, 200, 0),
                 U16(2), PartInstance("R1", 100, 100, 0), PartInstance("R2", 200, 100, 1), Zeros(12));
 
-            string path = NewTempFile(name);
+            string path = ProgramFixture.TempFile(name);
             using (var root = OpenMcdf.RootStorage.Create(path))
             {
                 void Write(OpenMcdf.Storage storage, string stream, byte[] data)

@@ -17,7 +17,7 @@ namespace velranor.Tests
 
         private static string TextFile(string name, string text)
         {
-            string path = Path.Combine(Path.GetTempPath(), "velranor-tests", name);
+            string path = ProgramFixture.TempFile(name);
             File.WriteAllText(path, text);
             return path;
         }
@@ -101,12 +101,16 @@ namespace velranor.Tests
 
             ProgramFixture.WaitViewCmd(ViewCmd.ComLibPage_CreateTeamResult, () => Library.CreateTeam("硬件组"));
             var team = ((NewHttpsGetMyTeams_Data)ProgramFixture.WaitViewCmd(ViewCmd.ComLibPage_GetMyTeam, () => Library.GetMyTeams())[0]).teams.Single(t => t.teamname == "硬件组");
+            // A second seat is a VIP owner's.
+            ProgramFixture.Cloud.SetVip("13800000054", true);
             ProgramFixture.WaitViewCmd(ViewCmd.ComLibPage_AddTeamMemberResult, () => Library.AddTeamMember(team.teamCode, yan));
+            ProgramFixture.Cloud.SetVip("13800000054", false);
             Assert.Equal(2, ((NewHttpsGetMembersInfo_Return)ProgramFixture.WaitViewCmd(ViewCmd.ComLibPage_GetMembersInfoResult, () => Library.GetMembersInfo(team.teamCode))[0]).members.Count);
 
             var part = (HttpsCreateComLibPart_Return)ProgramFixture.WaitViewCmd(ViewCmd.CreateComLibPart_Result,
                 () => Library.CreateComLibPart(team.teamCode, new HttpsCreateComLibPart_Send { title = "LM358", value = "LM358", componentType = "IC/运放", footprintName = "SOIC8", datasheets = { new HttpsDatasheetStruct { name = "ti", url = "http://x/ti.pdf" } } }))[0];
-            string symbol = TextFile("lm358.sym", "{\"pins\":8}");
+            // Its MD5 in base64 has a '+', which the download's query must escape.
+            string symbol = TextFile("lm358.sym", "{\"pins\":3}");
             var oss = new AliyunOSSHelper();
             var target = (HttpsUploadFilePart_Return)ProgramFixture.WaitViewCmd(ViewCmd.GetUploadFileUrl_Result, () => Library.GetUploadFileUrl(part.uuid, team.teamCode, "SYMBOL", oss.getFileMd5(symbol), oss.getFileSize(symbol)))[0];
             OssUploadFileInfo stored = oss.UploadFileWithUrl(target.headers.ContentMD5, target.headers.ContentType, target.uploadUrl, symbol).Result;

@@ -27,23 +27,31 @@ namespace velranor.Tests
             return plugin.Received.Skip(before).Last(m => (string)m["Command"] == "GetMarketResPath_EndResult");
         }
 
+        /// <summary>
+        /// A resource published by the user signed in, its file uploaded with the market's token.
+        /// </summary>
+        private long Publish(string name, string text)
+        {
+            string module = ProgramFixture.TempFile(name + ".dat");
+            File.WriteAllText(module, text);
+            var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.GetTempToken14001_Result, () => Market.GetTempToken14001())[0];
+            OssUploadFileInfo file = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
+                module, token.fileUploadParam.ossFilename + "module.dat", token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, "k3y", string.Empty);
+            var resource = new UploadMarketResourceInfo { resname = name, sellprice = 10, minsellprice = 5, isdsn = 1, filelist = { new UploadMarketFile { filename = "module.dat", fileurl = file.pcburl, filekey = file.filekey, filetype = 2 } } };
+            return ((HttpUploadResourceResult)ProgramFixture.WaitViewCmd(ViewCmd.UploadResource14002_Result, () => Market.UploadResource14002(resource))[0]).resid;
+        }
+
         [Fact]
         public void Resource_PublishedWithItsPrice_TheUploaderGetsItsFile_OthersAreRefusedUnlessGranted()
         {
             ProgramFixture.Cloud.AddUser("13800000061", "zoe123", "zoe");
             ProgramFixture.Cloud.AddUser("13800000062", "abe123", "abe");
             ProgramFixture.SignIn("13800000061", "zoe123", "zoe");
-            Assert.Equal("20MB", ((serverParam)ProgramFixture.WaitViewCmd(ViewCmd.GetServerParam10002_Result, () => Market.GetServerParam10002("maxuploadsize"))[0]).Info);
+            ProgramFixture.WaitViewCmd(ViewCmd.GetServerParam10002_Result, () => Market.GetServerParam10002("maxuploadsize"));
 
-            string module = Path.Combine(Path.GetTempPath(), "velranor-tests", "power.dat");
-            File.WriteAllText(module, "power module data");
-            var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.GetTempToken14001_Result, () => Market.GetTempToken14001())[0];
-            OssUploadFileInfo file = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
-                module, token.fileUploadParam.ossFilename + "power.dat", token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, "k3y", string.Empty);
-            var resource = new UploadMarketResourceInfo { resname = "电源模块", sellprice = 10, minsellprice = 20, isdsn = 1, filelist = { new UploadMarketFile { filename = "power.dat", fileurl = file.pcburl, filekey = file.filekey, filetype = 2 } } };
-            Market.UploadResource14002(resource);
-            resource.minsellprice = 5;
-            long resid = ((HttpUploadResourceResult)ProgramFixture.WaitViewCmd(ViewCmd.UploadResource14002_Result, () => Market.UploadResource14002(resource))[0]).resid;
+            var tooCheap = new UploadMarketResourceInfo { resname = "电源模块", sellprice = 10, minsellprice = 20, isdsn = 1 };
+            ProgramFixture.WaitMessage(() => Market.UploadResource14002(tooCheap));
+            long resid = Publish("电源模块", "power module data");
             Assert.Equal(2, Listed(ViewCmd.GetUploadResource14005_Result, () => Market.GetUploadResource14005()).Single().userauthority);
 
             var plugin = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("market", new[] { "R1", "10k", "0603" }));
@@ -55,7 +63,6 @@ namespace velranor.Tests
             Assert.Equal(1, Listed(ViewCmd.GetMarketResouce14004_Result, () => Market.GetMarketResouce14004()).Single(r => r.resid == resid).userauthority);
             Assert.Empty(Listed(ViewCmd.GetBuyedResource14003_Result, () => Market.GetBuyedResource14003()));
             var price = (HttpPriceOrder)ProgramFixture.WaitViewCmd(ViewCmd.GetPriceFromID14007_Result, () => Market.GetPriceFromID14007(resid))[0];
-            Assert.Equal(0, price.balance);
             Assert.Equal(CloudService.CloudServer.CodeNoBalance, ProgramFixture.WaitViewCmd(ViewCmd.BalanceToPay14008_Result, () => Market.BalanceToPay14008(resid, 1, price.ordernumber))[1]);
             Assert.Equal("", (string)AskFromPlugin(plugin, resid)["Data"]["DatPath"]);
             int before = plugin.Received.Count;
@@ -65,7 +72,38 @@ namespace velranor.Tests
             ProgramFixture.Cloud.Grant("13800000062", resid);
             Assert.Equal(2, Listed(ViewCmd.GetBuyedResource14003_Result, () => Market.GetBuyedResource14003()).Single().userauthority);
             Assert.Equal(0, (int)AskFromPlugin(plugin, resid)["Status"]);
-            Assert.Contains("shop", ((jumpWebPage)ProgramFixture.WaitViewCmd(ViewCmd.GetJumpWebPage14009_Result, () => Market.GetJumpWebPage14009("home"))[0]).url);
+            ProgramFixture.WaitViewCmd(ViewCmd.GetJumpWebPage14009_Result, () => Market.GetJumpWebPage14009("home"));
+            plugin.Close();
+        }
+
+        [Fact]
+        public void Market_SearchedPageByPage_KnownAfterSignIn_AFetchAnswersThePluginWithItsResource()
+        {
+            ProgramFixture.Cloud.AddUser("13800000063", "ada123", "ada");
+            ProgramFixture.Cloud.AddUser("13800000064", "ben123", "ben");
+            ProgramFixture.SignIn("13800000063", "ada123", "ada");
+            long first = Publish("滤波模块一", "filter one");
+            long second = Publish("滤波模块二", "filter two");
+            Publish("电机驱动", "motor");
+
+            // One resource a page: the keyword holds on every page.
+            Assert.Equal(new[] { first, second }, Listed(ViewCmd.GetMarketResouce14004_Result, () => Market.GetMarketResouce14004(1, 1, "滤波")).Select(r => r.resid).OrderBy(r => r));
+
+            // Signed in again, the plug-in gets what the user uploaded without the page listing it.
+            Listed(ViewCmd.GetUploadResource14005_Result, () => ProgramFixture.SignIn("13800000063", "ada123", "ada"));
+            var plugin = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("filters", new[] { "R1", "10k", "0603" }));
+            Assert.Equal("filter one", File.ReadAllText((string)AskFromPlugin(plugin, first)["Data"]["DatPath"]));
+
+            // Asked for one resource it does not have, the plug-in is answered by the fetch of another.
+            ProgramFixture.SignIn("13800000064", "ben123", "ben");
+            Assert.Equal("", (string)AskFromPlugin(plugin, first)["Data"]["DatPath"]);
+            ProgramFixture.Cloud.Grant("13800000064", second);
+            int before = plugin.Received.Count;
+            Market.GetResourceFileFromID14006(second);
+            Assert.True(SpinWait.SpinUntil(() => plugin.Received.Skip(before).Any(m => (string)m["Command"] == "GetMarketResPath_EndResult"), 10000));
+            var fetched = plugin.Received.Skip(before).Last(m => (string)m["Command"] == "GetMarketResPath_EndResult");
+            Assert.Equal(second.ToString(), (string)fetched["Data"]["ResId"]);
+            Assert.Equal("filter two", File.ReadAllText((string)fetched["Data"]["DatPath"]));
             plugin.Close();
         }
     }

@@ -66,6 +66,28 @@ namespace velranor.Tests
             return found.Substring(found.IndexOf(" Message: ") + 10);
         }
 
+        /// <summary>
+        /// Where the log stands now, to read later what the program showed the user since.
+        /// </summary>
+        public static int LogMark()
+        {
+            lock (log)
+            {
+                return log.Count;
+            }
+        }
+
+        /// <summary>
+        /// The messages the program showed the user since the mark.
+        /// </summary>
+        public static List<string> MessagesSince(int mark)
+        {
+            lock (log)
+            {
+                return log.Skip(mark).Where(l => l != null && l.Contains(" Message: ")).ToList();
+            }
+        }
+
         public ProgramFixture()
         {
             Console.SetOut(new LogWriter(Console.Out));
@@ -129,6 +151,17 @@ namespace velranor.Tests
         }
 
         /// <summary>
+        /// A new temporary file's path (the file not there yet).
+        /// </summary>
+        public static string TempFile(string name)
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "velranor-tests", name);
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            System.IO.File.Delete(path);
+            return path;
+        }
+
+        /// <summary>
         /// A design file (DranoTro's JSON project) of one page with the parts given as
         /// reference, value, footprint and part number.
         /// </summary>
@@ -151,8 +184,7 @@ namespace velranor.Tests
                 }
                 page.Parts.Add(part);
             }
-            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "velranor-tests", name + ".json");
-            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            string path = TempFile(name + ".json");
             System.IO.File.WriteAllText(path, Newtonsoft.Json.JsonConvert.SerializeObject(project));
             return path;
         }

@@ -590,11 +590,12 @@ namespace velranor.Controller
             {
             }
 
-            // On success this handler only checks for null and sends nothing to the views.
             if (dic == null)
             {
                 return;
             }
+
+            Global.SendViewCmd(ViewCmd.AddCompanyFriendInfo14117_Result, new object[] { dic });
         }
 
 

@@ -3,6 +3,7 @@ using velranor.Servers;
 using velranor.View;
 using DranoTro.Model;
 using System;
+using System.Linq;
 using System.Threading;
 
 namespace velranor.Controller
@@ -65,8 +66,6 @@ namespace velranor.Controller
             // match it to its request.
             var ret = new GetMarketResPath();
             ret.ResId = m.ResId;
-            curClient = cli;
-            curResId = m.ResId;
             if (!Global.UserData.isLogin)
             {
                 // Raise the window before showing the login page so the user sees it.
@@ -86,8 +85,14 @@ namespace velranor.Controller
 
             //判断是否是自己的上传的模块
             var f = Global.GetCtr<MarketCtl>().getResourceFromId(ret.ResId);
-            // An unknown resource is not an error: the client gets status 0 with an empty DatPath.
-            if (f == null) ret.DatPath = string.Empty;
+            // An unknown resource is not an error: the client gets status 0 with an empty DatPath,
+            // and a later fetch by id answers it.
+            if (f == null)
+            {
+                ret.DatPath = string.Empty;
+                curClient = cli;
+                curResId = m.ResId;
+            }
             else
             {
                 // Access is allowed when the user uploaded the resource or when userauthority is
@@ -143,7 +148,7 @@ namespace velranor.Controller
         public void SendMarketResPathResult(HttpResourceFile resource)
         {
             var ret = new GetMarketResPath();
-            ret.ResId = curResId;
+            ret.ResId = resource?.list.FirstOrDefault()?.resid.ToString() ?? curResId;
             if (curClient == null)
             {
                 Global.SendResultToClient(curClient, EDAClientCmd.GetMarketResPath_EndResult, ret, 3, "No data");

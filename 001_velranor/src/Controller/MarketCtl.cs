@@ -103,11 +103,15 @@ namespace velranor.Controller
         }
 
         private int marketIndex = 1;
+        private int marketPageSize = 50;
+        private string marketKeyword = string.Empty;
         public List<ResourceFileInfo> marketFileList = new List<ResourceFileInfo>();
         public bool GetMarketResouce14004(int pageindex = 1, int pageSize = 50, string keyword = "")
         {
             if (!Global.UserData.isLogin) return false;
             marketIndex = pageindex;
+            marketPageSize = pageSize;
+            marketKeyword = keyword;
             if (pageindex == 1)
             {
                 marketFileList.Clear();
@@ -133,7 +137,7 @@ namespace velranor.Controller
             if (dic.pagenext)
             {
                 marketIndex++;
-                GetMarketResouce14004(marketIndex);
+                GetMarketResouce14004(marketIndex, marketPageSize, marketKeyword);
             }
             else
                 Global.SendViewCmd(ViewCmd.GetMarketResouce14004_Result, new object[] { marketFileList, resultCode });

@@ -50,8 +50,11 @@ namespace velranor.View
         {
             Listen(ViewCmd.GetCompanyList14104_Result, args =>
             {
+                // The company selected stays selected, as the list now has it.
+                long selected = (list_companies.SelectedItem as HttpCompanyDataInfo)?.companyid ?? -1;
                 list_companies.Items.Clear();
                 list_companies.Items.AddRange(((HttpCompanyDataListInfo)args[0]).list.ToArray());
+                list_companies.SelectedItem = ((HttpCompanyDataListInfo)args[0]).list.Find(c => c.companyid == selected);
                 label_current.Text = "当前企业: " + (Ctrl.currentCompany?.name ?? "无");
             });
             Listen(ViewCmd.SearchCompany14111_Result, args =>
@@ -72,7 +75,7 @@ namespace velranor.View
                 list_requests.Items.Clear();
                 list_requests.Items.AddRange(((HttpJoinCompanyRequestList)args[0]).list.ToArray());
             });
-            foreach (ViewCmd changed in new[] { ViewCmd.ModifyCompanyFriendRemarkName14107_Result, ViewCmd.DeleteCompanyFriend14108_Result, ViewCmd.AdminAgreeJoinRequest14109_Result, ViewCmd.InviteCompanyEmploy14122_Result })
+            foreach (ViewCmd changed in new[] { ViewCmd.ModifyCompanyFriendRemarkName14107_Result, ViewCmd.DeleteCompanyFriend14108_Result, ViewCmd.AdminAgreeJoinRequest14109_Result, ViewCmd.InviteCompanyEmploy14122_Result, ViewCmd.AddCompanyFriendInfo14117_Result })
             {
                 Listen(changed, args => Members());
             }
@@ -103,7 +106,12 @@ namespace velranor.View
         private void Members()
         {
             Ctrl.GetCompanyFriendList14105(CompanyId);
-            Ctrl.GetApplyJoinRequest14106(CompanyId);
+            // Join requests are for the company's admin only.
+            list_requests.Items.Clear();
+            if (((list_companies.SelectedItem as HttpCompanyDataInfo) ?? Ctrl.currentCompany)?.isadmin == true)
+            {
+                Ctrl.GetApplyJoinRequest14106(CompanyId);
+            }
         }
 
         private void list_companies_SelectedIndexChanged(object sender, EventArgs e) => Members();

@@ -56,7 +56,7 @@ namespace EDA_Frame.NewHttpClient
 
                             url = string.Format("{0}{1}{2}?{3}", url, _classId, keyId, string.Join("&", properties.Select(p => {
                                 var value = p.GetValue(paramString);
-                                return $"{p.Name}={value ?? "Null"}";
+                                return $"{p.Name}={Uri.EscapeDataString((value ?? "Null").ToString())}";
                             })));
                         }
                         else
