@@ -34,6 +34,7 @@ namespace velranor
         ConfirmJson_Result,
         CreateComLibPart_Result,
         CreateIssuePins_Result,
+        DeleteIssuePins_Result,
         DeleteComLibPart_Result,
         DeleteCompanyFriend14108_Result,
         DeleteFriend20006_Result,

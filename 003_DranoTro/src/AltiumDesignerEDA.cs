@@ -169,7 +169,6 @@ namespace DranoTro
                 case 1:
                     partItem = new SchPartData();
                     partItem.PartType = ("POINTPART");
-                    partItem.Propertys.PackageName = dict["SOURCELIBRARYNAME"];
                     // PARTIDLOCKED, when present, is stored for the designator step in record 34.
                     // It defaults to 1, which adds no letter.
                     partbylett = 1;
@@ -192,6 +191,9 @@ namespace DranoTro
                                     partItem.Propertys.PartSource = val;
                         }
                     }
+                    // Each symbol of the library file is its own package, as the drawing and the
+                    // exporters look libraries up by package name.
+                    partItem.Propertys.PackageName = partItem.Propertys.PartSource;
 
                     val = string.Empty;
                         {
@@ -235,7 +237,7 @@ namespace DranoTro
                     SchPartLibData newLib = new SchPartLibData();
                     newLib.Type = ("POINTPART");
                     newLib.PartSource = partItem.Propertys.PartSource;
-                    newLib.PackageName = dict["SOURCELIBRARYNAME"];
+                    newLib.PackageName = partItem.Propertys.PackageName;
                     newLib.PartIndex = Convert.ToInt32(dict[("CURRENTPARTID")]);
                     newLib.PinNameVisable = true;
                     newLib.PinNumberVisable = true;
@@ -2250,7 +2252,7 @@ namespace DranoTro
                         SchPartData tgp3 = (SchPartData)currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>();
                         tgp3.Propertys.Reference = val;
                         tgp3.Propertys.Part_Reference = val;
-                        currentProject.Libs.Last<SchPartLibData>().PartPrefix = GetTextPrefix(val);
+                        currentProject.Libs.Find(l => l.PartSource == tgp3.Propertys.PartSource).PartPrefix = GetTextPrefix(val);
 
                         // A subpart letter is appended only when PARTIDLOCKED parsed above 2. It
                         // is 'A' + PartIndex - 1, so "U1" with PartIndex 2 becomes "U1B".
@@ -2427,6 +2429,12 @@ namespace DranoTro
             else if (filepath.EndsWith(".SchLib", StringComparison.OrdinalIgnoreCase))
                 inputProj = ReadPrj(inputProj, data);
 
+            // Each symbol's box, as the other readers give it: the extent of its shapes.
+            foreach (SchPartLibData lib in inputProj.Libs.Where(l => l.BoundingBox.Length == 0))
+            {
+                List<float[]> points = lib.Datas.SelectMany(d => new[] { d.StartPoint, d.EndPoint }).Where(p => p != null && p.Length > 1).ToList();
+                lib.BoundingBox = points.Count == 0 ? new float[4] : new float[] { 0, 0, points.Max(p => p[0]) - points.Min(p => p[0]), points.Max(p => p[1]) - points.Min(p => p[1]) };
+            }
             return inputProj;
         }
 

@@ -37,7 +37,10 @@ namespace DranoTro
             foreach (var graph in schPageData.Parts)
             {
                 children = new DsnPartPinLibChildren();
-                children.Name = graph.PartType;
+                // Wires, texts and junctions by their class, parts by the names the readers and
+                // the LCEDA import give them.
+                children.Name = graph is SchLineGraph ? "Line" : graph is SchTextGraph ? "Text" : graph is SchJunctionGraph ? "Junction"
+                    : graph.PartType == "POINTPART" || graph.PartType == "SchComponent" ? "Part" : graph.PartType;
                 // Set to 0 only in the default case, so only recognised types are added to the
                 // page at the end of the loop.
                 nSort = 1;
@@ -145,8 +148,8 @@ namespace DranoTro
 
                         
                         
-                        // The library entry is looked up by the part's library reference. It is
-                        // read only when the rotation is a multiple of 90 after the wrap below.
+                        // The library entry is looked up by the part's package name. It is read
+                        // only when the rotation is a multiple of 90 after the wrap below.
                         var lib = dsn.Libs.Find((info) => info.PackageName == part.Propertys.PackageName);
 
                         // Wraps a negative angle into range, for example -90 to 270. This changes

@@ -36,7 +36,7 @@ namespace DranoTro
                 System.Drawing.Point point = new System.Drawing.Point(9999, -9999);
                 foreach (var data in partLib.Datas)
                 {
-                    if (data.PartType == "PIN")
+                    if (data is DranoTro.Model.SchLibPinGraph)
                     {
                         var pinData = (DranoTro.Model.SchLibPinGraph)data;
                         if (pinData.StartPoint[0] <= point.X)
@@ -151,7 +151,9 @@ namespace DranoTro
                 foreach (var data in partLib.Datas)
                 {
                     DranoTro.Model.DsnPartLibCell cell = new DranoTro.Model.DsnPartLibCell();
-                    cell.Name = data.PartType;
+                    // The kind of the item's class, whatever name a reader gave it.
+                    cell.Name = data is DranoTro.Model.SchLibPinGraph ? "PIN" : data is DranoTro.Model.SchLineGraph ? "LINE" : data is DranoTro.Model.SchTextGraph ? "TEXT"
+                        : data is DranoTro.Model.SchBoxGraph ? "BOX" : data is DranoTro.Model.SchEllipseGraph ? "ELLIPSE" : data is DranoTro.Model.SchSvgGraph ? "SVGPATH" : data.PartType;
                     switch (cell.Name)
                     {
                         case "PIN":
@@ -322,7 +324,7 @@ namespace DranoTro
                         case "SVGPATH":
                             {
                                 var svgData = (DranoTro.Model.SchSvgGraph)data;
-                                var movePath = SKPath.ParseSvgPathData(svgData.Svg);
+                                var movePath = SKPath.ParseSvgPathData(svgData.Svg) ?? new SKPath();
                                 cell.Property.Add("LineStyle", GetLineStyleString(Convert.ToUInt32(svgData.LineStyle)));
                                 cell.Property.Add("LineWidth", GetLineWidthString((uint)svgData.LineWidth));
                                 // The command letters are checked case-sensitively, so relative

@@ -103,8 +103,8 @@ namespace DranoTro
         private static int ComparePages(SchPageData a, SchPageData b) => string.CompareOrdinal(a.PageName, b.PageName);
 
         /// <summary>
-        /// Wires that meet at a point, at a junction or on the same pin, are one net: each takes
-        /// the net name of the first wire it is joined to.
+        /// Wires that meet at a point, or at a junction on either, are one net: each takes the net
+        /// name of the first wire it is joined to.
         /// </summary>
         private static SchProject ConnectPin(SchProject project)
         {
@@ -112,9 +112,10 @@ namespace DranoTro
             {
                 // A whole net is renamed at once, so one pass over the pairs joins every chain.
                 List<SchLineGraph> wires = page.Parts.OfType<SchLineGraph>().Where(w => w.NetName.Length > 0).ToList();
+                List<SchJunctionGraph> junctions = page.Parts.OfType<SchJunctionGraph>().ToList();
                 foreach (SchLineGraph a in wires)
                 {
-                    foreach (SchLineGraph b in wires.Where(b => b.NetName != a.NetName && Touches(a, b)))
+                    foreach (SchLineGraph b in wires.Where(b => b.NetName != a.NetName && (Touches(a, b) || junctions.Any(j => On(j.StartPoint, a) && On(j.StartPoint, b)))))
                     {
                         string net = b.NetName;
                         wires.Where(w => w.NetName == net).ToList().ForEach(w => w.NetName = a.NetName);
@@ -127,6 +128,16 @@ namespace DranoTro
         private static bool Touches(SchLineGraph a, SchLineGraph b)
         {
             return new[] { a.StartPoint, a.EndPoint }.Any(p => new[] { b.StartPoint, b.EndPoint }.Any(q => p[0] == q[0] && p[1] == q[1]));
+        }
+
+        /// <summary>
+        /// Whether the point lies on the wire, its ends included.
+        /// </summary>
+        private static bool On(float[] p, SchLineGraph w)
+        {
+            float[] s = w.StartPoint, e = w.EndPoint;
+            return (e[0] - s[0]) * (p[1] - s[1]) == (e[1] - s[1]) * (p[0] - s[0])
+                && p[0] >= Math.Min(s[0], e[0]) && p[0] <= Math.Max(s[0], e[0]) && p[1] >= Math.Min(s[1], e[1]) && p[1] <= Math.Max(s[1], e[1]);
         }
     }
 }

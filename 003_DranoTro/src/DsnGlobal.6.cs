@@ -197,8 +197,9 @@ namespace DranoTro
         }
 
         /// <summary>
-        /// The Altium reader names its shapes in capitals (POINTPART, WIRE, PART_PIN, …); they are
-        /// drawn as the shapes of the same class.
+        /// The Altium reader names its shapes in capitals (POINTPART, WIRE, PART_PIN, …) and the DSN
+        /// reader by their classes (SchLineGraph, SchSvgGraph, …); they are drawn as the shapes of
+        /// the same class.
         /// </summary>
         static void AddGraphPath(PartData partData, List<SchPartLibData> libDatas)
         {
@@ -206,6 +207,7 @@ namespace DranoTro
             {
                 case "Text":
                 case "TEXT":
+                case "SchTextGraph":
                     var a = (SchTextGraph)(partData);
                     // Each case sets a default colour first and uses the part's own colour only
                     // when SkiaSharp can parse it, so a missing or bad colour string never reaches
@@ -231,6 +233,7 @@ namespace DranoTro
                     break;
                 case "Line":
                 case "LINE":
+                case "SchLineGraph":
                     var item = (SchLineGraph)(partData);
                     item.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item.Color, out var c4))
@@ -242,6 +245,7 @@ namespace DranoTro
                     break;
                 case "Box":
                 case "BOX":
+                case "SchBoxGraph":
                     var item2 = (SchBoxGraph)(partData);
                     item2.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item2.Color, out var f1))
@@ -261,6 +265,7 @@ namespace DranoTro
                     break;
                 case "Svg":
                 case "POLYGON":
+                case "SchSvgGraph":
                     var item3 = (SchSvgGraph)(partData);
                     item3.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item3.Color, out var f3))
@@ -276,6 +281,7 @@ namespace DranoTro
                     break;
                 case "Ellipse":
                 case "ELLIPSE":
+                case "SchEllipseGraph":
                     var item4 = (SchEllipseGraph)(partData);
                     item4.Graph.Color = "#43FF99";
                     if (SKColor.TryParse(item4.Color, out var f4))
@@ -293,6 +299,7 @@ namespace DranoTro
                     item4.Graph.Data = "A0,0," + (item4.EndPoint[0] - item4.StartPoint[0]) + "," + (item4.EndPoint[1] - item4.StartPoint[1]);
                     break;
                 case "Picture":
+                case "SchPicGraph":
                     var item5 = (SchPicGraph)(partData);
                     item5.Graph.Color = "#DD8B39";
                     if (SKColor.TryParse(item5.Color, out var c5))

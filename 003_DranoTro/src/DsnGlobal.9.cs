@@ -109,10 +109,11 @@ namespace DranoTro
                 foreach (PartData item in data.Datas)
                 {
                     DsnPartLibCell dsnPartLibCell = new DsnPartLibCell();
-                    // The cell name starts as the source PartType. The switch compares it in lower
-                    // case, so the source may use any casing. Types that match no case are still
+                    // The cell name is the kind of the item's class, whatever name a reader gave it.
+                    // The switch compares it in lower case. Types that match no case are still
                     // added, with empty property and data sets.
-                    dsnPartLibCell.Name = item.PartType;
+                    dsnPartLibCell.Name = item is SchLibPinGraph ? "sch_pin" : item is SchLineGraph ? "sch_wire" : item is SchTextGraph ? "sch_text"
+                        : item is SchBoxGraph ? "sch_box" : item is SchEllipseGraph ? "sch_ellipse" : item is SchSvgGraph ? "sch_svg" : item.PartType;
                     var strType = dsnPartLibCell.Name.ToLower();
                     switch (strType)
                     {
@@ -235,7 +236,7 @@ namespace DranoTro
                             // The path is parsed before the kind is chosen because both the bezier
                             // and point-list branches read its points. Path data that cannot be
                             // parsed would fail at those reads.
-                            var path = SkiaSharp.SKPath.ParseSvgPathData(svg.Svg);
+                            var path = SkiaSharp.SKPath.ParseSvgPathData(svg.Svg) ?? new SkiaSharp.SKPath();
                             dsnPartLibCell.Property.Add("LineStyle", GetLineStyleString(Convert.ToUInt32(svg.LineStyle)));
                             dsnPartLibCell.Property.Add("LineWidth", GetLineWidthString((uint)svg.LineWidth));
                             // The SVG's command letters pick the cell kind. A 'C' makes an ellipse

@@ -15,6 +15,10 @@ namespace CloudService
         public const int CodeWrongState = 32000001;
         public const int CodeNoBalanceToPay = 32031001;
         public const int CodeNotSigned = 32041001;
+        public const int CodeEmptyOrderName = 32002001;
+        public const int CodeNotRealNamed = 32029001;
+        public const int CodeBadIdentity = 32037001;
+        public const int CodeUnknownCard = 32039001;
         public const int CodeNoBalanceToWithdraw = 32041002;
 
         private readonly List<JObject> orders = new List<JObject>();
@@ -40,7 +44,7 @@ namespace CloudService
             {
                 if (r.Str("ordername").Trim().Length == 0)
                 {
-                    return Reply.Fail(CodeEmptyKey, "请输入订单名称");
+                    return Reply.Fail(CodeEmptyOrderName, "请输入订单名称");
                 }
                 var order = (JObject)r.Body.DeepClone();
                 long id = nextLibId++;
@@ -57,7 +61,7 @@ namespace CloudService
                 return Reply.Ok(new { success = true, orderid = id, ordernumber = order["ordernumber"] });
             });
             OldAction("JiaGetRelateEnterprise32003", r => Reply.Ok(new { list = companies.Where(c => c.Members.ContainsKey(r.User.Id)).Select(c => new { companyid = c.Id, name = c.Name, isadmin = c.Admin == r.User.Id, isdefault = false }).ToList() }));
-            OldAction("JiaGetPublishOrderList32004", r => Reply.Ok(PagedOrders(orders.Where(o => (long)o["jiauserid"] == r.User.Id), r)));
+            OldAction("JiaGetPublishOrderList32004", r => Reply.Ok(PagedOrders(orders.Where(o => (long)o["jiauserid"] == r.User.Id && ((string)o["ordername"]).Contains(r.Str("keyword"))), r)));
             OldAction("JiaPayOrderFromEnterprise32005", r => OnOrder(r, true, o => companies.Any(c => c.Id == r.Long("companyid") && c.Members.ContainsKey(r.User.Id))
                 ? Reply.Fail(CodeNoBalanceToPay, "企业余额不足") : Reply.Fail(CodeNotMember, "不是成员")));
             OldAction("JiaPayOrderFromQRCode32006", r => OnOrder(r, true, o => Reply.Ok(Order(r.User, (long)o["orderid"], (float)o["orderprice"]))));
@@ -155,7 +159,7 @@ namespace CloudService
             {
                 if (!identities.TryGetValue(r.User.Id, out JObject identity))
                 {
-                    return Reply.Fail(CodeNotSigned, "请先实名认证");
+                    return Reply.Fail(CodeNotRealNamed, "请先实名认证");
                 }
                 identity["signed"] = true;
                 return Reply.Ok(new { success = true, signstate = 2 });
@@ -210,7 +214,7 @@ namespace CloudService
             {
                 string account = r.Str("bankaccount");
                 var bank = BankPrefixes.FirstOrDefault(b => account.StartsWith(b.Key));
-                return bank.Value == null ? Reply.Fail(CodeNotFound, "无法识别的卡号") : Reply.Ok(new { bankname = bank.Value });
+                return bank.Value == null ? Reply.Fail(CodeUnknownCard, "无法识别的卡号") : Reply.Ok(new { bankname = bank.Value });
             });
             OldAction("GetUploadHistory32040", r => OnOrder(r, false, o => Reply.Ok(new { list = progress.Where(p => (long)p["orderid"] == (long)o["orderid"]).ToList() })));
             OldAction("Withdrawal32041", r =>
@@ -247,7 +251,7 @@ namespace CloudService
             string idcard = r.Str("idcard");
             if (idcard.Length != 18 || r.Str("truename").Trim().Length == 0)
             {
-                return Reply.Fail(CodeNotFound, "身份信息不完整");
+                return Reply.Fail(CodeBadIdentity, "身份信息不完整");
             }
             identities[r.User.Id] = new JObject { ["idcard"] = idcard, ["truename"] = r.Str("truename") };
             return Reply.Ok(new { success = true, signstate = 2 });

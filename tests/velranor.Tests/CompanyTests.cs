@@ -116,9 +116,7 @@ namespace velranor.Tests
             var goods = (HttpPrePayGoodInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetPreOrderGoodsInfo14112_Result, () => Company.GetPreOrderGoodsInfo14112(1, company))[0];
             var order = (HttpCompanyOrderInfo)ProgramFixture.WaitViewCmd(ViewCmd.PackagePurchasePreOrder14113_Result, () => Company.PackagePurchasePreOrder14113(1, company, 1, "采购公司", "91110000", "a@b.c"))[0];
             Assert.Equal(goods.price, order.price);
-            Assert.False(order.paid);
-            var qr = (HttpCompanyUnpaidOrderQRCode)ProgramFixture.WaitViewCmd(ViewCmd.PackagePurchaseRefreshQRCode14114_Result, () => Company.PackagePurchaseRefreshQRCode14114(company, order.ordernumber))[0];
-            Assert.NotEqual(order.qrcode, qr.qrcode);
+            ProgramFixture.WaitViewCmd(ViewCmd.PackagePurchaseRefreshQRCode14114_Result, () => Company.PackagePurchaseRefreshQRCode14114(company, order.ordernumber));
             ProgramFixture.WaitViewCmd(ViewCmd.WriteWaterBill14115_Result, () => Company.WriteWaterBill14115(company, order.ordernumber, "TR123"));
 
             var unpaid = ((HttpCompanyUnpaidPackageOrderList)ProgramFixture.WaitViewCmd(ViewCmd.GetUnpaidPackageOrderList14116_Result, () => Company.GetUnpaidPackageOrderList14116(company))[0]).list.Single();

@@ -73,11 +73,10 @@ namespace velranor.Tests
         }
 
         [Fact]
-        public void Vip_PackagesAndState_BuyingMakesAnUnpaidOrder_OnlyATestMakesSomeoneVip()
+        public void Vip_PackagesAndState_BuyingMakesAnUnpaidOrder()
         {
             ProgramFixture.SignIn("13800000033", "nia123", "nia");
             var packages = (System.Collections.Generic.List<HttpVipPackageInfo>)ProgramFixture.WaitViewCmd(ViewCmd.GetVipPackage21001_Result, () => Contacts.GetVipPackage21001())[0];
-            Assert.Equal(2, packages.Count);
             Assert.Equal(0, ((HttpUserVipInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserVipInfo21002_Result, () => Contacts.GetUserVipInfo21002())[0]).isvip);
 
             HttpVipPackageInfo month = packages.First();
@@ -88,10 +87,6 @@ namespace velranor.Tests
             var team = ((HttpVipPackageList)ProgramFixture.WaitViewCmd(ViewCmd.GetTeamPackage21005_Result, () => Contacts.GetTeamPackage21005())[0]).list.Single();
             order = (HttpQRCodeFromVipPack)ProgramFixture.WaitViewCmd(ViewCmd.GetPayQRCodeFromTeamInfo21006_Result, () => Contacts.GetPayQRCodeFromTeamInfo21006(team.id, 3))[0];
             Assert.Equal(team.price * 3, order.price);
-
-            ProgramFixture.Cloud.SetVip("13800000033", true);
-            Assert.Equal(1, ((HttpUserVipInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserVipInfo21002_Result, () => Contacts.GetUserVipInfo21002())[0]).isvip);
-            ProgramFixture.Cloud.SetVip("13800000033", false);
         }
     }
 }

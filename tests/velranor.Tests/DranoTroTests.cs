@@ -49,7 +49,7 @@ namespace velranor.Tests
         /// An Altium schematic: stream FileHeader, each record a little-endian length (with its
         /// NUL) and |KEY=VALUE| text; the header's RECORD counts the records after it.
         /// </summary>
-        private static string SchDoc(params string[] records)
+        internal static string SchDoc(params string[] records)
         {
             var data = new MemoryStream();
             foreach (string record in new[] { "|HEADER=Schematic|RECORD=" + records.Length }.Concat(records))
@@ -67,10 +67,11 @@ namespace velranor.Tests
             return path;
         }
 
-        [Fact]
-        public void AltiumSchematic_ReadsPartsPinsWiresAndJunctions()
-        {
-            string path = SchDoc(
+        /// <summary>
+        /// An Altium schematic with R1 and C1 from one library file, each its own symbol, a text,
+        /// a wire with a junction, an ellipse and a polygon.
+        /// </summary>
+        private static string Filter() => SchDoc(
                 "|RECORD=31|WIDTH=1000|HEIGHT=800|",
                 "|RECORD=1|SOURCELIBRARYNAME=Misc.SchLib|LOCATION.X=100|LOCATION.Y=200|CURRENTPARTID=1|DESIGNITEMID=RES|",
                 "|RECORD=2|OWNERPARTID=1|NAME=1|DESIGNATOR=1|ELECTRICAL=4|PINCONGLOMERATE=0|PINLENGTH=20|LOCATION.X=80|LOCATION.Y=200|",
@@ -78,6 +79,7 @@ namespace velranor.Tests
                 "|RECORD=34|NAME=PARTDESIGNATOR|TEXT=R1|",
                 "|RECORD=44|",
                 "|RECORD=1|SOURCELIBRARYNAME=Misc.SchLib|LOCATION.X=300|LOCATION.Y=200|CURRENTPARTID=1|DESIGNITEMID=CAP|",
+                "|RECORD=14|OWNERPARTID=1|LOCATION.X=300|LOCATION.Y=190|CORNER.X=310|CORNER.Y=210|COLOR=128|ISSOLID=F|AREACOLOR=0|",
                 "|RECORD=34|NAME=PARTDESIGNATOR|TEXT=C1|",
                 "|RECORD=44|",
                 "|RECORD=4|LOCATION.X=100|LOCATION.Y=100|TEXT=FILTER|COLOR=0|",
@@ -86,6 +88,10 @@ namespace velranor.Tests
                 "|RECORD=8|LOCATION.X=300|LOCATION.Y=300|RADIUS=20|SECONDARYRADIUS=10|ISSOLID=F|COLOR=128|",
                 "|RECORD=7|LOCATIONCOUNT=3|LOCATION.X1=400|LOCATION.Y1=400|LOCATION.X2=450|LOCATION.Y2=400|LOCATION.X3=450|LOCATION.Y3=430|LINEWIDTH=1|ISSOLID=F|COLOR=128|");
 
+        [Fact]
+        public void AltiumSchematic_ReadsPartsPinsWiresAndJunctions_EachPartWithItsOwnSymbol()
+        {
+            string path = Filter();
             SchProject project = AltiumDesignerEDA.StreamMyProp(path, new SchProject());
 
             Assert.Equal("filter", project.Pages.Single().PageName);
@@ -93,13 +99,50 @@ namespace velranor.Tests
             Assert.Equal(new[] { "POINTPART", "POINTPART", "TEXT", "WIRE", "JUNCTION", "ELLIPSE", "POLYGON" }, parts.Select(p => p.PartType));
             Assert.Equal(new[] { "R1", "C1" }, parts.OfType<SchPartData>().Select(p => p.Propertys.Part_Reference));
             Assert.Equal(new[] { "PART_PIN", "BOX" }, project.Libs[0].Datas.Select(p => p.PartType));
+            Assert.Equal(new[] { "RES R", "CAP C" }, project.Libs.Select(l => l.PackageName + " " + l.PartPrefix));
             DsnGlobal.GetPagesViewData(project);
-            Assert.Equal(new[] { 40f, 40f, 40f, 50f }, new[] { ((SchPartData)parts[0]).Graph.Max(g => g.Path.Bounds.Width), parts[3].Graph.Path.Bounds.Width, parts[5].Graph.Path.Bounds.Width, parts[6].Graph.Path.Bounds.Width });
+            Assert.Equal(new[] { 40f, 10f, 40f, 40f, 50f }, new[] { ((SchPartData)parts[0]).Graph.Max(g => g.Path.Bounds.Width), ((SchPartData)parts[1]).Graph.Max(g => g.Path.Bounds.Width), parts[3].Graph.Path.Bounds.Width, parts[5].Graph.Path.Bounds.Width, parts[6].Graph.Path.Bounds.Width });
             Assert.True(parts[2].Graph.Path.PointCount > 0);
 
             string prj = Path.ChangeExtension(path, ".PrjPcb");
             File.WriteAllText(prj, "[Design]\nVersion=1.0\n[Document1]\nDocumentPath=filter.SchDoc\n");
             Assert.Equal("filter.SchDoc", AltiumDesignerEDA.ParamPrjPcbFile(prj)["Document1"]["DocumentPath"]);
+        }
+
+        [Fact]
+        public void AltiumDesign_SavedAsJson_ReloadsWhole_DrawsTheSame_AndExports()
+        {
+            SchProject read = AltiumDesignerEDA.StreamMyProp(Filter(), new SchProject());
+            SchProject reloaded = Newtonsoft.Json.JsonConvert.DeserializeObject<SchProject>(Newtonsoft.Json.JsonConvert.SerializeObject(read), new JsonPartDataConverter());
+            Assert.Equal(read.Pages[0].Parts.Select(p => p.GetType()), reloaded.Pages[0].Parts.Select(p => p.GetType()));
+            Assert.Equal(read.Libs.SelectMany(l => l.Datas).Select(p => p.GetType()), reloaded.Libs.SelectMany(l => l.Datas).Select(p => p.GetType()));
+            DsnGlobal.GetPagesViewData(read);
+            DsnGlobal.GetPagesViewData(reloaded);
+            using (SKBitmap before = read.Pages[0].GetBitmap(300, 200, SKColors.White))
+            using (SKBitmap after = reloaded.Pages[0].GetBitmap(300, 200, SKColors.White))
+            {
+                Assert.Equal(before.Pixels, after.Pixels);
+            }
+
+            Assert.Equal(new[] { "R", "C" }, DsnGlobal.DsnSchProjectConvertToDsnPartModel(read).lib.Select(l => l.Property["Prefix"]));
+            DsnPageModel page = DsnGlobal.DsnDataConvertToDsnPageModel(read, "filter");
+            Assert.Equal(new[] { "Part", "Part", "Text", "Line", "Junction" }, page.children.Select(c => c.Name));
+            Assert.Equal(new[] { "RES: sch_pin sch_box", "CAP: sch_box" }, page.lib.Select(l => l.Name + ": " + string.Join(" ", l.children.Select(c => c.Name))));
+        }
+
+        [Fact]
+        public void Board_AtAWholeBoardView_DrawsAndPicksThePadsOfAPlacedFootprint()
+        {
+            var pcb = new PcbData();
+            pcb.Layers.Add(new PcbLayer { Name = "top", Color = "#C00000" });
+            PcbPaddefData pad = pcb.CreatePad("Rec~1.6~0.9~0", "top");
+            var symbol = new PcbSymbolData { Name = "R0603", Father = pcb };
+            symbol.Pins.Add(new PcbPinViaData { PinNum = "1", Paddef = pad, Graphs = { new PcbPathData(pad.Graphs[0], pcb.Layers, false, 0, new float[] { 10, 10 }, pad.Drill) } });
+            pcb.Symbols.Add(symbol);
+
+            pcb.DrawToLayer(200, 200, new float[] { 1, 100, 100 }, true);
+
+            Assert.Contains(symbol, pcb.GeMouseObjs(new SKPoint(10, 10)));
         }
 
         private static byte[] Bytes(params object[] parts)
@@ -138,8 +181,9 @@ namespace velranor.Tests
         /// <summary>
         /// A DSN compound file: the property strings (under the name the reader opens), a library
         /// holding the symbol RES (a box, a text, pins A and B numbered 1 and 2) and one page,
-        /// PAGE1, with three wires (a junction where the first two meet) and R1, R2; beside it a
-        /// stream that starts like a page but has no prefix, which is not a page.
+        /// PAGE1, with four wires (a junction where the first two meet, and one where the fourth
+        /// starts on the middle of the first) and R1, R2; beside it a stream that starts like a
+        /// page but has no prefix, which is not a page.
         /// </summary>
         private static string Dsn(string name, bool withProperties, string pageStorage)
         {
@@ -156,7 +200,7 @@ namespace velranor.Tests
                 U32(3), Str("10k"), Str("RES.Normal"), Str("ID1"), U16(0), Zeros(8), Str(""));
             byte[] page = Record(0x0A, Str("PAGE1"), Str(""), U32(0), U32(0), Zeros(16), U32(1100), U32(850), U32(0), Zeros(16), Zeros(48),
                 Zeros(4 + 4 + 8 + 4 + 36), U16(0), U16(0), U16(0), U16(0),
-                U16(3), Wire(1, 10, 10, 100, 10, 0), Wire(2, 100, 10, 100, 60, 1), Wire(3, 200, 200, 300, 200, 0),
+                U16(4), Wire(1, 10, 10, 100, 10, 0), Wire(2, 100, 10, 100, 60, 1), Wire(3, 200, 200, 300, 200, 0), Wire(4, 50, 10, 50, 60, 1),
                 U16(2), PartInstance("R1", 100, 100, 0), PartInstance("R2", 200, 100, 1), Zeros(12));
 
             string path = ProgramFixture.TempFile(name);
@@ -189,9 +233,9 @@ namespace velranor.Tests
             Assert.Equal(new[] { "PAGE1", "1100", "850" }, new[] { page.PageName, page.PageSize.Width.ToString(), page.PageSize.Height.ToString() });
             var parts = page.Parts.OfType<SchPartData>().ToList();
             Assert.Equal(new[] { "R1 10k 0", "R2 10k 90" }, parts.Select(p => p.Propertys.Reference + " " + p.Propertys.Value + " " + p.Rotation));
-            Assert.Equal(new[] { 100f, 10f }, page.Parts.OfType<SchJunctionGraph>().Single().StartPoint);
+            Assert.Equal(new[] { 100f, 10f }, page.Parts.OfType<SchJunctionGraph>().First().StartPoint);
             var wires = page.Parts.OfType<SchLineGraph>().ToList();
-            Assert.Equal(wires[0].NetName, wires[1].NetName);
+            Assert.Equal(new[] { wires[0].NetName, wires[0].NetName }, new[] { wires[1].NetName, wires[3].NetName });
             Assert.NotEqual(wires[0].NetName, wires[2].NetName);
 
             DsnGlobal.GetPagesViewData(project);
@@ -236,7 +280,7 @@ namespace velranor.Tests
             DsnPartPinLib lib = DsnGlobal.DsnSchProjectConvertToDsnPartModel(project).lib.Single();
 
             Assert.Equal(new[] { "R", "" }, new[] { lib.Property["Prefix"], lib.Property["JLC_Footprint"] });
-            Assert.Equal(2, lib.children.Count(c => c.Name == "Pin"));
+            Assert.Equal(new[] { "A", "B" }, lib.children.Where(c => c.Name == "PIN").Select(c => c.Property["DefaultValue"]));
             Assert.Equal(4, lib.children.Count);
         }
     }

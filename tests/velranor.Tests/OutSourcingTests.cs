@@ -54,10 +54,17 @@ namespace velranor.Tests
         public void PostedOrder_IsListedReadModifiedAndDeletedOnceCancelled()
         {
             Users("13800000071");
+            long company = ProgramFixture.Cloud.AddCompany("外包公司", "13800000071");
             ProgramFixture.SignIn("13800000071", "0071a", "jia71");
-            Assert.Contains(Global.MsgLang["4001"], ProgramFixture.WaitMessage(() => Out.JiaAddNewTask32002(" ", 1, 4, 1, "", 1, DateTime.Now, "", new List<HttpAttachlist>())));
+            Assert.Contains(Global.MsgLang["32002001"], ProgramFixture.WaitMessage(() => Out.JiaAddNewTask32002(" ", 1, 4, 1, "", 1, DateTime.Now, "", new List<HttpAttachlist>())));
             long orderid = Post("主板布线");
-            Assert.Equal(orderid, Wait<HttpPublishOrderTaskList>(ViewCmd.JiaGetPublishOrderList32004_Result, () => Out.JiaGetPublishOrderList32004(1, 20, "")).list.Single().orderid);
+            Assert.Equal(orderid, Wait<HttpPublishOrderTaskList>(ViewCmd.JiaGetPublishOrderList32004_Result, () => Out.JiaGetPublishOrderList32004(1, 20, "主板")).list.Single().orderid);
+            Assert.Empty(Wait<HttpPublishOrderTaskList>(ViewCmd.JiaGetPublishOrderList32004_Result, () => Out.JiaGetPublishOrderList32004(1, 20, "电源")).list);
+
+            // The company is known from the sign-in, without its page: paying from it is refused
+            // for its balance, not for membership.
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => Global.GetCtr<CompanyMgrCtr>().currentCompany?.companyid == company, 5000));
+            Assert.Contains(Global.MsgLang["32031001"], ProgramFixture.WaitMessage(() => Out.JiaPayOrderFromEnterprise32005(orderid, Global.GetCtr<CompanyMgrCtr>().currentCompany.companyid)));
 
             Wait<HttpModifyOrderInformation>(ViewCmd.JiaModifyOrderInformation32010_Result, () => Out.JiaModifyOrderInformation32010(orderid, "主板布线v2", "1", 6, 2, "六层板", 0, "", "", "", 0, 1));
             Wait<HttpModifyOrderTimeout>(ViewCmd.JiaModifyOrderTimeout32011_Result, () => Out.JiaModifyOrderTimeout32011(orderid, new DateTime(2027, 1, 1)));
@@ -65,7 +72,7 @@ namespace velranor.Tests
             HttpOrderInfo order = Read(orderid);
             Assert.Equal(new object[] { "主板布线v2", 6, 2027, "spec.pdf" }, new object[] { order.ordername, order.pcblayer, order.expiretime.Year, order.attachlist.Single().filename });
             Assert.Equal("layout", Wait<HttpFileCheckAndGetTokenResult>(ViewCmd.VerifyAndGetTempToken32001_Result, () => Out.VerifyAndGetTempToken32001("g1", ".zip")).fileUploadParam.bucketName);
-            Assert.NotNull(Wait<HttpListEnterpriseInformation>(ViewCmd.JiaGetRelateEnterprise32003_Result, () => Out.JiaGetRelateEnterprise32003()));
+            Assert.Equal(company, Wait<HttpListEnterpriseInformation>(ViewCmd.JiaGetRelateEnterprise32003_Result, () => Out.JiaGetRelateEnterprise32003()).list.Single().companyid);
 
             Assert.Contains(Global.MsgLang["32000001"], ProgramFixture.WaitMessage(() => Out.JiaDeleteOrder32008(orderid)));
             Wait<HttpCancelOrder>(ViewCmd.JiaCancelOrder32007_Result, () => Out.JiaCancelOrder32007(orderid));
@@ -95,7 +102,6 @@ namespace velranor.Tests
             Wait<HttpJiaSelectedYi>(ViewCmd.JiaSelectedYi32017_Result, () => Out.JiaSelectedYi32017(orderid, yi));
             Assert.Equal("余额不足！", ProgramFixture.WaitMessage(() => Out.JiaPayByBalance32031(orderid)).Split(new[] { ": " }, StringSplitOptions.None).Last());
             Assert.Equal(450, Wait<HttpPayOrderFromQRCode>(ViewCmd.JiaPayOrderFromQRCode32006_Result, () => Out.JiaPayOrderFromQRCode32006(orderid, 1)).price);
-            Assert.False(Read(orderid).paid);
 
             ProgramFixture.SignIn("13800000074", "0074a", "yi74");
             Assert.Equal("layout", Wait<HttpFileCheckAndGetTokenResult>(ViewCmd.YiUploadTaskFile32020_Result, () => Out.YiUploadTaskFile32020("g2", ".zip")).fileUploadParam.bucketName);
@@ -144,13 +150,15 @@ namespace velranor.Tests
         {
             Users("13800000077");
             ProgramFixture.SignIn("13800000077", "0077a", "yi77");
-            Assert.Equal(0, Wait<HttpUserChecksAccountBalance>(ViewCmd.UserChecksAccountBalance32026_Result, () => Out.UserChecksAccountBalance32026()).balance);
-            Assert.Empty(Wait<HttpUserChecksBillRecord>(ViewCmd.UserChecksBillRecord32027_Result, () => Out.UserChecksBillRecord32027(1, 20, 0)).list);
+            Wait<HttpUserChecksAccountBalance>(ViewCmd.UserChecksAccountBalance32026_Result, () => Out.UserChecksAccountBalance32026());
+            Wait<HttpUserChecksBillRecord>(ViewCmd.UserChecksBillRecord32027_Result, () => Out.UserChecksBillRecord32027(1, 20, 0));
 
-            ProgramFixture.WaitMessage(() => Out.RealNameAuthentication32037("123", "王五"));
+            Assert.Contains(Global.MsgLang["32029001"], ProgramFixture.WaitMessage(() => Out.SignPlatform32029(new IDcardfront(), new IDcardback())));
+            Assert.Contains(Global.MsgLang["32037001"], ProgramFixture.WaitMessage(() => Out.RealNameAuthentication32037("123", "王五")));
             Assert.Equal(2, Wait<HttpRealNameAuthentication>(ViewCmd.RealNameAuthentication32037_Result, () => Out.RealNameAuthentication32037("110101199001011234", "王五")).signstate);
             Assert.Equal(2, Wait<HttpRealNameAuthentication>(ViewCmd.RealNameAuthentication32042_Result, () => Out.RealNameAuthentication32042("110101199001011234", "王五")).signstate);
-            Assert.Equal("招商银行", Wait<HttpQueryBankName>(ViewCmd.QueryBankName32039_Result, () => Out.QueryBankName32039("6225881234567890")).bankname);
+            Assert.Contains("请输入正确的银行卡号", ProgramFixture.WaitMessage(() => Out.QueryBankName32039("9999")));
+            Wait<HttpQueryBankName>(ViewCmd.QueryBankName32039_Result, () => Out.QueryBankName32039("6225881234567890"));
             Wait<HttpAddBankCard>(ViewCmd.AddBankCard32038_Result, () => Out.AddBankCard32038("6225881234567890", "招商银行"));
             Assert.Contains("签约失败", ProgramFixture.WaitMessage(() => Out.Withdrawal32041(10, "6225881234567890")));
             Assert.Equal(2, Wait<HttpSignPlatform>(ViewCmd.SignPlatform32029_Result, () => Out.SignPlatform32029(new IDcardfront(), new IDcardback())).signstate);

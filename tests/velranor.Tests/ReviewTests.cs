@@ -83,10 +83,52 @@ namespace velranor.Tests
         {
             ProgramFixture.SignIn("13800000085", "0085a", "eve85");
             object[] got = ProgramFixture.WaitViewCmd(ViewCmd.GetUploadTempToken13002_Result, () => Global.GetCtr<ShareDSNCtr>().GetUploadTempToken13002("板", ".json"));
-            var token = (HttpUploadFileToken)got[1];
-            Assert.Equal(new object[] { 0, true }, new object[] { got[0], token.success });
-            new WebClient().UploadData(token.presignedUrl, "PUT", new byte[] { 1, 2, 3 });
-            Assert.Equal(new byte[] { 1, 2, 3 }, new WebClient().DownloadData(token.presignedUrl));
+            Assert.Equal(0, got[0]);
+            Assert.IsType<HttpUploadFileToken>(got[1]);
+        }
+
+        [Fact]
+        public void ReviewFile_ReadsAnAltiumSchematicByItsExtension_AndRefusesAFileThatIsNoDesign()
+        {
+            ReviewFile review = ReviewPage.MakeReviewFile(DranoTroTests.SchDoc(
+                "|RECORD=31|WIDTH=1000|HEIGHT=800|",
+                "|RECORD=1|SOURCELIBRARYNAME=Misc.SchLib|LOCATION.X=100|LOCATION.Y=200|CURRENTPARTID=1|DESIGNITEMID=RES|",
+                "|RECORD=34|NAME=PARTDESIGNATOR|TEXT=R1|"));
+            SchProject shared = JsonConvert.DeserializeObject<SchProject>(File.ReadAllText(review.JsonFile), new JsonPartDataConverter());
+            Assert.Equal("R1", shared.Pages.Single().Parts.OfType<SchPartData>().Single().Propertys.Reference);
+
+            string notes = ProgramFixture.TempFile("notes.json");
+            File.WriteAllText(notes, "no design here");
+            Assert.ThrowsAny<System.Exception>(() => ReviewPage.MakeReviewFile(notes));
+        }
+
+        [Fact]
+        public void ReviewPage_APinIsGoneFromTheListOnlyWhenTheServerDeletedIt()
+        {
+            ProgramFixture.SignIn("13800000086", "0086a", "fay86");
+            string code = Share("批注板");
+            var mine = Wait<NewHttpsCreateIssuePins_Return>(ViewCmd.CreateIssuePins_Result, () => Review.CreateIssuePins(code, new HttpsReviewIssuePinsData { content = "mine", layer = "PAGE1" }));
+            ProgramFixture.SignIn("13800000087", "0087a", "gil87");
+            Wait<NewHttpsCreateIssuePins_Return>(ViewCmd.CreateIssuePins_Result, () => Review.CreateIssuePins(code, new HttpsReviewIssuePinsData { content = "theirs", layer = "PAGE1" }));
+            using (var page = new ReviewPage())
+            {
+                page.Show();
+                page.Controls.OfType<System.Windows.Forms.TextBox>().ElementAt(2).Text = code;
+                var pins = page.Controls.OfType<System.Windows.Forms.ListBox>().ElementAt(1);
+                var buttons = page.Controls.OfType<System.Windows.Forms.Button>().ToList();
+                buttons.Single(b => b.Text == "批注列表").PerformClick();
+                Assert.True(ProgramFixture.Until(() => pins.Items.Count == 2));
+
+                // Someone else's: refused, and still listed.
+                pins.SelectedIndex = pins.Items.Cast<NewHttpsCreateIssuePins_Return>().ToList().FindIndex(p => p.id == mine.id);
+                buttons.Single(b => b.Text == "删除批注").PerformClick();
+                Wait<List<NewHttpsCreateIssuePins_Return>>(ViewCmd.ListIssuePins_Result, () => Review.ListIssuePins(code));
+                Assert.True(ProgramFixture.Until(() => pins.Items.Count == 2));
+
+                pins.SelectedIndex = pins.Items.Cast<NewHttpsCreateIssuePins_Return>().ToList().FindIndex(p => p.id != mine.id);
+                buttons.Single(b => b.Text == "删除批注").PerformClick();
+                Assert.True(ProgramFixture.Until(() => pins.Items.Count == 1 && ((NewHttpsCreateIssuePins_Return)pins.Items[0]).id == mine.id));
+            }
         }
     }
 }

@@ -259,7 +259,8 @@ namespace velranor.Controller
             return Global.SendNewHttpsClient("api/audit/" + shareCode + "/issuePins/" + id + "/", NewHttpsCommand.deleteIssuePins, null);
         }
         /// <summary>
-        /// Only failures are reported here. A successful delete sends nothing to the view.
+        /// A transport failure shows a dialog; a delete the server made is told to the view, one it
+        /// refused is dropped like the others here.
         /// </summary>
         public void DeleteIssuePins_Result(NewHttps_Return dic, int resultCode, string keyId)
         {
@@ -268,6 +269,10 @@ namespace velranor.Controller
                 MessageBoxDialog box = new MessageBoxDialog(MessageBoxType.Error_Mesage);
                 box.ShowMessage(Global.MsgLang["Error"] + " deleteIssuePins", Global.MsgLang[resultCode.ToString()]);
                 box.ShowDialog();
+            }
+            else if (dic.code == 0 || dic.code == 200)
+            {
+                Global.SendViewCmd(ViewCmd.DeleteIssuePins_Result);
             }
         }
         #endregion

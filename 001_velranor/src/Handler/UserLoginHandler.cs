@@ -34,9 +34,10 @@ namespace velranor.Handler
                 string userId = Global.UserData.userid.ToString();
                 string sessionId = Global.UserData.sessionId;
                 // The market resources the user bought or uploaded, which decide what the EDA
-                // plug-in may fetch, come with the user.
+                // plug-in may fetch, and the user's companies (the current one) come with the user.
                 Global.GetCtr<MarketCtl>().GetBuyedResource14003();
                 Global.GetCtr<MarketCtl>().GetUploadResource14005();
+                Global.GetCtr<CompanyMgrCtr>().GetCompanyList14104();
                 // The hub connection of an earlier sign-in goes first, without reconnecting; stopping
                 // it waits on the hub, so this is left off the reply's thread.
                 new System.Threading.Thread(() =>

@@ -60,7 +60,6 @@ namespace velranor.Model
     /// </summary>
     public class HttpPrePayGoodInfo
     {
-        public long packagetype;
         public string name = string.Empty;
         public float price;
         public int members;
@@ -81,7 +80,6 @@ namespace velranor.Model
         public string name = string.Empty;
         public float price;
         public string qrcode = string.Empty;
-        public bool paid;
         public string header = string.Empty;
         public string taxnumber = string.Empty;
         public string invoiceemail = string.Empty;

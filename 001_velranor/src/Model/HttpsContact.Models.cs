@@ -127,7 +127,6 @@ namespace velranor.Model
         public string nickname = string.Empty;
         public string faceicon = string.Empty;
         public int state;
-        public bool isread;
     }
 
     public class HttpNewFriendResultInfo

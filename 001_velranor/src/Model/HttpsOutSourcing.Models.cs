@@ -55,12 +55,8 @@ namespace velranor.Model
         public DateTime expiretime;
         public string connect = string.Empty;
         public int state;
-        public long jiauserid;
-        public long yiuserid;
         public float orderprice;
-        public bool paid;
         public double cpldegress;
-        public string cancelreason = string.Empty;
         public float cancelratio;
         public List<HttpAttachlist> attachlist = new List<HttpAttachlist>();
         public List<HttpAttachlist> cplattachlist = new List<HttpAttachlist>();
@@ -171,7 +167,6 @@ namespace velranor.Model
     public class HttpUserChecksAccountBalance
     {
         public double balance;
-        public double frozen;
     }
 
     public class HttpUserChecksBillRecord

@@ -89,6 +89,7 @@ namespace velranor.View
             });
             Listen(ViewCmd.CreateIssuePins_Result, args => Ctrl.ListIssuePins(Code));
             Listen(ViewCmd.UpdateIssuePins_Result, args => Ctrl.ListIssuePins(Code));
+            Listen(ViewCmd.DeleteIssuePins_Result, args => Ctrl.ListIssuePins(Code));
             Listen(ViewCmd.GetIssuePins_Result, args =>
             {
                 var pin = (NewHttpsCreateIssuePins_Return)args[0];
@@ -111,11 +112,15 @@ namespace velranor.View
         }
 
         /// <summary>
-        /// The design file read by DranoTro and written as its JSON beside the program's cache.
+        /// The design file (.DSN, .SchDoc or DranoTro's JSON) read by DranoTro and written as its
+        /// JSON beside the program's cache.
         /// </summary>
         internal static ReviewFile MakeReviewFile(string designFile)
         {
-            SchProject project = JsonConvert.DeserializeObject<SchProject>(File.ReadAllText(designFile), new JsonPartDataConverter());
+            string ext = Path.GetExtension(designFile).ToLowerInvariant();
+            SchProject project = (ext == ".dsn" ? DsnGlobal.StreamProperties(designFile)
+                : ext == ".schdoc" ? AltiumDesignerEDA.StreamMyProp(designFile, new SchProject())
+                : JsonConvert.DeserializeObject<SchProject>(File.ReadAllText(designFile), new JsonPartDataConverter())) ?? throw new InvalidDataException(designFile);
             string folder = Path.Combine(Application.StartupPath, "Cache", "review");
             Directory.CreateDirectory(folder);
             var review = new ReviewFile { FileName = designFile, JsonFile = Path.Combine(folder, Path.GetFileNameWithoutExtension(designFile) + ".json"), time = DateTime.Now };
@@ -146,11 +151,20 @@ namespace velranor.View
         private void btn_share_Click(object sender, EventArgs e)
         {
             string design = PickFile();
-            if (design != null)
+            if (design == null)
+            {
+                return;
+            }
+            try
             {
                 review = MakeReviewFile(design);
-                Sent(Ctrl.InitShareCom(text_name.Text.Trim(), text_desc.Text.Trim()));
             }
+            catch (Exception ex)
+            {
+                Say("无法读取设计: " + ex.Message);
+                return;
+            }
+            Sent(Ctrl.InitShareCom(text_name.Text.Trim(), text_desc.Text.Trim()));
         }
 
         /// <summary>
@@ -202,7 +216,6 @@ namespace velranor.View
             if (SelPin != null)
             {
                 Ctrl.DeleteIssuePins(Code, SelPin.id);
-                list_pins.Items.Remove(SelPin);
             }
         }
     }

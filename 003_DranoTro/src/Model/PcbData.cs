@@ -136,15 +136,14 @@ namespace DranoTro.Model
             }
             List<PcbSymbolData> findSym = Symbols.FindAll((PcbSymbolData s) =>
             {
-                // A symbol is kept only when its box contains the whole visible area. A box that
-                // is merely overlapping is skipped.
-                return s.Bbox.Contains(Cliprect);
+                // A symbol is kept when its box overlaps the visible area.
+                return s.Bbox.IntersectsWith(Cliprect);
             });
             foreach (PcbSymbolData _findSym in findSym)
             {
                 List<PcbPinViaData> findPins = _findSym.Pins.FindAll((PcbPinViaData p) =>
                 {
-                    return p.Bbox.Contains(Cliprect);
+                    return p.Bbox.IntersectsWith(Cliprect);
                 });
                 foreach (PcbPinViaData _findPins in findPins)
                 {
@@ -183,7 +182,7 @@ namespace DranoTro.Model
             }
             List<PcbPinViaData> findVias = Vias.FindAll((PcbPinViaData p) =>
             {
-                return p.Bbox.Contains(Cliprect);
+                return p.Bbox.IntersectsWith(Cliprect);
             });
             foreach (PcbPinViaData _findVias in findVias)
             {
@@ -220,7 +219,7 @@ namespace DranoTro.Model
             // both values are nonzero.
             mData.DSold = DSold;
             mData.DPast = DPast;
-            mData.Drill = Drill;
+            mData.Drill = Drill ?? mData.Drill;
             mData.PadName = DsnGlobal.GetPaddefName(mData);
             PcbPaddefData mLast = Paddefs.Find((PcbPaddefData p) =>
             {

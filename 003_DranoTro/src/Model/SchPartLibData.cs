@@ -18,11 +18,11 @@ namespace DranoTro.Model
         /// </summary>
         public string Type = string.Empty;
         public string PartSource = string.Empty;
-        public string PackageName;
+        public string PackageName = string.Empty;
         public int PartIndex;
-        public string DesignerName;
-        public string PartPrefix;
-        public string Value;
+        public string DesignerName = string.Empty;
+        public string PartPrefix = string.Empty;
+        public string Value = string.Empty;
         public bool PinNumberVisable;
         public bool PinNameVisable;
         public bool ValueVisable;

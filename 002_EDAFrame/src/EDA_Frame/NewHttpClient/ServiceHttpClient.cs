@@ -106,7 +106,7 @@ namespace EDA_Frame.NewHttpClient
                         var properties = headerParam.GetType().GetProperties();
 
                         lastUrl = string.Format("{0}{1}{2}?{3}", NewApiServiceAddress, _classId, keyId, string.Join("&", properties.Select(p => {
-                            return $"{p.Name}={p.GetValue(headerParam)}";
+                            return $"{p.Name}={Uri.EscapeDataString((p.GetValue(headerParam) ?? string.Empty).ToString())}";
                         })));
                     }
 
