@@ -159,6 +159,169 @@ namespace DranoTro
             return project;
         }
 
+        public static string GetFillStyleString(uint style)
+        {
+            string strStyle = "Transparent";
+            switch (style)
+            {
+                case (0):
+                    strStyle = "Solid";
+                    break;
+                case (1):
+                    strStyle = "Solid";
+                    break;
+                case (2):
+                    strStyle = "Hatched";
+                    break;
+            }
+            return strStyle;
+        }
+
+        public static string GetHatchStyleString(uint style)
+        {
+            string strStyle = "Horizontal";
+            switch (style)
+            {
+                case (0):
+                    strStyle = "Horizontal";
+                    break;
+                case (1):
+                    strStyle = "HorizontalBrick";
+                    break;
+                case (2):
+                    strStyle = "DownDiagonal";
+                    break;
+                case (3):
+                    strStyle = "UpDiagonal";
+                    break;
+                case (4):
+                    strStyle = "Vertical";
+                    break;
+                case (5):
+                    strStyle = "VerticalBrick";
+                    break;
+            }
+            return strStyle;
+        }
+
+        public static string GetLineStyleString(uint style)
+        {
+            string strStyle = "Solid";
+            switch (style)
+            {
+                case (0):
+                    strStyle = "Solid";
+                    break;
+                case (1):
+                    strStyle = "Dash";
+                    break;
+                case (2):
+                    strStyle = "Dot";
+                    break;
+                case (3):
+                    strStyle = "DashDot";
+                    break;
+                case (4):
+                    strStyle = "LargeDash";
+                    break;
+                case (5):
+                    strStyle = "LargeDashDot";
+                    break;
+                default:
+                    strStyle = "Solid";
+                    break;
+            }
+            return strStyle;
+        }
+
+        public static string GetLineWidthString(uint width)
+        {
+            string strStyle = "Low";
+            switch (width)
+            {
+                case (0):
+                    strStyle = "Low";
+                    break;
+                case (1):
+                    strStyle = "Medium";
+                    break;
+                case (2):
+                    strStyle = "High";
+                    break;
+                case (3):
+                    strStyle = "LargeDashDot";
+                    break;
+            }
+            return strStyle;
+        }
+
+        public static string GetPinTypeString(uint type)
+        {
+            string strType = "InOut";
+            switch (type)
+            {
+                case (0):
+                    strType = "Input";
+                    break;
+                case (1):
+                    strType = "Bidirectional";
+                    break;
+                case (2):
+                    strType = "Output";
+                    break;
+                case (3):
+                    strType = "OpenCollector";
+                    break;
+                case (4):
+                    strType = "InOut";
+                    break;
+                case (5):
+                    strType = "HiZ";
+                    break;
+                case (6):
+                    strType = "OpenEmitter";
+                    break;
+                case (7):
+                    strType = "Power";
+                    break;
+            }
+            return strType;
+        }
+
+        public static uint GetDsnPinType(string strType)
+        {
+            string[] types = strType.Split(',');
+            uint type = 0;
+            switch (types[0])
+            {
+                case ("Input"):
+                    type = 0;
+                    break;
+                case ("Bidirectional"):
+                    type = 1;
+                    break;
+                case ("Output"):
+                    type = 2;
+                    break;
+                case "OpenCollector":
+                    type = 3;
+                    break;
+                case "InOut":
+                    type = 4;
+                    break;
+                case "HiZ":
+                    type = 5;
+                    break;
+                case "OpenEmitter":
+                    type = 6;
+                    break;
+                case "Power":
+                    type = 7;
+                    break;
+            }
+            return type;
+        }
+
         private static SchProject ParseLibrary(SchProject project, byte[] by)
         {
             LibraryLayout layout = LibraryLayout.Extended;

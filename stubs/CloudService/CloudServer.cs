@@ -57,11 +57,6 @@ namespace CloudService
             }) { IsBackground = true }.Start();
         }
 
-        public void Stop()
-        {
-            listener.Close();
-        }
-
         private void Serve(HttpListenerContext context)
         {
             string path = context.Request.Url.AbsolutePath.Trim('/');
@@ -179,26 +174,6 @@ namespace CloudService
                 return;
             }
             Write(response, found, "application/octet-stream");
-        }
-
-        /// <summary>
-        /// Stores an object, as an upload would.
-        /// </summary>
-        public void PutObject(string bucket, string key, byte[] data)
-        {
-            lock (stateLock)
-            {
-                objects[bucket + "/" + key] = data;
-            }
-        }
-
-        public byte[] GetObject(string bucket, string key)
-        {
-            lock (stateLock)
-            {
-                objects.TryGetValue(bucket + "/" + key, out byte[] data);
-                return data;
-            }
         }
         #endregion
 

@@ -184,9 +184,6 @@ namespace CloudService
         }
 
         /// <summary>
-        /// Whether the session has been given its 3DES key (SetKey).
-        /// </summary>
-        /// <summary>
         /// Forgets every session, as a restart of the service would.
         /// </summary>
         public void DropSessions()
@@ -197,6 +194,9 @@ namespace CloudService
             }
         }
 
+        /// <summary>
+        /// Whether the session has been given its 3DES key (SetKey).
+        /// </summary>
         public bool SessionKeyed(string sessionId)
         {
             lock (stateLock)

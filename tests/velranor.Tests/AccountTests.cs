@@ -130,8 +130,10 @@ namespace velranor.Tests
                 string before = EDA_Frame.HttpClient.HttpClient.getInstance().SessionId;
                 ProgramFixture.Cloud.DropSessions();
 
-                Assert.Equal(1, ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[0]);
-                Assert.True(SpinWait.SpinUntil(() => Global.UserData.sessionId != before && ProgramFixture.Cloud.SessionKeyed(Global.UserData.sessionId), 10000));
+                object[] failed = null;
+                ProgramFixture.Loaded(() => failed = ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo()));
+                Assert.Equal(1, failed[0]);
+                Assert.True(Global.UserData.sessionId != before && ProgramFixture.Cloud.SessionKeyed(Global.UserData.sessionId));
                 Assert.Equal("fay", ((UserInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[1]).nickname);
             }
         }

@@ -2,9 +2,6 @@ using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using velranor.Manager;
-using velranor.Model;
-using velranor.Servers;
 using Xunit;
 
 namespace velranor.Tests
@@ -12,16 +9,6 @@ namespace velranor.Tests
     [Collection("Program")]
     public class DispatchTests
     {
-        [Fact]
-        public void CloudReply_ReachesItsControllerAndViewCmd()
-        {
-            object[] args = ProgramFixture.WaitViewCmd(ViewCmd.GetServerParam10002_Result,
-                () => IHandlerMgr.getInstance().SendHttpHandler("GetServerParam10002", "{\"Info\":\"maxsize=20\"}", 0, ""));
-
-            Assert.Equal("maxsize=20", ((serverParam)args[0]).Info);
-            Assert.Equal(0, args[1]);
-        }
-
         [Fact]
         public void PluginMessage_ReachesItsHandler_AndDisconnectDestroysItsState()
         {

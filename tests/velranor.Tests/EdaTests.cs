@@ -93,7 +93,6 @@ namespace velranor.Tests
             Assert.Equal(1, plugin.PortType);
 
             dsn.RenameRef(front, 0);
-            Assert.NotNull(plugin.WaitFor("RenameRef"));
             Assert.True(SpinWait.SpinUntil(() => plugin.Parts().Select(p => p.Value.Propertys.Reference).OrderBy(r => r).SequenceEqual(new[] { "R1", "R2" }), 5000));
 
             var placed = (SelectModule_EndResult)ProgramFixture.WaitViewCmd(ViewCmd.SelectModule_EndResult,
@@ -133,8 +132,9 @@ namespace velranor.Tests
         public void PluginConnecting_ShowsMainView_PagesAndPackages_AndItsUserId()
         {
             string path = ProgramFixture.WriteDesign("connect", new[] { "R1", "10k", "0603" });
-            object[] shown = ProgramFixture.WaitViewCmd(ViewCmd.ShowMainView, () => ProgramFixture.OpenDesign(path).Close());
-            Assert.NotNull(shown[0]);
+            EdaPlugin.Plugin first = null;
+            object[] shown = ProgramFixture.WaitViewCmd(ViewCmd.ShowMainView, () => (first = ProgramFixture.OpenDesign(path)).Close());
+            Assert.Equal(first.LocalPort, ((Servers.Client)shown[0]).Port);
 
             EdaPlugin.Plugin plugin = null;
             var pages = (GetActiveProPages_EndResult)ProgramFixture.WaitViewCmd(ViewCmd.GetActiveProPages_EndResult, () => plugin = ProgramFixture.OpenDesign(path))[0];

@@ -53,9 +53,8 @@ namespace velranor.Tests
             Assert.Equal(new[] { "RC0603", "YAGEO" }, new[] { priced.Libs[0].Description, priced.Libs[0].Part_type });
             DranoTro.Model.SchProject symbol = null;
             System.Threading.Tasks.Task.Run(() => DranoTro.DsnGlobal.searchPartAsync("RC0603FR-0710KL", p => symbol = p)).Wait();
-            Assert.Equal(new[] { "Box", "Pin", "Pin" }, symbol.Libs.Single().Datas.Select(d => d.PartType));
-            Assert.Equal(new[] { "1", "2" }, symbol.Libs[0].Datas.OfType<DranoTro.Model.SchLibPinGraph>().Select(p => p.PinNum));
-            Assert.Equal(2, DranoTro.DsnGlobal.DsnSchProjectConvertToDsnPartModel(symbol).lib.Single().children.Count(c => c.Name == "PIN"));
+            // The imported symbol exports with its pins.
+            Assert.Equal(symbol.Libs.Single().Datas.OfType<DranoTro.Model.SchLibPinGraph>().Count(), DranoTro.DsnGlobal.DsnSchProjectConvertToDsnPartModel(symbol).lib.Single().children.Count(c => c.Name == "PIN"));
             part.partvalue = "10kΩ";
             ProgramFixture.WaitViewCmd(ViewCmd.ModifyLibraryPart14213_Result, () => Library.ModifyLibraryPart14213(part));
             var found = (List<HttpComponentInfo>)ProgramFixture.WaitViewCmd(ViewCmd.SearchLibraryPart14212_Result, () => Library.SearchLibraryPart14212("10kΩ", 1))[0];

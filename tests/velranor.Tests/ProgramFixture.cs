@@ -201,17 +201,26 @@ namespace velranor.Tests
             var login = Global.GetCtr<Controller.UserLoginCtr>();
             SignOut();
             Assert.True(SpinWait.SpinUntil(() => Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000), "no session");
-            // What a sign-in loads comes in before the test goes on.
+            Loaded(() => login.Login(phone, password, false));
+            string name = Cloud.GetUser(phone).Nickname;
+            Assert.True(SpinWait.SpinUntil(() => Global.UserData.isLogin && Global.UserData.userInfo.nickname == name
+                && login.CurrentUserInfo != null && login.CurrentUserInfo.user.phoneNumber == phone, 10000), "not signed in");
+        }
+
+        /// <summary>
+        /// Runs what signs a user in, and waits for what a sign-in loads (the market resources and
+        /// the companies), so that no request of it is still under way when the test goes on.
+        /// </summary>
+        public static void Loaded(Action signIn)
+        {
             var view = new Control();
             int loaded = 0;
             foreach (ViewCmd cmd in new[] { ViewCmd.GetBuyedResource14003_Result, ViewCmd.GetUploadResource14005_Result, ViewCmd.GetCompanyList14104_Result })
             {
                 Global.AddViewListen(cmd, view, args => Interlocked.Increment(ref loaded));
             }
-            login.Login(phone, password, false);
-            string name = Cloud.GetUser(phone).Nickname;
-            Assert.True(SpinWait.SpinUntil(() => Global.UserData.isLogin && Global.UserData.userInfo.nickname == name
-                && login.CurrentUserInfo != null && login.CurrentUserInfo.user.phoneNumber == phone && loaded == 3, 10000), "not signed in");
+            signIn();
+            Assert.True(SpinWait.SpinUntil(() => loaded == 3, 10000), "sign-in not loaded");
             Global.RemoveViewListen(view);
         }
 

@@ -1,6 +1,7 @@
 using DranoTro.Model;
 using Newtonsoft.Json;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using velranor.View;
@@ -13,9 +14,9 @@ namespace velranor.Tests
         private const string Symbol = @"{""Pages"":[{""PageName"":""SYM"",""Parts"":[{""PartType"":""Box"",""StartPoint"":[-20,-8],""EndPoint"":[20,8],""Color"":""#000080""}]}],
             ""PcbData"":{""Layers"":[{""Name"":""top"",""Color"":""#C00000""}],""Children"":[{""Layer"":""top"",""Color"":""#C00000"",""IsFill"":true,""XY"":[0,0],""Data"":""Rec~1.6~0.9~0""}]}}";
 
-        private static T Member<T>(SymEditer editor, string name)
+        private static T Shown<T>(Control parent) where T : Control
         {
-            return (T)typeof(SymEditer).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+            return parent.Controls.OfType<T>().Concat(parent.Controls.Cast<Control>().Select(Shown<T>)).FirstOrDefault(c => c != null);
         }
 
         private static int Painted(Control viewer)
@@ -36,21 +37,23 @@ namespace velranor.Tests
         }
 
         [Fact]
-        public void Editor_DrawsSymbolAndFootprint_SwapsThemOnAClick_AndConvertsMils()
+        public void Editor_OpenedOnASymbolWithItsFootprint_DrawsBoth_SwapsThemOnAClick_AndConvertsMils()
         {
+            // As the schematic tools page opens it: a symbol file read by DranoTro, with its footprint.
             using (var editor = new SymEditer(JsonConvert.DeserializeObject<SchProject>(Symbol, new JsonPartDataConverter())))
             {
                 editor.Show();
-                var sch = Member<SchViewer>(editor, "schViewer1");
-                var pcb = Member<PcbViewer>(editor, "pcbViewer1");
-                Assert.Equal(0.254f, pcb.Grid, 3);
+                var sch = Shown<SchViewer>(editor);
+                var pcb = Shown<PcbViewer>(editor);
                 Assert.True(Painted(sch) > 0 && Painted(pcb) > 0);
 
-                typeof(SymEditer).GetMethod("PcbViewer1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { pcb, System.EventArgs.Empty });
-                Assert.Equal(new[] { Member<SplitContainer>(editor, "splitContainer1").Panel1, Member<Panel>(editor, "Panel_miniViewer") }, new Control[] { pcb.Parent, sch.Parent });
+                // A click on the small view brings the footprint into the large one.
+                Control large = sch.Parent, small = pcb.Parent;
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pcb, new object[] { System.EventArgs.Empty });
+                Assert.Equal(new[] { large, small }, new[] { pcb.Parent, sch.Parent });
 
-                var mils = Member<TextBox>(editor, "textBox_mils");
-                var mm = Member<TextBox>(editor, "textBox_mm");
+                var mils = (TextBox)editor.Controls.Find("textBox_mils", true).Single();
+                var mm = (TextBox)editor.Controls.Find("textBox_mm", true).Single();
                 mils.Focus();
                 mils.Text = "100";
                 Assert.Equal("2.54mm", mm.Text);

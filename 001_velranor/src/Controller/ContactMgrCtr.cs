@@ -222,9 +222,6 @@ namespace velranor.Controller
             object info = new HttpRelationshipConfrim<long, long>(userId, relaId);
             return Global.SendHttpClient(HttpContactsCmd.AddFriendReject20008, info, HttpModelCmd.CLOUDSVR_UserPath);
         }
-        /// <summary>
-        /// There is no sending method for 20008 in this controller; only the reply is handled.
-        /// </summary>
         public void AddFriendReject20008_Result(HttpAddFriendResultInfo dic, int resultCode, string keyId)
         {
             if (0 != resultCode)

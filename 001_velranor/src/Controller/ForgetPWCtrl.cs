@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using velranor.Model;
 
 namespace velranor.Controller
@@ -116,7 +117,7 @@ namespace velranor.Controller
         /// <summary>
         /// Unlocks the view; a passed check hands it the token that ResetPassword takes.
         /// </summary>
-        public void CheckVerifyCode_Result(int resultCode, System.Collections.Generic.Dictionary<string, string> dic)
+        public void CheckVerifyCode_Result(int resultCode, Dictionary<string, string> dic)
         {
             if (resultCode != 0)
             {

@@ -740,8 +740,7 @@ namespace velranor.Controller
         }
 
         /// <summary>
-        /// Sends the two ID card image objects as they are. Note that the command passed to
-        /// SendHttpClient is not named after this method.
+        /// Sends the two ID card image objects as they are.
         /// </summary>
         public bool SignPlatform32029(IDcardfront idcardface, IDcardback idcardemblem)
         {

@@ -43,11 +43,6 @@ namespace velranor.Servers
             }
         }
 
-        public void Stop()
-        {
-            listener?.Stop();
-        }
-
         private void Serve(Client client, Action<Client> connected)
         {
             Global.GetCtr<DSNCtr>().ShowMainView(client);

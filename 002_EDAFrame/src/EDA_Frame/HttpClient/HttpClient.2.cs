@@ -235,7 +235,7 @@ namespace EDA_Frame.HttpClient
                     {
                         Key = info.tripleDesKey
                     };
-                   SendHttp(HttpServiceUrlEnum.apiaccount, "SetKey", s, "",null,4);                   
+                   SendHttp(HttpServiceUrlEnum.apiaccount, "SetKey", s, reloginFlag != 0 ? "NeedRelogin" : "",null,4);                   
                 }
             }
            
@@ -306,7 +306,7 @@ namespace EDA_Frame.HttpClient
                 }
                 initCount = 0;
                 // A new session signs in again once its key is accepted, so the sign-in is sent with that key.
-                if ("SetKey" == actionId && reloginFlag != 0)
+                if ("SetKey" == actionId && keyId == "NeedRelogin")
                 {
                     reloginFlag = 0;
                     Singleton<IHandlerMgr>.getInstance().SendHttpHandler("NeedRelogin", resultStr, resultCode, keyId);
