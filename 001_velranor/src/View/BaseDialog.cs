@@ -1,6 +1,9 @@
+using EDA_Frame.Oss;
 using System;
+using System.IO;
 using System.Windows.Forms;
 using velranor.Interface;
+using velranor.Model;
 
 namespace velranor.View
 {
@@ -54,6 +57,16 @@ namespace velranor.View
             {
                 return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
             }
+        }
+
+        /// <summary>
+        /// Stores the file with the upload token that came for it, under the token's folder and
+        /// the file's name.
+        /// </summary>
+        protected static OssUploadFileInfo UploadWithToken(HttpFileCheckAndGetTokenResult token, string file, string key = "", string oldMd5 = "")
+        {
+            return new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
+                file, token.fileUploadParam.ossFilename + Path.GetFileName(file), token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, key, oldMd5);
         }
 
         /// <summary>

@@ -349,8 +349,7 @@ namespace velranor.View
             long id = FrontFile?.autoid ?? -1;
             string guid = Global.CurClient.Guid;
             string oldMd5 = Ctrl.GetFileNewestVersion(id, guid)?.model.pcbmd5 ?? string.Empty;
-            OssUploadFileInfo file = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
-                Global.CurClient.FileName, token.fileUploadParam.ossFilename + Path.GetFileName(Global.CurClient.FileName), token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, string.Empty, oldMd5);
+            OssUploadFileInfo file = UploadWithToken(token, Global.CurClient.FileName, string.Empty, oldMd5);
             if (file.pcbsize < 0)
             {
                 Say(file.pcburl);

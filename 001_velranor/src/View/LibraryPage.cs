@@ -146,9 +146,7 @@ namespace velranor.View
             {
                 return;
             }
-            var oss = new AliyunOSSHelper();
-            OssUploadFileInfo file = oss.UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
-                uploadFile, token.fileUploadParam.ossFilename + Path.GetFileName(uploadFile), token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, string.Empty, string.Empty);
+            OssUploadFileInfo file = UploadWithToken(token, uploadFile);
             Ctrl.UploadResourceFile31002(new HttpLibraryModuleUploadInfo { lmname = text_name.Text.Trim(), pkname = Path.GetFileName(uploadFile), pkurl = file.pcburl, pkmd5 = file.pcbmd5, pksize = file.pcbsize, viplevel = 0 });
             uploadFile = null;
         }

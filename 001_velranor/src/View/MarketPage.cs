@@ -68,8 +68,7 @@ namespace velranor.View
                 return;
             }
             string key = Guid.NewGuid().ToString("N");
-            OssUploadFileInfo file = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
-                uploadFile, token.fileUploadParam.ossFilename + Path.GetFileName(uploadFile), token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, key, string.Empty);
+            OssUploadFileInfo file = UploadWithToken(token, uploadFile, key);
             double.TryParse(text_price.Text, out double sellprice);
             double.TryParse(text_minprice.Text, out double minprice);
             Ctrl.UploadResource14002(new UploadMarketResourceInfo

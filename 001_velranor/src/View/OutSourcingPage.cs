@@ -108,8 +108,7 @@ namespace velranor.View
         /// </summary>
         private void Attach(HttpFileCheckAndGetTokenResult token, List<HttpAttachlist> files)
         {
-            OssUploadFileInfo file = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
-                attachFile, token.fileUploadParam.ossFilename + Path.GetFileName(attachFile), token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, string.Empty, string.Empty);
+            OssUploadFileInfo file = UploadWithToken(token, attachFile);
             if (file.pcbsize >= 0)
             {
                 files.Add(new HttpAttachlist { attachid = token.attachid, filename = Path.GetFileName(attachFile), attachurl = file.pcburl, md5 = file.pcbmd5, filekey = file.filekey, size = file.pcbsize });
