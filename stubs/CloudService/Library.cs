@@ -74,12 +74,15 @@ namespace CloudService
             {
                 var product = new JObject
                 {
-                    ["PrimaryDatasheet"] = "/" + (string)part["datasheet"],
                     ["ProductDescription"] = (string)part["partname"],
                     ["ManufacturerName"] = (string)part["manufacturer"] ?? string.Empty,
                     ["Parameters"] = (string)part["packagename"]
                 };
-                // Stock and price as the part record has them (HttpsComLibPartProperty's names).
+                // Datasheet, stock and price as the part record has them (HttpsComLibPartProperty's names).
+                if (!string.IsNullOrEmpty((string)part["datasheet"]))
+                {
+                    product["PrimaryDatasheet"] = "/" + (string)part["datasheet"];
+                }
                 if (!string.IsNullOrEmpty((string)part["Mechanical_StockNumber"]))
                 {
                     product["QuantityAvailable"] = part["Mechanical_StockNumber"];

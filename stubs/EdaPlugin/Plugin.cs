@@ -166,6 +166,10 @@ namespace EdaPlugin
             {
                 case "front":
                 case "close":
+                    if (words[0] == "close")
+                    {
+                        checkRun?.Cancel();
+                    }
                     Send("FileStatus", new { Status = words[0] == "close" ? "Close" : "Open", FileName = DesignPath, Guid, Pid = System.Diagnostics.Process.GetCurrentProcess().Id.ToString(), PinCount = Parts().Sum(p => PinCount(p.Value)).ToString() });
                     break;
                 case "pages":
@@ -237,6 +241,7 @@ namespace EdaPlugin
                 case "DsnCheck":
                     {
                         List<string> items = data.Properties().Where(p => p.Name != "ProjectPath").Select(p => p.Name).ToList();
+                        checkRun?.Cancel();
                         var run = checkRun = new CancellationTokenSource();
                         new Thread(() => CheckItems(items, run.Token)) { IsBackground = true }.Start();
                         break;
@@ -285,19 +290,20 @@ namespace EdaPlugin
                 case "PlaceDSNModule":
                     {
                         string path = (string)data["dsnDatPath"];
-                        SchProject module;
+                        List<SchPartData> parts;
                         try
                         {
-                            module = Load(path) ?? throw new InvalidDataException(path);
+                            SchProject module = Load(path) ?? throw new InvalidDataException(path);
+                            parts = module.Pages.SelectMany(p => p.Parts.OfType<SchPartData>()).ToList();
+                            // The module's symbols come with its parts.
+                            Design.Libs.AddRange(module.Libs.Where(l => !Design.Libs.Any(d => d.PackageName == l.PackageName)));
                         }
                         catch (Exception ex)
                         {
                             Send("SelectModule_EndResult", Selection(new List<SchPartData>(), path), 1, "不是设计文件: " + ex.Message);
                             break;
                         }
-                        // The module's symbols come with its parts.
-                        Design.Libs.AddRange(module.Libs.Where(l => !Design.Libs.Any(d => d.PackageName == l.PackageName)));
-                        List<SchPartData> placed = Place(module.Pages.SelectMany(p => p.Parts.OfType<SchPartData>()).ToList());
+                        List<SchPartData> placed = Place(parts);
                         Send("SelectModule_EndResult", Selection(placed, path));
                         break;
                     }

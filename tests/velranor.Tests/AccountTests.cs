@@ -78,7 +78,6 @@ namespace velranor.Tests
             Assert.Equal("dan", ((UserInfo)info[1]).nickname);
 
             Assert.Equal(CloudService.CloudServer.CodeWrongPassword, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => Login.ChangePassWord("nope12", "dan456"))[0]);
-            Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => Login.ChangePassWord("dan123", "dan456"))[0]);
 
             byte[] png = { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
             object[] face = ProgramFixture.WaitViewCmd(ViewCmd.Upload_Faceicon, () => Login.UploadFaceicon(System.Convert.ToBase64String(png), "png"));
@@ -91,7 +90,6 @@ namespace velranor.Tests
             ProgramFixture.WaitViewCmd(ViewCmd.Login_Exit, () => Login.ExitLogin());
             Assert.False(Global.UserData.isLogin);
             Assert.Equal("0", JsonHelper.FromJSON<AppConfigInfo>(File.ReadAllText(Global.GetAppDirectory() + "/Config/AppConfig.txt")).AutoLogin);
-            Assert.Equal("dan456", ProgramFixture.Cloud.GetUser("13800000004").Password);
         }
 
         [Fact]
@@ -124,6 +122,10 @@ namespace velranor.Tests
         public void LostSession_OpensANewOne_AndSignsInAgain()
         {
             ProgramFixture.SignIn("13800000006", "fay123", "fay");
+            // A changed password is the one signed in again with, and the one remembered.
+            Global.AppCfg.RememberPwd = "1";
+            Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => Login.ChangePassWord("fay123", "fay456"))[0]);
+            Assert.Equal("fay456", JsonHelper.FromJSON<AppConfigInfo>(File.ReadAllText(Global.GetAppDirectory() + "/Config/AppConfig.txt")).Pwd);
             // The new session's sign-in must wait for its key, whichever thread runs first.
             for (int i = 0; i < 10; i++)
             {
@@ -139,20 +141,33 @@ namespace velranor.Tests
         }
 
         [Fact]
+        public void RememberedSignIn_SignsInOnEveryStart()
+        {
+            string app = ProgramFixture.CopyProgram();
+            // Each start remembers its own user; its sign-in must wait for the start-up key.
+            for (int i = 0; i < 3; i++)
+            {
+                CloudService.User user = ProgramFixture.Cloud.AddUser("1370000007" + i, "gus123", "gus" + i);
+                var config = JsonHelper.FromJSON<AppConfigInfo>(File.ReadAllText(app + "/Config/AppConfig.txt"));
+                config.AutoLogin = config.RememberPwd = "1";
+                config.User = user.Phone;
+                config.Pwd = "gus123";
+                File.WriteAllText(app + "/Config/AppConfig.txt", JsonHelper.ToJSON(config));
+                using (var start = ProgramFixture.Start(app))
+                {
+                    bool signedIn = SpinWait.SpinUntil(() => ProgramFixture.Cloud.HubConnected("NoticeHubService", user.Id.ToString()), 20000);
+                    start.Kill();
+                    start.WaitForExit();
+                    Assert.True(signedIn, "start " + i + " not signed in");
+                }
+            }
+        }
+
+        [Fact]
         public void Update_OfferedIsDownloadedOnce_ThenAppliedAndTheNewVersionStarts()
         {
             // A copy of the program, and a newer version of it that notes its start.
-            string app = Path.Combine(Path.GetTempPath(), "velranor-tests", "app");
-            if (Directory.Exists(app))
-            {
-                Directory.Delete(app, true);
-            }
-            string dir = Global.GetAppDirectory();
-            foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.Contains("/Cache/") && !f.Contains("/Update/")))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(app + file.Substring(dir.Length)));
-                File.Copy(file, app + file.Substring(dir.Length));
-            }
+            string app = ProgramFixture.CopyProgram();
             string newer = ProgramFixture.TempFile("velranor.exe");
             var built = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
                 new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = newer },
@@ -161,18 +176,20 @@ namespace velranor.Tests
             ProgramFixture.Cloud.PublishUpdate("99.0", "velranor.exe", File.ReadAllBytes(newer));
 
             // The first start downloads it, the next replaces the program and starts it again.
-            using (var first = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "velranor.exe") { WorkingDirectory = app, UseShellExecute = false }))
+            using (var first = ProgramFixture.Start(app))
             {
                 Assert.True(SpinWait.SpinUntil(() => File.Exists(app + "/Update/velranor.exe") && new FileInfo(app + "/Update/velranor.exe").Length == new FileInfo(newer).Length, 20000));
                 first.Kill();
                 first.WaitForExit();
             }
-            using (var second = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "velranor.exe") { WorkingDirectory = app, UseShellExecute = false }))
+            using (var second = ProgramFixture.Start(app))
             {
                 Assert.True(second.WaitForExit(20000));
             }
             Assert.True(SpinWait.SpinUntil(() => File.Exists(app + "/started.txt") && File.ReadAllText(app + "/started.txt") == "99.0", 20000));
             Assert.False(Directory.Exists(app + "/Update"));
+            // No later start of another test is offered it.
+            ProgramFixture.Cloud.PublishUpdate("0.0", "velranor.exe", new byte[0]);
         }
     }
 }

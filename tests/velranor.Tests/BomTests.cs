@@ -57,11 +57,6 @@ namespace velranor.Tests
                 Assert.Equal("R1,R2", tenK.GetCell(1).StringCellValue);
                 Assert.Equal(2, tenK.GetCell(6).NumericCellValue);
             }
-
-            Bom.EnterBomViewMode(Global.CurClient.FileName, parts.Where(p => p.Value == "10k").ToList());
-            Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.SequenceEqual(new[] { "R1", "R2" }), 5000));
-            Bom.ExitBomViewModeByName(Global.CurClient.FileName);
-            Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.Count == 0, 5000));
             plugin.Close();
         }
 
@@ -112,6 +107,53 @@ namespace velranor.Tests
         }
 
         [Fact]
+        public void BomPage_ACloudBomIsViewedInItsOwnDesignOnly_ALeftDesignTakesItsListsAlong()
+        {
+            ProgramFixture.Cloud.AddUser("13800000028", "ned123", "ned");
+            long ned = ProgramFixture.Cloud.GetUser("13800000028").Id;
+            ProgramFixture.SignIn("13800000027", "ola123", "ola");
+            var plugin = OpenGenerated("cloudview");
+            HttpBomFileList file = UploadNew();
+            ProgramFixture.WaitViewCmd(ViewCmd.GetBomList12014_Result, () => Bom.AddBomBaseInfo12015(file.autoid, file.diagramguid, "A", file.name));
+            long bom = Bom.GetBomList(file.autoid, file.name).Single().boomchildid;
+            ProgramFixture.WaitViewCmd(ViewCmd.GetBomPartInfo12020_Result, () => Bom.AddBomPart12018(file.autoid, file.diagramguid, bom, Bom.GetALLBomListByPort().Where(p => p.PartRef == "U1").ToList()));
+            ProgramFixture.WaitViewCmd(ViewCmd.AddMemberInfo12007_Result, () => Bom.AddMemberInfo12007(file.autoid, file.diagramguid, new List<string> { ned.ToString() }));
+
+            using (var page = new View.BomPage())
+            {
+                page.Show();
+                var lists = page.Controls.OfType<System.Windows.Forms.ListBox>().ToList();
+                Click(page, "我的设计");
+                Assert.True(ProgramFixture.Until(() => lists[1].Items.Count == 1));
+                lists[1].SelectedIndex = 0;
+                Assert.True(ProgramFixture.Until(() => lists[2].Items.Count == 1 && lists[3].Items.Count == 2));
+                lists[2].SelectedIndex = 0;
+                Click(page, "BOM视图");
+                Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.SequenceEqual(new[] { "U1" }), 5000));
+
+                // With another design in front, its own rows are viewed.
+                var other = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("cloudview2", Amplifier));
+                var grid = page.Controls.OfType<System.Windows.Forms.DataGridView>().Single();
+                Click(page, "生成BOM");
+                Assert.True(ProgramFixture.Until(() => grid.Rows.Count == 3));
+                grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "10k").Selected = true;
+                Click(page, "BOM视图");
+                Assert.True(SpinWait.SpinUntil(() => other.Highlighted.SequenceEqual(new[] { "R1", "R2" }), 5000));
+                other.Close();
+
+                // A member who leaves the design no longer sees its BOMs and members.
+                ProgramFixture.SignIn("13800000028", "ned123", "ned");
+                Click(page, "我的设计");
+                Assert.True(ProgramFixture.Until(() => lists[1].Items.Count == 1));
+                lists[1].SelectedIndex = 0;
+                Assert.True(ProgramFixture.Until(() => lists[2].Items.Count == 1 && lists[3].Items.Count == 2));
+                Click(page, "退出设计");
+                Assert.True(ProgramFixture.Until(() => lists[1].Items.Count == 0 && lists[2].Items.Count == 0 && lists[3].Items.Count == 0));
+            }
+            plugin.Close();
+        }
+
+        [Fact]
         public void PartsAddedOrRemovedInTheTool_GoToTheSelectedPage_WhichTheyAreShownIn()
         {
             ProgramFixture.SignIn("13800000026", "max123", "max");
@@ -122,7 +164,12 @@ namespace velranor.Tests
             Bom.SetSelBomPageData(page);
             ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => Bom.UpdateItemInBomPageData("tool", Bom.GetALLBomListByPort().Where(p => p.PartRef == "R1").ToList()));
 
+            // The page is its own design's, in front or not: another design's parts stay out of it.
+            var other = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("bomtool2", new[] { "L1", "10u", "0805" }));
+            ProgramFixture.WaitViewCmd(ViewCmd.AddBomItem, () => other.Request("addtobom L1"));
             ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => plugin.Request("addtobom U1 C1"));
+            plugin.Request("front");
+            Assert.True(SpinWait.SpinUntil(() => Global.CurClient.Port == plugin.LocalPort, 5000));
             ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => plugin.Request("removefrombom R1"));
             Assert.Equal(new[] { "C1", "U1" }, page.BomItemList.Select(p => p.PartRef).OrderBy(r => r));
             var read = (List<GenerateBOM_Result_Item>)ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.GetBomPageDataList10010(page.BomId))[0];
@@ -130,6 +177,7 @@ namespace velranor.Tests
             Assert.Equal(new[] { "tool" }, Bom.GetALLBomListByPort().Single(p => p.PartRef == "U1").InBomName);
             Assert.Empty(Bom.GetALLBomListByPort().Single(p => p.PartRef == "R1").InBomName);
             Bom.SetSelBomPageData(null);
+            other.Close();
             plugin.Close();
         }
 
@@ -164,13 +212,22 @@ namespace velranor.Tests
         {
             var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.CheckIsPermissionAndGetToken12010_Result,
                 () => Bom.CheckIsPermissionAndGetToken12010(id, Global.CurClient.Guid, ".json"))[0];
-            OssUploadFileInfo file = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
-                Global.CurClient.FileName, token.fileUploadParam.ossFilename + Path.GetFileName(Global.CurClient.FileName), token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, string.Empty, string.Empty);
+            OssUploadFileInfo file = View.BaseDialog.UploadWithToken(token, Global.CurClient.FileName);
             Assert.True(file.pcbsize > 0, file.pcburl);
             long before = Bom.GetFileNewestVersion(id, Global.CurClient.Guid)?.model.versign ?? 0;
             Assert.True(Bom.UploadFileInfo12012(id, Global.CurClient.Guid, file.pcburl, file.pcbmd5, file.filekey, file.pcbsize, string.Empty, new List<HttpSvgInfo>()));
             // 12012's reply asks for the newest version (12011) itself, which caches it.
             Assert.True(SpinWait.SpinUntil(() => (Bom.GetFileNewestVersion(id, Global.CurClient.Guid)?.model.versign ?? 0) > before, 5000));
+        }
+
+        /// <summary>
+        /// The design in front uploaded as a new cloud design, as my designs list it.
+        /// </summary>
+        private HttpBomFileList UploadNew()
+        {
+            UploadFront(-1);
+            ProgramFixture.WaitViewCmd(ViewCmd.GetUserBomList12004_Result, () => Bom.GetUserBomList12004(1));
+            return Bom.getBomInfoByStatus(Global.CurClient);
         }
 
         [Fact]
@@ -213,9 +270,7 @@ namespace velranor.Tests
             long kim = ProgramFixture.Cloud.GetUser("13800000024").Id;
             ProgramFixture.SignIn("13800000023", "jon123", "jon");
             var plugin = OpenGenerated("members");
-            UploadFront(-1);
-            ProgramFixture.WaitViewCmd(ViewCmd.GetUserBomList12004_Result, () => Bom.GetUserBomList12004(1));
-            HttpBomFileList file = Bom.getBomInfoByStatus(Global.CurClient);
+            HttpBomFileList file = UploadNew();
 
             ProgramFixture.WaitViewCmd(ViewCmd.AddMemberInfo12007_Result, () => Bom.AddMemberInfo12007(file.autoid, file.diagramguid, new List<string> { kim.ToString() }));
             var members = (LocalDingMemberListInfoResult)ProgramFixture.WaitViewCmd(ViewCmd.ChangeGroupMemberInfo, () => Bom.GetBomMemberInfo12005(file.autoid, file.diagramguid, 1))[0];

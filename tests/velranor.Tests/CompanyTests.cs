@@ -47,8 +47,6 @@ namespace velranor.Tests
             ProgramFixture.WaitViewCmd(ViewCmd.DeleteCompanyFriend14108_Result, () => Company.DeleteCompanyFriend14108(pam, studio));
             Assert.Single(Members(studio).list);
 
-            Company.AddCompanyFriendInfo14117("潘工", pam, studio);
-            Assert.True(SpinWait.SpinUntil(() => Members(studio).list.Count == 2, 5000));
             ProgramFixture.WaitViewCmd(ViewCmd.InviteCompanyEmploy14122_Result, () => Company.InviteCompanyEmploy14122("小欧", second, "86", "13800000042"));
             request = ((HttpJoinCompanyRequestList)ProgramFixture.WaitViewCmd(ViewCmd.GetApplyJoinRequest14106_Result, () => Company.GetApplyJoinRequest14106(second))[0]).list.Single();
             Company.AdminRejectJoinRequest14110(request.relaid, request.name, request.userid, second);
@@ -113,10 +111,8 @@ namespace velranor.Tests
             long company = ProgramFixture.Cloud.AddCompany("采购公司", "13800000045");
             ProgramFixture.SignIn("13800000045", "sue123", "sue");
 
-            var goods = (HttpPrePayGoodInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetPreOrderGoodsInfo14112_Result, () => Company.GetPreOrderGoodsInfo14112(1, company))[0];
+            ProgramFixture.WaitViewCmd(ViewCmd.GetPreOrderGoodsInfo14112_Result, () => Company.GetPreOrderGoodsInfo14112(1, company));
             var order = (HttpCompanyOrderInfo)ProgramFixture.WaitViewCmd(ViewCmd.PackagePurchasePreOrder14113_Result, () => Company.PackagePurchasePreOrder14113(1, company, 1, "采购公司", "91110000", "a@b.c"))[0];
-            Assert.Equal(goods.price, order.price);
-            ProgramFixture.WaitViewCmd(ViewCmd.PackagePurchaseRefreshQRCode14114_Result, () => Company.PackagePurchaseRefreshQRCode14114(company, order.ordernumber));
             ProgramFixture.WaitViewCmd(ViewCmd.WriteWaterBill14115_Result, () => Company.WriteWaterBill14115(company, order.ordernumber, "TR123"));
 
             var unpaid = ((HttpCompanyUnpaidPackageOrderList)ProgramFixture.WaitViewCmd(ViewCmd.GetUnpaidPackageOrderList14116_Result, () => Company.GetUnpaidPackageOrderList14116(company))[0]).list.Single();

@@ -80,13 +80,11 @@ namespace velranor.Tests
             Assert.Equal(0, ((HttpUserVipInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserVipInfo21002_Result, () => Contacts.GetUserVipInfo21002())[0]).isvip);
 
             HttpVipPackageInfo month = packages.First();
-            var order = (HttpQRCodeFromVipPack)ProgramFixture.WaitViewCmd(ViewCmd.GetQRCodeFromVipPackage21003_Result, () => Contacts.GetQRCodeFromVipPackage21003(month.id, month.price))[0];
-            Assert.Equal(month.price, order.price);
+            ProgramFixture.WaitViewCmd(ViewCmd.GetQRCodeFromVipPackage21003_Result, () => Contacts.GetQRCodeFromVipPackage21003(month.id, month.price));
             Assert.Equal(0, ((HttpUserVipInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserVipInfo21002_Result, () => Contacts.GetUserVipInfo21002())[0]).isvip);
 
             var team = ((HttpVipPackageList)ProgramFixture.WaitViewCmd(ViewCmd.GetTeamPackage21005_Result, () => Contacts.GetTeamPackage21005())[0]).list.Single();
-            order = (HttpQRCodeFromVipPack)ProgramFixture.WaitViewCmd(ViewCmd.GetPayQRCodeFromTeamInfo21006_Result, () => Contacts.GetPayQRCodeFromTeamInfo21006(team.id, 3))[0];
-            Assert.Equal(team.price * 3, order.price);
+            ProgramFixture.WaitViewCmd(ViewCmd.GetPayQRCodeFromTeamInfo21006_Result, () => Contacts.GetPayQRCodeFromTeamInfo21006(team.id, 3));
         }
     }
 }

@@ -59,7 +59,9 @@ namespace velranor.Tests
             ProgramFixture.WaitViewCmd(ViewCmd.ModifyLibraryPart14213_Result, () => Library.ModifyLibraryPart14213(part));
             var found = (List<HttpComponentInfo>)ProgramFixture.WaitViewCmd(ViewCmd.SearchLibraryPart14212_Result, () => Library.SearchLibraryPart14212("10kΩ", 1))[0];
             Assert.Equal(part.libid, found.Single().libid);
-            Assert.Equal("library", ((HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.GetLibraryToken14206_Result, () => Library.GetLibraryToken14206(company, "RC0603", ".olb"))[0]).fileUploadParam.bucketName);
+
+            var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.GetLibraryToken14206_Result, () => Library.GetLibraryToken14206(company, "RC0603", ".olb"))[0];
+            Assert.Equal("RC0603 symbol", new WebClient().DownloadString(View.BaseDialog.UploadWithToken(token, TextFile("rc0603.olb", "RC0603 symbol")).pcburl));
 
             Library.DeleteLibraryPart14210(company, part.libid);
             Assert.True(SpinWait.SpinUntil(() => Parts(company, smd).Count == 0, 5000));
@@ -74,8 +76,7 @@ namespace velranor.Tests
             ProgramFixture.SignIn("13800000052", "vic123", "vic");
             string file = TextFile("qfn32.lib", "QFN32 footprint");
             var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.VerifyAndGetTempToken31001_Result, () => Library.VerifyAndGetTempToken31001("k1", ".lib"))[0];
-            OssUploadFileInfo stored = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
-                file, token.fileUploadParam.ossFilename + "qfn32.lib", token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, string.Empty, string.Empty);
+            OssUploadFileInfo stored = View.BaseDialog.UploadWithToken(token, file);
             ProgramFixture.WaitViewCmd(ViewCmd.UploadResourceFile31002_Result, () => Library.UploadResourceFile31002(new HttpLibraryModuleUploadInfo { lmname = "QFN32", pkname = "qfn32.lib", pkurl = stored.pcburl, pkmd5 = stored.pcbmd5, pksize = stored.pcbsize, viplevel = 0 }));
 
             var mine = (List<HttpLibraryModuleData>)ProgramFixture.WaitViewCmd(ViewCmd.GetPersonalLibrary31004_Result, () => Library.GetPersonalLibrary31004(1))[0];

@@ -28,17 +28,20 @@ namespace velranor.Tests
         }
 
         /// <summary>
-        /// A resource published by the user signed in, its file uploaded with the market's token.
+        /// A resource published by the user signed in, its file uploaded with the market's token;
+        /// the publish reloads the uploaded list.
         /// </summary>
         private long Publish(string name, string text)
         {
             string module = ProgramFixture.TempFile(name + ".dat");
             File.WriteAllText(module, text);
             var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.GetTempToken14001_Result, () => Market.GetTempToken14001())[0];
-            OssUploadFileInfo file = new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
-                module, token.fileUploadParam.ossFilename + "module.dat", token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, "k3y", string.Empty);
+            OssUploadFileInfo file = View.BaseDialog.UploadWithToken(token, module, "k3y");
             var resource = new UploadMarketResourceInfo { resname = name, sellprice = 10, minsellprice = 5, isdsn = 1, filelist = { new UploadMarketFile { filename = "module.dat", fileurl = file.pcburl, filekey = file.filekey, filetype = 2 } } };
-            return ((HttpUploadResourceResult)ProgramFixture.WaitViewCmd(ViewCmd.UploadResource14002_Result, () => Market.UploadResource14002(resource))[0]).resid;
+            long resid = 0;
+            ProgramFixture.WaitViewCmd(ViewCmd.GetUploadResource14005_Result,
+                () => resid = ((HttpUploadResourceResult)ProgramFixture.WaitViewCmd(ViewCmd.UploadResource14002_Result, () => Market.UploadResource14002(resource))[0]).resid);
+            return resid;
         }
 
         [Fact]
@@ -47,13 +50,12 @@ namespace velranor.Tests
             ProgramFixture.Cloud.AddUser("13800000061", "zoe123", "zoe");
             ProgramFixture.Cloud.AddUser("13800000062", "abe123", "abe");
             ProgramFixture.SignIn("13800000061", "zoe123", "zoe");
-            ProgramFixture.WaitViewCmd(ViewCmd.GetServerParam10002_Result, () => Market.GetServerParam10002("maxuploadsize"));
+            Assert.NotEmpty(((serverParam)ProgramFixture.WaitViewCmd(ViewCmd.GetServerParam10002_Result, () => Market.GetServerParam10002("maxuploadsize"))[0]).Info);
 
             var tooCheap = new UploadMarketResourceInfo { resname = "电源模块", sellprice = 10, minsellprice = 20, isdsn = 1 };
-            ProgramFixture.WaitMessage(() => Market.UploadResource14002(tooCheap));
+            Assert.Contains(Global.MsgLang["14002001"], ProgramFixture.WaitMessage(() => Market.UploadResource14002(tooCheap)));
+            // Just published, its file is the plug-in's.
             long resid = Publish("电源模块", "power module data");
-            Assert.Equal(2, Listed(ViewCmd.GetUploadResource14005_Result, () => Market.GetUploadResource14005()).Single().userauthority);
-
             var plugin = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("market", new[] { "R1", "10k", "0603" }));
             var reply = AskFromPlugin(plugin, resid);
             Assert.Equal(0, (int)reply["Status"]);
@@ -72,7 +74,7 @@ namespace velranor.Tests
             ProgramFixture.Cloud.Grant("13800000062", resid);
             Assert.Equal(2, Listed(ViewCmd.GetBuyedResource14003_Result, () => Market.GetBuyedResource14003()).Single().userauthority);
             Assert.Equal(0, (int)AskFromPlugin(plugin, resid)["Status"]);
-            ProgramFixture.WaitViewCmd(ViewCmd.GetJumpWebPage14009_Result, () => Market.GetJumpWebPage14009("home"));
+            Assert.NotEmpty(((jumpWebPage)ProgramFixture.WaitViewCmd(ViewCmd.GetJumpWebPage14009_Result, () => Market.GetJumpWebPage14009("home"))[0]).url);
             plugin.Close();
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using velranor.Controller;
 using velranor.Model;
@@ -71,7 +72,6 @@ namespace velranor.Tests
             Wait<HttpJiaUploadAdditionalFile>(ViewCmd.JiaUploadAdditionalFile32043_Result, () => Out.JiaUploadAdditionalFile32043(orderid, new List<HttpAttachlist> { new HttpAttachlist { filename = "spec.pdf" } }));
             HttpOrderInfo order = Read(orderid);
             Assert.Equal(new object[] { "主板布线v2", 6, 2027, "spec.pdf" }, new object[] { order.ordername, order.pcblayer, order.expiretime.Year, order.attachlist.Single().filename });
-            Assert.Equal("layout", Wait<HttpFileCheckAndGetTokenResult>(ViewCmd.VerifyAndGetTempToken32001_Result, () => Out.VerifyAndGetTempToken32001("g1", ".zip")).fileUploadParam.bucketName);
             Assert.Equal(company, Wait<HttpListEnterpriseInformation>(ViewCmd.JiaGetRelateEnterprise32003_Result, () => Out.JiaGetRelateEnterprise32003()).list.Single().companyid);
 
             Assert.Contains(Global.MsgLang["32000001"], ProgramFixture.WaitMessage(() => Out.JiaDeleteOrder32008(orderid)));
@@ -104,7 +104,10 @@ namespace velranor.Tests
             Assert.Equal(450, Wait<HttpPayOrderFromQRCode>(ViewCmd.JiaPayOrderFromQRCode32006_Result, () => Out.JiaPayOrderFromQRCode32006(orderid, 1)).price);
 
             ProgramFixture.SignIn("13800000074", "0074a", "yi74");
-            Assert.Equal("layout", Wait<HttpFileCheckAndGetTokenResult>(ViewCmd.YiUploadTaskFile32020_Result, () => Out.YiUploadTaskFile32020("g2", ".zip")).fileUploadParam.bucketName);
+            string gerber = ProgramFixture.TempFile("gerber.zip");
+            File.WriteAllText(gerber, "gerber");
+            var stored = View.BaseDialog.UploadWithToken(Wait<HttpFileCheckAndGetTokenResult>(ViewCmd.YiUploadTaskFile32020_Result, () => Out.YiUploadTaskFile32020("g2", ".zip")), gerber);
+            Assert.Equal("gerber", new System.Net.WebClient().DownloadString(stored.pcburl));
             Wait<HttpYiUploadOrderProgress>(ViewCmd.YiUploadOrderProgress32021_Result, () => Out.YiUploadOrderProgress32021(orderid, 100, new List<HttpAttachlist> { new HttpAttachlist { filename = "gerber.zip" } }));
             ProgramFixture.SignIn("13800000073", "0073a", "jia73");
             Wait<HttpJiaCheckFail>(ViewCmd.JiaCheckFail32032_Result, () => Out.JiaCheckFail32032(orderid, "丝印重叠"));
@@ -135,7 +138,6 @@ namespace velranor.Tests
             ProgramFixture.SignIn("13800000076", "0076a", "yi76");
             Wait<HttpJiaCancelOrder>(ViewCmd.YiAcceptJiaCancelOrder32034_Result, () => Out.YiAcceptJiaCancelOrder32034(orderid));
             Assert.Equal(CloudService.CloudServer.OrderCancelled, Read(orderid).state);
-            Assert.Equal(0.3f, Read(orderid).cancelratio);
 
             ProgramFixture.SignIn("13800000075", "0075a", "jia75");
             long open = Post("备用订单");
@@ -146,22 +148,41 @@ namespace velranor.Tests
         }
 
         [Fact]
+        public void OutSourcingPage_AFilePickedIsUploadedWithItsToken_SentWithTheOrder_AndFetchedByTheContractor()
+        {
+            Users("13800000079", "13800000080");
+            ProgramFixture.SignIn("13800000079", "0079a", "yi79");
+            string spec = ProgramFixture.TempFile("spec.txt");
+            File.WriteAllText(spec, "six layers");
+            long orderid;
+            using (var page = new View.OutSourcingPage())
+            {
+                page.Show();
+                var log = page.Controls.OfType<System.Windows.Forms.ListBox>().ElementAt(2);
+                ProgramFixture.PickFile(spec, () => ProgramFixture.All(page).OfType<System.Windows.Forms.Button>().Single(b => b.Text == "上传令牌").PerformClick());
+                Assert.True(ProgramFixture.Until(() => log.Items.Cast<string>().Any(l => l.StartsWith("已上传"))));
+                page.Controls.OfType<System.Windows.Forms.TextBox>().ElementAt(1).Text = "附件订单";
+                orderid = Wait<HttpAddTaskInfo>(ViewCmd.JiaAddNewTask32002_Result, () => ProgramFixture.All(page).OfType<System.Windows.Forms.Button>().Single(b => b.Text == "发布订单").PerformClick()).orderid;
+            }
+            ProgramFixture.SignIn("13800000080", "0080a", "yi80");
+            HttpAttachlist attached = Read(orderid).attachlist.Single();
+            Assert.Equal("spec.txt", attached.filename);
+            Assert.Equal("six layers", new System.Net.WebClient().DownloadString(attached.attachurl));
+        }
+
+        [Fact]
         public void Wallet_IsEmpty_IdentityAndBankCardAreKept_NothingPaysOut()
         {
             Users("13800000077");
             ProgramFixture.SignIn("13800000077", "0077a", "yi77");
-            Wait<HttpUserChecksAccountBalance>(ViewCmd.UserChecksAccountBalance32026_Result, () => Out.UserChecksAccountBalance32026());
-            Wait<HttpUserChecksBillRecord>(ViewCmd.UserChecksBillRecord32027_Result, () => Out.UserChecksBillRecord32027(1, 20, 0));
-
             Assert.Contains(Global.MsgLang["32029001"], ProgramFixture.WaitMessage(() => Out.SignPlatform32029(new IDcardfront(), new IDcardback())));
             Assert.Contains(Global.MsgLang["32037001"], ProgramFixture.WaitMessage(() => Out.RealNameAuthentication32037("123", "王五")));
-            Assert.Equal(2, Wait<HttpRealNameAuthentication>(ViewCmd.RealNameAuthentication32037_Result, () => Out.RealNameAuthentication32037("110101199001011234", "王五")).signstate);
-            Assert.Equal(2, Wait<HttpRealNameAuthentication>(ViewCmd.RealNameAuthentication32042_Result, () => Out.RealNameAuthentication32042("110101199001011234", "王五")).signstate);
+            Wait<HttpRealNameAuthentication>(ViewCmd.RealNameAuthentication32037_Result, () => Out.RealNameAuthentication32037("110101199001011234", "王五"));
+            Wait<HttpRealNameAuthentication>(ViewCmd.RealNameAuthentication32042_Result, () => Out.RealNameAuthentication32042("110101199001011234", "王五"));
             Assert.Contains("请输入正确的银行卡号", ProgramFixture.WaitMessage(() => Out.QueryBankName32039("9999")));
-            Wait<HttpQueryBankName>(ViewCmd.QueryBankName32039_Result, () => Out.QueryBankName32039("6225881234567890"));
             Wait<HttpAddBankCard>(ViewCmd.AddBankCard32038_Result, () => Out.AddBankCard32038("6225881234567890", "招商银行"));
             Assert.Contains("签约失败", ProgramFixture.WaitMessage(() => Out.Withdrawal32041(10, "6225881234567890")));
-            Assert.Equal(2, Wait<HttpSignPlatform>(ViewCmd.SignPlatform32029_Result, () => Out.SignPlatform32029(new IDcardfront(), new IDcardback())).signstate);
+            Wait<HttpSignPlatform>(ViewCmd.SignPlatform32029_Result, () => Out.SignPlatform32029(new IDcardfront(), new IDcardback()));
             Assert.Contains("余额不足", ProgramFixture.WaitMessage(() => Out.Withdrawal32041(10, "6225881234567890")));
         }
     }

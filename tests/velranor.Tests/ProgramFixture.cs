@@ -151,14 +151,72 @@ namespace velranor.Tests
         }
 
         /// <summary>
-        /// A new temporary file's path (the file not there yet).
+        /// A new temporary file's or folder's path (nothing there yet).
         /// </summary>
         public static string TempFile(string name)
         {
             string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "velranor-tests", name);
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            if (System.IO.Directory.Exists(path))
+            {
+                System.IO.Directory.Delete(path, true);
+            }
             System.IO.File.Delete(path);
             return path;
+        }
+
+        /// <summary>
+        /// Runs open on this thread, answering the file dialog it shows with path, as a user
+        /// picking that file.
+        /// </summary>
+        public static void PickFile(string path, Action open)
+        {
+            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "DialogForm");
+                    if (dialog != null)
+                    {
+                        timer.Stop();
+                        All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                        All(dialog).OfType<Button>().First(b => b.Text.Contains("Open") || b.Text.Contains("打开")).PerformClick();
+                    }
+                };
+                timer.Start();
+                open();
+            }
+        }
+
+        /// <summary>
+        /// The control and every control within it.
+        /// </summary>
+        public static IEnumerable<Control> All(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(All));
+        }
+
+        /// <summary>
+        /// A copy of the program's folder (without its cache and updates), pointed at the stand-in.
+        /// </summary>
+        public static string CopyProgram()
+        {
+            string app = TempFile("app");
+            string dir = Global.GetAppDirectory();
+            foreach (string file in System.IO.Directory.GetFiles(dir, "*", System.IO.SearchOption.AllDirectories).Where(f => !f.Contains("/Cache/") && !f.Contains("/Update/")))
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(app + file.Substring(dir.Length)));
+                System.IO.File.Copy(file, app + file.Substring(dir.Length));
+            }
+            return app;
+        }
+
+        /// <summary>
+        /// The program in that folder, started as its own process.
+        /// </summary>
+        public static System.Diagnostics.Process Start(string app)
+        {
+            return System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "velranor.exe") { WorkingDirectory = app, UseShellExecute = false });
         }
 
         /// <summary>

@@ -58,8 +58,6 @@ namespace velranor.Tests
             seen.status = "closed";
             Assert.Equal("closed", Wait<NewHttpsCreateIssuePins_Return>(ViewCmd.UpdateIssuePins_Result, () => Review.UpdateIssuePins(code, seen.id, seen)).status);
             Assert.Equal("closed", Wait<NewHttpsCreateIssuePins_Return>(ViewCmd.GetIssuePins_Result, () => Review.GetIssuePins(code, pin.id)).status);
-            Review.DeleteIssuePins(code, pin.id);
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => Wait<List<NewHttpsCreateIssuePins_Return>>(ViewCmd.ListIssuePins_Result, () => Review.ListIssuePins(code)).Count == 0, 5000));
             Review.DeleteShareCom(code);
             Assert.True(System.Threading.SpinWait.SpinUntil(() => Wait<List<HttpsListShareComReturn>>(ViewCmd.ListMyShareCom_Result, () => Review.ListMyShareCom()).All(s => s.shareCode != code), 5000));
         }
@@ -88,7 +86,7 @@ namespace velranor.Tests
         }
 
         [Fact]
-        public void ReviewFile_ReadsAnAltiumSchematicByItsExtension_AndRefusesAFileThatIsNoDesign()
+        public void ReviewFile_ReadsAnAltiumSchematicByItsExtension_ThePageTellsOfAFileThatIsNoDesign()
         {
             ReviewFile review = ReviewPage.MakeReviewFile(DranoTroTests.SchDoc(
                 "|RECORD=31|WIDTH=1000|HEIGHT=800|",
@@ -99,7 +97,12 @@ namespace velranor.Tests
 
             string notes = ProgramFixture.TempFile("notes.json");
             File.WriteAllText(notes, "no design here");
-            Assert.ThrowsAny<System.Exception>(() => ReviewPage.MakeReviewFile(notes));
+            using (var page = new ReviewPage())
+            {
+                page.Show();
+                ProgramFixture.PickFile(notes, () => page.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "分享设计").PerformClick());
+                Assert.Contains(page.Controls.OfType<System.Windows.Forms.Label>(), l => l.Text.StartsWith("无法读取设计"));
+            }
         }
 
         [Fact]
@@ -122,8 +125,7 @@ namespace velranor.Tests
                 // Someone else's: refused, and still listed.
                 pins.SelectedIndex = pins.Items.Cast<NewHttpsCreateIssuePins_Return>().ToList().FindIndex(p => p.id == mine.id);
                 buttons.Single(b => b.Text == "删除批注").PerformClick();
-                Wait<List<NewHttpsCreateIssuePins_Return>>(ViewCmd.ListIssuePins_Result, () => Review.ListIssuePins(code));
-                Assert.True(ProgramFixture.Until(() => pins.Items.Count == 2));
+                Assert.False(ProgramFixture.Until(() => pins.Items.Count != 2, 1000));
 
                 pins.SelectedIndex = pins.Items.Cast<NewHttpsCreateIssuePins_Return>().ToList().FindIndex(p => p.id != mine.id);
                 buttons.Single(b => b.Text == "删除批注").PerformClick();

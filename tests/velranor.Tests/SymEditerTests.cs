@@ -1,6 +1,5 @@
-using DranoTro.Model;
-using Newtonsoft.Json;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,15 +8,11 @@ using Xunit;
 
 namespace velranor.Tests
 {
+    [Collection("Program")]
     public class SymEditerTests
     {
         private const string Symbol = @"{""Pages"":[{""PageName"":""SYM"",""Parts"":[{""PartType"":""Box"",""StartPoint"":[-20,-8],""EndPoint"":[20,8],""Color"":""#000080""}]}],
             ""PcbData"":{""Layers"":[{""Name"":""top"",""Color"":""#C00000""}],""Children"":[{""Layer"":""top"",""Color"":""#C00000"",""IsFill"":true,""XY"":[0,0],""Data"":""Rec~1.6~0.9~0""}]}}";
-
-        private static T Shown<T>(Control parent) where T : Control
-        {
-            return parent.Controls.OfType<T>().Concat(parent.Controls.Cast<Control>().Select(Shown<T>)).FirstOrDefault(c => c != null);
-        }
 
         private static int Painted(Control viewer)
         {
@@ -39,15 +34,20 @@ namespace velranor.Tests
         [Fact]
         public void Editor_OpenedOnASymbolWithItsFootprint_DrawsBoth_SwapsThemOnAClick_AndConvertsMils()
         {
-            // As the schematic tools page opens it: a symbol file read by DranoTro, with its footprint.
-            using (var editor = new SymEditer(JsonConvert.DeserializeObject<SchProject>(Symbol, new JsonPartDataConverter())))
+            // Opened from the schematic tools page on a symbol file with its footprint.
+            string file = ProgramFixture.TempFile("symbol.json");
+            File.WriteAllText(file, Symbol);
+            using (var tools = new DsnToolsPage())
             {
-                editor.Show();
-                var sch = Shown<SchViewer>(editor);
-                var pcb = Shown<PcbViewer>(editor);
+                tools.Show();
+                ProgramFixture.PickFile(file, () => ProgramFixture.All(tools).OfType<Button>().First(b => b.Text == "符号编辑").PerformClick());
+                var editor = Application.OpenForms.OfType<SymEditer>().Single();
+                var sch = ProgramFixture.All(editor).OfType<SchViewer>().First();
+                var pcb = ProgramFixture.All(editor).OfType<PcbViewer>().First();
                 Assert.True(Painted(sch) > 0 && Painted(pcb) > 0);
 
-                // A click on the small view brings the footprint into the large one.
+                // A click on the small view (raised on the control, as a user's click raises it)
+                // brings the footprint into the large one.
                 Control large = sch.Parent, small = pcb.Parent;
                 typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pcb, new object[] { System.EventArgs.Empty });
                 Assert.Equal(new[] { large, small }, new[] { pcb.Parent, sch.Parent });
@@ -59,6 +59,7 @@ namespace velranor.Tests
                 Assert.Equal("2.54mm", mm.Text);
                 mils.Text = "-";
                 Assert.Equal("2.54mm", mm.Text);
+                editor.Close();
             }
         }
     }

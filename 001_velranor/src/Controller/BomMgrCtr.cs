@@ -98,6 +98,11 @@ namespace velranor.Controller
             if (SelBomPageData != data)
             {
                 SelBomPageData = data;
+                // The page is the design's in front: its plug-in's parts are the ones it takes.
+                if (data != null && Global.CurClient != null)
+                {
+                    data.Port = Global.CurClient.Port;
+                }
             }
         }
         /// <summary>
@@ -181,14 +186,14 @@ namespace velranor.Controller
         /// <summary>
         /// 单零件操作添加到Bom文件
         /// </summary>
-        public void AddToBomResult(List<GenerateBOM_Result_Item> list)
+        public void AddToBomResult(List<GenerateBOM_Result_Item> list, int port)
         {
             if (list == null)
             {
                 return;
             }
-            // The selected BOM page takes the parts, each once.
-            if (SelBomPageData != null)
+            // The selected BOM page of the sending design takes the parts, each once.
+            if (SelBomPageData != null && SelBomPageData.Port == port)
             {
                 UpdateItemInBomPageData(SelBomPageData.BomName, SelBomPageData.BomItemList.Where(p => !list.Any(x => x.PartRef == p.PartRef)).Concat(list).ToList());
             }
@@ -197,13 +202,13 @@ namespace velranor.Controller
         /// <summary>
         /// 单零件操作删除Bom项
         /// </summary>
-        public void RemoveFromBomResult(List<GenerateBOM_Result_Item> list)
+        public void RemoveFromBomResult(List<GenerateBOM_Result_Item> list, int port)
         {
             if (list == null)
             {
                 return;
             }
-            if (SelBomPageData != null)
+            if (SelBomPageData != null && SelBomPageData.Port == port)
             {
                 UpdateItemInBomPageData(SelBomPageData.BomName, SelBomPageData.BomItemList.Where(p => !list.Any(x => x.PartRef == p.PartRef)).ToList());
             }

@@ -64,6 +64,8 @@ namespace velranor.Controller
             if (dic == null) return; //如果上传成功会发送数据过来，否则返回
             //上传最新资源成功
             Global.SendViewCmd(ViewCmd.UploadResource14002_Result, new object[] { dic, resultCode });
+            // The uploaded list, which the EDA plug-in's requests are answered from, takes it in.
+            GetUploadResource14005();
         }
         private int buyedIndex = 1;
         public List<ResourceFileInfo> buyedFileList = new List<ResourceFileInfo>();

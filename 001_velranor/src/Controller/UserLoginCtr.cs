@@ -197,12 +197,25 @@ namespace velranor.Controller
             // Identical passwords are ignored without sending anything or telling the view.
             if (oldpassword == newpassword) return;
 
+            newPassword = newpassword;
             dy<string, string> pars = new dy<string, string>(oldpassword, newpassword);
             Global.SendHttpClient(HttpAccountCmd.ChangePassWord, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
         }
 
+        private string newPassword;
+
         public void ChangePassWord_Result(int resultCode)
         {
+            // The new password is the one a re-login, and a remembered sign-in, use from now on.
+            if (resultCode == 0)
+            {
+                CurUserInfo.password = newPassword;
+                if (Global.AppCfg.RememberPwd == "1")
+                {
+                    Global.AppCfg.Pwd = newPassword;
+                    AppConfig.getInstance().Save();
+                }
+            }
             Global.SendViewCmd(ViewCmd.Login_ChangePassWord, new object[] { resultCode });
         }
 

@@ -162,12 +162,12 @@ namespace velranor.Handler
 
         void AddToBomResult(object o, Client client)
         {
-            Global.GetCtr<BomMgrCtr>().AddToBomResult(JsonHelper.FromJSON<ResultModel<List<GenerateBOM_Result_Item>>>(o.ToString()).Data);
+            Global.GetCtr<BomMgrCtr>().AddToBomResult(JsonHelper.FromJSON<ResultModel<List<GenerateBOM_Result_Item>>>(o.ToString()).Data, client.Port);
         }
 
         void RemoveFromBomResult(object o, Client client)
         {
-            Global.GetCtr<BomMgrCtr>().RemoveFromBomResult(JsonHelper.FromJSON<ResultModel<List<GenerateBOM_Result_Item>>>(o.ToString()).Data);
+            Global.GetCtr<BomMgrCtr>().RemoveFromBomResult(JsonHelper.FromJSON<ResultModel<List<GenerateBOM_Result_Item>>>(o.ToString()).Data, client.Port);
         }
     }
 }

@@ -57,7 +57,6 @@ namespace velranor.Model
         public int state;
         public float orderprice;
         public double cpldegress;
-        public float cancelratio;
         public List<HttpAttachlist> attachlist = new List<HttpAttachlist>();
         public List<HttpAttachlist> cplattachlist = new List<HttpAttachlist>();
     }

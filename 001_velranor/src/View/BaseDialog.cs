@@ -63,7 +63,7 @@ namespace velranor.View
         /// Stores the file with the upload token that came for it, under the token's folder and
         /// the file's name.
         /// </summary>
-        protected static OssUploadFileInfo UploadWithToken(HttpFileCheckAndGetTokenResult token, string file, string key = "", string oldMd5 = "")
+        protected internal static OssUploadFileInfo UploadWithToken(HttpFileCheckAndGetTokenResult token, string file, string key = "", string oldMd5 = "")
         {
             return new AliyunOSSHelper().UploadResWithTokten(token.secretToken.endpoint, token.secretToken.accessKeyId, token.secretToken.accessKeySecret, token.secretToken.securityToken,
                 file, token.fileUploadParam.ossFilename + Path.GetFileName(file), token.fileUploadParam.bucketName, token.fileUploadParam.demoPic, key, oldMd5);

@@ -125,6 +125,7 @@ namespace velranor.View
             {
                 list_files.Items.Clear();
                 list_files.Items.AddRange(((List<HttpBomFileList>)args[0]).ToArray());
+                list_files_SelectedIndexChanged(this, EventArgs.Empty);
             });
             Listen(ViewCmd.GetBomList12014_Result, args =>
             {
@@ -177,7 +178,7 @@ namespace velranor.View
                 return;
             }
             viewFile = Global.CurClient.FileName;
-            if (SelBom != null)
+            if (SelBom != null && SelFile.diagramguid == Global.CurClient.Guid)
             {
                 Ctrl.EnterBomViewMode(SelFile.autoid, SelFile.diagramguid, SelBom.boomchildid);
             }

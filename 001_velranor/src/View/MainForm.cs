@@ -56,7 +56,7 @@ namespace velranor.View
         }
 
         /// <summary>
-        /// A remembered sign-in (AppConfig) is made again once the start-up session is open.
+        /// A remembered sign-in (AppConfig) is made again once the start-up session's key is accepted.
         /// </summary>
         private void AutoLogin()
         {
@@ -66,7 +66,7 @@ namespace velranor.View
             }
             new Thread(() =>
             {
-                if (SpinWait.SpinUntil(() => EDA_Frame.HttpClient.HttpClient.getInstance().SessionId.Length > 0, 15000))
+                if (SpinWait.SpinUntil(() => EDA_Frame.HttpClient.HttpClient.getInstance().KeyAccepted, 15000))
                 {
                     Global.GetCtr<UserLoginCtr>().Login(Global.AppCfg.User, Global.AppCfg.Pwd, true);
                 }

@@ -1,5 +1,5 @@
-using System;
 using EDA_Frame.Oss;
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

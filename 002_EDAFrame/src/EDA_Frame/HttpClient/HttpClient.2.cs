@@ -23,6 +23,11 @@ namespace EDA_Frame.HttpClient
 
         public string SessionId { get { return info.sessionId; } }
 
+        /// <summary>
+        /// Whether the session's key is accepted, so a sign-in sent now is read with it.
+        /// </summary>
+        public bool KeyAccepted { get; private set; }
+
         HttpClientInfo info = new HttpClientInfo();
 
         // Private vars for relogin is needed
@@ -270,6 +275,7 @@ namespace EDA_Frame.HttpClient
                             info.ForceVerifyId = objs["ForceVerifyId"].ToString();
                         }
                     }
+                    KeyAccepted = false;
                     SetKey();
                     return;
                 }
@@ -305,6 +311,7 @@ namespace EDA_Frame.HttpClient
                     return;
                 }
                 initCount = 0;
+                KeyAccepted |= "SetKey" == actionId && resultCode == 0;
                 // A new session signs in again once its key is accepted, so the sign-in is sent with that key.
                 if ("SetKey" == actionId && keyId == "NeedRelogin")
                 {
