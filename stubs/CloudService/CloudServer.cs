@@ -192,6 +192,10 @@ namespace CloudService
                 case "company":
                     WriteJson(context.Response, new { companyid = AddCompany(query["name"], query["admin"]) });
                     break;
+                case "dropsessions":
+                    DropSessions();
+                    WriteJson(context.Response, new { ok = true });
+                    break;
                 case "publish":
                     PublishUpdate(query["version"], query["name"], ReadBody(context.Request));
                     WriteJson(context.Response, new { ok = true });
