@@ -28,7 +28,6 @@ namespace velranor.Controller
         public void FileStatusChange(FileStatus status)
         {
             status.Port = status.client.Port;
-            FileStatus before = CurClient;
             lock (files)
             {
                 files.RemoveAll(f => f.Port == status.Port && f.FileName == status.FileName);
@@ -36,9 +35,20 @@ namespace velranor.Controller
                 {
                     files.Add(status);
                 }
+            }
+            Front();
+        }
+
+        /// <summary>
+        /// The design last reported comes in front; the views follow when another comes there.
+        /// </summary>
+        private void Front()
+        {
+            FileStatus before = CurClient;
+            lock (files)
+            {
                 CurClient = files.LastOrDefault();
             }
-            // The views follow the design in front when another comes there.
             if (before?.Port != CurClient?.Port || before?.FileName != CurClient?.FileName)
             {
                 Global.SendViewCmd(ViewCmd.FileStatus_Change, CurClient);
@@ -58,9 +68,8 @@ namespace velranor.Controller
             lock (files)
             {
                 files.RemoveAll(f => f.Port == ClientPort);
-                CurClient = files.LastOrDefault();
             }
-            Global.SendViewCmd(ViewCmd.FileStatus_Change, CurClient);
+            Front();
         }
 
         /// <summary>
