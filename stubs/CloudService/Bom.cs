@@ -161,8 +161,7 @@ namespace CloudService
                 {
                     return Reply.Fail(CodeNoRight, "没有更新权限");
                 }
-                // Each version is stored under its own key.
-                return Reply.Ok(UploadToken("dsn", r.Str("guid") + "/" + Guid.NewGuid().ToString("N").Substring(0, 8) + "/"));
+                return Reply.Ok(UploadToken("dsn", r.Str("guid") + "/"));
             });
             OldAction("UploadFileInfo12012", r =>
             {
@@ -279,7 +278,8 @@ namespace CloudService
         }
 
         /// <summary>
-        /// A temporary token to store objects under prefix in the bucket of this stand-in's storage.
+        /// A temporary token to store objects in a folder of its own under prefix (so that no upload
+        /// overwrites another) in the bucket of this stand-in's storage.
         /// </summary>
         private object UploadToken(string bucket, string prefix)
         {
@@ -287,7 +287,7 @@ namespace CloudService
             {
                 success = true,
                 secretToken = new { endpoint = BaseAddress + "oss", accessKeyId = "stand-in", accessKeySecret = "stand-in", securityToken = Guid.NewGuid().ToString("N"), expiration = DateTime.Now.AddHours(1) },
-                fileUploadParam = new { ossFilename = prefix, bucketName = bucket, demoPic = BaseAddress + "oss/" + bucket },
+                fileUploadParam = new { ossFilename = prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + "/", bucketName = bucket, demoPic = BaseAddress + "oss/" + bucket },
                 attachid = 0
             };
         }

@@ -60,8 +60,7 @@ namespace CloudService
         private void RegisterMarket()
         {
             OldAction("GetServerParam10002", r => serverParams.TryGetValue(r.Str("param"), out string value) ? Reply.Ok(new { Info = value }) : Reply.Fail(CodeNoParam, "没有此参数"), true);
-            // Each upload is stored under its own key.
-            OldAction("GetTempToken14001", r => Reply.Ok(UploadToken("market", r.User.Id + "/" + Guid.NewGuid().ToString("N").Substring(0, 8) + "/")));
+            OldAction("GetTempToken14001", r => Reply.Ok(UploadToken("market", r.User.Id + "/")));
             OldAction("UploadResource14002", r =>
             {
                 if (r.Body["sellprice"].Value<double>() < r.Body["minsellprice"].Value<double>())
