@@ -60,11 +60,6 @@ namespace velranor.Tests
             plugin.Close();
         }
 
-        private static void Click(System.Windows.Forms.Form page, string button)
-        {
-            page.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == button).PerformClick();
-        }
-
         [Fact]
         public void BomPage_ViewsAndSavesTheSelectedRows_ItsPageListFollowsTheDesignInFront()
         {
@@ -73,27 +68,27 @@ namespace velranor.Tests
             {
                 page.Show();
                 Assert.Null(Global.CurClient);
-                Click(page, "新建页");
+                ProgramFixture.Click(page, "新建页");
 
                 var plugin = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("bompage", Amplifier));
                 var grid = page.Controls.OfType<System.Windows.Forms.DataGridView>().Single();
                 var pages = page.Controls.OfType<System.Windows.Forms.ListBox>().First();
-                Click(page, "生成BOM");
+                ProgramFixture.Click(page, "生成BOM");
                 Assert.True(ProgramFixture.Until(() => grid.Rows.Count == 3));
                 grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "10k").Selected = true;
-                Click(page, "BOM视图");
+                ProgramFixture.Click(page, "BOM视图");
                 Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.SequenceEqual(new[] { "R1", "R2" }), 5000));
-                Click(page, "退出视图");
+                ProgramFixture.Click(page, "退出视图");
                 Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.Count == 0, 5000));
 
                 ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.AddBomPageInfo10007("tens"));
                 Assert.True(ProgramFixture.Until(() => pages.Items.Count == 1));
                 pages.SelectedIndex = 0;
                 Assert.True(ProgramFixture.Until(() => grid.Rows.Count == 0));
-                Click(page, "生成BOM");
+                ProgramFixture.Click(page, "生成BOM");
                 Assert.True(ProgramFixture.Until(() => grid.Rows.Count == 3));
                 grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "10k").Selected = true;
-                ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => Click(page, "保存"));
+                ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => ProgramFixture.Click(page, "保存"));
                 var read = (List<GenerateBOM_Result_Item>)ProgramFixture.WaitViewCmd(ViewCmd.GenerateBom_List_Bind, () => Bom.GetBomPageDataList10010(Bom.BomItemPageDataList.Single().BomId))[0];
                 Assert.Equal(new[] { "R1", "R2" }, read.Select(p => p.PartRef).OrderBy(r => r));
 
@@ -123,31 +118,31 @@ namespace velranor.Tests
             {
                 page.Show();
                 var lists = page.Controls.OfType<System.Windows.Forms.ListBox>().ToList();
-                Click(page, "我的设计");
+                ProgramFixture.Click(page, "我的设计");
                 Assert.True(ProgramFixture.Until(() => lists[1].Items.Count == 1));
                 lists[1].SelectedIndex = 0;
                 Assert.True(ProgramFixture.Until(() => lists[2].Items.Count == 1 && lists[3].Items.Count == 2));
                 lists[2].SelectedIndex = 0;
-                Click(page, "BOM视图");
+                ProgramFixture.Click(page, "BOM视图");
                 Assert.True(SpinWait.SpinUntil(() => plugin.Highlighted.SequenceEqual(new[] { "U1" }), 5000));
 
                 // With another design in front, its own rows are viewed.
                 var other = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("cloudview2", Amplifier));
                 var grid = page.Controls.OfType<System.Windows.Forms.DataGridView>().Single();
-                Click(page, "生成BOM");
+                ProgramFixture.Click(page, "生成BOM");
                 Assert.True(ProgramFixture.Until(() => grid.Rows.Count == 3));
                 grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "10k").Selected = true;
-                Click(page, "BOM视图");
+                ProgramFixture.Click(page, "BOM视图");
                 Assert.True(SpinWait.SpinUntil(() => other.Highlighted.SequenceEqual(new[] { "R1", "R2" }), 5000));
                 other.Close();
 
                 // A member who leaves the design no longer sees its BOMs and members.
                 ProgramFixture.SignIn("13800000028", "ned123", "ned");
-                Click(page, "我的设计");
+                ProgramFixture.Click(page, "我的设计");
                 Assert.True(ProgramFixture.Until(() => lists[1].Items.Count == 1));
                 lists[1].SelectedIndex = 0;
                 Assert.True(ProgramFixture.Until(() => lists[2].Items.Count == 1 && lists[3].Items.Count == 2));
-                Click(page, "退出设计");
+                ProgramFixture.Click(page, "退出设计");
                 Assert.True(ProgramFixture.Until(() => lists[1].Items.Count == 0 && lists[2].Items.Count == 0 && lists[3].Items.Count == 0));
             }
             plugin.Close();

@@ -113,7 +113,7 @@ namespace velranor.Tests
                 page.Show();
                 var tree = page.Controls.OfType<System.Windows.Forms.TreeView>().Single();
                 var faulty = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("checked", new[] { "R1", "10k", "0603" }, new[] { "R1", "1k", "0603" }));
-                ProgramFixture.WaitViewCmd(ViewCmd.OneKeyCheckItem_Complete, () => page.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == "一键检查").PerformClick());
+                ProgramFixture.WaitViewCmd(ViewCmd.OneKeyCheckItem_Complete, () => ProgramFixture.Click(page, "一键检查"));
                 Assert.True(ProgramFixture.Until(() => tree.Nodes.Count > 0));
                 var other = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("unchecked", new[] { "C1", "1u", "0603" }));
                 Assert.True(ProgramFixture.Until(() => tree.Nodes.Count == 0));

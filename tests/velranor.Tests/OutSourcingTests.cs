@@ -159,10 +159,10 @@ namespace velranor.Tests
             {
                 page.Show();
                 var log = page.Controls.OfType<System.Windows.Forms.ListBox>().ElementAt(2);
-                ProgramFixture.PickFile(spec, () => ProgramFixture.All(page).OfType<System.Windows.Forms.Button>().Single(b => b.Text == "上传令牌").PerformClick());
+                ProgramFixture.PickFile(spec, () => ProgramFixture.Click(page, "上传令牌"));
                 Assert.True(ProgramFixture.Until(() => log.Items.Cast<string>().Any(l => l.StartsWith("已上传"))));
                 page.Controls.OfType<System.Windows.Forms.TextBox>().ElementAt(1).Text = "附件订单";
-                orderid = Wait<HttpAddTaskInfo>(ViewCmd.JiaAddNewTask32002_Result, () => ProgramFixture.All(page).OfType<System.Windows.Forms.Button>().Single(b => b.Text == "发布订单").PerformClick()).orderid;
+                orderid = Wait<HttpAddTaskInfo>(ViewCmd.JiaAddNewTask32002_Result, () => ProgramFixture.Click(page, "发布订单")).orderid;
             }
             ProgramFixture.SignIn("13800000080", "0080a", "yi80");
             HttpAttachlist attached = Read(orderid).attachlist.Single();

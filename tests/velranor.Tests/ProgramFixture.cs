@@ -189,6 +189,14 @@ namespace velranor.Tests
         }
 
         /// <summary>
+        /// Clicks the page's button of that text.
+        /// </summary>
+        public static void Click(Control page, string button)
+        {
+            All(page).OfType<Button>().Single(b => b.Text == button).PerformClick();
+        }
+
+        /// <summary>
         /// The control and every control within it.
         /// </summary>
         public static IEnumerable<Control> All(Control control)

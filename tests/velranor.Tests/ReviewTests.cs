@@ -100,7 +100,7 @@ namespace velranor.Tests
             using (var page = new ReviewPage())
             {
                 page.Show();
-                ProgramFixture.PickFile(notes, () => page.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "分享设计").PerformClick());
+                ProgramFixture.PickFile(notes, () => ProgramFixture.Click(page, "分享设计"));
                 Assert.Contains(page.Controls.OfType<System.Windows.Forms.Label>(), l => l.Text.StartsWith("无法读取设计"));
             }
         }
@@ -118,17 +118,16 @@ namespace velranor.Tests
                 page.Show();
                 page.Controls.OfType<System.Windows.Forms.TextBox>().ElementAt(2).Text = code;
                 var pins = page.Controls.OfType<System.Windows.Forms.ListBox>().ElementAt(1);
-                var buttons = page.Controls.OfType<System.Windows.Forms.Button>().ToList();
-                buttons.Single(b => b.Text == "批注列表").PerformClick();
+                ProgramFixture.Click(page, "批注列表");
                 Assert.True(ProgramFixture.Until(() => pins.Items.Count == 2));
 
                 // Someone else's: refused, and still listed.
                 pins.SelectedIndex = pins.Items.Cast<NewHttpsCreateIssuePins_Return>().ToList().FindIndex(p => p.id == mine.id);
-                buttons.Single(b => b.Text == "删除批注").PerformClick();
+                ProgramFixture.Click(page, "删除批注");
                 Assert.False(ProgramFixture.Until(() => pins.Items.Count != 2, 1000));
 
                 pins.SelectedIndex = pins.Items.Cast<NewHttpsCreateIssuePins_Return>().ToList().FindIndex(p => p.id != mine.id);
-                buttons.Single(b => b.Text == "删除批注").PerformClick();
+                ProgramFixture.Click(page, "删除批注");
                 Assert.True(ProgramFixture.Until(() => pins.Items.Count == 1 && ((NewHttpsCreateIssuePins_Return)pins.Items[0]).id == mine.id));
             }
         }

@@ -40,7 +40,7 @@ namespace velranor.Tests
             using (var tools = new DsnToolsPage())
             {
                 tools.Show();
-                ProgramFixture.PickFile(file, () => ProgramFixture.All(tools).OfType<Button>().First(b => b.Text == "符号编辑").PerformClick());
+                ProgramFixture.PickFile(file, () => ProgramFixture.Click(tools, "符号编辑"));
                 var editor = Application.OpenForms.OfType<SymEditer>().Single();
                 var sch = ProgramFixture.All(editor).OfType<SchViewer>().First();
                 var pcb = ProgramFixture.All(editor).OfType<PcbViewer>().First();
