@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using velranor.Controller;
 using velranor.Model;
 using Xunit;
@@ -70,14 +71,28 @@ namespace velranor.Tests
         }
 
         [Fact]
-        public void Profile_ShowsInfo_ChangesPassword_UploadsAvatar_SignsOut()
+        public void Profile_ShowsInfo_KeepsThePasswordOnARuleBreakingOrWrongOldOne_UploadsAvatar_SignsOut()
         {
             ProgramFixture.SignIn("13800000004", "dan123", "dan");
 
             object[] info = ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo());
             Assert.Equal("dan", ((UserInfo)info[1]).nickname);
 
-            Assert.Equal(CloudService.CloudServer.CodeWrongPassword, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => Login.ChangePassWord("nope12", "dan456"))[0]);
+            using (var page = new View.ProfilePage())
+            {
+                page.Show();
+                var boxes = page.Controls.OfType<TextBox>().ToList();
+                var msg = page.Controls.OfType<Label>().Last();
+                boxes[0].Text = "dan123";
+                boxes[1].Text = "123";
+                ProgramFixture.Click(page, "修改密码");
+                Assert.Equal(Global.MsgLang["5005"], msg.Text);
+                boxes[0].Text = "nope12";
+                boxes[1].Text = "dan456";
+                ProgramFixture.Click(page, "修改密码");
+                Assert.True(ProgramFixture.Until(() => msg.Text == Global.MsgLang[CloudService.CloudServer.CodeWrongPassword.ToString()]));
+            }
+            Assert.Equal("dan123", ProgramFixture.Cloud.GetUser("13800000004").Password);
 
             byte[] png = { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
             object[] face = ProgramFixture.WaitViewCmd(ViewCmd.Upload_Faceicon, () => Login.UploadFaceicon(System.Convert.ToBase64String(png), "png"));
@@ -118,14 +133,33 @@ namespace velranor.Tests
             ProgramFixture.Cloud.WeChatScan(code, phone);
         }
 
+        /// <summary>
+        /// Leaves no remembered sign-in in the test build's AppConfig, as it came.
+        /// </summary>
+        private static void Forget()
+        {
+            Global.AppCfg.RememberPwd = Global.AppCfg.AutoLogin = "0";
+            Global.AppCfg.User = Global.AppCfg.Pwd = string.Empty;
+            AppConfig.getInstance().Save();
+        }
+
+        /// <summary>
+        /// What the program saved in its AppConfig.
+        /// </summary>
+        private static AppConfigInfo Saved()
+        {
+            return JsonHelper.FromJSON<AppConfigInfo>(File.ReadAllText(Global.GetAppDirectory() + "/Config/AppConfig.txt"));
+        }
+
         [Fact]
         public void LostSession_OpensANewOne_AndSignsInAgain()
         {
             ProgramFixture.SignIn("13800000006", "fay123", "fay");
             // A changed password is the one signed in again with, and the one remembered.
             Global.AppCfg.RememberPwd = "1";
+            Global.AppCfg.User = "13800000006";
             Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => Login.ChangePassWord("fay123", "fay456"))[0]);
-            Assert.Equal("fay456", JsonHelper.FromJSON<AppConfigInfo>(File.ReadAllText(Global.GetAppDirectory() + "/Config/AppConfig.txt")).Pwd);
+            Assert.Equal("fay456", Saved().Pwd);
             // The new session's sign-in must wait for its key, whichever thread runs first.
             for (int i = 0; i < 10; i++)
             {
@@ -138,6 +172,43 @@ namespace velranor.Tests
                 Assert.True(Global.UserData.sessionId != before && ProgramFixture.Cloud.SessionKeyed(Global.UserData.sessionId));
                 Assert.Equal("fay", ((UserInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserInfo_Result, () => Login.GetUserInfo())[1]).nickname);
             }
+            Forget();
+        }
+
+        [Fact]
+        public void RememberedUser_IsKept_WhenAnotherSignsInByWeChatAndChangesHisPassword()
+        {
+            ProgramFixture.Cloud.AddUser("13800000007", "ida123", "ida");
+            ProgramFixture.Cloud.AddUser("13800000008", "jon123", "jon");
+            ProgramFixture.SignOut();
+            Assert.True(SpinWait.SpinUntil(() => ProgramFixture.Cloud.SessionKeyed(EDA_Frame.HttpClient.HttpClient.getInstance().SessionId), 10000));
+
+            // ida signs in on the login page with 记住密码, and signs out.
+            using (var page = new View.LoginPage())
+            {
+                page.Show();
+                var boxes = page.Controls.OfType<TextBox>().ToList();
+                boxes[0].Text = "13800000007";
+                boxes[1].Text = "ida123";
+                page.Controls.OfType<CheckBox>().Single().Checked = true;
+                ProgramFixture.Loaded(() => ProgramFixture.Click(page, "登录"));
+                Assert.True(ProgramFixture.Until(() => page.IsDisposed));
+            }
+            Assert.Equal("13800000007", Saved().User);
+            ProgramFixture.SignOut();
+
+            // jon scans in by WeChat while the login page offers ida, then changes his password.
+            using (var page = new View.LoginPage())
+            {
+                page.Show();
+                var code = (WxWebGetCodeInfo)ProgramFixture.WaitViewCmd(ViewCmd.WxGetCode, () => Login.WxWebGetCode())[1];
+                ProgramFixture.Loaded(() => ScanWhenConnected(code.code, "13800000008"));
+                Assert.True(ProgramFixture.Until(() => page.IsDisposed));
+            }
+            Assert.Equal(0, ProgramFixture.WaitViewCmd(ViewCmd.Login_ChangePassWord, () => Login.ChangePassWord("jon123", "jon456"))[0]);
+            AppConfigInfo saved = Saved();
+            Assert.Equal(new[] { "13800000007", "ida123", "0" }, new[] { saved.User, saved.Pwd, saved.AutoLogin });
+            Forget();
         }
 
         [Fact]

@@ -160,9 +160,10 @@ namespace velranor.Tests
             ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => Bom.UpdateItemInBomPageData("tool", Bom.GetALLBomListByPort().Where(p => p.PartRef == "R1").ToList()));
 
             // The page is its own design's, in front or not: another design's parts stay out of it.
-            var other = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("bomtool2", new[] { "L1", "10u", "0805" }));
+            var other = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("bomtool2", new[] { "L1", "10u", "0805" }, new[] { "C1", "1u", "0603" }));
             ProgramFixture.WaitViewCmd(ViewCmd.AddBomItem, () => other.Request("addtobom L1"));
             ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => plugin.Request("addtobom U1 C1"));
+            ProgramFixture.WaitViewCmd(ViewCmd.RemoveBomItem, () => other.Request("removefrombom C1"));
             plugin.Request("front");
             Assert.True(SpinWait.SpinUntil(() => Global.CurClient.Port == plugin.LocalPort, 5000));
             ProgramFixture.WaitViewCmd(ViewCmd.ChangeBomPageDataList10011_Result, () => plugin.Request("removefrombom R1"));

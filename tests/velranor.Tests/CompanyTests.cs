@@ -111,7 +111,16 @@ namespace velranor.Tests
             long company = ProgramFixture.Cloud.AddCompany("采购公司", "13800000045");
             ProgramFixture.SignIn("13800000045", "sue123", "sue");
 
-            ProgramFixture.WaitViewCmd(ViewCmd.GetPreOrderGoodsInfo14112_Result, () => Company.GetPreOrderGoodsInfo14112(1, company));
+            using (var page = new View.CompanyPage())
+            {
+                page.Show();
+                var companies = page.Controls.OfType<System.Windows.Forms.ListBox>().First();
+                Assert.True(ProgramFixture.Until(() => companies.Items.Count == 1));
+                companies.SelectedIndex = 0;
+                // The package's goods: name, price, members and days.
+                ProgramFixture.Click(page, "套餐信息");
+                Assert.True(ProgramFixture.Until(() => System.Text.RegularExpressions.Regex.IsMatch(page.Controls.OfType<System.Windows.Forms.Label>().Last().Text, @"^\S+ ¥[\d.]+，\d+ 人，\d+ 天$")));
+            }
             var order = (HttpCompanyOrderInfo)ProgramFixture.WaitViewCmd(ViewCmd.PackagePurchasePreOrder14113_Result, () => Company.PackagePurchasePreOrder14113(1, company, 1, "采购公司", "91110000", "a@b.c"))[0];
             ProgramFixture.WaitViewCmd(ViewCmd.WriteWaterBill14115_Result, () => Company.WriteWaterBill14115(company, order.ordernumber, "TR123"));
 

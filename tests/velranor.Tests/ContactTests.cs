@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using velranor.Controller;
 using velranor.Model;
 using Xunit;
@@ -76,15 +77,30 @@ namespace velranor.Tests
         public void Vip_PackagesAndState_BuyingMakesAnUnpaidOrder()
         {
             ProgramFixture.SignIn("13800000033", "nia123", "nia");
-            var packages = (System.Collections.Generic.List<HttpVipPackageInfo>)ProgramFixture.WaitViewCmd(ViewCmd.GetVipPackage21001_Result, () => Contacts.GetVipPackage21001())[0];
-            Assert.Equal(0, ((HttpUserVipInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserVipInfo21002_Result, () => Contacts.GetUserVipInfo21002())[0]).isvip);
+            using (var page = new View.ContactsPage())
+            {
+                page.Show();
+                var packages = page.Controls.OfType<ListBox>().ElementAt(1);
+                Label vip = page.Controls.OfType<Label>().First(), msg = page.Controls.OfType<Label>().Last();
+                ProgramFixture.Click(page, "会员套餐");
+                Assert.True(ProgramFixture.Until(() => packages.Items.Count > 0));
+                packages.SelectedIndex = 0;
+                ProgramFixture.Click(page, "扫码购买");
+                // The order for the chosen package, to pay by its QR code.
+                Assert.True(ProgramFixture.Until(() => msg.Text.StartsWith("订单 ") && msg.Text.EndsWith("¥" + ((HttpVipPackageInfo)packages.Items[0]).price)));
+                Assert.NotNull(page.Controls.OfType<PictureBox>().Single().Image);
+                ProgramFixture.Click(page, "我的会员");
+                Assert.True(ProgramFixture.Until(() => vip.Text == "非会员"));
 
-            HttpVipPackageInfo month = packages.First();
-            ProgramFixture.WaitViewCmd(ViewCmd.GetQRCodeFromVipPackage21003_Result, () => Contacts.GetQRCodeFromVipPackage21003(month.id, month.price));
-            Assert.Equal(0, ((HttpUserVipInfo)ProgramFixture.WaitViewCmd(ViewCmd.GetUserVipInfo21002_Result, () => Contacts.GetUserVipInfo21002())[0]).isvip);
-
-            var team = ((HttpVipPackageList)ProgramFixture.WaitViewCmd(ViewCmd.GetTeamPackage21005_Result, () => Contacts.GetTeamPackage21005())[0]).list.Single();
-            ProgramFixture.WaitViewCmd(ViewCmd.GetPayQRCodeFromTeamInfo21006_Result, () => Contacts.GetPayQRCodeFromTeamInfo21006(team.id, 3));
+                string first = msg.Text;
+                packages.Items.Clear();
+                ProgramFixture.Click(page, "团队套餐");
+                Assert.True(ProgramFixture.Until(() => packages.Items.Count == 1));
+                packages.SelectedIndex = 0;
+                page.Controls.OfType<NumericUpDown>().Single().Value = 3;
+                ProgramFixture.Click(page, "扫码购买");
+                Assert.True(ProgramFixture.Until(() => msg.Text != first && msg.Text.EndsWith("¥" + ((HttpVipPackageInfo)packages.Items[0]).price * 3)));
+            }
         }
     }
 }

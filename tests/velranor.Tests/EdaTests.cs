@@ -116,7 +116,8 @@ namespace velranor.Tests
                 ProgramFixture.WaitViewCmd(ViewCmd.OneKeyCheckItem_Complete, () => ProgramFixture.Click(page, "一键检查"));
                 Assert.True(ProgramFixture.Until(() => tree.Nodes.Count > 0));
                 var other = ProgramFixture.OpenDesign(ProgramFixture.WriteDesign("unchecked", new[] { "C1", "1u", "0603" }));
-                Assert.True(ProgramFixture.Until(() => tree.Nodes.Count == 0));
+                // Nor does its state line tell of the design checked.
+                Assert.True(ProgramFixture.Until(() => tree.Nodes.Count == 0 && page.Controls.OfType<System.Windows.Forms.Label>().Last().Text == string.Empty));
                 faulty.Request("front");
                 Assert.True(ProgramFixture.Until(() => tree.Nodes.Count > 0));
                 other.Close();

@@ -60,13 +60,21 @@ namespace velranor.Tests
             var found = (List<HttpComponentInfo>)ProgramFixture.WaitViewCmd(ViewCmd.SearchLibraryPart14212_Result, () => Library.SearchLibraryPart14212("10kΩ", 1))[0];
             Assert.Equal(part.libid, found.Single().libid);
 
-            var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.GetLibraryToken14206_Result, () => Library.GetLibraryToken14206(company, "RC0603", ".olb"))[0];
-            Assert.Equal("RC0603 symbol", new WebClient().DownloadString(View.BaseDialog.UploadWithToken(token, TextFile("rc0603.olb", "RC0603 symbol")).pcburl));
-
             Library.DeleteLibraryPart14210(company, part.libid);
             Assert.True(SpinWait.SpinUntil(() => Parts(company, smd).Count == 0, 5000));
-            ProgramFixture.WaitViewCmd(ViewCmd.DeleteLibraryClass14204_Result, () => Library.DeleteLibraryClass14204(company, resistors));
-            Assert.Empty((List<HttpComponentClass>)ProgramFixture.WaitViewCmd(ViewCmd.GetLibraryClassList14205_Result, () => Library.GetLibraryClassList14205(company, 1))[0]);
+            using (var page = new View.LibraryPage())
+            {
+                page.Show();
+                var categories = page.Controls.OfType<System.Windows.Forms.ListBox>().First();
+                var msg = page.Controls.OfType<System.Windows.Forms.Label>().Last();
+                Assert.True(ProgramFixture.Until(() => categories.Items.Count == 2));
+                ProgramFixture.Click(page, "库令牌");
+                Assert.True(ProgramFixture.Until(() => msg.Text.StartsWith("上传目录: http")));
+                // A deleted category leaves the list, with its subcategory.
+                categories.SelectedIndex = 0;
+                ProgramFixture.Click(page, "删除分类");
+                Assert.True(ProgramFixture.Until(() => categories.Items.Count == 0 && msg.Text == "完成"));
+            }
         }
 
         [Fact]

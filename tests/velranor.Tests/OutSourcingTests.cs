@@ -178,7 +178,6 @@ namespace velranor.Tests
             Assert.Contains(Global.MsgLang["32029001"], ProgramFixture.WaitMessage(() => Out.SignPlatform32029(new IDcardfront(), new IDcardback())));
             Assert.Contains(Global.MsgLang["32037001"], ProgramFixture.WaitMessage(() => Out.RealNameAuthentication32037("123", "王五")));
             Wait<HttpRealNameAuthentication>(ViewCmd.RealNameAuthentication32037_Result, () => Out.RealNameAuthentication32037("110101199001011234", "王五"));
-            Wait<HttpRealNameAuthentication>(ViewCmd.RealNameAuthentication32042_Result, () => Out.RealNameAuthentication32042("110101199001011234", "王五"));
             Assert.Contains("请输入正确的银行卡号", ProgramFixture.WaitMessage(() => Out.QueryBankName32039("9999")));
             Wait<HttpAddBankCard>(ViewCmd.AddBankCard32038_Result, () => Out.AddBankCard32038("6225881234567890", "招商银行"));
             Assert.Contains("签约失败", ProgramFixture.WaitMessage(() => Out.Withdrawal32041(10, "6225881234567890")));

@@ -206,11 +206,12 @@ namespace velranor.Controller
 
         public void ChangePassWord_Result(int resultCode)
         {
-            // The new password is the one a re-login, and a remembered sign-in, use from now on.
+            // The new password is the one a re-login, and the remembered sign-in of this user, use
+            // from now on.
             if (resultCode == 0)
             {
                 CurUserInfo.password = newPassword;
-                if (Global.AppCfg.RememberPwd == "1")
+                if (Global.AppCfg.RememberPwd == "1" && Global.AppCfg.User == CurUserInfo.userInfo.phonenumber)
                 {
                     Global.AppCfg.Pwd = newPassword;
                     AppConfig.getInstance().Save();

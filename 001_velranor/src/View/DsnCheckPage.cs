@@ -76,7 +76,7 @@ namespace velranor.View
             Listen(ViewCmd.OneKeyCheckItem_GridView_Root_Add, args => { if (InFront(args[0])) AddRoot((DsnErrorRootItem)args[1]); });
             Listen(ViewCmd.OneKeyCheckItem_GridView_Node_Add, args => { if (InFront(args[0])) AddNode((DsnCheck_Result)args[1]); });
             Listen(ViewCmd.OneKeyCheckItem_Complete, args => { if (InFront(args[0])) label_state.Text = "检查完成，共 " + args[1] + " 处错误"; });
-            Listen(ViewCmd.FileStatus_Change, args => ShowResults());
+            Listen(ViewCmd.FileStatus_Change, args => { label_state.Text = string.Empty; ShowResults(); });
             Listen(ViewCmd.AutoDealwith_GridView_Node_Update, args => { if (InFront(args[0])) { ShowResults(); label_state.Text = "已自动处理"; } });
         }
 

@@ -75,10 +75,11 @@ namespace velranor.View
                 list_parts.Items.Clear();
                 list_parts.Items.AddRange(((List<HttpComponentInfo>)args[0]).ToArray());
             });
-            foreach (ViewCmd done in new[] { ViewCmd.AddLibraryPart14207_Result, ViewCmd.ModifyLibraryPart14213_Result, ViewCmd.DeleteLibraryClass14204_Result })
+            foreach (ViewCmd done in new[] { ViewCmd.AddLibraryPart14207_Result, ViewCmd.ModifyLibraryPart14213_Result })
             {
                 Listen(done, args => Say("完成"));
             }
+            Listen(ViewCmd.DeleteLibraryClass14204_Result, args => { Say("完成"); Ctrl.GetLibraryClassList14205(CompanyId, 1); });
             Listen(ViewCmd.GetLibraryToken14206_Result, args => Say("上传目录: " + ((HttpFileCheckAndGetTokenResult)args[0]).fileUploadParam.demoPic));
             Listen(ViewCmd.VerifyAndGetTempToken31001_Result, args => UploadModule((HttpFileCheckAndGetTokenResult)args[0]));
             Listen(ViewCmd.UploadResourceFile31002_Result, args => Ctrl.GetPersonalLibrary31004(1));

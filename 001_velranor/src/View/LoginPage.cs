@@ -32,7 +32,11 @@ namespace velranor.View
             {
                 if (Global.UserData.isLogin)
                 {
-                    Remember();
+                    // Only the user typed here is remembered, not one signed in by WeChat meanwhile.
+                    if (Global.UserData.userInfo.phonenumber == text_phone.Text.Trim())
+                    {
+                        Remember();
+                    }
                     DialogResult = DialogResult.OK;
                     Close();
                 }

@@ -60,6 +60,11 @@ namespace velranor.View
         private void btn_pwd_Click(object sender, EventArgs e)
         {
             label_msg.Text = string.Empty;
+            if (!Global.GetCtr<UserRegisterCtrl>().IsAvailabPwd(text_newpwd.Text))
+            {
+                label_msg.Text = Global.MsgLang["5005"];
+                return;
+            }
             Ctrl.ChangePassWord(text_oldpwd.Text, text_newpwd.Text);
         }
 
