@@ -104,7 +104,7 @@ namespace velranor.Tests
             Global.AppCfg.AutoLogin = "1";
             ProgramFixture.WaitViewCmd(ViewCmd.Login_Exit, () => Login.ExitLogin());
             Assert.False(Global.UserData.isLogin);
-            Assert.Equal("0", JsonHelper.FromJSON<AppConfigInfo>(File.ReadAllText(Global.GetAppDirectory() + "/Config/AppConfig.txt")).AutoLogin);
+            Assert.Equal("0", Saved().AutoLogin);
         }
 
         [Fact]
