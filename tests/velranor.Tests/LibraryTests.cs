@@ -125,6 +125,14 @@ namespace velranor.Tests
             OssUploadFileInfo stored = oss.UploadFileWithUrl(target.headers.ContentMD5, target.headers.ContentType, target.uploadUrl, symbol).Result;
             part = (HttpsCreateComLibPart_Return)ProgramFixture.WaitViewCmd(ViewCmd.UploadFileConfirm_Result, () => Library.UploadFileConfirm(team.teamCode, "SYMBOL", part.uuid, target, stored))[0];
             Assert.Equal(stored.pcbmd5, part.symbolMd5);
+            // A binary footprint is stored byte for byte; a file other than the one the address
+            // was asked for is refused.
+            string footprint = ProgramFixture.TempFile("lm358.bin");
+            File.WriteAllBytes(footprint, Enumerable.Range(0, 256).Select(i => (byte)i).ToArray());
+            var board = (HttpsUploadFilePart_Return)ProgramFixture.WaitViewCmd(ViewCmd.GetUploadFileUrl_Result, () => Library.GetUploadFileUrl(part.uuid, team.teamCode, "FOOTPRINT", oss.getFileMd5(footprint), oss.getFileSize(footprint)))[0];
+            Assert.Null(oss.UploadFileWithUrl(board.headers.ContentMD5, board.headers.ContentType, board.uploadUrl, symbol).Result);
+            Assert.NotNull(oss.UploadFileWithUrl(board.headers.ContentMD5, board.headers.ContentType, board.uploadUrl, footprint).Result);
+            Assert.Equal(File.ReadAllBytes(footprint), new WebClient().DownloadData(board.uploadUrl));
 
             ProgramFixture.SignIn("13800000055", "yan123", "yan");
             Assert.Single(((HttpsQueryLibraryPart_Return)ProgramFixture.WaitViewCmd(ViewCmd.GetTeamLibraryPart_Result, () => Library.GetAllLibraryPart(team.teamCode))[0]).items);

@@ -161,7 +161,14 @@ namespace velranor.View
             var oss = new AliyunOSSHelper();
             OssUploadFileInfo file = target.alreadyExists ? new OssUploadFileInfo { pcbmd5 = oss.getFileMd5(uploadFile), pcbsize = oss.getFileSize(uploadFile) }
                 : oss.UploadFileWithUrl(target.headers.ContentMD5, target.headers.ContentType, target.uploadUrl, uploadFile).Result;
-            Ctrl.UploadFileConfirm(TeamCode, uploadTarget, SelTeamPart.uuid, target, file);
+            if (file == null)
+            {
+                Say("上传失败 " + uploadFile);
+            }
+            else
+            {
+                Ctrl.UploadFileConfirm(TeamCode, uploadTarget, SelTeamPart.uuid, target, file);
+            }
             uploadFile = null;
         }
 

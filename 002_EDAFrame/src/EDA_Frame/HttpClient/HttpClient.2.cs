@@ -48,20 +48,20 @@ namespace EDA_Frame.HttpClient
 
 
         private object oLock = new object();
-        public string[] usrList = new string[] {  "http://api.service.example/base/",
-                                                  "http://api.service.example/account/",
-                                                  "http://stat.service.example/stat/",
-                                                  "http://api.service.example/contacts/",
-                                                  "http://api.service.example/pcb/",
-                                                  "http://api.service.example/boom/",
-                                                  "http://api.service.example/common/",
-                                                  "http://api.service.example/market/",
-                                                  "http://api.service.example/company/",
-                                                  "http://api.service.example/component/",
-                                                  "http://api.service.example/vips",
-                                                  "http://api.service.example/itemreview/",
-                                                  "http://api.service.example/librarymodule/",
-                                                  "http://api.service.example/layout/"
+        public string[] usrList = new string[] {  "https://api.service.example/base/",
+                                                  "https://api.service.example/account/",
+                                                  "https://stat.service.example/stat/",
+                                                  "https://api.service.example/contacts/",
+                                                  "https://api.service.example/pcb/",
+                                                  "https://api.service.example/boom/",
+                                                  "https://api.service.example/common/",
+                                                  "https://api.service.example/market/",
+                                                  "https://api.service.example/company/",
+                                                  "https://api.service.example/component/",
+                                                  "https://api.service.example/vips",
+                                                  "https://api.service.example/itemreview/",
+                                                  "https://api.service.example/librarymodule/",
+                                                  "https://api.service.example/layout/"
                                                 };
 
         // http请求参数初始化
@@ -123,11 +123,11 @@ namespace EDA_Frame.HttpClient
                         req.Timeout = 10000;
 
                         HttpMessage message = new HttpMessage(req, info, _actionId, keyId);
-                        message.ReadMessage(req, processDataCallback);
+                        message.ReadMessage(req, dataCallback);
                     }
                     catch (Exception ex)
                     {
-                        processDataCallback(_actionId, ex.Message, 1, keyId);
+                        dataCallback(_actionId, ex.Message, 1, keyId);
                     }
                 }
             }) { IsBackground = true }.Start();

@@ -84,7 +84,7 @@ namespace EDA_Frame.NewHttpClient
                                 Console.WriteLine("服务器返回的详细错误信息：");
                                 Console.WriteLine(errorContent);
 
-                                processDataCallback(actionId, errorContent, resultCode, keyId);
+                                processDataCallback(actionId, errorContent, (int)response.StatusCode, keyId);
                             }
                         }
                     }

@@ -130,7 +130,7 @@ namespace EDA_Frame.NewHttpClient
                          byte[] packData = message.PackData(info.paramString,encryType);
                         req.ContentLength = packData.Length;
 
-                        var reqStream = req.GetRequestStream();
+                        using var reqStream = req.GetRequestStream();
                         reqStream.Write(packData, 0, packData.Length);
                         reqStream.Close();
                         message.ReadMessage(req, processDataCallback);

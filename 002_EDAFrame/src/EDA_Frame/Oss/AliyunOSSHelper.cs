@@ -188,16 +188,20 @@ namespace EDA_Frame.Oss
         {
             OssUploadFileInfo fileInfo = new OssUploadFileInfo();
 
-            string filestr = FileHelper.FileToString(filePath);
+            byte[] filedata = File.ReadAllBytes(filePath);
             using (var client = new System.Net.Http.HttpClient())
             {
                 try
                 {
-                    var content = new StringContent(filestr, Encoding.UTF8);
+                    var content = new ByteArrayContent(filedata);
                     content.Headers.Add("Content-MD5", ContentMD5);
                     content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(ContentType);
 
                     var result = await client.PutAsync(uploadUrl, content).ConfigureAwait(continueOnCapturedContext: false);
+                    if (!result.IsSuccessStatusCode)
+                    {
+                        return null;
+                    }
 
                     fileInfo.pcburl = uploadUrl;
                     fileInfo.pcbmd5 = ContentMD5;
