@@ -250,6 +250,8 @@ namespace velranor.Tests
             Assert.True(Bom.IsRepeatBomName("B"));
             ProgramFixture.WaitViewCmd(ViewCmd.GetBomPartInfo12020_Result, () => Bom.AddBomPart12018(file.autoid, file.diagramguid, bom.boomchildid, Bom.GetALLBomListByPort().Where(p => p.Value == "10k").ToList()));
             Assert.Equal(new[] { "R1", "R2" }, Bom.GetBomPartList(file.autoid, file.diagramguid, bom.boomchildid).Select(p => p.PartRef));
+            // Asked again, a part names its BOM once.
+            Bom.GetALLBomListByFileName();
             Assert.Equal(new[] { "B" }, Bom.GetALLBomListByFileName().Single(p => p.PartRef == "R2").InBomName);
             ProgramFixture.WaitViewCmd(ViewCmd.GetBomPartInfo12020_Result, () => Bom.UpdateBomPart12019(file.autoid, file.diagramguid, bom.boomchildid, Bom.GetALLBomListByPort().Where(p => p.PartRef == "U1").ToList()));
             Assert.Equal(new[] { "U1" }, Bom.GetBomPartList(file.autoid, file.diagramguid, bom.boomchildid).Select(p => p.PartRef));

@@ -28,16 +28,17 @@ namespace velranor.Tests
         }
 
         /// <summary>
-        /// A resource published by the user signed in, its file uploaded with the market's token;
-        /// the publish reloads the uploaded list.
+        /// A resource published by the user signed in, its file uploaded with the market's token
+        /// (listed with the key it was packed with, unless another is given); the publish reloads
+        /// the uploaded list.
         /// </summary>
-        private long Publish(string name, string text)
+        private long Publish(string name, string text, string listedKey = null)
         {
             string module = ProgramFixture.TempFile(name + ".dat");
             File.WriteAllText(module, text);
             var token = (HttpFileCheckAndGetTokenResult)ProgramFixture.WaitViewCmd(ViewCmd.GetTempToken14001_Result, () => Market.GetTempToken14001())[0];
             OssUploadFileInfo file = View.BaseDialog.UploadWithToken(token, module, "k3y");
-            var resource = new UploadMarketResourceInfo { resname = name, sellprice = 10, minsellprice = 5, isdsn = 1, filelist = { new UploadMarketFile { filename = "module.dat", fileurl = file.pcburl, filekey = file.filekey, filetype = 2 } } };
+            var resource = new UploadMarketResourceInfo { resname = name, sellprice = 10, minsellprice = 5, isdsn = 1, filelist = { new UploadMarketFile { filename = "module.dat", fileurl = file.pcburl, filekey = listedKey ?? file.filekey, filetype = 2 } } };
             long resid = 0;
             ProgramFixture.WaitViewCmd(ViewCmd.GetUploadResource14005_Result,
                 () => resid = ((HttpUploadResourceResult)ProgramFixture.WaitViewCmd(ViewCmd.UploadResource14002_Result, () => Market.UploadResource14002(resource))[0]).resid);
@@ -60,6 +61,8 @@ namespace velranor.Tests
             var reply = AskFromPlugin(plugin, resid);
             Assert.Equal(0, (int)reply["Status"]);
             Assert.Equal("power module data", File.ReadAllText((string)reply["Data"]["DatPath"]));
+            // A file that does not unpack with the key it is listed with is no file.
+            Assert.Equal("", (string)AskFromPlugin(plugin, Publish("坏模块", "broken", "wrongkey"))["Data"]["DatPath"]);
 
             ProgramFixture.SignIn("13800000062", "abe123", "abe");
             Assert.Equal(1, Listed(ViewCmd.GetMarketResouce14004_Result, () => Market.GetMarketResouce14004()).Single(r => r.resid == resid).userauthority);
@@ -86,10 +89,11 @@ namespace velranor.Tests
             ProgramFixture.SignIn("13800000063", "ada123", "ada");
             long first = Publish("滤波模块一", "filter one");
             long second = Publish("滤波模块二", "filter two");
-            Publish("电机驱动", "motor");
+            long motor = Publish("电机驱动", "motor");
 
             // One resource a page: the keyword holds on every page.
             Assert.Equal(new[] { first, second }, Listed(ViewCmd.GetMarketResouce14004_Result, () => Market.GetMarketResouce14004(1, 1, "滤波")).Select(r => r.resid).OrderBy(r => r));
+            Assert.Equal(new[] { first, second }, Listed(ViewCmd.GetUploadResource14005_Result, () => Market.GetUploadResource14005(1, 1, "滤波")).Select(r => r.resid).OrderBy(r => r));
 
             // Signed in again, the plug-in gets what the user uploaded without the page listing it.
             Listed(ViewCmd.GetUploadResource14005_Result, () => ProgramFixture.SignIn("13800000063", "ada123", "ada"));
@@ -106,6 +110,9 @@ namespace velranor.Tests
             var fetched = plugin.Received.Skip(before).Last(m => (string)m["Command"] == "GetMarketResPath_EndResult");
             Assert.Equal(second.ToString(), (string)fetched["Data"]["ResId"]);
             Assert.Equal("filter two", File.ReadAllText((string)fetched["Data"]["DatPath"]));
+            ProgramFixture.Cloud.Grant("13800000064", first);
+            ProgramFixture.Cloud.Grant("13800000064", motor);
+            Assert.Equal(new[] { first, second }, Listed(ViewCmd.GetBuyedResource14003_Result, () => Market.GetBuyedResource14003(1, 1, "滤波")).Select(r => r.resid).OrderBy(r => r));
             plugin.Close();
         }
     }

@@ -59,6 +59,12 @@ namespace velranor.Tests
                 Assert.Equal("2.54mm", mm.Text);
                 mils.Text = "-";
                 Assert.Equal("2.54mm", mm.Text);
+                // A click takes its own unit off the box, whatever the view's unit, so what is
+                // typed after it converts.
+                mils.Text = "100mils";
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mils, new object[] { System.EventArgs.Empty });
+                mils.AppendText("0");
+                Assert.Equal("25.4mm", mm.Text);
                 editor.Close();
             }
         }

@@ -14,7 +14,7 @@ namespace velranor.Controller
         /// <summary>
         /// 缓存生成BOM的文件名
         /// </summary>
-        private string bomFileName = "";
+        private readonly Dictionary<int, string> bomFileName = new Dictionary<int, string>();
         /// <summary>
         /// 当前选择的Bom文件
         /// </summary>
@@ -278,10 +278,9 @@ namespace velranor.Controller
             {
                 return;
             }
-            // Remembers the file so that GenerateBom_Result can tag the returned parts with it. If
-            // another request is sent before the result arrives, the result is tagged with the
-            // newer name.
-            bomFileName = status.FileName;
+            // Remembers the file by its plug-in's port, so that GenerateBom_Result tags the parts
+            // that port returns with it.
+            bomFileName[status.client.Port] = status.FileName;
             GenerateBOM eda = new GenerateBOM();
             eda.ProjectPath = status.FileName;
             eda.PartNumberKey = Global.AppCfg.PartNumberKey;
@@ -297,10 +296,11 @@ namespace velranor.Controller
             {
                 return;
             }
-            // Drops every earlier result for the file last passed to GenerateBOM before adding the
+            // Drops every earlier result for the file this port was asked for before adding the
             // new ones. Regenerating the same file therefore replaces its parts rather than
             // duplicating them. Results for other files stay untouched.
-            BomALLBomList.RemoveAll(x => x.fileName == bomFileName);
+            string fileName = bomFileName.TryGetValue(port, out string asked) ? asked : string.Empty;
+            BomALLBomList.RemoveAll(x => x.fileName == fileName);
             List<GenerateBOM_Result_Item> tmpList = new List<GenerateBOM_Result_Item>();
             // Parts with a part number and parts without one are merged into one list. Both kinds
             // are tagged and shown together.
@@ -309,10 +309,10 @@ namespace velranor.Controller
             for (int i=0;i< tmpList.Count;i++)
             {
                 var ri = tmpList[i];
-                // Each part is tagged with the client port and the file name from the latest
-                // GenerateBOM call. The port and file filters below rely on these tags.
+                // Each part is tagged with the client port and the file name its GenerateBOM call
+                // asked for. The port and file filters below rely on these tags.
                 ri.port = port;
-                ri.fileName = bomFileName;
+                ri.fileName = fileName;
                 BomALLBomList.Add(ri);
             }
             Global.SendViewCmd(ViewCmd.GenerateBom_List_Bind);
@@ -417,7 +417,8 @@ namespace velranor.Controller
                     // A part counts as belonging to a BOM when its PartRef appears in that BOM's
                     // cached part list.
                     var item = BomGroupList[k].Find(x => x.PartRef == r.PartRef);
-                    if (item != null)
+                    // A name already there (from an earlier call) is not added again.
+                    if (item != null && !r.InBomName.Contains(r1.name))
                     {
                         r.InBomName.Add(r1.name);
                     }
@@ -829,7 +830,8 @@ namespace velranor.Controller
                 md.ShowDialog();
                 return;
             }
-            for (int i = 0; i < dic.list.Count; i++)
+            // A reply without a body is a page with no files.
+            for (int i = 0; dic != null && i < dic.list.Count; i++)
             {
                 HttpBomFileList item = dic.list[i];
                 if (item == null)
@@ -841,7 +843,7 @@ namespace velranor.Controller
             // Pages are fetched one after another, each callback requesting the next. The list is
             // cached and sent to the view only after the last page arrives, so partial lists are
             // never published.
-            if (dic.pagenext)
+            if (dic != null && dic.pagenext)
             {
                 pageIndex++;
                 GetUserBomList12004(pageIndex);
@@ -868,9 +870,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            // These values are stored on the controller for the callback. The callback uses
-            // whatever the most recent request stored, so overlapping 12005, 12011 or BOM requests
-            // share them.
+            // These values are stored on the controller; the 12005 callback reads its own from the
+            // keyId, so an overlapping 12011 or BOM request cannot change them.
             curFileId = id;
             curGuid = guid;
             freshFlag = needToRefreshUI;
@@ -879,7 +880,7 @@ namespace velranor.Controller
                 id = id,
                 guid = guid
             };
-            return Global.SendHttpClient(HttpBomCmd.GetBomMemberInfo12005, sendData, 1);
+            return Global.SendHttpClient(HttpBomCmd.GetBomMemberInfo12005, sendData, 1, id + "&" + guid + "&" + needToRefreshUI);
         }
         /// <summary>
         /// 12005回调
@@ -897,9 +898,12 @@ namespace velranor.Controller
             {
                 return;
             }
+            // The file, guid and refresh mode of the request this reply answers, from its keyId.
+            string[] asked = keyId.Split('&');
+            int fresh = int.Parse(asked[2]);
             LocalDingMemberListInfoResult info = new LocalDingMemberListInfoResult();
-            info.pcbid = curFileId;
-            info.pcbGuid = curGuid;
+            info.pcbid = long.Parse(asked[0]);
+            info.pcbGuid = asked[1];
             // The cache key is "<id>&<guid>". GetDsnMemberFileList reads the same key.
             info.list.Clear();
             for (int i = 0; i < dic.list.Count; i++)
@@ -913,7 +917,7 @@ namespace velranor.Controller
             }
             // Mode 2 refreshes the view only when the member list changed compared with the cache.
             // Mode 1 always refreshes. Any other value only writes the cache.
-            if (freshFlag == 2)//刷新界面
+            if (fresh == 2)//刷新界面
             {
                 var localInfo = GetDsnMemberFileList(info.pcbGuid);
                 // A missing cache entry or a different member count counts as changed without
@@ -952,7 +956,7 @@ namespace velranor.Controller
             else
             {
                 Global.GetCtr<FileCtr>().SqlWriteDsnFileInfo(info.pcbid.ToString() + "&" + info.pcbGuid, info);
-                if (freshFlag == 1)//刷新界面
+                if (fresh == 1)//刷新界面
                 {
                     Global.SendViewCmd(ViewCmd.ChangeGroupMemberInfo, info);
                 }

@@ -71,9 +71,8 @@ namespace velranor.Controller
 
         public void DelRoot(string id,int clientPort)
         {
-            // A root is removed only when no child error with this id remains for any port, even
-            // though the root itself is matched per port.
-            List<Model.DsnCheck_Result> list = _ErrorChildList.Where(x => x.id == id).ToList();
+            // A root is removed when no child error with this id remains for its port.
+            List<Model.DsnCheck_Result> list = _ErrorChildList.Where(x => x.id == id && x.ClientPort == clientPort).ToList();
             if (list.Count == 0)
             {
                 for (int i = _ErrorRootList.Count - 1; i >= 0; i--)

@@ -121,13 +121,16 @@ namespace velranor.Controller
                 }
                 foreach (var item in dic.list)
                 {
+                    // Null items are skipped as in the loop above, and a null sublist adds none.
+                    if (item == null)
+                    {
+                        continue;
+                    }
                     HttpComponentClassTotalList mRes = new HttpComponentClassTotalList();
                     mRes.cateid = item.cateid;
                     mRes.name = item.name;
                     cs.componentClassList.Add(mRes);
-                    // Null items in dic.list are not skipped in this loop, unlike in the loop
-                    // above. A null sublist is not checked either.
-                    foreach (var it in item.sublist)
+                    foreach (var it in item.sublist ?? new List<HttpComponentClass>())
                     {
                         HttpComponentClassTotalList mHesSub = new HttpComponentClassTotalList();
                         mHesSub.cateid = it.cateid;

@@ -68,11 +68,15 @@ namespace velranor.Controller
             GetUploadResource14005();
         }
         private int buyedIndex = 1;
+        private int buyedPageSize = 10;
+        private string buyedKeyword = string.Empty;
         public List<ResourceFileInfo> buyedFileList = new List<ResourceFileInfo>();
         public bool GetBuyedResource14003(int pageindex = 1, int pageSize = 10, string keyword = "")
         {
             if (!Global.UserData.isLogin) return false;
             buyedIndex = pageindex;
+            buyedPageSize = pageSize;
+            buyedKeyword = keyword;
             if (pageindex == 1)
             {
                 buyedFileList.Clear();
@@ -98,7 +102,7 @@ namespace velranor.Controller
             if(dic.pagenext)
             {
                 buyedIndex++;
-                GetBuyedResource14003(buyedIndex);
+                GetBuyedResource14003(buyedIndex, buyedPageSize, buyedKeyword);
             }
             else
                 Global.SendViewCmd(ViewCmd.GetBuyedResource14003_Result, new object[] { buyedFileList,resultCode});
@@ -146,11 +150,15 @@ namespace velranor.Controller
         }
 
         private int uploadIndex = 1;
+        private int uploadPageSize = 10;
+        private string uploadKeyword = string.Empty;
         public List<ResourceFileInfo> uploadFileList = new List<ResourceFileInfo>();
         public bool GetUploadResource14005(int pageindex = 1, int pageSize = 10, string keyword = "")
         {
             if (!Global.UserData.isLogin) return false;
             uploadIndex = pageindex;
+            uploadPageSize = pageSize;
+            uploadKeyword = keyword;
             if(pageindex == 1)
             {
                 uploadFileList.Clear();
@@ -176,7 +184,7 @@ namespace velranor.Controller
             if (dic.pagenext)
             {
                 uploadIndex++;
-                GetUploadResource14005(uploadIndex);
+                GetUploadResource14005(uploadIndex, uploadPageSize, uploadKeyword);
             }
             else
                 Global.SendViewCmd(ViewCmd.GetUploadResource14005_Result, new object[] { uploadFileList, resultCode });
@@ -264,7 +272,7 @@ namespace velranor.Controller
             {
                 img.Save(localPicPath);
             }
-            return localPicPath;
+            return flag ? localPicPath : null;
         }
 
         public Image getPictureFromUrl(string url)
@@ -309,11 +317,11 @@ namespace velranor.Controller
             {
                 return localFilePath;
             }
-            Stream stream = Global.DownloadHttpFileStream(url);
+            using Stream stream = Global.DownloadHttpFileStream(url);
             if (stream == null) return string.Empty;
             if (FileHelper.IsExistFile(downLocalFilePath))
                 FileHelper.DeleteFile(downLocalFilePath);
-            Stream outfile = new FileStream(downLocalFilePath, FileMode.Create);
+            using Stream outfile = new FileStream(downLocalFilePath, FileMode.Create);
             Byte[] buffer = new Byte[1024];
             int bytesRead = stream.Read(buffer, 0, buffer.Length);
             while (bytesRead > 0)
@@ -326,7 +334,8 @@ namespace velranor.Controller
             GUnzipFile(downLocalFilePath, localFilePath, key);
             if (FileHelper.IsExistFile(downLocalFilePath))
                 File.Delete(downLocalFilePath);
-            return localFilePath;
+            // A download that does not decompress leaves no file.
+            return FileHelper.IsExistFile(localFilePath) ? localFilePath : string.Empty;
         }
 
 

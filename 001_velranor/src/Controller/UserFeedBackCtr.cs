@@ -27,7 +27,7 @@ namespace velranor.Controller
             string strbaser64 = "";
             try
             {
-                System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(imagefile);//Image变量保存Bitmap图片
+                using System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(imagefile);//Image变量保存Bitmap图片
                 MemoryStream ms = new MemoryStream();//创建内存流
                 // The image is always re-encoded as JPEG, whatever the source format, so the
                 // Base64 text is JPEG data.

@@ -61,7 +61,7 @@ namespace velranor.View
                 foreach (HttpComponentClass c in (List<HttpComponentClass>)args[0])
                 {
                     list_classes.Items.Add(c);
-                    list_classes.Items.AddRange(c.sublist.ToArray());
+                    list_classes.Items.AddRange((c.sublist ?? new List<HttpComponentClass>()).ToArray());
                 }
             });
             Listen(ViewCmd.GetLibraryPartList14211_Result, args =>

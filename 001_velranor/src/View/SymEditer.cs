@@ -62,7 +62,7 @@ namespace velranor.View
             TextBox sen = sender as TextBox;
             if (sen != null)
             {
-                sen.Text = ((TextBox)sender).Text.Replace(pcbViewer1.unit, "");
+                sen.Text = ((TextBox)sender).Text.Replace(sen == textBox_mils ? "mils" : "mm", "");
                 sen.ForeColor = System.Drawing.Color.White;
             }
             ComboBox sen2 = sender as ComboBox;
