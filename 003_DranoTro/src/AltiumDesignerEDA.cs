@@ -124,8 +124,9 @@ namespace DranoTro
                         key = arry[0];
                         // The value is the last '='-separated piece, so "A=B=C" stores "C" under
                         // "A". Trailing CR/LF are trimmed so the last field of a record compares
-                        // equal to its plain form.
-                        string val = (string)arry.Last().TrimEnd(new[] { '\r', '\n' }).ToUpperInvariant();
+                        // equal to its plain form. It is upper-cased as it is stored, after a
+                        // UTF-8 form below is decoded.
+                        string val = (string)arry.Last().TrimEnd(new[] { '\r', '\n' });
                         if (!keywords.Contains(key))
                         {
                             // A key carrying this prefix holds a UTF-8 form of a field. The prefix
@@ -144,7 +145,7 @@ namespace DranoTro
                             // record.
                             if (!dict.ContainsKey(key.ToUpperInvariant()))
                             {
-                                dict.Add(key.ToUpperInvariant(), val);
+                                dict.Add(key.ToUpperInvariant(), val.ToUpperInvariant());
                             }
                         }
                     }
@@ -173,9 +174,10 @@ namespace DranoTro
                     // It defaults to 1, which adds no letter.
                     partbylett = 1;
                         {
-                        if (dict.TryGetValue(("PARTIDLOCKED"), out val))
+                        // A T/F flag is no number and leaves the default.
+                        if (dict.TryGetValue(("PARTIDLOCKED"), out val) && int.TryParse(val, out int locked))
                         {
-                            partbylett = Convert.ToInt32(val);
+                            partbylett = locked;
                         }
                     }
 
@@ -720,7 +722,7 @@ namespace DranoTro
                     if (dict["ISSOLID"] == "T")
                     {
                         owner_index = int.Parse(dict[("AREACOLOR")]);
-                        drawPolygon.FillStyle = ("solid");
+                        drawPolygon.FillStyle = ("0");
                         drawPolygon.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                     }
                     drawPolygon.Svg = "M " + text_7 + "Z";
@@ -785,7 +787,7 @@ namespace DranoTro
                     if (dict["ISSOLID"] == "T")
                     {
                         owner_index = int.Parse(dict[("AREACOLOR")]);
-                        drawEllipse.FillStyle = ("solid");
+                        drawEllipse.FillStyle = ("0");
                         drawEllipse.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                     }
 
@@ -868,7 +870,7 @@ namespace DranoTro
                     if (dict["ISSOLID"] == "T")
                     {
                         owner_index = int.Parse(dict[("AREACOLOR")]);
-                        drawCircle.FillStyle = ("solid");
+                        drawCircle.FillStyle = ("0");
                         drawCircle.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                     }
 
@@ -1275,10 +1277,13 @@ namespace DranoTro
                         break;
                     SchLineGraph drawLine = new SchLineGraph();
                     drawLine.PartType = ("LINE");
-                    drawLine.StartPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                        (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1] };
-                    drawLine.EndPoint = new float[] { (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                        (float)Convert.ToDouble(dict[("CORNER.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1] };
+                    // Inside a part the line is placed from the part's point and belongs to its
+                    // symbol; outside one it stands on the page as it is.
+                    PartData lineOwner = pinorient != 0 ? currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>() : new PartData { StartPoint = new float[2] };
+                    drawLine.StartPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - lineOwner.StartPoint[0],
+                        (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - lineOwner.StartPoint[1] };
+                    drawLine.EndPoint = new float[] { (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit - lineOwner.StartPoint[0],
+                        (float)Convert.ToDouble(dict[("CORNER.Y")]) * dxp_DXP_Schematic_Unit - lineOwner.StartPoint[1] };
                     drawLine.LineWidth = Convert.ToInt32(dict[("LINEWIDTH")]);
                     val = string.Empty;
                     if (dict.TryGetValue(("ORIENTATION"), out val))
@@ -1293,12 +1298,12 @@ namespace DranoTro
                     else if (drawLine.Rotation == 270)
                         drawLine.Rotation = 90;
 
-                    if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                    if (lineOwner.Mirror)
                     {
                         drawLine.StartPoint[0] = -drawLine.StartPoint[0];
                         drawLine.EndPoint[0] = -drawLine.EndPoint[0];
                     }
-                    switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                    switch (lineOwner.Rotation)
                     {
                         case 90:
                             drawLine.StartPoint = new float[] { -drawLine.StartPoint[1], drawLine.StartPoint[0] };
@@ -1317,7 +1322,10 @@ namespace DranoTro
                     owner_index = int.Parse(dict[("COLOR")]);
                     drawLine.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                  
-                    currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawLine);
+                    if (pinorient != 0)
+                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawLine);
+                    else
+                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawLine);
                     break;
                 case 14://Rectangle
                     if (pinnum != 0 || dict.TryGetValue(("OWNERINDEX"), out val) && Convert.ToInt32(val) != 0)
@@ -1334,7 +1342,7 @@ namespace DranoTro
                     if (dict["ISSOLID"] == "T")
                     {
                         owner_index = int.Parse(dict[("AREACOLOR")]);
-                        drawRectangle.FillStyle = ("solid");
+                        drawRectangle.FillStyle = ("0");
                         drawRectangle.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                     }
 
@@ -1409,7 +1417,7 @@ namespace DranoTro
                     if (dict["ISSOLID"] == "T")
                     {
                         owner_index = int.Parse(dict[("AREACOLOR")]);
-                        drawSquare.FillStyle = ("solid");
+                        drawSquare.FillStyle = ("0");
                         drawSquare.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                     }
                     {
@@ -1434,8 +1442,8 @@ namespace DranoTro
                         (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
                         (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
                         drawSquare.EndPoint = new float[] {
-                        drawSquare.StartPoint[0] + (float)Convert.ToDouble(dict[("XSIZE")]) * dxp_DXP_Schematic_Unit -currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                        drawSquare.StartPoint[1]- (float)Convert.ToDouble(dict[("YSIZE")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
+                        drawSquare.StartPoint[0] + (float)Convert.ToDouble(dict[("XSIZE")]) * dxp_DXP_Schematic_Unit,
+                        drawSquare.StartPoint[1]- (float)Convert.ToDouble(dict[("YSIZE")]) * dxp_DXP_Schematic_Unit};
                         if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
                         {
                             drawSquare.StartPoint[0] = -drawSquare.StartPoint[0];
@@ -1553,7 +1561,7 @@ namespace DranoTro
                     SchSvgGraph bg = new SchSvgGraph();
                     bg.PartType = ("POLYGON");
                     bg.LineWidth = 1;
-                    bg.FillStyle = ("solid");
+                    bg.FillStyle = ("0");
                     owner_index = int.Parse(dict[("AREACOLOR")]);
                     bg.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                     // Fixed label outline: a box 8000 wide and 2000 tall, hanging below the anchor
@@ -1573,7 +1581,7 @@ namespace DranoTro
                     text_16.PartType = ("TEXT");
                     text_16.Text = string.Empty;
                     text_16.StartPoint = new float[] { 25 * dxp_DXP_Schematic_Unit, 5 * dxp_DXP_Schematic_Unit };
-                    text_16.FillStyle = ("solid");
+                    text_16.FillStyle = ("0");
                     owner_index = int.Parse(dict[("SWAPPEDCOLOR")]);
                     text_16.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
 
@@ -1636,9 +1644,9 @@ namespace DranoTro
                     }
 
                     if (val == "T")
-                        stileLable.ValueVisable = true;
-                    else
                         stileLable.ValueVisable = false;
+                    else
+                        stileLable.ValueVisable = true;
 
                     val = string.Empty;
                     if (!dict.TryGetValue(("SHOWNETNAME"), out val))
@@ -2036,7 +2044,7 @@ namespace DranoTro
                     SchSvgGraph bg1 = new SchSvgGraph();
                     bg1.PartType = ("POLYGON");
                     bg1.LineWidth = 1;
-                    bg1.FillStyle = ("solid");
+                    bg1.FillStyle = ("0");
                     owner_index = int.Parse(dict[("AREACOLOR")]);
                     bg1.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                     
@@ -2045,8 +2053,6 @@ namespace DranoTro
                     line1_1.LineWidth = 1;
                     owner_index = int.Parse(dict[("COLOR")]);
                     line1_1.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
-
-                    line1_1.Color = val;
 
                     switch (lableStyle)
                     {
@@ -2079,7 +2085,7 @@ namespace DranoTro
                     text_18.PartType = ("TEXT");
                     text_18.Text = dict[("NAME")];
                     text_18.StartPoint = new float[] { 10 * dxp_DXP_Schematic_Unit, 5 * dxp_DXP_Schematic_Unit };
-                    text_18.FillStyle = ("solid");
+                    text_18.FillStyle = ("0");
                     owner_index = int.Parse(dict[("SWAPPEDCOLOR")]);
                     text_18.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
 
@@ -2364,12 +2370,13 @@ namespace DranoTro
             Dictionary<string, string> subzDict = mmpattern(attibute);
             string number;
 
-            if (!subzDict.TryGetValue(("RECORD"), out number))
+            // A schematic's header gives the number of records as WEIGHT.
+            if (!subzDict.TryGetValue(("RECORD"), out number) && !subzDict.TryGetValue(("WEIGHT"), out number))
                 return currentProject;
 
-            // The header record's RECORD value is taken as the number of records that follow. Each
-            // one is read as a 4-byte length prefix plus that many bytes, so a count larger than
-            // the data holds runs past the end of the buffer.
+            // The header record's RECORD (or WEIGHT) value is taken as the number of records that
+            // follow. Each one is read as a 4-byte length prefix plus that many bytes, so a count
+            // larger than the data holds runs past the end of the buffer.
             for (int i = 0; i < Convert.ToInt32(number); i++)
             {
                 lgh = DsnGlobal.ReadLength(data, lineIndex, 4);
@@ -2388,9 +2395,9 @@ namespace DranoTro
                 }
 
                 // The stored length counts a trailing terminator byte, so lgh - 1 bytes are
-                // decoded. A length of zero would pass -1 as the count, so every record length
-                // must be at least 1.
-                string keyValPair = System.Text.Encoding.UTF8.GetString(data, (int)lineIndex, (int)lgh - 1);
+                // decoded, as 1252 text (mmpattern turns its UTF-8 fields back). A length of zero
+                // would pass -1 as the count, so every record length must be at least 1.
+                string keyValPair = win12.GetString(data, (int)lineIndex, (int)lgh - 1);
                 lineIndex = lineIndex + lgh;
 
                 subzDict = mmpattern(keyValPair);

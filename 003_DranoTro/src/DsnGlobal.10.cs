@@ -92,7 +92,7 @@ namespace DranoTro
                         children.Data.Add("Orient", (textGraph.Rotation / 90).ToString());
                         children.Data.Add("Text", textGraph.Text);
                         children.Data.Add("Size", "Medium");
-                        children.Data.Add("Width", "Green");
+                        children.Data.Add("Width", "Medium");
 
                         break;
                     case "Part":
@@ -227,6 +227,7 @@ namespace DranoTro
                         // division truncates odd sizes.
                         int w = (int)(libSymbol.BoundingBox[2] / 2);
                         int h = (int)(libSymbol.BoundingBox[3] / 2);
+                        int orient = customSymbol.Rotation;
                         
                         if (customSymbol.Rotation == 0 || customSymbol.Rotation == 180)
                         {
@@ -237,9 +238,9 @@ namespace DranoTro
                         {
                             x -= h;
                             y += w;
-                            // For quarter turns, 180 is subtracted instead of wrapped, and the
-                            // source symbol is changed as well.
-                            customSymbol.Rotation -= 180;
+                            // A quarter turn is exported turned by 180, as a part's is, so 90
+                            // becomes 270; the source symbol keeps its rotation.
+                            orient = (orient + 180) % 360;
                         }
 
                         y = (int)(schPageData.Bbox.Height - y);
@@ -278,7 +279,7 @@ namespace DranoTro
                             children.Property.Add("Width", "Medium");
 
                             children.Data.Add("Position", x + "," + y);
-                            children.Data.Add("Orient", (customSymbol.Rotation / 90).ToString());
+                            children.Data.Add("Orient", (orient / 90).ToString());
                             children.Data.Add("Mirror", customSymbol.Mirror?"True":"False");
                             children.Data.Add("OriginalLibRefReference", customSymbol.Propertys.PackageName.Replace('.', '_'));
                             
@@ -297,7 +298,7 @@ namespace DranoTro
                             children.Property.Add("Width", "Medium");
 
                             children.Data.Add("Position", x + "," + y);
-                            children.Data.Add("Orient", (customSymbol.Rotation / 90).ToString());
+                            children.Data.Add("Orient", (orient / 90).ToString());
                             children.Data.Add("Mirror", customSymbol.Mirror ? "True" : "False");
                             children.Data.Add("OriginalLibRefReference", customSymbol.Propertys.PackageName.Replace('.', '_'));
                             
@@ -311,8 +312,8 @@ namespace DranoTro
                         // The junction's position uses the same offset and bottom-left flip as the
                         // other graphics.
                         y = (int)(schPageData.Bbox.Height - (junctionGraph.StartPoint[1] - schPageData.Bbox.Top));
-                        children.Data.Add("Position", x.ToString());
-                        children.Data.Add("Orient", y.ToString());
+                        children.Data.Add("Position", x + "," + y);
+                        children.Data.Add("Orient", (junctionGraph.Rotation / 90).ToString());
 
                         break;
                     default:

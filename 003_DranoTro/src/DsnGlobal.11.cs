@@ -21,9 +21,9 @@ namespace DranoTro
             foreach (DranoTro.Model.SchPartLibData partLib in model.Libs)
             {
                 string libName = partLib.Value.Replace('/', '_').Replace('\\', '_');
-                // Counts the libraries whose Value equals this sanitized name. More than one match
+                // Counts the libraries whose sanitized Value equals this name. More than one match
                 // marks a multi-part symbol, which gets a letter designator.
-                List<DranoTro.Model.SchPartLibData> allPartLib = model.Libs.Where(o => string.Compare(o.Value, libName) == 0).ToList();
+                List<DranoTro.Model.SchPartLibData> allPartLib = model.Libs.Where(o => string.Compare(o.Value.Replace('/', '_').Replace('\\', '_'), libName) == 0).ToList();
                 SKRect box = partLib.Bbox;
                 // The anchor is the box's left and bottom edges, truncated to integers.
                 System.Drawing.Point boxStartPoint = new System.Drawing.Point((int)box.Left, (int)box.Bottom);
@@ -98,10 +98,10 @@ namespace DranoTro
                 // which leaves -7.
                 deltaX -= (boxStartPoint.X - point.X);
                 deltaY -= (boxStartPoint.Y - point.Y);
-                boxStartPoint.X = boxStartPoint.X - deltaX;
-                // Y is shifted by adding and X by subtracting, because Y is flipped when cells are
-                // converted. With a raw Y difference of 23, boxStartPoint.Y grows by 7, so the
-                // anchor pin's relative Y becomes 30.
+                boxStartPoint.X = boxStartPoint.X + deltaX;
+                // Both are shifted by adding: a cell's X is taken from the anchor and its Y to it.
+                // With a raw Y difference of 23, boxStartPoint.Y grows by 7, so the anchor pin's
+                // relative Y becomes 30; with a raw X difference of 23 its relative X becomes -30.
                 boxStartPoint.Y = boxStartPoint.Y + deltaY;
                 DranoTro.Model.DsnPartPinLib partLib1 = new DranoTro.Model.DsnPartPinLib();
                 
@@ -251,10 +251,12 @@ namespace DranoTro
                         case "TEXT":
                             {
                                 var textData = (DranoTro.Model.SchTextGraph)data;
+                                // A label's text has no box of its own: its corner is its point.
+                                float[] textCorner = textData.EndPoint ?? textData.StartPoint;
                                 cell.Property.Add("Location.X", ((int)(textData.StartPoint[0] - boxStartPoint.X)).ToString());
-                                cell.Property.Add("Corner.X", ((int)(textData.EndPoint[0] - boxStartPoint.X)).ToString());
+                                cell.Property.Add("Corner.X", ((int)(textCorner[0] - boxStartPoint.X)).ToString());
                                 cell.Property.Add("Location.Y", ((int)(boxStartPoint.Y - textData.StartPoint[1])).ToString());
-                                cell.Property.Add("Corner.Y", ((int)(boxStartPoint.Y - textData.EndPoint[1])).ToString());
+                                cell.Property.Add("Corner.Y", ((int)(boxStartPoint.Y - textCorner[1])).ToString());
                                 cell.Property.Add("TEXT", textData.Text);
                                 cell.Property.Add("Text.Location.X", ((int)(textData.StartPoint[0] - boxStartPoint.X)).ToString());
                                 cell.Property.Add("Text.Location.Y", ((int)(boxStartPoint.Y - textData.StartPoint[1])).ToString());
@@ -262,8 +264,8 @@ namespace DranoTro
 
                                 cell.Data.Add("Location.XY", (int)(textData.StartPoint[0] - boxStartPoint.X)
                                     + ":" + (int)(boxStartPoint.Y - textData.StartPoint[1])
-                                    + ":" + (int)(textData.EndPoint[0] - boxStartPoint.X)
-                                    + ":" + (int)(boxStartPoint.Y - textData.EndPoint[1])
+                                    + ":" + (int)(textCorner[0] - boxStartPoint.X)
+                                    + ":" + (int)(boxStartPoint.Y - textCorner[1])
                                     );
                                 cell.Data.Add("TEXT", textData.Text);
                                 cell.Data.Add("Color", "10485760");

@@ -2,6 +2,7 @@ namespace DranoTro
 {
 	using SkiaSharp;
 	using System;
+	using System.Globalization;
 
 	public static partial class DsnGlobal
 	{
@@ -61,10 +62,11 @@ namespace DranoTro
 
 		private static DsnGlobal.ArcEllipse ConvertToArcEllipse(string text)
 		{
-			// "R" is dropped and "A" becomes a separator, so the first pair gives the start point
-			// and the nine values follow in that order.
-			text = text.Replace("R", string.Empty).Replace("arc(", string.Empty).Replace('A', ',');
-			string[] values = text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+			// "R" and the path's "M" are dropped and "A" becomes a separator, so the first pair
+			// gives the start point and the nine values follow in that order, apart by commas or
+			// spaces as the readers write them ("M x1,y1 A rx,ry 0 large 0,x2,y2").
+			text = text.Replace("R", string.Empty).Replace("M", string.Empty).Replace("arc(", string.Empty).Replace('A', ',');
+			string[] values = text.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			// Extra values past nine are ignored.
 			if (values.Length < 9)
 			{
@@ -72,13 +74,13 @@ namespace DranoTro
 			}
 			return new DsnGlobal.ArcEllipse
 			{
-				StartPoint = new SKPoint(float.Parse(values[0]), float.Parse(values[1])),
-				RadiusX = float.Parse(values[2]),
-				RadiusY = float.Parse(values[3]),
-				XAxisRotation = float.Parse(values[4]) * 3.1415926535897931 / 180.0,
+				StartPoint = new SKPoint(float.Parse(values[0], CultureInfo.InvariantCulture), float.Parse(values[1], CultureInfo.InvariantCulture)),
+				RadiusX = float.Parse(values[2], CultureInfo.InvariantCulture),
+				RadiusY = float.Parse(values[3], CultureInfo.InvariantCulture),
+				XAxisRotation = float.Parse(values[4], CultureInfo.InvariantCulture) * 3.1415926535897931 / 180.0,
 				LargeArcFlag = (values[5] != "0"),
 				SweepFlag = (values[6] != "0"),
-				EndPoint = new SKPoint(float.Parse(values[7]), float.Parse(values[8]))
+				EndPoint = new SKPoint(float.Parse(values[7], CultureInfo.InvariantCulture), float.Parse(values[8], CultureInfo.InvariantCulture))
 			};
 		}
 

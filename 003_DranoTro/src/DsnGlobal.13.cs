@@ -59,7 +59,7 @@ namespace DranoTro
                     }
                     if (image_res["fetchContentResponse"]["Products"] == null || ((JArray)image_res["fetchContentResponse"]["Products"]).Count == 0 || image_res["fetchContentResponse"]["Products"][0] == null)
                     {
-                        return;
+                        act(project); return;
                     }
                     var res = image_res["fetchContentResponse"]["Products"][0];
                     project.Libs[0].Datasheets = new List<string>();

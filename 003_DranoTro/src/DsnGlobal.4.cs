@@ -343,7 +343,7 @@ namespace DranoTro
             dl += 4;
             uint nameCount = ReadLength(by, dl, 2); dl = dl + 2;
             Console.WriteLine(StringTable.Get(-285365054) + nameCount.ToString());
-            for (int i = 0; i < nameCount - 1; i++)
+            for (int i = 0; i < (int)nameCount - 1; i++)
             {
                 dl += 28;
                 string name = Encoding.Default.GetString(by, (int)dl, 32);
@@ -572,6 +572,7 @@ namespace DranoTro
                         case 0x21:
                         case 0x22:
                         case 0x4B:
+                        default:
                             dl += 1;
                             len = ReadLength(by, dl, 4); dl = dl + 4;
                             dl += len;

@@ -501,6 +501,9 @@ namespace DranoTro
                             num += 4;
                             length = ReadLength(readAllBytes, num, 2);
                             num += 2;
+                            // The child's name and its terminator, as a D-object's above.
+                            num += length;
+                            num++;
                         }
                     }
                     num += 10;

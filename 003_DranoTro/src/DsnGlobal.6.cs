@@ -390,7 +390,6 @@ namespace DranoTro
                             if (part.FillStyle == "Filled")
                             {
                                 graph.IsFill = true;
-                                graph.Color = part.Color;
                             }
                             graph.Path = new SKPath(part.Graph.Path);
                             graph.Path.Transform(SKMatrix.CreateRotationDegrees(-item12.Rotation));
@@ -511,7 +510,6 @@ namespace DranoTro
                             if (part.FillStyle == "Filled")
                             {
                                 graph.IsFill = true;
-                                graph.Color = part.Color;
                             }
                             graph.Path = new SKPath(part.Graph.Path);
                             if (item13.Mirror)

@@ -122,7 +122,7 @@ namespace DranoTro
                                 pin.XY = new float[] { (float)jodata["x"] * 10 - zeroPoint.X, zeroPoint.Y - (float)jodata["y"] * 10 };
                                 pin.Rot = (float)jodata["sa"];
                                 float wth = (float)jodata["w"] * 10;
-                                float hgt = (float)jodata["h"] * 10;
+                                float hgt = jodata["h"].ToString() == string.Empty ? 0 : (float)jodata["h"] * 10;
                                 switch ((string)jodata["net"])
                                 {
                                     case LCPadType.LCED_TEST_POINT_ROUND:
@@ -282,7 +282,7 @@ namespace DranoTro
                                 path.Layer = layerid;
                                 path.XY = new float[] { wth - zeroPoint.X, zeroPoint.Y - hgt };
                                 // The line starts at its XY and runs along local X for w*10 units.
-                                path.Data = "M0,0L" + (float)jodata["w"] * 10;
+                                path.Data = "M0,0L" + (float)jodata["w"] * 10 + ",0";
                                 path.Width = (float)jodata["size"] * 10;
                                 symbolData.Children.Add(path);
                                 break;
@@ -393,14 +393,14 @@ namespace DranoTro
                     float x = val[0], y = val[1];
                     var p = TransformPoint(x, y, translateX, translateY, rotationRadians, rotateCenterX, rotateCenterY);
                     // Coordinates are written with F0, so results are rounded to whole units.
-                    convertedPath.AppendFormat(CultureInfo.InvariantCulture, "L{0:F0} {1:F0}", p.X, p.Y);
+                    convertedPath.AppendFormat(CultureInfo.InvariantCulture, "M{0:F0} {1:F0}", p.X, p.Y);
                     continue;
                 }
                 if (command == "L")
                 {
                     float x1 = val[0], y1 = val[1];
                     var p = TransformPoint(x1, y1, translateX, translateY, rotationRadians, rotateCenterX, rotateCenterY);
-                    convertedPath.AppendFormat(CultureInfo.InvariantCulture, "C{0:F0},{1:F0}", p.X, p.Y);
+                    convertedPath.AppendFormat(CultureInfo.InvariantCulture, "L{0:F0} {1:F0}", p.X, p.Y);
                     continue;
                 }
                 if (command == "A")

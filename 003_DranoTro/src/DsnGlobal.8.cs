@@ -355,13 +355,13 @@ namespace DranoTro
         {
             // Downloads a part's symbol from the online catalogue by the given id and passes the
             // built project to CallbackFun. A non-success status throws before the callback runs.
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             var Url = string.Format(PartSearchAddress, argument);
             client.DefaultRequestHeaders.Add("Cookie", "");
             client.DefaultRequestHeaders.Add("Referer", "https://lceda.cn/editor");
             client.DefaultRequestHeaders.Add("User-Agent",
                 "Mozilla/5.0 (Browser_os_removed) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/111.0.0.0 Safari/537.36");
-            HttpResponseMessage response = await client.GetAsync(Url);
+            using HttpResponseMessage response = await client.GetAsync(Url);
             response.EnsureSuccessStatusCode();
             //返回的是list的下标
             JToken tk = JToken.Parse(await response.Content.ReadAsStringAsync());

@@ -119,10 +119,8 @@ namespace DranoTro
                     {
                         case "sch_pin":
                             SchLibPinGraph pin = (SchLibPinGraph)item;
-                            // Pins whose name contains "NC" are exported with an empty name. This
-                            // applies to any name containing those two letters, not only an exact
-                            // match.
-                            dsnPartLibCell.Property.Add("PartPackage", pin.PinName.Contains("NC") ? string.Empty : pin.PinName);
+                            // Pins named NC (no connection) are exported with an empty name.
+                            dsnPartLibCell.Property.Add("PartPackage", pin.PinName == "NC" ? string.Empty : pin.PinName);
                             // Only the first comma-separated token of PinType is used as the
                             // usage. The remaining flags are tested below by substring.
                             var pinTypes = pin.PinType.Split(',');
@@ -141,12 +139,12 @@ namespace DranoTro
                             // example, with BoundingBox[2]=200, BoundingBox[3]=100 and a point
                             // (-30, 20), the result is 100-30=70 and 50-20=30, giving "70:30".
                             // Every cell kind below applies the same shift.
-                            dsnPartLibCell.Data.Add("Location", ((int)pin.EndPoint[0] + data.BoundingBox[2] / 2) + ":" + ((int)(data.BoundingBox[3] / 2 - pin.EndPoint[1])));
+                            dsnPartLibCell.Data.Add("Location", ((int)(pin.EndPoint[0] + data.BoundingBox[2] / 2)) + ":" + ((int)(data.BoundingBox[3] / 2 - pin.EndPoint[1])));
                             // PhyLocation takes the pin's start point and Location takes its end
                             // point. Keep the two apart when editing, or the pin is drawn
                             // reversed.
-                            dsnPartLibCell.Data.Add("PhyLocation", ((int)pin.StartPoint[0] + data.BoundingBox[2] / 2) + ":" + ((int)(data.BoundingBox[3] / 2 - pin.StartPoint[1])));
-                            dsnPartLibCell.Data.Add("Name", pin.PinName.Contains("NC") ? string.Empty : pin.PinName);
+                            dsnPartLibCell.Data.Add("PhyLocation", ((int)(pin.StartPoint[0] + data.BoundingBox[2] / 2)) + ":" + ((int)(data.BoundingBox[3] / 2 - pin.StartPoint[1])));
+                            dsnPartLibCell.Data.Add("Name", pin.PinName == "NC" ? string.Empty : pin.PinName);
                             dsnPartLibCell.Data.Add("Designator", pin.PinNum);
                             // The numeric pin type comes from the whole PinType string, including
                             // its flags.
@@ -162,7 +160,7 @@ namespace DranoTro
                             dsnPartLibCell.Property.Add("EndX", ((int)(line.EndPoint[0] + data.BoundingBox[2] / 2)).ToString());
                             dsnPartLibCell.Property.Add("EndY", ((int)(data.BoundingBox[3] / 2 - line.EndPoint[1])).ToString());
                             dsnPartLibCell.Property.Add("LineStyle", "true");
-                            dsnPartLibCell.Property.Add("LineWidth", "中文");
+                            dsnPartLibCell.Property.Add("LineWidth", GetLineWidthString((uint)line.LineWidth));
                             dsnPartLibCell.Data.Add("PhyLocation", ((int)(line.StartPoint[0] + data.BoundingBox[2] / 2)).ToString() + ":" + ((int)(data.BoundingBox[3] / 2 - line.StartPoint[1])).ToString());
                             dsnPartLibCell.Data.Add("SegPhyLocation", ((int)(line.EndPoint[0] + data.BoundingBox[2] / 2)).ToString() + ":" + ((int)(data.BoundingBox[3] / 2 - line.EndPoint[1])).ToString());
                             dsnPartLibCell.Data.Add("Type", "meter_pcb");
@@ -192,7 +190,7 @@ namespace DranoTro
                             dsnPartLibCell.Property.Add("StartX", ((int)(box.StartPoint[0] + data.BoundingBox[2] / 2)).ToString());
                             dsnPartLibCell.Property.Add("StartY", ((int)(data.BoundingBox[3] / 2 - box.StartPoint[1])).ToString());
                             // The EndX and EndY values are produced in text form for the cell.
-                            dsnPartLibCell.Property.Add("EndX", ((int)box.EndPoint[0] + data.BoundingBox[2] / 2).ToString());
+                            dsnPartLibCell.Property.Add("EndX", ((int)(box.EndPoint[0] + data.BoundingBox[2] / 2)).ToString());
                             dsnPartLibCell.Property.Add("EndY", ((int)(data.BoundingBox[3] / 2 - box.EndPoint[1])).ToString());
                             // These style fields go through the Get*String helpers for Property,
                             // while Data keeps the raw source values. Both views must stay in

@@ -67,10 +67,10 @@ namespace DranoTro
             currentIndex += 4;
             Console.WriteLine("type str:" + typestr);
 
-            var x = (int)ReadLength(bytes, currentIndex, 2);
+            var x = (int)(short)ReadLength(bytes, currentIndex, 2);
             currentIndex += 2;
             Console.WriteLine("x:" + (short)x);
-            var y = (int)ReadLength(bytes, currentIndex, 2);
+            var y = (int)(short)ReadLength(bytes, currentIndex, 2);
             currentIndex += 2;
             Console.WriteLine("y:" + (short)y);
 
@@ -523,16 +523,16 @@ namespace DranoTro
 
             currentIndex += 4;
 
-            var x = ReadLength(bytes, currentIndex, 4);
+            var x = (int)ReadLength(bytes, currentIndex, 4);
             currentIndex += 4;
             Console.WriteLine("TextLine sx:" + x);
-            var y = ReadLength(bytes, currentIndex, 4);
+            var y = (int)ReadLength(bytes, currentIndex, 4);
             currentIndex += 4;
             Console.WriteLine("TextLine sy:" + y);
-            var w = ReadLength(bytes, currentIndex, 4);
+            var w = (int)ReadLength(bytes, currentIndex, 4);
             currentIndex += 4;
             Console.WriteLine("TextLine ex:" + w);
-            var h = ReadLength(bytes, currentIndex, 4);
+            var h = (int)ReadLength(bytes, currentIndex, 4);
             currentIndex += 4;
             Console.WriteLine("TextLine ey:" + h);
 
@@ -778,16 +778,16 @@ namespace DranoTro
 
             currentIndex += 4;
 
-            var sx = ReadLength(bytes, currentIndex, 4);
+            var sx = (int)ReadLength(bytes, currentIndex, 4);
             currentIndex += 4;
             Console.WriteLine("Text px:" + sx);
-            var sy = ReadLength(bytes, currentIndex, 4);
+            var sy = (int)ReadLength(bytes, currentIndex, 4);
             currentIndex += 4;
             Console.WriteLine("Text py:" + sy);
-            var ex = ReadLength(bytes, currentIndex, 4);
+            var ex = (int)ReadLength(bytes, currentIndex, 4);
             currentIndex += 4;
             Console.WriteLine("TextLine ex:" + ex);
-            var ey = ReadLength(bytes, currentIndex, 4);
+            var ey = (int)ReadLength(bytes, currentIndex, 4);
             currentIndex += 4;
             Console.WriteLine("TextLine ey:" + ey);
             var sx2 = ReadLength(bytes, currentIndex, 4);

@@ -47,12 +47,12 @@ namespace velranor.Tests
 
         /// <summary>
         /// An Altium schematic: stream FileHeader, each record a little-endian length (with its
-        /// NUL) and |KEY=VALUE| text; the header's RECORD counts the records after it.
+        /// NUL) and |KEY=VALUE| text; the header's WEIGHT counts the records after it.
         /// </summary>
         internal static string SchDoc(params string[] records)
         {
             var data = new MemoryStream();
-            foreach (string record in new[] { "|HEADER=Schematic|RECORD=" + records.Length }.Concat(records))
+            foreach (string record in new[] { "|HEADER=Protel for Windows - Schematic Capture Binary File Version 5.0|WEIGHT=" + records.Length }.Concat(records))
             {
                 byte[] text = System.Text.Encoding.UTF8.GetBytes(record + "\0");
                 data.Write(System.BitConverter.GetBytes(text.Length), 0, 4);
@@ -107,6 +107,36 @@ namespace velranor.Tests
             string prj = Path.ChangeExtension(path, ".PrjPcb");
             File.WriteAllText(prj, "[Design]\nVersion=1.0\n[Document1]\nDocumentPath=filter.SchDoc\n");
             Assert.Equal("filter.SchDoc", AltiumDesignerEDA.ParamPrjPcbFile(prj)["Document1"]["DocumentPath"]);
+        }
+
+        [Fact]
+        public void AltiumSchematic_FlagsUnicodeTextLabelsAndShapesInAndOutOfAPart()
+        {
+            SchProject project = AltiumDesignerEDA.StreamMyProp(SchDoc(
+                "|RECORD=1|SOURCELIBRARYNAME=Misc.SchLib|PARTIDLOCKED=F|LOCATION.X=100|LOCATION.Y=200|CURRENTPARTID=1|DESIGNITEMID=RES|",
+                "|RECORD=15|OWNERPARTID=1|LOCATION.X=110|LOCATION.Y=210|XSIZE=20|YSIZE=10|COLOR=128|ISSOLID=F|",
+                "|RECORD=11|OWNERPARTID=1|LOCATION.X=100|LOCATION.Y=200|RADIUS=10|SECONDARYRADIUS=10|STARTANGLE=0|ENDANGLE=180|LINEWIDTH=1|COLOR=128|",
+                "|RECORD=14|OWNERPARTID=1|LOCATION.X=90|LOCATION.Y=195|CORNER.X=110|CORNER.Y=205|COLOR=128|ISSOLID=T|AREACOLOR=0|",
+                "|RECORD=34|NAME=PARTDESIGNATOR|TEXT=R1|",
+                "|RECORD=44|",
+                "|RECORD=4|LOCATION.X=100|LOCATION.Y=100|u_space_FEFFTEXT=滤波器|TEXT=FILTER|COLOR=0|",
+                "|RECORD=13|LOCATION.X=10|LOCATION.Y=10|CORNER.X=60|CORNER.Y=10|LINEWIDTH=1|COLOR=255|",
+                "|RECORD=17|LOCATION.X=300|LOCATION.Y=100|TEXT=GND|COLOR=255|ISHIDDEN=T|IOTYPE=0|",
+                "|RECORD=18|LOCATION.X=400|LOCATION.Y=100|NAME=OUT|COLOR=255|AREACOLOR=65535|SWAPPEDCOLOR=10|"), new SchProject());
+
+            var parts = project.Pages.Single().Parts;
+            Assert.Equal("R1", parts.OfType<SchPartData>().First().Propertys.Part_Reference);
+            Assert.Equal("滤波器", parts.OfType<SchTextGraph>().Single().Text);
+            // A square inside the part is placed from the part's point; a line outside any part
+            // stands on the page as written.
+            SchBoxGraph square = project.Libs.First().Datas.OfType<SchBoxGraph>().First();
+            Assert.Equal(new[] { 10f, 10f, 30f, 0f }, square.StartPoint.Concat(square.EndPoint));
+            SchLineGraph line = parts.OfType<SchLineGraph>().Single();
+            Assert.Equal(new[] { 10f, 10f, 60f, 10f }, line.StartPoint.Concat(line.EndPoint));
+            Assert.False(project.Libs.Single(l => l.Type == "NETLABEL").ValueVisable);
+            Assert.Equal("#ff0000", project.Libs.Single(l => l.Type == "BRIDGING").Datas[1].Color);
+            // The libraries export: the part's with its arc and filled body, and the labels'.
+            Assert.Contains("SVGARC", DsnGlobal.DsnSchProjectConvertToDsnPartModel(project).lib[0].children.Select(c => c.Name));
         }
 
         [Fact]
@@ -269,7 +299,59 @@ namespace velranor.Tests
 
             Assert.Equal(new[] { "Net", "Text", "Junction", "Part" }, model.children.Select(c => c.Name));
             Assert.Equal("VCC", model.children[0].Property["Net"]);
+            // The junction is placed as the text is, 40 right of it and 10 lower.
+            int[] text = model.children[1].Data["Position"].Split(',').Select(int.Parse).ToArray();
+            Assert.Equal((text[0] + 40) + "," + (text[1] + 10), model.children[2].Data["Position"]);
             Assert.Equal("R?", model.lib.Single().Property["PartReference"]);
+        }
+
+        [Fact]
+        public void Export_TurnedSymbols_MultiPartNames_AndPinsInWholeUnitsOnTheGrid()
+        {
+            var project = new SchProject { ProjectName = "symbols" };
+            var page = new SchPageData { PageName = "PAGE1" };
+            project.Pages.Add(page);
+            var key = new SchPartData { PartType = "Symbol.IEC.Custom", StartPoint = new float[] { 100, 40 }, Rotation = 90, Propertys = new SchPartLibData { PackageName = "SW", Value = "KEY" } };
+            page.Parts.Add(key);
+            page.Parts.Add(new SchPartData { PartType = "Part", StartPoint = new float[] { 60, 40 }, Propertys = new SchPartLibData { PackageName = "OPA", Part_Reference = "U1" } });
+            project.Libs.Add(new SchPartLibData { PackageName = "SW", BoundingBox = new float[] { 0, 0, 20, 10 } });
+            // Two parts of one symbol whose value has a slash; an odd width; a line reaching 3
+            // further left than the pin.
+            for (int index = 0; index < 2; index++)
+            {
+                var opa = new SchPartLibData { PackageName = "OPA", PartPrefix = "U", Value = "OPA/2", PartIndex = index, BoundingBox = new float[] { 0, 0, 41, 20 } };
+                opa.Datas.Add(new SchLineGraph { PartType = "Line", StartPoint = new float[] { -23, 0 }, EndPoint = new float[] { 17, 0 } });
+                opa.Datas.Add(new SchBoxGraph { PartType = "Box", StartPoint = new float[] { -10, 0 }, EndPoint = new float[] { 10, 20 } });
+                opa.Datas.Add(new SchLibPinGraph { PartType = "Pin", StartPoint = new float[] { -10, 10 }, EndPoint = new float[] { -20, 10 }, PinName = "IN", PinNum = "1" });
+                project.Libs.Add(opa);
+            }
+            DsnGlobal.GetPagesViewData(project);
+
+            DsnPageModel model = DsnGlobal.DsnDataConvertToDsnPageModel(project, "PAGE1");
+            Assert.Equal(new[] { "3", "90" }, new[] { model.children[0].Data["Orient"], key.Rotation.ToString() });
+            DsnPartPinLib placed = model.lib.First(l => l.children.Any(c => c.Name == "sch_pin"));
+            Assert.Equal("0:0", placed.children.Single(c => c.Name == "sch_pin").Data["Location"]);
+            Assert.Equal("30", placed.children.Single(c => c.Name == "sch_box").Property["EndX"]);
+            var parts = DsnGlobal.DsnSchProjectConvertToDsnPartModel(project).lib.Where(l => l.Property["Prefix"] == "U").ToList();
+            Assert.Equal(new[] { "A", "B" }, parts.Select(l => l.Designator));
+            // The pin's end, the leftmost, lands on the 10 grid from the symbol's corner.
+            Assert.Equal(0, int.Parse(parts[0].children.Single(c => c.Name == "PIN").Data["Location.XY"].Split(':')[0]) % 10);
+
+            // An arc's values are read alike whatever the system's number format.
+            var arc = new SchProject();
+            arc.Libs.Add(new SchPartLibData { Value = "ARC", BoundingBox = new float[4], Datas = { new SchSvgGraph { PartType = "Svg", Svg = "M0,0A10.5,10.5,0,0,1,21,0" } } });
+            string Exported() => DsnGlobal.DsnSchProjectConvertToDsnPartModel(arc).lib.Single().children.Single().Property["Location.X"];
+            string invariant = Exported();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(invariant, Exported());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -83,7 +83,7 @@ namespace DranoTro.Model
                     new DsnPartPinPadsPackage()
                     {
                         fill =false, type ="line", xy = new int[2],
-                        segs = { new List<int>{6,0,30,0 }, new List<int>{-3,0,0,3 }, new List<int>{-3,0,0,-3 } }
+                        segs = { new List<int>{6,0,10,0 }, new List<int>{-3,0,0,3 }, new List<int>{-3,0,0,-3 } }
                     }
                 }
             });

@@ -81,7 +81,8 @@ namespace DranoTro.Model
             byte[] Data = new byte[picGraph.Pic.Length / 2];
             for (int z = 0; z < picGraph.Pic.Length; z += 2)
                 Data[z / 2] = Convert.ToByte(picGraph.Pic.Substring(z, 2), 16);
-            _bitmap = SKBitmap.Decode(Data);
+            _bitmap.Dispose();
+            _bitmap = SKBitmap.Decode(Data) ?? new SKBitmap();
             canvas.DrawBitmap(_bitmap, new SKRect(picGraph.StartPoint[0], picGraph.StartPoint[1], picGraph.EndPoint[0], picGraph.EndPoint[1]));
         }
         /// <summary>

@@ -209,9 +209,11 @@ namespace DranoTro.Model
                 {
                     tmp.AddPath(sKPath);
                 }
+                sKPath.Dispose();
             }
             // All labels for the path are drawn in one call.
             L.ViewSurface.Canvas.DrawPath(tmp, L.Paint);
+            tmp.Dispose();
             return true;
         }
         /// <summary>

@@ -97,7 +97,7 @@ namespace DranoTro.Model
                 sKCanvas.Translate(b[1], b[2]);
                 // Flips Y so page Y points up.
                 sKCanvas.Scale(1f, -1f);
-                var b3 = new SKPaint() { StrokeCap = SKStrokeCap.Round, StrokeJoin = SKStrokeJoin.Round, StrokeWidth = 0f, Color = SKColors.Blue, IsStroke = true };
+                using var b3 = new SKPaint() { StrokeCap = SKStrokeCap.Round, StrokeJoin = SKStrokeJoin.Round, StrokeWidth = 0f, Color = SKColors.Blue, IsStroke = true };
                 foreach (var item in Parts)
                 {
                     if (item is SchPartData)
