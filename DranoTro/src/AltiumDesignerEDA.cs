@@ -40,8 +40,7 @@ namespace DranoTro
         /// </summary>
         static string GetTextPrefix(string text)
         {
-            var lets = RegexOptions.None;
-            MatchCollection matches = Regex.Matches(text, "(\\D+)|(\\d+)", lets);
+            MatchCollection matches = Regex.Matches(text, "(\\D+)|(\\d+)");
             char preChar = '\0';
             string prefix = string.Empty;
             foreach (Match m in matches)
@@ -114,7 +113,7 @@ namespace DranoTro
             var dict = new Dictionary<string, string>();
 
             
-            foreach (var keyword in (string[]) arr)
+            foreach (var keyword in arr)
             {
                 if(keyword.Length >1)
                 {
@@ -126,7 +125,7 @@ namespace DranoTro
                         // "A". Trailing CR/LF are trimmed so the last field of a record compares
                         // equal to its plain form. It is upper-cased as it is stored, after a
                         // UTF-8 form below is decoded.
-                        string val = (string)arry.Last().TrimEnd(new[] { '\r', '\n' });
+                        string val = arry.Last().TrimEnd(new[] { '\r', '\n' });
                         if (!keywords.Contains(key))
                         {
                             // A key carrying this prefix holds a UTF-8 form of a field. The prefix

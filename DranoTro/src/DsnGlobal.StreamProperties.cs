@@ -18,7 +18,7 @@ namespace DranoTro
                 return num;
             }
 
-            num += (uint)(1);
+            num += 1;
 
             uint length = ReadLength(readAllBytes, num, 4);
             num += 4; Console.WriteLine("SymNumObject__lenY:" + length);
@@ -144,7 +144,7 @@ namespace DranoTro
                 return num;
             }
 
-            num += (uint)(1);
+            num += 1;
 
             uint length = ReadLength(readAllBytes, num, 4);
             num += 4; Console.WriteLine("CompObject__lenY:" + length);
@@ -237,7 +237,7 @@ namespace DranoTro
                 return num;
             }
 
-            num += (uint)(1);
+            num += 1;
 
             uint length = ReadLength(readAllBytes, num, 4);
             num += 4;
