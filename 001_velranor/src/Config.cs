@@ -34,7 +34,7 @@ namespace velranor
             // One host now serves the notice hubs' long-lived connections beside every request,
             // more than the two connections a host gets by default.
             System.Net.ServicePointManager.DefaultConnectionLimit = 64;
-            string[] oldApi = EDA_Frame.HttpClient.HttpClient.getInstance().usrList;
+            string[] oldApi = EDA_Frame.HttpClient.HttpClient.getInstance().urlList;
             for (int i = 0; i < oldApi.Length; i++)
             {
                 oldApi[i] = OnHost(oldApi[i], host);

@@ -342,7 +342,7 @@ namespace velranor
         {
             try
             {
-                string address = HttpClient.getInstance().usrList[(int)HttpServiceUrlEnum.apibase].TrimEnd('/') + "/UpdateProgram?version=" + Uri.EscapeDataString(GetAppVersion());
+                string address = HttpClient.getInstance().urlList[(int)HttpServiceUrlEnum.apibase].TrimEnd('/') + "/UpdateProgram?version=" + Uri.EscapeDataString(GetAppVersion());
                 using (var web = new WebClient())
                 {
                     UpdateProgramInfo info = JsonHelper.FromJSON<UpdateProgramInfo>(web.DownloadString(address));

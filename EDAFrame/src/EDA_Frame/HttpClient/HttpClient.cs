@@ -48,7 +48,7 @@ namespace EDA_Frame.HttpClient
 
 
         private object oLock = new object();
-        public string[] usrList = new string[] {  "https://api.service.example/base/",
+        public string[] urlList = new string[] {  "https://api.service.example/base/",
                                                   "https://api.service.example/account/",
                                                   "https://stat.service.example/stat/",
                                                   "https://api.service.example/contacts/",
@@ -100,7 +100,7 @@ namespace EDA_Frame.HttpClient
                     try
                     {
                         string url = "";
-                        url = usrList[(int)urlEnum];
+                        url = urlList[(int)urlEnum];
                         if (!url.EndsWith("/"))
                         {
                             url += "/";
@@ -166,7 +166,7 @@ namespace EDA_Frame.HttpClient
                     try
                     {
                         string url = "";
-                        url = usrList[(int)urlEnum];
+                        url = urlList[(int)urlEnum];
                         if (!url.EndsWith("/"))
                         {
                             url += "/";
