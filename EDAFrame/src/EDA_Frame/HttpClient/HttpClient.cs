@@ -73,8 +73,8 @@ namespace EDA_Frame.HttpClient
             info.protocolVersion = strServiceVer.Trim();
             info.cpu =MachineInfo.cpuId().Trim();
             info.bios =MachineInfo.biosId().Trim();
-            info.sessionId = string.Empty.Trim();
-            info.TerminalId = string.Empty.Trim();
+            info.sessionId = string.Empty;
+            info.TerminalId = string.Empty;
             info.speTripleDesKey = "<SPECIAL_TRIPLE_DES_KEY>";
         }
 
@@ -99,8 +99,7 @@ namespace EDA_Frame.HttpClient
                 {
                     try
                     {
-                        string url = "";
-                        url = urlList[(int)urlEnum];
+                        string url = urlList[(int)urlEnum];
                         if (!url.EndsWith("/"))
                         {
                             url += "/";
@@ -165,8 +164,7 @@ namespace EDA_Frame.HttpClient
 
                     try
                     {
-                        string url = "";
-                        url = urlList[(int)urlEnum];
+                        string url = urlList[(int)urlEnum];
                         if (!url.EndsWith("/"))
                         {
                             url += "/";

@@ -79,7 +79,7 @@ namespace EDA_Frame.Oss
         {
             //MD5 缓存文件
             string filemd5 = string.Empty;
-            string tempFilePath = Application.StartupPath + @"\Cache\" + string.Format("Temp.key", DateTime.Now);
+            string tempFilePath = Application.StartupPath + @"\Cache\Temp.key";
             // 判断上传文件的有效性
             if (!FileHelper.IsExistFile(filePath))
             {
@@ -114,7 +114,7 @@ namespace EDA_Frame.Oss
             OssUploadFileInfo fileInfo = new OssUploadFileInfo();
             string tmpFileUrl = "";
             string tempOssFilename = ossFilename;
-            string originpcbfilepath = Application.StartupPath + @"\Cache\" + string.Format("Temp.key", DateTime.Now);
+            string originpcbfilepath = Application.StartupPath + @"\Cache\Temp.key";
             if (!Directory.Exists(Path.GetDirectoryName(originpcbfilepath)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(originpcbfilepath));
@@ -123,13 +123,13 @@ namespace EDA_Frame.Oss
             OssClient client = new OssClient(endpoint, accessKeyId, accessKeySecret, securityToken);
             try
             {
-               string originFileMd5 = getFileMd5((localFilename));
+               string originFileMd5 = getFileMd5(localFilename);
                 if (key.Length > 0)
                 {
                     if (!GZipUtility.CompressFile(localFilename, originpcbfilepath, key))
                     {
                         fileInfo.pcbsize = -3;
-                        fileInfo.pcburl = string.Format("文件压缩失败");
+                        fileInfo.pcburl = "文件压缩失败";
                         return fileInfo;
                     }
                 }
@@ -139,7 +139,7 @@ namespace EDA_Frame.Oss
                 if (localMd5 == pcbFileMd5)
                 {
                     fileInfo.pcbsize = -2;
-                    fileInfo.pcburl = string.Format("文件已上传过,请勿重复上传");
+                    fileInfo.pcburl = "文件已上传过,请勿重复上传";
                     return fileInfo;
                 }
        

@@ -29,7 +29,7 @@ namespace EDA_Frame.WebSocket
             info.cpu = MachineInfo.cpuId().Trim();
             info.bios = MachineInfo.biosId().Trim();
             info.sessionId = sessionId.Trim();
-            info.TerminalId = string.Empty.Trim();
+            info.TerminalId = string.Empty;
             info.protocolKey = "YOUR_PROTOCOL_KEY";
             System.Threading.Thread th_SendHttp = new System.Threading.Thread(() =>
             {
