@@ -142,7 +142,7 @@ namespace EDA_Frame.HttpClient
         /// <param name="paramString">参数</param>
         /// <param name="keyId">外部传入的回调代号</param>
         /// <param name="dataCallback"></param>
-        public void SendHttp(HttpServiceUrlEnum urlEnum, String _actionId, Object paramString, string keyId, Action<string, string, int, string> dataCallback = null, short encryType = 0)
+        public void SendHttp(HttpServiceUrlEnum urlEnum, String _actionId, Object param, string keyId, Action<string, string, int, string> dataCallback = null, short encryType = 0)
         {
             if (info == null) return;
 
@@ -158,7 +158,7 @@ namespace EDA_Frame.HttpClient
                 {
                     lastUrl = urlEnum;
                     lastActionId = _actionId;
-                    lastObject = paramString;
+                    lastObject = param;
                     lastKeyId = keyId;
                     lastEncryType = encryType;
 
@@ -185,7 +185,7 @@ namespace EDA_Frame.HttpClient
                         {
                             info.protocolKey = "<STAT_PROTOCOL_KEY>";
                         }
-                        info.paramString = paramString.ToJson().Trim();
+                        info.paramString = param.ToJson().Trim();
                         string tmpStr = info.pid + info.mt + info.divideVersion + info.cpu + info.bios + info.sessionId + info.protocolVersion + info.paramString + info.protocolKey;
 
                         info.sign = tmpStr.HashToMD5Hex();

@@ -39,7 +39,7 @@ namespace EDA_Frame.NewHttpClient
             info.token = token;
         }
 
-        public void SendGetHttps(string _classId, Object paramString, string keyId, short encryType = 0)
+        public void SendGetHttps(string path, Object param, string command, short encryType = 0)
         {
 
             new Thread(() =>
@@ -50,18 +50,18 @@ namespace EDA_Frame.NewHttpClient
                     {
 
                         string url = NewApiServiceAddress;
-                        if (paramString != null)
+                        if (param != null)
                         {
-                            var properties = paramString.GetType().GetProperties();
+                            var properties = param.GetType().GetProperties();
 
-                            url = string.Format("{0}{1}{2}?{3}", url, _classId, keyId, string.Join("&", properties.Select(p => {
-                                var value = p.GetValue(paramString);
+                            url = string.Format("{0}{1}{2}?{3}", url, path, command, string.Join("&", properties.Select(p => {
+                                var value = p.GetValue(param);
                                 return $"{p.Name}={Uri.EscapeDataString((value ?? "Null").ToString())}";
                             })));
                         }
                         else
                         {
-                            url = string.Format("{0}{1}{2}", url, _classId, keyId);
+                            url = string.Format("{0}{1}{2}", url, path, command);
                         }
 
                         APPDebug.Log("Url:" + url);
@@ -74,14 +74,14 @@ namespace EDA_Frame.NewHttpClient
                         req.Method = "GET";
                         req.Timeout = 10000;
 
-                        NewHttpMessage message = new NewHttpMessage(req, info, _classId, keyId);
+                        NewHttpMessage message = new NewHttpMessage(req, info, path, command);
                         message.ReadMessage(req, processDataCallback);
 
                     }
                     catch (Exception ex)
                     {
 
-                        processDataCallback(_classId, ex.Message, 1, keyId);
+                        processDataCallback(path, ex.Message, 1, command);
                     }
                 }
             })
@@ -90,7 +90,7 @@ namespace EDA_Frame.NewHttpClient
         }
 
 
-        public void SendPostHttps(string _classId, Object paramString, string keyId, short encryType = 0, Object headerParam = null)
+        public void SendPostHttps(string path, Object param, string command, short encryType = 0, Object headerParam = null)
         {
             new Thread(() =>
             {
@@ -98,14 +98,14 @@ namespace EDA_Frame.NewHttpClient
                 {
                     lastUrl = NewApiServiceAddress;
 
-                    lastUrl += _classId;
-                    lastUrl += keyId;
+                    lastUrl += path;
+                    lastUrl += command;
                     
                     if (headerParam != null)
                     {
                         var properties = headerParam.GetType().GetProperties();
 
-                        lastUrl = string.Format("{0}{1}{2}?{3}", NewApiServiceAddress, _classId, keyId, string.Join("&", properties.Select(p => {
+                        lastUrl = string.Format("{0}{1}{2}?{3}", NewApiServiceAddress, path, command, string.Join("&", properties.Select(p => {
                             return $"{p.Name}={Uri.EscapeDataString((p.GetValue(headerParam) ?? string.Empty).ToString())}";
                         })));
                     }
@@ -122,11 +122,11 @@ namespace EDA_Frame.NewHttpClient
                         req.ServicePoint.Expect100Continue = false;
                         req.ContentType = "application/json";
                         req.Accept = "*/*";
-                        info.paramString = paramString.ToJson().Trim();
+                        info.paramString = param.ToJson().Trim();
 
                         Console.WriteLine(info.paramString);
 
-                         NewHttpMessage message = new NewHttpMessage(req, info, _classId, keyId);
+                         NewHttpMessage message = new NewHttpMessage(req, info, path, command);
                          byte[] packData = message.PackData(info.paramString,encryType);
                         req.ContentLength = packData.Length;
 
@@ -140,7 +140,7 @@ namespace EDA_Frame.NewHttpClient
                         Console.WriteLine(ex.Message);
                         if (ex != null)
                         {
-                            processDataCallback(_classId, ex.Message, 1, keyId);
+                            processDataCallback(path, ex.Message, 1, command);
                         }
                     }
                 }
@@ -150,9 +150,9 @@ namespace EDA_Frame.NewHttpClient
 
         }
 
-        public void processDataCallback(string actionId, string resultStr, int resultCode, string keyId)
+        public void processDataCallback(string path, string resultStr, int resultCode, string command)
         {
-            Singleton<IHandlerMgr>.getInstance().SendHttpHandler(keyId, resultStr, resultCode, actionId);
+            Singleton<IHandlerMgr>.getInstance().SendHttpHandler(command, resultStr, resultCode, path);
         }
 
         HttpClientInfo info = new HttpClientInfo();
