@@ -16,7 +16,7 @@ namespace EDA_Frame.WebSocket
         public static HubConnection Connection { get; set; }
         private static IHubProxy HubProxy { get; set; }
         public string[] serverUrlList = new string[] { "http://socket.eda-notice.example/" };
-        private System.Threading.Thread th_SendHttp;
+        private System.Threading.Thread th_Connect;
         private int exitFlag = 0;
 
         public void InitWxHubServiceClientInfo(string strPid, string strMT, string strServiceVer, string strVer,string code, string sessionId)
@@ -31,7 +31,7 @@ namespace EDA_Frame.WebSocket
             info.sessionId = sessionId.Trim();
             info.TerminalId = string.Empty;
             info.protocolKey = "YOUR_PROTOCOL_KEY";
-            System.Threading.Thread th_SendHttp = new System.Threading.Thread(() =>
+            System.Threading.Thread th_Connect = new System.Threading.Thread(() =>
             {
                 try
                 {
@@ -44,8 +44,8 @@ namespace EDA_Frame.WebSocket
                     APPDebug.Log(e.ToString());
                 }
             });
-            th_SendHttp.IsBackground = true;
-            th_SendHttp.Start();
+            th_Connect.IsBackground = true;
+            th_Connect.Start();
         }
 
         private void StateChange(StateChange state)
@@ -53,12 +53,12 @@ namespace EDA_Frame.WebSocket
             if (state.NewState != ConnectionState.Disconnected) return;
             if (exitFlag != 0) return;
             // 如果还存在一个重连接线程，则停掉它
-            if (th_SendHttp != null && th_SendHttp.IsAlive)
+            if (th_Connect != null && th_Connect.IsAlive)
             {
-                th_SendHttp.Abort();
+                th_Connect.Abort();
             }
             closeWebSocket();
-            th_SendHttp = new System.Threading.Thread(() =>
+            th_Connect = new System.Threading.Thread(() =>
             {
                 try
                 {
@@ -71,8 +71,8 @@ namespace EDA_Frame.WebSocket
                     APPDebug.Log(e.ToString());
                 }
             });
-            th_SendHttp.IsBackground = true;
-            th_SendHttp.Start();
+            th_Connect.IsBackground = true;
+            th_Connect.Start();
         }
 
         private async void connectAsync()
