@@ -20,7 +20,7 @@ namespace velranor.Controller
             if (CheckNet.IsConnectInternet())
             {
                 // Both the old and the new HTTP clients start a session and share one callback.
-                HttpClient.getInstance().SendHttp(HttpServiceUrlEnum.apiaccount, "InitSession", new ak(), "", processSessionCallback, (short)0);
+                HttpClient.getInstance().SendHttp(HttpServiceUrlEnum.apiaccount, "InitSession", new { }, "", processSessionCallback, (short)0);
                 NewHttpsClient.getInstance().InitSession(processSessionCallback);
             }
         }
@@ -37,7 +37,7 @@ namespace velranor.Controller
             // succeeded.
             if (CurUserInfo.isLogin == false) return;
 
-            dw<string, string> pars = new dw<string, string>(CurUserInfo.userInfo.phonenumber, CurUserInfo.password);
+            var pars = new { CurUserInfo.userInfo.phonenumber, CurUserInfo.password };
             Global.SendHttpClient(HttpAccountCmd.Login, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
         }
 
@@ -50,12 +50,12 @@ namespace velranor.Controller
             CurUserInfo.isRemberLogin = remeber;
             CurUserInfo.password = pwd;
             CurUserInfo.userInfo.phonenumber = phone;
-            dw<string, string> pars = new dw<string, string>(phone, pwd);
+            var pars = new { phonenumber = phone, password = pwd };
             // The same credentials go to both clients, with the country code fixed at "86" for the
             // new one.
             Global.SendHttpClient(HttpAccountCmd.Login, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
 
-            dx<string, string, string> parass = new dx<string, string, string>("86", phone, pwd);
+            var parass = new { phonecountrycode = "86", phonenumber = phone, password = pwd };
             Global.SendNewHttpsClient("api/", NewHttpsAccountCmd.login, parass, (short)0);
             // Unlocks the view after 4 seconds whatever the outcome, so a lost reply cannot leave
             // it locked. This runs on a separate thread.
@@ -158,7 +158,7 @@ namespace velranor.Controller
         {
             if (CurUserInfo.isLogin == false) return;
 
-            ak pars = new ak();
+            var pars = new { };
             Global.SendHttpClient(HttpAccountCmd.GetUserInfo, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
         }
 
@@ -171,7 +171,7 @@ namespace velranor.Controller
         {
             // The exit flag is set before the cancel request is sent.
             WebSocketClient.getInstance().setExitFlag(1);
-            ak pars = new ak();
+            var pars = new { };
             Global.SendHttpClient(HttpAccountCmd.Cancel, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
         }
         public void ExitLogin_Result(int resultCode)
@@ -198,7 +198,7 @@ namespace velranor.Controller
             if (oldpassword == newpassword) return;
 
             newPassword = newpassword;
-            dy<string, string> pars = new dy<string, string>(oldpassword, newpassword);
+            var pars = new { oldpassword, newpassword };
             Global.SendHttpClient(HttpAccountCmd.ChangePassWord, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
         }
 
@@ -226,7 +226,7 @@ namespace velranor.Controller
             // notice.
             if (picData.Length == 0 || extName.Length == 0) return;
 
-            dz<string, string> pars = new dz<string, string>(picData, extName);
+            var pars = new { picdata = picData, extname = extName };
             Global.SendHttpClient(HttpAccountCmd.UploadFaceicon, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
         }
 
@@ -254,7 +254,7 @@ namespace velranor.Controller
 
         public bool wxlogin(string session)
         {
-            ea<string> pars = new ea<string>(session);
+            var pars = new { session };
             return Global.SendNewHttpsClient("api/", NewHttpsAccountCmd.wxlogin, pars, (short)0);
         }
 

@@ -39,7 +39,7 @@ namespace velranor.Controller
                 Global.SendViewCmd(ViewCmd.Register_IsAvailabAccount, new object[] { "PhoneError" });
                 return false;
             }
-            bg<string, string> pars = new bg<string, string>(phonecountrycode, phonenumber);
+            var pars = new { phonecountrycode, phonenumber };
             // The country code is passed ahead of the number and defaults to "86".
             Global.SendHttpClient(HttpAccountCmd.SendVerifyCode, pars, (short)HttpManager.eHttpSocketWinId.eHttpView);
 
@@ -80,7 +80,7 @@ namespace velranor.Controller
             // when the reply arrives.
             if (Validate.IsValidUserName(nickname))
             {
-                ds<string> pars = new ds<string>(nickname);
+                var pars = new { nickname };
                 Global.SendHttpClient(HttpAccountCmd.IsAvailabNickname, pars, (short)HttpManager.eHttpSocketWinId.eHttpDefault);
             }
             else
@@ -121,7 +121,7 @@ namespace velranor.Controller
                 return;
             }
 
-            bg<string, string> pars = new bg<string, string>(phonecountrycode, phonenumber);
+            var pars = new { phonecountrycode, phonenumber };
             Global.SendHttpClient(HttpAccountCmd.IsAvailabAccount, pars, (short)HttpManager.eHttpSocketWinId.eHttpDefault);
         }
 
@@ -143,7 +143,7 @@ namespace velranor.Controller
             // nothing is sent.
             if (checkPhone && checkPwd && checkUser)
             {
-                du<string, string, string, string, string> pars = new du<string, string, string, string, string>(pwd, phone, "86", validatecode, user);
+                var pars = new { password = pwd, phonenumber = phone, phonecountrycode = "86", code = validatecode, nickname = user };
                 // The view is locked only if the request was actually sent; Register_Result
                 // unlocks it again.
                 if (Global.SendHttpClient(HttpAccountCmd.Register, pars, (short)HttpManager.eHttpSocketWinId.eHttpService))
@@ -170,7 +170,7 @@ namespace velranor.Controller
             // The nickname check is not needed on this path; the WeChat unionid takes its place.
             if (checkPhone && checkPwd)
             {
-                dv<string, string, string, string> pars = new dv<string, string, string, string>(password, phonenumber, code, WxInfo.userInfo.unionid);
+                var pars = new { password, phonenumber, code, WxInfo.userInfo.unionid };
                 Global.SendHttpClient(HttpAccountCmd.RegisterWithWx, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
             }
             else
