@@ -244,7 +244,7 @@ namespace velranor.Controller
 
             // One BomMgrItem is produced per group. The list may be empty if the input is empty,
             // but null is returned only for a null input.
-            List<BomMgrItem> abc = new List<BomMgrItem>();
+            List<BomMgrItem> bomItems = new List<BomMgrItem>();
             for (int i = 0; i < groupList.Count; i++)
             {
                 var ri = groupList[i];
@@ -265,9 +265,9 @@ namespace velranor.Controller
                 tmp.PartRefStrs = string.Join(",", ri.refs);
                 tmp.PCBFootprint = ri.keys.PCBFootprint;
                 tmp.Value = ri.keys.Value;
-                abc.Add(tmp);
+                bomItems.Add(tmp);
             }
-           return abc;
+           return bomItems;
         }
         /// <summary>
         /// 生成Bom列表 成功后会返回所有零件列表
@@ -717,14 +717,14 @@ namespace velranor.Controller
             List<HttpBomPageInfo> tmpList = new List<HttpBomPageInfo>();
             // Parts are sent grouped, one row per distinct value, name, number and footprint, with
             // the reference list and count.
-            var abc = Global.GetCtr<BomMgrCtr>().GetBomListGroup(listBomData);
-            if (abc == null)
+            var bomItems = Global.GetCtr<BomMgrCtr>().GetBomListGroup(listBomData);
+            if (bomItems == null)
             {
                 return;
             }
-            for (int i = 0; i < abc.Count; i++)
+            for (int i = 0; i < bomItems.Count; i++)
             {
-                var ri = abc[i];
+                var ri = bomItems[i];
                 if (ri == null)
                 {
                     continue;
@@ -1460,14 +1460,14 @@ namespace velranor.Controller
             HttpBomPartList bomPartInfo = new HttpBomPartList();
             // Parts are grouped before upload, as in the 10011 request. Only a null list makes
             // this return false.
-            var abc = Global.GetCtr<BomMgrCtr>().GetBomListGroup(list);
-            if (abc == null)
+            var bomItems = Global.GetCtr<BomMgrCtr>().GetBomListGroup(list);
+            if (bomItems == null)
             {
                 return false;
             }
-            for (int i = 0; i < abc.Count(); i++)
+            for (int i = 0; i < bomItems.Count(); i++)
             {
-                var ri = abc[i];
+                var ri = bomItems[i];
                 if (ri == null)
                 {
                     continue;
@@ -1524,14 +1524,14 @@ namespace velranor.Controller
                 return false;
             }
             HttpBomPartList bomPartInfo = new HttpBomPartList();
-            var abc = Global.GetCtr<BomMgrCtr>().GetBomListGroup(list);
-            if (abc == null)
+            var bomItems = Global.GetCtr<BomMgrCtr>().GetBomListGroup(list);
+            if (bomItems == null)
             {
                 return false;
             }
-            for (int i = 0; i < abc.Count(); i++)
+            for (int i = 0; i < bomItems.Count(); i++)
             {
-                var ri = abc[i];
+                var ri = bomItems[i];
                 if (ri == null)
                 {
                     continue;

@@ -46,11 +46,11 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
               
             };
-            return Global.SendHttpClient(HttpCompanyCmd.GetCompanyList14104, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.GetCompanyList14104, param, 6);
         }
 
         public void GetCompanyList14104_Result(HttpCompanyDataListInfo dic, int resultCode, string keyId)
@@ -76,12 +76,12 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 companyId = id,
             };
             // The third argument is 6 on every request in this controller.
-            return Global.SendHttpClient(HttpCompanyCmd.GetCompanyFriendList14105, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.GetCompanyFriendList14105, param, 6);
         }
         public void GetCompanyFriendList14105_Result(HttpCompanyFriendListInfo dic, int resultCode, string keyId)
         {
@@ -122,11 +122,11 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 companyId = id,
             };
-            return Global.SendHttpClient(HttpCompanyCmd.GetApplyJoinRequest14106, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.GetApplyJoinRequest14106, param, 6);
         }
         public void GetApplyJoinRequest14106_Result(HttpJoinCompanyRequestList dic, int resultCode, string keyId)
         {
@@ -158,13 +158,13 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 userId = userId,
                 name = name,
                 companyId = companyId,
             };
-            return Global.SendHttpClient(HttpCompanyCmd.ModifyCompanyFriendRemarkName14107, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.ModifyCompanyFriendRemarkName14107, param, 6);
         }
         public void ModifyCompanyFriendRemarkName14107_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -197,12 +197,12 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 userId = userId,
                 companyId= companyId,
             };
-            return Global.SendHttpClient(HttpCompanyCmd.DeleteCompanyFriend14108, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.DeleteCompanyFriend14108, param, 6);
         }
         public void DeleteCompanyFriend14108_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -236,14 +236,14 @@ namespace velranor.Controller
 
             // relaid identifies the join request itself. userId and companyId say who is joining
             // what, and name is sent along with them.
-            object ss = new
+            object param = new
             {
                 relaid = relaid,
                 name = name,
                 userId = userId,
                 companyId = companyId,
             };
-            return Global.SendHttpClient(HttpCompanyCmd.AdminAgreeJoinRequest14109, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.AdminAgreeJoinRequest14109, param, 6);
         }
         public void AdminAgreeJoinRequest14109_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -276,14 +276,14 @@ namespace velranor.Controller
 
             // Sends the same fields as the agree call, so one join request row can feed either
             // action.
-            object ss = new
+            object param = new
             {
                 relaid = relaid,
                 name = name,
                 userId = userId,
                 companyId = companyId,
             };
-            return Global.SendHttpClient(HttpCompanyCmd.AdminRejectJoinRequest14110, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.AdminRejectJoinRequest14110, param, 6);
         }
         public void AdminRejectJoinRequest14110_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -316,14 +316,14 @@ namespace velranor.Controller
 
             // Only the first page of up to 30 matches is ever asked for, so a broad key can match
             // more companies than are returned.
-            object ss = new
+            object param = new
             {
                 pageNumber = 1,
                 pageSize = 30,
                 key = key,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.SearchCompany14111, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.SearchCompany14111, param, 6);
         }
         public void SearchCompany14111_Result(HttpSearchCompanyDataList dic, int resultCode, string keyId)
         {
@@ -359,13 +359,13 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 packageType = packageType,
                 companyId = companyId,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.GetPreOrderGoodsInfo14112, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.GetPreOrderGoodsInfo14112, param, 6);
         }
         public void GetPreOrderGoodsInfo14112_Result(HttpPrePayGoodInfo dic, int resultCode, string keyId)
         {
@@ -400,7 +400,7 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 packageType = packageType,
                 companyId = companyId,
@@ -410,7 +410,7 @@ namespace velranor.Controller
                 invoiceemail = invoiceemail,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.PackagePurchasePreOrder14113, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.PackagePurchasePreOrder14113, param, 6);
         }
         public void PackagePurchasePreOrder14113_Result(HttpCompanyOrderInfo dic, int resultCode, string keyId)
         {
@@ -446,13 +446,13 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 companyId = companyId,
                 ordernumber = ordernumber,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.PackagePurchaseRefreshQRCode14114, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.PackagePurchaseRefreshQRCode14114, param, 6);
         }
         public void PackagePurchaseRefreshQRCode14114_Result(HttpCompanyUnpaidOrderQRCode dic, int resultCode, string keyId)
         {
@@ -487,14 +487,14 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 companyId = companyId,
                 ordernumber = ordernumber,
                 traceno = traceno,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.WriteWaterBill14115, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.WriteWaterBill14115, param, 6);
         }
         public void WriteWaterBill14115_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -530,12 +530,12 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 companyId = companyId,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.GetUnpaidPackageOrderList14116, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.GetUnpaidPackageOrderList14116, param, 6);
         }
         public void GetUnpaidPackageOrderList14116_Result(HttpCompanyUnpaidPackageOrderList dic, int resultCode, string keyId)
         {
@@ -567,14 +567,14 @@ namespace velranor.Controller
 
             // Fields are sent under the names the server reads; keep the casing when renaming
             // parameters.
-            object ss = new
+            object param = new
             {
                 name = name,
                 userId= userId,
                 companyId = companyId,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.AddCompanyFriendInfo14117, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.AddCompanyFriendInfo14117, param, 6);
         }
         public void AddCompanyFriendInfo14117_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -611,13 +611,13 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 userid = userid,
                 companyId = companyId,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.AdminChangeCompanyAdmin14118, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.AdminChangeCompanyAdmin14118, param, 6);
         }
         public void AdminChangeCompanyAdmin14118_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -652,12 +652,12 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 companyId = companyId,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.AdminDismissCompany14119, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.AdminDismissCompany14119, param, 6);
         }
         public void AdminDismissCompany14119_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -691,12 +691,12 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 companyId = companyId,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.ExitCompany14120, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.ExitCompany14120, param, 6);
         }
         public void ExitCompany14120_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -731,12 +731,12 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 companyId = companyId,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.SetDefaultCompany14121, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.SetDefaultCompany14121, param, 6);
         }
         public void SetDefaultCompany14121_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -772,7 +772,7 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 name = name,
                 companyId = companyId,
@@ -780,7 +780,7 @@ namespace velranor.Controller
                 number = number,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.InviteCompanyEmploy14122, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.InviteCompanyEmploy14122, param, 6);
         }
         public void InviteCompanyEmploy14122_Result(HttpPcbDingResult dic, int resultCode, string keyId)
         {
@@ -815,13 +815,13 @@ namespace velranor.Controller
                 return false;
             }
 
-            object ss = new
+            object param = new
             {
                 number = number,
                 companyId = companyId,
             };
 
-            return Global.SendHttpClient(HttpCompanyCmd.GetPrintOrderInfo14123, ss, 6);
+            return Global.SendHttpClient(HttpCompanyCmd.GetPrintOrderInfo14123, param, 6);
         }
         public void GetPrintOrderInfo14123_Result(HttpPrintOrderInfoList dic, int resultCode, string keyId)
         {

@@ -2,7 +2,6 @@ namespace velranor.Controller
 {
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
     using velranor.Model;
     using velranor.View;
 
@@ -26,8 +25,8 @@ namespace velranor.Controller
             }
             // The anonymous type's member names become the request field names, so renaming a
             // parameter without keeping the member name changes what is sent.
-            object obj2 = new { bankaccount = bankaccount, bankname = bankname };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.AddBankCard32038, obj2, 6, "");
+            object param = new { bankaccount = bankaccount, bankname = bankname };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.AddBankCard32038, param, 6, "");
         }
 
         /// <summary>
@@ -60,8 +59,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.GetUploadHistory32040, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.GetUploadHistory32040, param, 6, "");
         }
 
         public void GetUploadHistory32040_Result(HttpGetUploadHistory dic, int resultCode, string keyId)
@@ -90,8 +89,8 @@ namespace velranor.Controller
             }
             // The field order in the anonymous type differs from the parameter order. Only the
             // member names tie each value to its request field.
-            object obj2 = new { ordername = ordername, ordertype = ordertype, pcblayer = pcblayer, pcbrevision = pcbrevision, expiretime = expiretime, edatype = edatype, orderdesc = orderdesc, connect = connect, attachlist = attachlist };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaAddNewTask32002, obj2, 6, "");
+            object param = new { ordername = ordername, ordertype = ordertype, pcblayer = pcblayer, pcbrevision = pcbrevision, expiretime = expiretime, edatype = edatype, orderdesc = orderdesc, connect = connect, attachlist = attachlist };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaAddNewTask32002, param, 6, "");
         }
 
         public void JiaAddNewTask32002_Result(HttpAddTaskInfo dic, int resultCode, string keyId)
@@ -114,8 +113,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaCancelOrder32007, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaCancelOrder32007, param, 6, "");
         }
 
         public void JiaCancelOrder32007_Result(HttpCancelOrder dic, int resultCode, string keyId)
@@ -142,8 +141,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, reason = reason, ratio = ratio };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaCancelOrder32033, obj2, 6, "");
+            object param = new { orderid = orderid, reason = reason, ratio = ratio };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaCancelOrder32033, param, 6, "");
         }
 
         public void JiaCancelOrder32033_Result(HttpJiaCancelOrder dic, int resultCode, string keyId)
@@ -166,8 +165,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaChangeCancelOrder32036, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaChangeCancelOrder32036, param, 6, "");
         }
 
         /// <summary>
@@ -194,8 +193,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, reason = reason };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaCheckFail32032, obj2, 6, "");
+            object param = new { orderid = orderid, reason = reason };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaCheckFail32032, param, 6, "");
         }
 
         public void JiaCheckFail32032_Result(HttpJiaCheckFail dic, int resultCode, string keyId)
@@ -222,8 +221,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { pageindex = pageindex, pagesize = pagesize, rqsuserid = rqsuserid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaCheckYiHistoryReview32024, obj2, 6, "");
+            object param = new { pageindex = pageindex, pagesize = pagesize, rqsuserid = rqsuserid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaCheckYiHistoryReview32024, param, 6, "");
         }
 
         public void JiaCheckYiHistoryReview32024_Result(HttpJiaCheckYiHistoryReview dic, int resultCode, string keyId)
@@ -246,8 +245,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaConfirmOrderCompletion32022, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaConfirmOrderCompletion32022, param, 6, "");
         }
 
         public void JiaConfirmOrderCompletion32022_Result(HttpJiaConfirmOrderCompletion dic, int resultCode, string keyId)
@@ -270,8 +269,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaDeleteOrder32008, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaDeleteOrder32008, param, 6, "");
         }
 
         public void JiaDeleteOrder32008_Result(HttpDeleteOrder dic, int resultCode, string keyId)
@@ -298,8 +297,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, speedstars = speedstars, qualitystars = qualitystars, adaptastars = adaptastars, connect = connect };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaEvaluateYi32023, obj2, 6, "");
+            object param = new { orderid = orderid, speedstars = speedstars, qualitystars = qualitystars, adaptastars = adaptastars, connect = connect };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaEvaluateYi32023, param, 6, "");
         }
 
         public void JiaEvaluateYi32023_Result(HttpJiaEvaluateYi dic, int resultCode, string keyId)
@@ -322,8 +321,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetApplyTaskList32016, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetApplyTaskList32016, param, 6, "");
         }
 
         public void JiaGetApplyTaskList32016_Result(HttpGetApplyTaskList dic, int resultCode, string keyId)
@@ -350,8 +349,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, ordernumber = ordernumber };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetOrderInformation32012, obj2, 6, "");
+            object param = new { orderid = orderid, ordernumber = ordernumber };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetOrderInformation32012, param, 6, "");
         }
 
         public void JiaGetOrderInformation32012_Result(HttpGetOrderInformation dic, int resultCode, string keyId)
@@ -374,8 +373,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { pageindex = pageindex, pagesize = pagesize, keyword = keyword };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetPublishOrderList32004, obj2, 6, "");
+            object param = new { pageindex = pageindex, pagesize = pagesize, keyword = keyword };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetPublishOrderList32004, param, 6, "");
         }
 
         public void JiaGetPublishOrderList32004_Result(HttpPublishOrderTaskList dic, int resultCode, string keyId)
@@ -401,8 +400,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetRelateEnterprise32003, obj2, 6, "");
+            object param = new { };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetRelateEnterprise32003, param, 6, "");
         }
 
         public void JiaGetRelateEnterprise32003_Result(HttpListEnterpriseInformation dic, int resultCode, string keyId)
@@ -425,8 +424,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, rqsuserid = rqsuserid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetYiSkillInformation32028, obj2, 6, "");
+            object param = new { orderid = orderid, rqsuserid = rqsuserid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaGetYiSkillInformation32028, param, 6, "");
         }
 
         public void JiaGetYiSkillInformation32028_Result(HttpJiaGetYiSkillInformation dic, int resultCode, string keyId)
@@ -453,8 +452,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, ordername = ordername, ordertype = ordertype, pcblayer = pcblayer, pcbrevision = pcbrevision, orderdesc = orderdesc, attachid = attachid, attachurl = attachurl, md5 = md5, filekey = filekey, size = size, edatype = edatype };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaModifyOrderInformation32010, obj2, 6, "");
+            object param = new { orderid = orderid, ordername = ordername, ordertype = ordertype, pcblayer = pcblayer, pcbrevision = pcbrevision, orderdesc = orderdesc, attachid = attachid, attachurl = attachurl, md5 = md5, filekey = filekey, size = size, edatype = edatype };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaModifyOrderInformation32010, param, 6, "");
         }
 
         public void JiaModifyOrderInformation32010_Result(HttpModifyOrderInformation dic, int resultCode, string keyId)
@@ -480,8 +479,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, expiretime = expiretime };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaModifyOrderTimeout32011, obj2, 6, "");
+            object param = new { orderid = orderid, expiretime = expiretime };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaModifyOrderTimeout32011, param, 6, "");
         }
 
         public void JiaModifyOrderTimeout32011_Result(HttpModifyOrderTimeout dic, int resultCode, string keyId)
@@ -504,8 +503,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaPayByBalance32031, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaPayByBalance32031, param, 6, "");
         }
 
         /// <summary>
@@ -541,8 +540,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, companyid = companyid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaPayOrderFromEnterprise32005, obj2, 6, "");
+            object param = new { orderid = orderid, companyid = companyid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaPayOrderFromEnterprise32005, param, 6, "");
         }
 
         public void JiaPayOrderFromEnterprise32005_Result(HttpPayOrderFromEnterprise dic, int resultCode, string keyId)
@@ -568,8 +567,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, persionpaytype = persionpaytype };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaPayOrderFromQRCode32006, obj2, 6, "");
+            object param = new { orderid = orderid, persionpaytype = persionpaytype };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaPayOrderFromQRCode32006, param, 6, "");
         }
 
         public void JiaPayOrderFromQRCode32006_Result(HttpPayOrderFromQRCode dic, int resultCode, string keyId)
@@ -592,8 +591,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, rqsuserid = rqsuserid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaSelectedYi32017, obj2, 6, "");
+            object param = new { orderid = orderid, rqsuserid = rqsuserid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaSelectedYi32017, param, 6, "");
         }
 
         public void JiaSelectedYi32017_Result(HttpJiaSelectedYi dic, int resultCode, string keyId)
@@ -620,8 +619,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, cplattachlist = cplattachlist };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaUploadAdditionalFile32043, obj2, 6, "");
+            object param = new { orderid = orderid, cplattachlist = cplattachlist };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.JiaUploadAdditionalFile32043, param, 6, "");
         }
 
         public void JiaUploadAdditionalFile32043_Result(HttpJiaUploadAdditionalFile dic, int resultCode, string keyId)
@@ -651,8 +650,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { bankaccount = bankaccount };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.QueryBankName32039, obj2, 6, "");
+            object param = new { bankaccount = bankaccount };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.QueryBankName32039, param, 6, "");
         }
 
         /// <summary>
@@ -697,8 +696,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { idcard = idcard, truename = truename };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.RealNameAuthentication32037, obj2, 6, "");
+            object param = new { idcard = idcard, truename = truename };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.RealNameAuthentication32037, param, 6, "");
         }
 
         public void RealNameAuthentication32037_Result(HttpRealNameAuthentication dic, int resultCode, string keyId)
@@ -721,8 +720,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { idcard = idcard, truename = truename };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.RealNameAuthentication32042, obj2, 6, "");
+            object param = new { idcard = idcard, truename = truename };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.RealNameAuthentication32042, param, 6, "");
         }
 
         public void RealNameAuthentication32042_Result(HttpRealNameAuthentication dic, int resultCode, string keyId)
@@ -748,8 +747,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { idcardface = idcardface, idcardemblem = idcardemblem };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.SignPlatform32029, obj2, 6, "");
+            object param = new { idcardface = idcardface, idcardemblem = idcardemblem };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.SignPlatform32029, param, 6, "");
         }
 
         public void SignPlatform32029_Result(HttpSignPlatform dic, int resultCode, string keyId)
@@ -772,8 +771,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.UserChecksAccountBalance32026, obj2, 6, "");
+            object param = new { };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.UserChecksAccountBalance32026, param, 6, "");
         }
 
         public void UserChecksAccountBalance32026_Result(HttpUserChecksAccountBalance dic, int resultCode, string keyId)
@@ -799,8 +798,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { pageindex = pageindex, pagesize = pagesize, billtype = billtype };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.UserChecksBillRecord32027, obj2, 6, "");
+            object param = new { pageindex = pageindex, pagesize = pagesize, billtype = billtype };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.UserChecksBillRecord32027, param, 6, "");
         }
 
         public void UserChecksBillRecord32027_Result(HttpUserChecksBillRecord dic, int resultCode, string keyId)
@@ -827,8 +826,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { fileguid = fileguid, fileext = fileext };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.VerifyAndGetTempToken32001, obj2, 6, "");
+            object param = new { fileguid = fileguid, fileext = fileext };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.VerifyAndGetTempToken32001, param, 6, "");
         }
 
         public void VerifyAndGetTempToken32001_Result(HttpFileCheckAndGetTokenResult dic, int resultCode, string keyId)
@@ -854,8 +853,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { amount = amount, bankaccount = bankaccount };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.Withdrawal32041, obj2, 6, "");
+            object param = new { amount = amount, bankaccount = bankaccount };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.Withdrawal32041, param, 6, "");
         }
 
         /// <summary>
@@ -894,8 +893,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiAcceptJiaCancelOrder32034, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiAcceptJiaCancelOrder32034, param, 6, "");
         }
 
         public void YiAcceptJiaCancelOrder32034_Result(HttpJiaCancelOrder dic, int resultCode, string keyId)
@@ -922,8 +921,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, skilltype = skilltype, pcblayer = pcblayer, skilldesc = skilldesc, connect = connect, orderprice = orderprice };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiApplyTaskForJia32015, obj2, 6, "");
+            object param = new { orderid = orderid, skilltype = skilltype, pcblayer = pcblayer, skilldesc = skilldesc, connect = connect, orderprice = orderprice };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiApplyTaskForJia32015, param, 6, "");
         }
 
         public void YiApplyTaskForJia32015_Result(HttpApplyTaskFor dic, int resultCode, string keyId)
@@ -946,8 +945,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiCancelRequestTask32019, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiCancelRequestTask32019, param, 6, "");
         }
 
         public void YiCancelRequestTask32019_Result(HttpYiCancelRequestTask dic, int resultCode, string keyId)
@@ -974,8 +973,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { rqsid = rqsid, orderid = orderid, skilltype = skilltype, pcblayer = pcblayer, skilldesc = skilldesc, connect = connect, purprice = purprice };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiChangeOrderPrice32030, obj2, 6, "");
+            object param = new { rqsid = rqsid, orderid = orderid, skilltype = skilltype, pcblayer = pcblayer, skilldesc = skilldesc, connect = connect, purprice = purprice };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiChangeOrderPrice32030, param, 6, "");
         }
 
         public void YiChangeOrderPrice32030_Result(HttpYiChangeOrderPrice dic, int resultCode, string keyId)
@@ -998,8 +997,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, speedstars = speedstars, qualitystars = qualitystars, adaptastars = adaptastars, connect = connect };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiEvaluateJia32025, obj2, 6, "");
+            object param = new { orderid = orderid, speedstars = speedstars, qualitystars = qualitystars, adaptastars = adaptastars, connect = connect };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiEvaluateJia32025, param, 6, "");
         }
 
         public void YiEvaluateJia32025_Result(HttpYiEvaluateJia dic, int resultCode, string keyId)
@@ -1022,8 +1021,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { pageindex = pageindex, pagesize = pagesize };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiGetOwnRequestList32018, obj2, 6, "");
+            object param = new { pageindex = pageindex, pagesize = pagesize };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiGetOwnRequestList32018, param, 6, "");
         }
 
         public void YiGetOwnRequestList32018_Result(HttpYiGetOwnRequestList dic, int resultCode, string keyId)
@@ -1046,8 +1045,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiGetPersonSkill32014, obj2, 6, "");
+            object param = new { };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiGetPersonSkill32014, param, 6, "");
         }
 
         public void YiGetPersonSkill32014_Result(HttpGetPersonSkill dic, int resultCode, string keyId)
@@ -1070,8 +1069,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiRefuseJiaCancelOrder32035, obj2, 6, "");
+            object param = new { orderid = orderid };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiRefuseJiaCancelOrder32035, param, 6, "");
         }
 
         public void YiRefuseJiaCancelOrder32035_Result(HttpJiaCancelOrder dic, int resultCode, string keyId)
@@ -1094,8 +1093,8 @@ namespace velranor.Controller
         /// </summary>
         public bool YiSearchOrderListFromKey32009(int pageindex, int pagesize, string keyword)
         {
-            object obj2 = new { pageindex = pageindex, pagesize = pagesize, keyword = keyword };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiSearchOrderListFromKey32009, obj2, 6, "");
+            object param = new { pageindex = pageindex, pagesize = pagesize, keyword = keyword };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiSearchOrderListFromKey32009, param, 6, "");
         }
 
         public void YiSearchOrderListFromKey32009_Result(HttpSearchOrderListFromKey dic, int resultCode, string keyId)
@@ -1121,8 +1120,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { orderid = orderid, cpldegress = cpldegress, cplattachlist = cplattachlist };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiUploadOrderProgress32021, obj2, 6, "");
+            object param = new { orderid = orderid, cpldegress = cpldegress, cplattachlist = cplattachlist };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiUploadOrderProgress32021, param, 6, "");
         }
 
         public void YiUploadOrderProgress32021_Result(HttpYiUploadOrderProgress dic, int resultCode, string keyId)
@@ -1145,8 +1144,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { fileguid = fileguid, fileext = fileext };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiUploadTaskFile32020, obj2, 6, "");
+            object param = new { fileguid = fileguid, fileext = fileext };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiUploadTaskFile32020, param, 6, "");
         }
 
         public void YiUploadTaskFile32020_Result(HttpFileCheckAndGetTokenResult dic, int resultCode, string keyId)
@@ -1173,8 +1172,8 @@ namespace velranor.Controller
             {
                 return false;
             }
-            object obj2 = new { skilltype = skilltype, pcblayer = pcblayer, skilldesc = skilldesc, connect = connect };
-            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiWritePersonSkill32013, obj2, 6, "");
+            object param = new { skilltype = skilltype, pcblayer = pcblayer, skilldesc = skilldesc, connect = connect };
+            return Global.SendHttpClient(HttpOutSourcingModuleCmd.YiWritePersonSkill32013, param, 6, "");
         }
 
         public void YiWritePersonSkill32013_Result(HttpWritePersonSkill dic, int resultCode, string keyId)
