@@ -38,130 +38,130 @@ namespace velranor.Handler
         /// with the request code and key to CompanyMgrCtr. Nothing is caught, so a decoding
         /// exception goes up to the caller.
         /// </summary>
-        private void GetCompanyFriendList14105(object o, int arg2, string keyId)
+        private void GetCompanyFriendList14105(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpCompanyFriendListInfo>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().GetCompanyFriendList14105_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().GetCompanyFriendList14105_Result(cData, resultCode, keyId);
         }
 
-        private void GetApplyJoinRequest14106(object o, int arg2, string keyId)
+        private void GetApplyJoinRequest14106(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpJoinCompanyRequestList>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().GetApplyJoinRequest14106_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().GetApplyJoinRequest14106_Result(cData, resultCode, keyId);
         }
 
-        private void ModifyCompanyFriendRemarkName14107(object o, int arg2, string keyId)
+        private void ModifyCompanyFriendRemarkName14107(object o, int resultCode, string keyId)
         {
             // Commands that return only a status share HttpPcbDingResult; the controller decides
             // what success means for each one.
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().ModifyCompanyFriendRemarkName14107_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().ModifyCompanyFriendRemarkName14107_Result(cData, resultCode, keyId);
         }
 
-        private void DeleteCompanyFriend14108(object o, int arg2, string keyId)
+        private void DeleteCompanyFriend14108(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().DeleteCompanyFriend14108_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().DeleteCompanyFriend14108_Result(cData, resultCode, keyId);
         }
 
-        private void AdminAgreeJoinRequest14109(object o, int arg2, string keyId)
+        private void AdminAgreeJoinRequest14109(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().AdminAgreeJoinRequest14109_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().AdminAgreeJoinRequest14109_Result(cData, resultCode, keyId);
         }
 
-        private void GetCompanyList14104(object o, int arg2, string keyId)
+        private void GetCompanyList14104(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<Model.HttpCompanyDataListInfo>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().GetCompanyList14104_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().GetCompanyList14104_Result(cData, resultCode, keyId);
         }
 
-        private void AdminRejectJoinRequest14110(object o, int arg2, string keyId)
+        private void AdminRejectJoinRequest14110(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().AdminRejectJoinRequest14110_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().AdminRejectJoinRequest14110_Result(cData, resultCode, keyId);
         }
 
-        private void SearchCompany14111(object o, int arg2, string keyId)
+        private void SearchCompany14111(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpSearchCompanyDataList>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().SearchCompany14111_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().SearchCompany14111_Result(cData, resultCode, keyId);
         }
 
-        private void GetPreOrderGoodsInfo14112(object o, int arg2, string keyId)
+        private void GetPreOrderGoodsInfo14112(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPrePayGoodInfo>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().GetPreOrderGoodsInfo14112_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().GetPreOrderGoodsInfo14112_Result(cData, resultCode, keyId);
         }
 
-        private void PackagePurchasePreOrder14113(object o, int arg2, string keyId)
+        private void PackagePurchasePreOrder14113(object o, int resultCode, string keyId)
         {
             // Creates the order for a package purchase; refreshing its QR code goes through 14114
             // with a separate reply type.
             var cData = JsonHelper.FromJSON<HttpCompanyOrderInfo>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().PackagePurchasePreOrder14113_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().PackagePurchasePreOrder14113_Result(cData, resultCode, keyId);
         }
 
-        private void PackagePurchaseRefreshQRCode14114(object o, int arg2, string keyId)
+        private void PackagePurchaseRefreshQRCode14114(object o, int resultCode, string keyId)
         {
             // A separate reply type from the pre-order, so the controller only replaces the QR
             // code and keeps the order data.
             var cData = JsonHelper.FromJSON<HttpCompanyUnpaidOrderQRCode>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().PackagePurchaseRefreshQRCode14114_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().PackagePurchaseRefreshQRCode14114_Result(cData, resultCode, keyId);
         }
 
-        private void WriteWaterBill14115(object o, int arg2, string keyId)
+        private void WriteWaterBill14115(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().WriteWaterBill14115_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().WriteWaterBill14115_Result(cData, resultCode, keyId);
         }
 
-        private void GetUnpaidPackageOrderList14116(object o, int arg2, string keyId)
+        private void GetUnpaidPackageOrderList14116(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpCompanyUnpaidPackageOrderList>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().GetUnpaidPackageOrderList14116_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().GetUnpaidPackageOrderList14116_Result(cData, resultCode, keyId);
         }
 
-        private void AddCompanyFriendInfo14117(object o, int arg2, string keyId)
+        private void AddCompanyFriendInfo14117(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().AddCompanyFriendInfo14117_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().AddCompanyFriendInfo14117_Result(cData, resultCode, keyId);
         }
 
-        private void AdminChangeCompanyAdmin14118(object o, int arg2, string keyId)
+        private void AdminChangeCompanyAdmin14118(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().AdminChangeCompanyAdmin14118_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().AdminChangeCompanyAdmin14118_Result(cData, resultCode, keyId);
         }
 
-        private void AdminDismissCompany14119(object o, int arg2, string keyId)
+        private void AdminDismissCompany14119(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().AdminDismissCompany14119_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().AdminDismissCompany14119_Result(cData, resultCode, keyId);
         }
 
-        private void ExitCompany14120(object o, int arg2, string keyId)
+        private void ExitCompany14120(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().ExitCompany14120_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().ExitCompany14120_Result(cData, resultCode, keyId);
         }
 
-        private void SetDefaultCompany14121(object o, int arg2, string keyId)
+        private void SetDefaultCompany14121(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().SetDefaultCompany14121_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().SetDefaultCompany14121_Result(cData, resultCode, keyId);
         }
-        private void InviteCompanyEmploy14122(object o, int arg2, string keyId)
+        private void InviteCompanyEmploy14122(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().InviteCompanyEmploy14122_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().InviteCompanyEmploy14122_Result(cData, resultCode, keyId);
         }
-        private void GetPrintOrderInfo14123(object o, int arg2, string keyId)
+        private void GetPrintOrderInfo14123(object o, int resultCode, string keyId)
         {
             // The print-order query replies with a list type, unlike the single-status company
             // actions above.
             var cData = JsonHelper.FromJSON<HttpPrintOrderInfoList>(o.ToString());
-            Global.GetCtr<CompanyMgrCtr>().GetPrintOrderInfo14123_Result(cData, arg2, keyId);
+            Global.GetCtr<CompanyMgrCtr>().GetPrintOrderInfo14123_Result(cData, resultCode, keyId);
         }
     }
 }

@@ -27,101 +27,101 @@ namespace velranor.Handler
             RegisterHandler(HttpVipsCmd.GetPayQRCodeFromTeamInfo21006, GetPayQRCodeFromTeamInfo21006);
         }
 
-        private void GetContactList20001(object o, int arg2, string keyId)
+        private void GetContactList20001(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpContactDataListInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().GetContactList20001_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().GetContactList20001_Result(cData, resultCode, keyId);
         }
 
-        private void SearchFriend20002(object o, int arg2, string keyId)
+        private void SearchFriend20002(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpSearchContactInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().SearchFriend20002_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().SearchFriend20002_Result(cData, resultCode, keyId);
         }
 
-        private void AddFriend20003(object o, int arg2, string keyId)
+        private void AddFriend20003(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpAddFriendResultInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().AddFriend20003_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().AddFriend20003_Result(cData, resultCode, keyId);
         }
 
-        private void NewFriendList20004(object o, int arg2, string keyId)
+        private void NewFriendList20004(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpNewFriendResultInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().NewFriendList20004_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().NewFriendList20004_Result(cData, resultCode, keyId);
         }
 
-        private void ModifyFriendMemoname20005(object o, int arg2, string keyId)
+        private void ModifyFriendMemoname20005(object o, int resultCode, string keyId)
         {
             // Changing the memo name, deleting a friend, confirming, rejecting and reading a
             // message all reuse HttpAddFriendResultInfo as a status reply.
             var cData = JsonHelper.FromJSON<HttpAddFriendResultInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().ModifyFriendMemoname20005_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().ModifyFriendMemoname20005_Result(cData, resultCode, keyId);
         }
 
-        private void DeleteFriend20006(object o, int arg2, string keyId)
+        private void DeleteFriend20006(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpAddFriendResultInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().DeleteFriend20006_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().DeleteFriend20006_Result(cData, resultCode, keyId);
         }
 
-        private void AddFriendConfirm20007(object o, int arg2, string keyId)
+        private void AddFriendConfirm20007(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpAddFriendResultInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().AddFriendConfirm20007_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().AddFriendConfirm20007_Result(cData, resultCode, keyId);
         }
 
-        private void AddFriendReject20008(object o, int arg2, string keyId)
+        private void AddFriendReject20008(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpAddFriendResultInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().AddFriendReject20008_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().AddFriendReject20008_Result(cData, resultCode, keyId);
         }
 
-        private void ReadNewMessage20010(object o, int arg2, string keyId)
+        private void ReadNewMessage20010(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpAddFriendResultInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().ReadNewMessage20010_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().ReadNewMessage20010_Result(cData, resultCode, keyId);
         }
 
-        private void GetVipPackage21001(object o, int arg2, string keyId)
+        private void GetVipPackage21001(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpVipPackageList>(o.ToString());
             // Only the list is passed on, and cData is dereferenced without a check, so a reply
             // that decodes to null throws here.
-            Global.GetCtr<ContactMgrCtr>().GetVipPackage21001_Result(cData.list, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().GetVipPackage21001_Result(cData.list, resultCode, keyId);
         }
 
-        private void GetUserVipInfo21002(object o, int arg2, string keyId)
+        private void GetUserVipInfo21002(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpUserVipInfo>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().GetUserVipInfo21002_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().GetUserVipInfo21002_Result(cData, resultCode, keyId);
         }
 
-        private void GetQRCodeFromVipPackage21003(object o, int arg2, string keyId)
+        private void GetQRCodeFromVipPackage21003(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpQRCodeFromVipPack>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().GetQRCodeFromVipPackage21003_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().GetQRCodeFromVipPackage21003_Result(cData, resultCode, keyId);
         }
 
-        private void GetPaySuccessList21004(object o, int arg2, string keyId)
+        private void GetPaySuccessList21004(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpPayOrderList>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().GetPaySuccessList21004_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().GetPaySuccessList21004_Result(cData, resultCode, keyId);
         }
 
-        private void GetTeamPackage21005(object o, int arg2, string keyId)
+        private void GetTeamPackage21005(object o, int resultCode, string keyId)
         {
             var cData = JsonHelper.FromJSON<HttpVipPackageList>(o.ToString());
             // Team packages decode to the same list type as personal packages, but the whole
             // object is passed on, unlike 21001.
-            Global.GetCtr<ContactMgrCtr>().GetTeamPackage21005_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().GetTeamPackage21005_Result(cData, resultCode, keyId);
         }
 
-        private void GetPayQRCodeFromTeamInfo21006(object o, int arg2, string keyId)
+        private void GetPayQRCodeFromTeamInfo21006(object o, int resultCode, string keyId)
         {
             // Team payment QR replies share the personal package QR type.
             var cData = JsonHelper.FromJSON<HttpQRCodeFromVipPack>(o.ToString());
-            Global.GetCtr<ContactMgrCtr>().GetPayQRCodeFromTeamInfo21006_Result(cData, arg2, keyId);
+            Global.GetCtr<ContactMgrCtr>().GetPayQRCodeFromTeamInfo21006_Result(cData, resultCode, keyId);
         }
     }
 }

@@ -4,7 +4,7 @@ namespace velranor.Handler
 {
     /// <summary>
     /// Routes library, module-library and team-library replies to LibraryMgrCtr. Every handler
-    /// deserializes the reply text into a fixed model and passes it on with the same arg2 and keyId
+    /// deserializes the reply text into a fixed model and passes it on with the same resultCode and keyId
     /// it received.
     /// </summary>
     class LibraryHandler : BaseHandler
@@ -64,226 +64,226 @@ namespace velranor.Handler
             RegisterHandler(NewHttpsCommand.initLibrary, initLibrary);
         }
 
-        void DeleteLibraryClass14204(object o, int arg2, string keyId)
+        void DeleteLibraryClass14204(object o, int resultCode, string keyId)
         {
             // o.ToString() is read as JSON text, so a null reply throws here before the controller
             // is called.
             Model.HttpPcbDingResult json = JsonHelper.FromJSON<Model.HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().DeleteLibraryClass14204_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().DeleteLibraryClass14204_Result(json, resultCode, keyId);
         }
 
 
-        void GetLibraryClassList14205(object o, int arg2, string keyId)
+        void GetLibraryClassList14205(object o, int resultCode, string keyId)
         {
             // Class list replies use HttpComponentClassList; a model that does not fit the reply
             // shape leaves fields at their defaults rather than failing the call.
             Model.HttpComponentClassList json = JsonHelper.FromJSON<Model.HttpComponentClassList>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().GetLibraryClassList14205_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetLibraryClassList14205_Result(json, resultCode, keyId);
         }
 
 
-        void GetLibraryToken14206(object o, int arg2, string keyId)
+        void GetLibraryToken14206(object o, int resultCode, string keyId)
         {
             // The 14206 token reply shares HttpFileCheckAndGetTokenResult with 31001 and the
             // market 14001 token reply, so a change to that model affects all three.
             Model.HttpFileCheckAndGetTokenResult json = JsonHelper.FromJSON<Model.HttpFileCheckAndGetTokenResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().GetLibraryToken14206_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetLibraryToken14206_Result(json, resultCode, keyId);
         }
 
 
-        void AddLibraryPart14207(object o, int arg2, string keyId)
+        void AddLibraryPart14207(object o, int resultCode, string keyId)
         {
             // Add, modify, delete and PDF commands all use HttpPcbDingResult, the shared
             // status-only reply model.
             Model.HttpPcbDingResult json = JsonHelper.FromJSON<Model.HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().AddLibraryPart14207_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().AddLibraryPart14207_Result(json, resultCode, keyId);
         }
 
 
-        void ModifyLibraryPartManufacture14208(object o, int arg2, string keyId)
+        void ModifyLibraryPartManufacture14208(object o, int resultCode, string keyId)
         {
             Model.HttpPcbDingResult json = JsonHelper.FromJSON<Model.HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().ModifyLibraryPartManufacture14208_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().ModifyLibraryPartManufacture14208_Result(json, resultCode, keyId);
         }
 
 
-        void ModifyLibraryPartPdf14209(object o, int arg2, string keyId)
+        void ModifyLibraryPartPdf14209(object o, int resultCode, string keyId)
         {
             Model.HttpPcbDingResult json = JsonHelper.FromJSON<Model.HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().ModifyLibraryPartPdf14209_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().ModifyLibraryPartPdf14209_Result(json, resultCode, keyId);
         }
 
 
-        void DeleteLibraryPart14210(object o, int arg2, string keyId)
+        void DeleteLibraryPart14210(object o, int resultCode, string keyId)
         {
             Model.HttpPcbDingResult json = JsonHelper.FromJSON<Model.HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().DeleteLibraryPart14210_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().DeleteLibraryPart14210_Result(json, resultCode, keyId);
         }
 
 
-        void GetLibraryPartList14211(object o, int arg2, string keyId)
+        void GetLibraryPartList14211(object o, int resultCode, string keyId)
         {
             // Listing and searching both use HttpComponentInfoList but report to different
             // controller methods, so search results never replace the plain list.
             Model.HttpComponentInfoList json = JsonHelper.FromJSON<Model.HttpComponentInfoList>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().GetLibraryPartList14211_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetLibraryPartList14211_Result(json, resultCode, keyId);
         }
 
 
-        void SearchLibraryPart14212(object o, int arg2, string keyId)
+        void SearchLibraryPart14212(object o, int resultCode, string keyId)
         {
             Model.HttpComponentInfoList json = JsonHelper.FromJSON<Model.HttpComponentInfoList>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().SearchLibraryPart14212_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().SearchLibraryPart14212_Result(json, resultCode, keyId);
         }
 
 
-        void ModifyLibraryPart14213(object o, int arg2, string keyId)
+        void ModifyLibraryPart14213(object o, int resultCode, string keyId)
         {
             Model.HttpPcbDingResult json = JsonHelper.FromJSON<Model.HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().ModifyLibraryPart14213_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().ModifyLibraryPart14213_Result(json, resultCode, keyId);
         }
 
-        void VerifyAndGetTempToken31001(object o, int arg2, string keyId)
+        void VerifyAndGetTempToken31001(object o, int resultCode, string keyId)
         {
             Model.HttpFileCheckAndGetTokenResult json = JsonHelper.FromJSON<Model.HttpFileCheckAndGetTokenResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().VerifyAndGetTempToken31001_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().VerifyAndGetTempToken31001_Result(json, resultCode, keyId);
         }
 
-        void UploadResourceFile31002(object o, int arg2, string keyId)
+        void UploadResourceFile31002(object o, int resultCode, string keyId)
         {
             Model.HttpLibraryModuleUploadReturn31002 json = JsonHelper.FromJSON<Model.HttpLibraryModuleUploadReturn31002>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().UploadResourceFile31002_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().UploadResourceFile31002_Result(json, resultCode, keyId);
         }
 
 
-        void DeleteLibrary31003(object o, int arg2, string keyId)
+        void DeleteLibrary31003(object o, int resultCode, string keyId)
         {
             Model.HttpPcbDingResult json = JsonHelper.FromJSON<Model.HttpPcbDingResult>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().DeleteLibrary31003_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().DeleteLibrary31003_Result(json, resultCode, keyId);
         }
 
 
-        void GetPersonalLibrary31004(object o, int arg2, string keyId)
+        void GetPersonalLibrary31004(object o, int resultCode, string keyId)
         {
             // The public library reply in 31005 is read with the 31004 model too; a field added
             // for one of them has to suit both.
             Model.HttpLibraryModuleReturn31004 json = JsonHelper.FromJSON<Model.HttpLibraryModuleReturn31004>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().GetPersonalLibrary31004_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetPersonalLibrary31004_Result(json, resultCode, keyId);
         }
-        void GetPublicLibrary31005(object o, int arg2, string keyId)
+        void GetPublicLibrary31005(object o, int resultCode, string keyId)
         {
             Model.HttpLibraryModuleReturn31004 json = JsonHelper.FromJSON<Model.HttpLibraryModuleReturn31004>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().GetPublicLibrary31005_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetPublicLibrary31005_Result(json, resultCode, keyId);
         }
 
-        void GetMyTeam(object o, int arg2, string keyId)
+        void GetMyTeam(object o, int resultCode, string keyId)
         {
             // The team handler names differ from the controller method names (for example
             // AddToTeam calls AddTeamMember_Result and getTeamQuota calls TeamMemberQuota_Result),
             // so search by the controller name when tracing a reply.
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().GetMyTeams_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetMyTeams_Result(json, resultCode, keyId);
         }
 
-        void CreateTeam(object o, int arg2, string keyId)
+        void CreateTeam(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().CreateTeam_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().CreateTeam_Result(json, resultCode, keyId);
         }
 
-        void DestroyTeam(object o, int arg2, string keyId)
+        void DestroyTeam(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().DestroyTeam_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().DestroyTeam_Result(json, resultCode, keyId);
         }
 
-        void RemoveTeamMember(object o, int arg2, string keyId)
+        void RemoveTeamMember(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().RemoveTeamMember_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().RemoveTeamMember_Result(json, resultCode, keyId);
         }
-        void MemberLeaveTeam(object o, int arg2, string keyId)
+        void MemberLeaveTeam(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().MemberLeaveTeam_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().MemberLeaveTeam_Result(json, resultCode, keyId);
         }
-        void AddToTeam(object o, int arg2, string keyId)
+        void AddToTeam(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().AddTeamMember_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().AddTeamMember_Result(json, resultCode, keyId);
         }
      
-        void getMembersInfo(object o, int arg2, string keyId)
+        void getMembersInfo(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().getMembersInfo_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().getMembersInfo_Result(json, resultCode, keyId);
         }
 
-        void getTeamQuota(object o, int arg2, string keyId)
+        void getTeamQuota(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().TeamMemberQuota_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().TeamMemberQuota_Result(json, resultCode, keyId);
         }
 
-        void deleteComLibPart(object o, int arg2, string keyId)
+        void deleteComLibPart(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().DeleteComLibPart_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().DeleteComLibPart_Result(json, resultCode, keyId);
         }
 
-        void updateComLibPart(object o, int arg2, string keyId)
+        void updateComLibPart(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().UpdateComLibPart_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().UpdateComLibPart_Result(json, resultCode, keyId);
         }
-        void UploadComLibPartFile(object o, int arg2, string keyId)
+        void UploadComLibPartFile(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().GetUploadFileUrl_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetUploadFileUrl_Result(json, resultCode, keyId);
         }
-        void createComLib(object o, int arg2, string keyId)
+        void createComLib(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().CreateComLibPart_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().CreateComLibPart_Result(json, resultCode, keyId);
         }
 
-        void getComponentsByType(object o, int arg2, string keyId)
+        void getComponentsByType(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
             // The getComponentsByType reply is passed to GetLibraryPartList_Result, the
             // non-numbered counterpart of the 14211 list handler.
-            Global.GetCtr<LibraryMgrCtr>().GetLibraryPartList_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetLibraryPartList_Result(json, resultCode, keyId);
         }
 
-        void componentTypes(object o, int arg2, string keyId)
+        void componentTypes(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().GetComponentTypesList_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().GetComponentTypesList_Result(json, resultCode, keyId);
         }
 
-        void downloadFile(object o, int arg2, string keyId)
+        void downloadFile(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().DownloadComLibPart_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().DownloadComLibPart_Result(json, resultCode, keyId);
         }
 
-        void UploadPartFileConfirm(object o, int arg2, string keyId)
+        void UploadPartFileConfirm(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().UploadFileConfirm_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().UploadFileConfirm_Result(json, resultCode, keyId);
         }
-        void getLibrary(object o, int arg2, string keyId)
+        void getLibrary(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
             // The getLibrary reply is routed to QueryLibraryPart_Result, so it is handled as a
             // part query and not as a library list.
-            Global.GetCtr<LibraryMgrCtr>().QueryLibraryPart_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().QueryLibraryPart_Result(json, resultCode, keyId);
         }
 
-        void initLibrary(object o, int arg2, string keyId)
+        void initLibrary(object o, int resultCode, string keyId)
         {
             Model.NewHttps_Return json = JsonHelper.FromJSON<Model.NewHttps_Return>(o.ToString());
-            Global.GetCtr<LibraryMgrCtr>().InitLibrary_Result(json, arg2, keyId);
+            Global.GetCtr<LibraryMgrCtr>().InitLibrary_Result(json, resultCode, keyId);
         }
     }
 }

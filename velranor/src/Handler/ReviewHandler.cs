@@ -29,78 +29,78 @@ namespace velranor.Handler
             RegisterHandler(NewHttpsCommand.listMyShareCom, listMyShareCom);
         }
 
-        void initShareCom(object o, int arg2, string keyId)//启用共享PCB设计，设置协作人，并传输器件库 
+        void initShareCom(object o, int resultCode, string keyId)//启用共享PCB设计，设置协作人，并传输器件库 
         {
             // All twelve handlers parse the same wrapper type, so a change to NewHttps_Return
             // affects every review command together.
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().InitShareCom_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().InitShareCom_Result(task, resultCode, keyId);
         }
 
-        void presignJson(object o, int arg2, string keyId)//发送一段签名的认证
+        void presignJson(object o, int resultCode, string keyId)//发送一段签名的认证
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().PresignJson_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().PresignJson_Result(task, resultCode, keyId);
         }
 
-        void confirmJson(object o, int arg2, string keyId)//发送已上传并签名确认的文件
+        void confirmJson(object o, int resultCode, string keyId)//发送已上传并签名确认的文件
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().ConfirmJson_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().ConfirmJson_Result(task, resultCode, keyId);
         }
 
-        void getComponents(object o, int arg2, string keyId)//获取共享PCB设计的器件和版本信息
+        void getComponents(object o, int resultCode, string keyId)//获取共享PCB设计的器件和版本信息
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().GetComponents_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().GetComponents_Result(task, resultCode, keyId);
         }
 
-        void downloadJson(object o, int arg2, string keyId)//获取当前器件库 paramFileJson source目录
+        void downloadJson(object o, int resultCode, string keyId)//获取当前器件库 paramFileJson source目录
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().DownloadJson_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().DownloadJson_Result(task, resultCode, keyId);
         }
 
-        void deleteShareCom(object o, int arg2, string keyId)//删除共享的PCB设计
+        void deleteShareCom(object o, int resultCode, string keyId)//删除共享的PCB设计
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().DeleteShareCom_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().DeleteShareCom_Result(task, resultCode, keyId);
         }
 
-        void getIssuePins(object o, int arg2, string keyId)//获取用户的问题标记点
+        void getIssuePins(object o, int resultCode, string keyId)//获取用户的问题标记点
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().GetIssuePins_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().GetIssuePins_Result(task, resultCode, keyId);
         }
 
-        void deleteIssuePins(object o, int arg2, string keyId)//删除用户的问题点
+        void deleteIssuePins(object o, int resultCode, string keyId)//删除用户的问题点
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().DeleteIssuePins_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().DeleteIssuePins_Result(task, resultCode, keyId);
         }
 
-        void updateIssuePins(object o, int arg2, string keyId)//修改用户的问题点
+        void updateIssuePins(object o, int resultCode, string keyId)//修改用户的问题点
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().UpdateIssuePins_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().UpdateIssuePins_Result(task, resultCode, keyId);
         }
 
-        void listIssuePins(object o, int arg2, string keyId)//获取该PCB设计的所有协作人的问题点 
+        void listIssuePins(object o, int resultCode, string keyId)//获取该PCB设计的所有协作人的问题点 
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().ListIssuePins_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().ListIssuePins_Result(task, resultCode, keyId);
         }
 
-        void createIssuePins(object o, int arg2, string keyId)//创建用户的问题标记点
+        void createIssuePins(object o, int resultCode, string keyId)//创建用户的问题标记点
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().CreateIssuePins_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().CreateIssuePins_Result(task, resultCode, keyId);
         }
 
-        void listMyShareCom(object o, int arg2, string keyId)//获取PCB设计共享项目列表
+        void listMyShareCom(object o, int resultCode, string keyId)//获取PCB设计共享项目列表
         {
             NewHttps_Return task = JsonHelper.FromJSON<NewHttps_Return>(o.ToString());
-            Global.GetCtr<ReviewMgrCtrl>().ListMyShareCom_Result(task, arg2, keyId);
+            Global.GetCtr<ReviewMgrCtrl>().ListMyShareCom_Result(task, resultCode, keyId);
         }
     }
 }
