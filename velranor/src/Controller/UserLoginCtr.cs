@@ -20,7 +20,7 @@ namespace velranor.Controller
             if (CheckNet.IsConnectInternet())
             {
                 // Both the old and the new HTTP clients start a session and share one callback.
-                HttpClient.getInstance().SendHttp(HttpServiceUrlEnum.apiaccount, "InitSession", new { }, "", processSessionCallback, (short)0);
+                HttpClient.getInstance().SendHttp(HttpServiceUrlEnum.apiaccount, "InitSession", new { }, "", processSessionCallback, 0);
                 NewHttpsClient.getInstance().InitSession(processSessionCallback);
             }
         }
@@ -56,7 +56,7 @@ namespace velranor.Controller
             Global.SendHttpClient(HttpAccountCmd.Login, pars, (short)HttpManager.eHttpSocketWinId.eHttpService);
 
             var parass = new { phonecountrycode = "86", phonenumber = phone, password = pwd };
-            Global.SendNewHttpsClient("api/", NewHttpsAccountCmd.login, parass, (short)0);
+            Global.SendNewHttpsClient("api/", NewHttpsAccountCmd.login, parass, 0);
             // Unlocks the view after 4 seconds whatever the outcome, so a lost reply cannot leave
             // it locked. This runs on a separate thread.
             new Thread(() => {
@@ -242,7 +242,7 @@ namespace velranor.Controller
 
         public void WxWebGetCode()
         {
-            Global.SendGetHttpClient(HttpAccountCmd.WxWebGetCode, null, (short)0);
+            Global.SendGetHttpClient(HttpAccountCmd.WxWebGetCode, null, 0);
         }
 
 
@@ -255,7 +255,7 @@ namespace velranor.Controller
         public bool wxlogin(string session)
         {
             var pars = new { session };
-            return Global.SendNewHttpsClient("api/", NewHttpsAccountCmd.wxlogin, pars, (short)0);
+            return Global.SendNewHttpsClient("api/", NewHttpsAccountCmd.wxlogin, pars, 0);
         }
 
         public override void DestroyCtr(int ClientPort)
