@@ -29,7 +29,7 @@ namespace DranoTro
 
         static int pinnum = 0;
 
-        static System.Text.Encoding win12 = System.Text.Encoding.GetEncoding(1252);
+        static System.Text.Encoding win1252 = System.Text.Encoding.GetEncoding(1252);
 
         static int partbylett = 1;
 
@@ -102,7 +102,7 @@ namespace DranoTro
         /// upper-cased, every value is upper-cased too (so text content comes back in capitals),
         /// and the first occurrence of a key wins. Entries of length 0 or 1 are skipped.
         /// </summary>
-        static Dictionary<string, string> mmpattern(string str)
+        static Dictionary<string, string> ParseRecord(string str)
         {
             
             HashSet<string> keywords = new HashSet<string>();
@@ -135,7 +135,7 @@ namespace DranoTro
                             if (key.StartsWith(altium_unicode_feff, StringComparison.InvariantCultureIgnoreCase))
                             {
                                 key = key.Substring(altium_unicode_feff.Length);
-                                val = Encoding.UTF8.GetString(win12.GetBytes(val));
+                                val = Encoding.UTF8.GetString(win1252.GetBytes(val));
                                 keywords.Add(key);
                             }
 
@@ -2366,7 +2366,7 @@ namespace DranoTro
             string attibute = System.Text.Encoding.UTF8.GetString(data, (int)lineIndex, (int)lgh - 1);
             lineIndex += lgh;
 
-            Dictionary<string, string> subzDict = mmpattern(attibute);
+            Dictionary<string, string> subzDict = ParseRecord(attibute);
             string number;
 
             // A schematic's header gives the number of records as WEIGHT.
@@ -2394,12 +2394,12 @@ namespace DranoTro
                 }
 
                 // The stored length counts a trailing terminator byte, so lgh - 1 bytes are
-                // decoded, as 1252 text (mmpattern turns its UTF-8 fields back). A length of zero
+                // decoded, as 1252 text (ParseRecord turns its UTF-8 fields back). A length of zero
                 // would pass -1 as the count, so every record length must be at least 1.
-                string keyValPair = win12.GetString(data, (int)lineIndex, (int)lgh - 1);
+                string keyValPair = win1252.GetString(data, (int)lineIndex, (int)lgh - 1);
                 lineIndex = lineIndex + lgh;
 
-                subzDict = mmpattern(keyValPair);
+                subzDict = ParseRecord(keyValPair);
                 // Records are applied strictly in file order. A child record, such as a pin or a
                 // shape, relies on the last part on the last page and the last entry in Libs being
                 // the owner opened by the most recent record 1.
