@@ -220,7 +220,7 @@ namespace DranoTro
                         partItem.Rotation = 270;
                     else if (partItem.Rotation == 270)
                             partItem.Rotation = 90;
-                    currentProject.Pages.Last<SchPageData>().Parts.Add(partItem);
+                    currentProject.Pages.Last().Parts.Add(partItem);
 
                     // From here until record 44 the reader is inside a part. pinorient != 0 sends
                     // shapes into the current library entry in part-local coordinates instead of
@@ -261,7 +261,7 @@ namespace DranoTro
                     // Only pins of the subpart currently placed (OWNERPARTID equal to the library
                     // entry's PartIndex) are kept. Pins of the other subparts of a multi-part
                     // symbol are dropped.
-                    if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                    if (currentProject.Libs.Last().PartIndex != owner_part)
                         break;
                     SchLibPinGraph pintemp = new SchLibPinGraph();
                     pintemp.PartType = ("PART_PIN");
@@ -278,7 +278,7 @@ namespace DranoTro
                     inh = 0;
                     // A pin with the same number and name as one already in the library entry is
                     // not added twice.
-                    foreach (var iterPin in currentProject.Libs.Last<SchPartLibData>().Datas)
+                    foreach (var iterPin in currentProject.Libs.Last().Datas)
                     {
                         if (iterPin is SchLibPinGraph)
                         {
@@ -314,7 +314,7 @@ namespace DranoTro
                     // The pin angle is made relative to the part by subtracting the part's
                     // rotation and wrapping below zero. For example, pin 90 on a part at 270 gives
                     // -180 + 360 = 180.
-                    pintemp.Rotation = pintemp.Rotation - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation;
+                    pintemp.Rotation = pintemp.Rotation - currentProject.Pages.Last().Parts.Last().Rotation;
                     
                     if (pintemp.Rotation < 0)
                         pintemp.Rotation += 360;
@@ -324,44 +324,44 @@ namespace DranoTro
                     // The pin's electrical end is stored relative to the part origin. In the
                     // mirror case x is negated before the rotation branch below is applied.
                     float[] ends = { Convert.ToInt32(dict[("LOCATION.X")]) -
-                                     currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
+                                     currentProject.Pages.Last().Parts.Last().StartPoint[0],
                                      Convert.ToInt32(dict[("LOCATION.Y")]) -
-                                     currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]
+                                     currentProject.Pages.Last().Parts.Last().StartPoint[1]
                     };
-                    if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                    if (currentProject.Pages.Last().Parts.Last().Mirror)
                         ends[0] = -ends[0];
                     pintemp.EndPoint = ends;
 
                     // StartPoint is the body end of the pin, len units from the electrical end
                     // along the pin's relative direction. For example, on an unrotated part with a
                     // pin at 0 and end (100,0), len 30 gives start (130,0).
-                    if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation == 0 ||
-                        currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation == 360)
+                    if (currentProject.Pages.Last().Parts.Last().Rotation == 0 ||
+                        currentProject.Pages.Last().Parts.Last().Rotation == 360)
                     {
                         switch (pintemp.Rotation)
                         {
                             case 0:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] - len, pintemp.EndPoint[1] };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] + len, pintemp.EndPoint[1] };
                                 break;
                             case 90:
 
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] , pintemp.EndPoint[1] - len};
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] , pintemp.EndPoint[1] - len};
                                 break;
                             case 180:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] + len, pintemp.EndPoint[1] };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] - len, pintemp.EndPoint[1] };
 
                                 break;
                             case 270:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0], pintemp.EndPoint[1] + len };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0], pintemp.EndPoint[1]+ len };
@@ -369,7 +369,7 @@ namespace DranoTro
                                  
                         }
                     }
-                    else if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation == 90)
+                    else if (currentProject.Pages.Last().Parts.Last().Rotation == 90)
                     {
                         // The part rotation is applied to the end point as (x,y) -> (-y,x) for 90,
                         // (-x,-y) for 180 and (y,-x) for 270. For example, (10,0) at 90 becomes
@@ -378,27 +378,27 @@ namespace DranoTro
                         switch (pintemp.Rotation)
                         {
                             case 0:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] + len, pintemp.EndPoint[1] };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] + len, pintemp.EndPoint[1] };
                                 break;
                             case 90:
 
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] , pintemp.EndPoint[1] + len};
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] , pintemp.EndPoint[1] - len};
                                 break;
                             case 180:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] - len, pintemp.EndPoint[1] };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] - len, pintemp.EndPoint[1] };
 
                                 break;
                             case 270:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0], pintemp.EndPoint[1] - len };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0], pintemp.EndPoint[1] + len };
@@ -406,33 +406,33 @@ namespace DranoTro
 
                         }
                     }
-                    else if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation == 180)
+                    else if (currentProject.Pages.Last().Parts.Last().Rotation == 180)
                     {
                         pintemp.EndPoint = new float[] { -pintemp.EndPoint[0], -pintemp.EndPoint[1] };
                         switch (pintemp.Rotation)
                         {
                             case 0:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] - len, pintemp.EndPoint[1] };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] + len, pintemp.EndPoint[1] };
                                 break;
                             case 90:
 
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] , pintemp.EndPoint[1] - len};
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] , pintemp.EndPoint[1] - len};
                                 break;
                             case 180:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] + len, pintemp.EndPoint[1] };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] - len, pintemp.EndPoint[1] };
 
                                 break;
                             case 270:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0], pintemp.EndPoint[1] + len };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0], pintemp.EndPoint[1] + len };
@@ -440,34 +440,34 @@ namespace DranoTro
 
                         }
                     }
-                    else if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation == 270)
+                    else if (currentProject.Pages.Last().Parts.Last().Rotation == 270)
                     {
                         pintemp.EndPoint = new float[] { 
                             pintemp.EndPoint[1] , -pintemp.EndPoint[0] };
                         switch (pintemp.Rotation)
                         {
                             case 0:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] + len, pintemp.EndPoint[1] };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] + len, pintemp.EndPoint[1] };
                                 break;
                             case 90:
 
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] , pintemp.EndPoint[1] + len};
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] , pintemp.EndPoint[1] - len};
                                 break;
                             case 180:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] - len, pintemp.EndPoint[1] };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0] - len, pintemp.EndPoint[1] };
 
                                 break;
                             case 270:
-                                if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                if (currentProject.Pages.Last().Parts.Last().Mirror)
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0], pintemp.EndPoint[1] - len };
                                 else
                                     pintemp.StartPoint = new float[] { pintemp.EndPoint[0], pintemp.EndPoint[1] + len };
@@ -480,16 +480,16 @@ namespace DranoTro
                         // number. A single pin with either bit clear turns that label off for the
                         // whole library entry.
                         if ((Convert.ToInt32(dict[("PINCONGLOMERATE")]) & 8) == 0)
-                            currentProject.Libs.Last<SchPartLibData>().PinNameVisable = false;
+                            currentProject.Libs.Last().PinNameVisable = false;
                     }
 
                         {
                         if ((Convert.ToInt32(dict[("PINCONGLOMERATE")]) & 16) == 0)
-                            currentProject.Libs.Last<SchPartLibData>().PinNumberVisable = false;
+                            currentProject.Libs.Last().PinNumberVisable = false;
                     }
 
                     pintemp.Color = ("#333333");
-                    currentProject.Libs.Last<SchPartLibData>().Datas.Add(pintemp);
+                    currentProject.Libs.Last().Datas.Add(pintemp);
                     break;
                 case 3:
                     if (pinnum == 0)
@@ -521,11 +521,11 @@ namespace DranoTro
                             // Part-local transform, used by every shape below: subtract the part's
                             // StartPoint, negate x if the part is mirrored, then rotate by the
                             // part's rotation. The mirror has to come before the rotation.
-                            float x = (float)(Convert.ToDouble(dict["LOCATION.X" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0]);
-                            float y = (float)(Convert.ToDouble(dict["LOCATION.Y" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]);
-                            if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                            float x = (float)(Convert.ToDouble(dict["LOCATION.X" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0]);
+                            float y = (float)(Convert.ToDouble(dict["LOCATION.Y" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1]);
+                            if (currentProject.Pages.Last().Parts.Last().Mirror)
                                 x = -x;
-                            switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                            switch (currentProject.Pages.Last().Parts.Last().Rotation)
                             {
                                 case 90:
                                     var tmp = x;
@@ -557,11 +557,11 @@ namespace DranoTro
                     {
                         if (pinorient != 0)
                         {
-                            float x = (float)Convert.ToDouble(dict["LOCATION.X" + (inh - 1).ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0];
-                            float y = (float)Convert.ToDouble(dict["LOCATION.Y" + (inh - 1).ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1];
-                            if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                            float x = (float)Convert.ToDouble(dict["LOCATION.X" + (inh - 1).ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0];
+                            float y = (float)Convert.ToDouble(dict["LOCATION.Y" + (inh - 1).ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1];
+                            if (currentProject.Pages.Last().Parts.Last().Mirror)
                                 x = -x;
-                            switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                            switch (currentProject.Pages.Last().Parts.Last().Rotation)
                             {
                                 case 90:
                                     var tmp = x;
@@ -593,14 +593,14 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawSpline);
+                        currentProject.Libs.Last().Datas.Add(drawSpline);
                         break;
                     }
                     else
                     {
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawSpline);
+                        currentProject.Pages.Last().Parts.Add(drawSpline);
                         break;
                     }
 
@@ -631,21 +631,21 @@ namespace DranoTro
                             // Inside the loop this break only leaves the for loop. Segments of a
                             // subpart other than the current one are therefore all dropped
                             // together, before any is added.
-                            if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                            if (currentProject.Libs.Last().PartIndex != owner_part)
                                 break;
                             drawPolyline.StartPoint = new float[] {
-                                (float)Convert.ToDouble(dict["LOCATION.X" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0] ,
-                                (float)Convert.ToDouble(dict["LOCATION.Y" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1] };
+                                (float)Convert.ToDouble(dict["LOCATION.X" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0] ,
+                                (float)Convert.ToDouble(dict["LOCATION.Y" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1] };
                             drawPolyline.EndPoint = new float[] {
-                                (float)Convert.ToDouble(dict["LOCATION.X" + (i + 1).ToString()]) * dxp_DXP_Schematic_Unit  - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0] ,
-                                (float)Convert.ToDouble(dict["LOCATION.Y" + (i + 1).ToString()]) * dxp_DXP_Schematic_Unit -currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1] };
-                            if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                                (float)Convert.ToDouble(dict["LOCATION.X" + (i + 1).ToString()]) * dxp_DXP_Schematic_Unit  - currentProject.Pages.Last().Parts.Last().StartPoint[0] ,
+                                (float)Convert.ToDouble(dict["LOCATION.Y" + (i + 1).ToString()]) * dxp_DXP_Schematic_Unit -currentProject.Pages.Last().Parts.Last().StartPoint[1] };
+                            if (currentProject.Pages.Last().Parts.Last().Mirror)
                             {
                                 drawPolyline.StartPoint[0] = -drawPolyline.StartPoint[0];
                                 drawPolyline.EndPoint[0] = -drawPolyline.EndPoint[0];
                             }
 
-                            switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                            switch (currentProject.Pages.Last().Parts.Last().Rotation)
                             {
                                 case 90:
                                     drawPolyline.StartPoint = new float[] { -drawPolyline.StartPoint[1], drawPolyline.StartPoint[0] };
@@ -660,11 +660,11 @@ namespace DranoTro
                                     drawPolyline.EndPoint = new float[] { drawPolyline.EndPoint[1], -drawPolyline.EndPoint[0] };
                                     break;
                             }
-                            currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawPolyline);
+                            currentProject.Libs.Last().Datas.Add(drawPolyline);
                         }
                         else
                         {
-                            currentProject.Pages.Last<SchPageData>().Parts.Add(drawPolyline);
+                            currentProject.Pages.Last().Parts.Add(drawPolyline);
                         }
                     }
                     break;
@@ -687,11 +687,11 @@ namespace DranoTro
 
                         if (pinorient != 0)
                         {
-                            float x = (float)Convert.ToDouble(dict["LOCATION.X" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0];
-                            float y = (float)Convert.ToDouble(dict["LOCATION.Y" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1];
-                            if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                            float x = (float)Convert.ToDouble(dict["LOCATION.X" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0];
+                            float y = (float)Convert.ToDouble(dict["LOCATION.Y" + i.ToString()]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1];
+                            if (currentProject.Pages.Last().Parts.Last().Mirror)
                                 x = -x;
-                            switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                            switch (currentProject.Pages.Last().Parts.Last().Rotation)
                             {
                                 case 90:
                                     var tmp = x;
@@ -733,9 +733,9 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawPolygon);
+                        currentProject.Libs.Last().Datas.Add(drawPolygon);
 
                         if(dict["ISSOLID"] == "T")
                         {
@@ -746,14 +746,14 @@ namespace DranoTro
                             drawOutline.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                             drawOutline.Svg = drawPolygon.Svg;
 
-                            currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawOutline);
+                            currentProject.Libs.Last().Datas.Add(drawOutline);
                         }
 
                         break;
                     }
                     else
                     {
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawPolygon);
+                        currentProject.Pages.Last().Parts.Add(drawPolygon);
                     }
                     break;
                 case 8://Ellipse
@@ -797,16 +797,16 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
                         
-                        drawEllipse.StartPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - radn - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0], (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit + seradn - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1] };
-                        drawEllipse.EndPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit + radn - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0], (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - seradn - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1] };
-                        if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror){
+                        drawEllipse.StartPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - radn - currentProject.Pages.Last().Parts.Last().StartPoint[0], (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit + seradn - currentProject.Pages.Last().Parts.Last().StartPoint[1] };
+                        drawEllipse.EndPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit + radn - currentProject.Pages.Last().Parts.Last().StartPoint[0], (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - seradn - currentProject.Pages.Last().Parts.Last().StartPoint[1] };
+                        if (currentProject.Pages.Last().Parts.Last().Mirror){
                             drawEllipse.StartPoint[0] = -drawEllipse.StartPoint[0];
                             drawEllipse.EndPoint[0] = -drawEllipse.EndPoint[0];
                         }
-                        switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                        switch (currentProject.Pages.Last().Parts.Last().Rotation)
                         {
                             case 90:
                                 drawEllipse.StartPoint = new float[] { -drawEllipse.StartPoint[1], drawEllipse.StartPoint[0] };
@@ -822,7 +822,7 @@ namespace DranoTro
                                 break;
                         }
 
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawEllipse);
+                        currentProject.Libs.Last().Datas.Add(drawEllipse);
 
                         SchEllipseGraph drawLine2 = new SchEllipseGraph();
                         drawLine2.PartType = ("ELLIPSE");
@@ -831,12 +831,12 @@ namespace DranoTro
                         drawLine2.Rotation = drawEllipse.Rotation;
                         owner_index = int.Parse(dict[("COLOR")]);
                         drawLine2.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawLine2);
+                        currentProject.Libs.Last().Datas.Add(drawLine2);
                         break;
                     }
                     else
                     {
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawEllipse);
+                        currentProject.Pages.Last().Parts.Add(drawEllipse);
                     }
                     break;
                 case 10://circle
@@ -880,21 +880,21 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
                         drawCircle.StartPoint = new float[] {
-                            (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                            (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
+                            (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                            (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
                         drawCircle.EndPoint = new float[] {
-                            (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit -currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                            (float)Convert.ToDouble(dict[("CORNER.Y")]) * dxp_DXP_Schematic_Unit  - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
-                        if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                            (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit -currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                            (float)Convert.ToDouble(dict[("CORNER.Y")]) * dxp_DXP_Schematic_Unit  - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
+                        if (currentProject.Pages.Last().Parts.Last().Mirror)
                         {
                             drawCircle.StartPoint[0] = -drawCircle.StartPoint[0];
                             drawCircle.EndPoint[0] = -drawCircle.EndPoint[0];
                         }
 
-                        switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                        switch (currentProject.Pages.Last().Parts.Last().Rotation)
                         {
                             case 90:
                                 drawCircle.StartPoint = new float[] { -drawCircle.StartPoint[1], drawCircle.StartPoint[0] };
@@ -910,7 +910,7 @@ namespace DranoTro
                                 break;
                         }
 
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawCircle);
+                        currentProject.Libs.Last().Datas.Add(drawCircle);
 
                         SchEllipseGraph drawLine2 = new SchEllipseGraph();
                         drawLine2.PartType = ("ELLIPSE");
@@ -922,13 +922,13 @@ namespace DranoTro
 
                         owner_index = int.Parse(dict[("COLOR")]);
                         drawLine2.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawLine2);
+                        currentProject.Libs.Last().Datas.Add(drawLine2);
                         
                         break;
                     }
                     else
                     {
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawCircle);
+                        currentProject.Pages.Last().Parts.Add(drawCircle);
                     }
                     break;
                 case 11: //drawArc
@@ -999,19 +999,19 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
                         drawArc.StartPoint = new float[] {
-                            (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                            (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit  - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
-                        float x1f = (float)(x1 -currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0]);
-                        float y1f = (float)(y1 - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]);
-                        float x2f = (float)(x2 -currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0]);
-                        float y2f = (float)(y2 -currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]);
+                            (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                            (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit  - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
+                        float x1f = (float)(x1 -currentProject.Pages.Last().Parts.Last().StartPoint[0]);
+                        float y1f = (float)(y1 - currentProject.Pages.Last().Parts.Last().StartPoint[1]);
+                        float x2f = (float)(x2 -currentProject.Pages.Last().Parts.Last().StartPoint[0]);
+                        float y2f = (float)(y2 -currentProject.Pages.Last().Parts.Last().StartPoint[1]);
                         // Mirroring reverses the direction of travel along the arc. Swapping the
                         // two end points keeps the fixed sweep flag 0 in the path drawing the same
                         // side.
-                        if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror){
+                        if (currentProject.Pages.Last().Parts.Last().Mirror){
                             drawArc.StartPoint[0] = -drawArc.StartPoint[0];
                             x1f = -x1f;
                             x2f = -x2f;
@@ -1022,7 +1022,7 @@ namespace DranoTro
                             y1f = y2f;
                             y2f = tmp2;
                         }
-                        switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                        switch (currentProject.Pages.Last().Parts.Last().Rotation)
                         {
                             case 90:
                                 drawArc.StartPoint = new float[] { -drawArc.StartPoint[1], drawArc.StartPoint[0] };
@@ -1066,7 +1066,7 @@ namespace DranoTro
                                     + " A " + radn1.ToString() + "," +
                                      radn2.ToString() + " 0 " + islarge.ToString() + " 0,"
                                      + x2f.ToString() + "," + y2f.ToString();
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawArc);
+                        currentProject.Libs.Last().Datas.Add(drawArc);
                         break;
                     }
                     else
@@ -1075,7 +1075,7 @@ namespace DranoTro
                                     + " A " + radn1.ToString() + "," + radn2.ToString() + " 0 " + islarge.ToString()
                                     + " 0," + x2.ToString() + "," + y2.ToString();
 
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawArc);
+                        currentProject.Pages.Last().Parts.Add(drawArc);
                     }
                     break;
 
@@ -1139,23 +1139,23 @@ namespace DranoTro
                                 owner_part = Convert.ToInt32(val);
                             }
 
-                            if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                            if (currentProject.Libs.Last().PartIndex != owner_part)
                                 break;
 
 
                             drawArc2.StartPoint = new float[] {
-                            drawArc2.StartPoint[0] - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                            drawArc2.StartPoint[1] - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
+                            drawArc2.StartPoint[0] - currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                            drawArc2.StartPoint[1] - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
                             drawArc2.EndPoint = new float[] {
-                            drawArc2.EndPoint[0] - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                            drawArc2.EndPoint[1] - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
-                            if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                            drawArc2.EndPoint[0] - currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                            drawArc2.EndPoint[1] - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
+                            if (currentProject.Pages.Last().Parts.Last().Mirror)
                             {
                                 drawArc2.StartPoint[0] = -drawArc2.StartPoint[0];
                                 drawArc2.EndPoint[0] = -drawArc2.EndPoint[0];
                             }
 
-                            switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                            switch (currentProject.Pages.Last().Parts.Last().Rotation)
                             {
                                 case 90:
                                     drawArc2.StartPoint = new float[] { -drawArc2.StartPoint[1], drawArc2.StartPoint[0] };
@@ -1170,12 +1170,12 @@ namespace DranoTro
                                     drawArc2.EndPoint = new float[] { drawArc2.EndPoint[1], -drawArc2.EndPoint[0] };
                                     break;
                             }
-                            currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawArc2);
+                            currentProject.Libs.Last().Datas.Add(drawArc2);
 
                         }
                         else
                         {
-                            currentProject.Pages.Last<SchPageData>().Parts.Add(drawArc2);
+                            currentProject.Pages.Last().Parts.Add(drawArc2);
                         }
                         break;
                     }
@@ -1202,16 +1202,16 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
                         drawFillArc.StartPoint = new float[] {
-                        (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                        (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
-                        x12 -= currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0];
-                        y12 -= currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1];
-                        x22 -= currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0];
-                        y22 -= currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1];
-                        if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                        (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                        (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
+                        x12 -= currentProject.Pages.Last().Parts.Last().StartPoint[0];
+                        y12 -= currentProject.Pages.Last().Parts.Last().StartPoint[1];
+                        x22 -= currentProject.Pages.Last().Parts.Last().StartPoint[0];
+                        y22 -= currentProject.Pages.Last().Parts.Last().StartPoint[1];
+                        if (currentProject.Pages.Last().Parts.Last().Mirror)
                         {
                             x12 = -x12;
                             x22 = -x22;
@@ -1223,7 +1223,7 @@ namespace DranoTro
                             y22 = tmpy12;
                         }
 
-                        switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                        switch (currentProject.Pages.Last().Parts.Last().Rotation)
                         {
                             case 90:
                                 drawFillArc.StartPoint = new float[] { -drawFillArc.StartPoint[1], drawFillArc.StartPoint[0] };
@@ -1259,7 +1259,7 @@ namespace DranoTro
                                     dict[("RADIUS")] + "," + dict[("RADIUS")] + " " + 
                                     "0 " + islarge11.ToString() + " 0,"
                                     + x22.ToString() + "," + y22.ToString();
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawFillArc);
+                        currentProject.Libs.Last().Datas.Add(drawFillArc);
                         break;
                     }
                     else
@@ -1268,7 +1268,7 @@ namespace DranoTro
                                     + " A " + dict[("RADIUS")] + "," + dict[("RADIUS")] + " 0 " + islarge11.ToString()
                                     + " 0," + x22.ToString() + "," + y22.ToString();
 
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawFillArc);
+                        currentProject.Pages.Last().Parts.Add(drawFillArc);
                     }
                     break;
                 case 13://Line
@@ -1278,7 +1278,7 @@ namespace DranoTro
                     drawLine.PartType = ("LINE");
                     // Inside a part the line is placed from the part's point and belongs to its
                     // symbol; outside one it stands on the page as it is.
-                    PartData lineOwner = pinorient != 0 ? currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>() : new PartData { StartPoint = new float[2] };
+                    PartData lineOwner = pinorient != 0 ? currentProject.Pages.Last().Parts.Last() : new PartData { StartPoint = new float[2] };
                     drawLine.StartPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - lineOwner.StartPoint[0],
                         (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - lineOwner.StartPoint[1] };
                     drawLine.EndPoint = new float[] { (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit - lineOwner.StartPoint[0],
@@ -1322,9 +1322,9 @@ namespace DranoTro
                     drawLine.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                  
                     if (pinorient != 0)
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawLine);
+                        currentProject.Libs.Last().Datas.Add(drawLine);
                     else
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawLine);
+                        currentProject.Pages.Last().Parts.Add(drawLine);
                     break;
                 case 14://Rectangle
                     if (pinnum != 0 || dict.TryGetValue(("OWNERINDEX"), out val) && Convert.ToInt32(val) != 0)
@@ -1352,21 +1352,21 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
                         drawRectangle.StartPoint = new float[] {
-                        (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                        (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
+                        (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                        (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
                         drawRectangle.EndPoint = new float[] {
-                        (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0] ,
-                        (float)Convert.ToDouble(dict[("CORNER.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
-                        if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                        (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0] ,
+                        (float)Convert.ToDouble(dict[("CORNER.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
+                        if (currentProject.Pages.Last().Parts.Last().Mirror)
                         {
                             drawRectangle.StartPoint[0] = -drawRectangle.StartPoint[0];
                             drawRectangle.EndPoint[0] = -drawRectangle.EndPoint[0];
                         }
 
-                        switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                        switch (currentProject.Pages.Last().Parts.Last().Rotation)
                         {
                             case 90:
                                 drawRectangle.StartPoint = new float[] { -drawRectangle.StartPoint[1], drawRectangle.StartPoint[0] };
@@ -1381,7 +1381,7 @@ namespace DranoTro
                                 drawRectangle.EndPoint = new float[] { drawRectangle.EndPoint[1], -drawRectangle.EndPoint[0] };
                                 break;
                         }
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawRectangle);
+                        currentProject.Libs.Last().Datas.Add(drawRectangle);
 
                         if(dict["ISSOLID"] == "T")
                         {
@@ -1392,13 +1392,13 @@ namespace DranoTro
                             drawLine2.EndPoint = drawRectangle.EndPoint;
                             drawLine2.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                             
-                            currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawLine2);
+                            currentProject.Libs.Last().Datas.Add(drawLine2);
                         }
                         break;
                     }
                     else
                     {
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawRectangle);
+                        currentProject.Pages.Last().Parts.Add(drawRectangle);
                     }
 
                     break;
@@ -1435,21 +1435,21 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
                         drawSquare.StartPoint = new float[] {
-                        (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                        (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
+                        (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                        (float)Convert.ToDouble(dict[("LOCATION.Y")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1]};
                         drawSquare.EndPoint = new float[] {
                         drawSquare.StartPoint[0] + (float)Convert.ToDouble(dict[("XSIZE")]) * dxp_DXP_Schematic_Unit,
                         drawSquare.StartPoint[1]- (float)Convert.ToDouble(dict[("YSIZE")]) * dxp_DXP_Schematic_Unit};
-                        if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                        if (currentProject.Pages.Last().Parts.Last().Mirror)
                         {
                             drawSquare.StartPoint[0] = -drawSquare.StartPoint[0];
                             drawSquare.EndPoint[0] = -drawSquare.EndPoint[0];
                         }
 
-                        switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                        switch (currentProject.Pages.Last().Parts.Last().Rotation)
                         {
                             case 90:
                                 drawSquare.StartPoint = new float[] { -drawSquare.StartPoint[1], drawSquare.StartPoint[0] };
@@ -1464,7 +1464,7 @@ namespace DranoTro
                                 drawSquare.EndPoint = new float[] { drawSquare.EndPoint[1], -drawSquare.EndPoint[0] };
                                 break;
                         }
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawSquare);
+                        currentProject.Libs.Last().Datas.Add(drawSquare);
 
                         if(dict["ISSOLID"] == "T")
                         {
@@ -1475,13 +1475,13 @@ namespace DranoTro
                             drawLine2.EndPoint = drawSquare.EndPoint;
                             drawLine2.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
                             
-                            currentProject.Libs.Last<SchPartLibData>().Datas.Add(drawLine2);
+                            currentProject.Libs.Last().Datas.Add(drawLine2);
                         }
                         break;
                     }
                     else
                     {
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(drawSquare);
+                        currentProject.Pages.Last().Parts.Add(drawSquare);
                     }
                     break;
                 case 16://NET LABLE
@@ -1543,7 +1543,7 @@ namespace DranoTro
                     netLable.Propertys.Value = dict[("NAME")];
                     netLable.Propertys.ValueVisable = true;
                     netLable.Propertys.ReferenceVisable = true;
-                    currentProject.Pages.Last<SchPageData>().Parts.Add(netLable);
+                    currentProject.Pages.Last().Parts.Add(netLable);
 
                     // One library entry serves every label with the same PackageName. Its graphics
                     // are built from the colours of the first such record only.
@@ -1707,7 +1707,7 @@ namespace DranoTro
                         nameLable.Propertys.PackageName = textLable;
                         stileLable.PackageName = textLable;
 
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(nameLable);
+                        currentProject.Pages.Last().Parts.Add(nameLable);
                         if (currentProject.Libs.Find(x => x.PartSource == nameLable.Propertys.PackageName) != null)
                             break;
                         currentProject.Libs.Add(stileLable);
@@ -1975,7 +1975,7 @@ namespace DranoTro
                     }
                     nameLable.Propertys.PackageName = textLable;
                     stileLable.PackageName = textLable;
-                    currentProject.Pages.Last<SchPageData>().Parts.Add(nameLable);
+                    currentProject.Pages.Last().Parts.Add(nameLable);
                     if (currentProject.Libs.Find(x => x.PartSource == nameLable.Propertys.PackageName) != null)
                         break;
                     currentProject.Libs.Add(stileLable);
@@ -2027,7 +2027,7 @@ namespace DranoTro
                     outLable.Propertys.Value = dict[("NAME")];
                     outLable.Propertys.ValueVisable = true;
                     outLable.Propertys.ReferenceVisable = true;
-                    currentProject.Pages.Last<SchPageData>().Parts.Add(outLable);
+                    currentProject.Pages.Last().Parts.Add(outLable);
 
                     if (currentProject.Libs.Find(x => x.PartSource == outLable.Propertys.PackageName) != null)
                         break;
@@ -2112,7 +2112,7 @@ namespace DranoTro
                             lineGraph1.LineWidth = Convert.ToInt32(dict[("LINEWIDTH")]) * 2 + 2;
                         owner_index = int.Parse(dict[("COLOR")]);
                         lineGraph1.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(lineGraph1);
+                        currentProject.Pages.Last().Parts.Add(lineGraph1);
                     }
                     break;
                 case 29:
@@ -2125,7 +2125,7 @@ namespace DranoTro
                     owner_index = int.Parse(dict[("COLOR")]);
                     junGraph.Color = "#" + String.Format("{0:x2}", (owner_index >> 16) % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", owner_index % 0x100);
 
-                    currentProject.Pages.Last<SchPageData>().Parts.Add(junGraph);
+                    currentProject.Pages.Last().Parts.Add(junGraph);
                     break;
                 case 28:
                 case 209:
@@ -2148,15 +2148,15 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
-                        text.StartPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0], ((float)Convert.ToDouble(dict[("LOCATION.Y")]) + 10) * dxp_DXP_Schematic_Unit -currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1] };
-                        text.EndPoint = new float[] { (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0], ((float)Convert.ToDouble(dict[("CORNER.Y")]) + 10) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1] };
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(text);
+                        text.StartPoint = new float[] { (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0], ((float)Convert.ToDouble(dict[("LOCATION.Y")]) + 10) * dxp_DXP_Schematic_Unit -currentProject.Pages.Last().Parts.Last().StartPoint[1] };
+                        text.EndPoint = new float[] { (float)Convert.ToDouble(dict[("CORNER.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0], ((float)Convert.ToDouble(dict[("CORNER.Y")]) + 10) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[1] };
+                        currentProject.Libs.Last().Datas.Add(text);
                     }
                     else
                     {
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(text);
+                        currentProject.Pages.Last().Parts.Add(text);
                     }
                     break;
                 case 37: //DrawNetLine
@@ -2169,15 +2169,15 @@ namespace DranoTro
                     owner_index = int.Parse(dict[("COLOR")]);
                     drawNetLine.Color = "#" + String.Format("{0:x2}", owner_index % 0x100) + String.Format("{0:x2}", (owner_index >> 8) % 0x100) + String.Format("{0:x2}", (owner_index >> 16) % 0x100);
 
-                    currentProject.Pages.Last<SchPageData>().Parts.Add(drawNetLine);
+                    currentProject.Pages.Last().Parts.Add(drawNetLine);
                     break;
                 case 31:
                     val = string.Empty;
                     dict.TryGetValue(("WIDTH"), out val);
-                    currentProject.Pages.Last<SchPageData>().PageSize.Width = (float)Convert.ToDouble(val);
+                    currentProject.Pages.Last().PageSize.Width = (float)Convert.ToDouble(val);
                     val = string.Empty;
                     dict.TryGetValue(("HEIGHT"), out val);
-                    currentProject.Pages.Last<SchPageData>().PageSize.Height = (float)Convert.ToDouble(val);
+                    currentProject.Pages.Last().PageSize.Height = (float)Convert.ToDouble(val);
                     break;
                 case 4:
                 case 25:
@@ -2214,17 +2214,17 @@ namespace DranoTro
                             owner_part = Convert.ToInt32(val);
                         }
 
-                        if (currentProject.Libs.Last<SchPartLibData>().PartIndex != owner_part)
+                        if (currentProject.Libs.Last().PartIndex != owner_part)
                             break;
                         tg.StartPoint = new float[] {
-                        (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[0],
-                        ((float)Convert.ToDouble(dict[("LOCATION.Y")]) + 10f)* dxp_DXP_Schematic_Unit- currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().StartPoint[1]};
-                        if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                        (float)Convert.ToDouble(dict[("LOCATION.X")]) * dxp_DXP_Schematic_Unit - currentProject.Pages.Last().Parts.Last().StartPoint[0],
+                        ((float)Convert.ToDouble(dict[("LOCATION.Y")]) + 10f)* dxp_DXP_Schematic_Unit- currentProject.Pages.Last().Parts.Last().StartPoint[1]};
+                        if (currentProject.Pages.Last().Parts.Last().Mirror)
                         {
                             tg.StartPoint[0] = -tg.StartPoint[0];
                         }
 
-                        switch (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation)
+                        switch (currentProject.Pages.Last().Parts.Last().Rotation)
                         {
                             case 90:
                                 tg.StartPoint = new float[] { -tg.StartPoint[1], tg.StartPoint[0] };
@@ -2236,12 +2236,12 @@ namespace DranoTro
                                 tg.StartPoint = new float[] { tg.StartPoint[1], -tg.StartPoint[0] };
                                 break;
                         }
-                        currentProject.Libs.Last<SchPartLibData>().Datas.Add(tg);
+                        currentProject.Libs.Last().Datas.Add(tg);
                         break;
                     }
                     else
                     {
-                        currentProject.Pages.Last<SchPageData>().Parts.Add(tg);
+                        currentProject.Pages.Last().Parts.Add(tg);
                     }
                     break;
                 case 34:
@@ -2254,7 +2254,7 @@ namespace DranoTro
                         // The designator belongs to the most recent part. The cast requires that
                         // the last page item is a SchPartData, so a wire or shape placed after the
                         // part would make it fail.
-                        SchPartData tgp3 = (SchPartData)currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>();
+                        SchPartData tgp3 = (SchPartData)currentProject.Pages.Last().Parts.Last();
                         tgp3.Propertys.Reference = val;
                         tgp3.Propertys.Part_Reference = val;
                         currentProject.Libs.Find(l => l.PartSource == tgp3.Propertys.PartSource).PartPrefix = GetTextPrefix(val);
@@ -2274,12 +2274,12 @@ namespace DranoTro
                     dict.TryGetValue(("TEXT"), out valueTg);
                     if (paramTg == "PARTDESIGNATOR")
                     {
-                        SchPartData tgp = (SchPartData)currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>();
+                        SchPartData tgp = (SchPartData)currentProject.Pages.Last().Parts.Last();
                         tgp.Propertys.Part_Reference = valueTg;
                         break;
                     } else if (paramTg == "PARTTYPE")
                     {
-                        SchPartData tgp = (SchPartData)currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>();
+                        SchPartData tgp = (SchPartData)currentProject.Pages.Last().Parts.Last();
                         tgp.Propertys.Value = valueTg;
                         break;
                     }
@@ -2290,12 +2290,12 @@ namespace DranoTro
                         // position in Pages. An empty value cannot be indexed here.
                         if (char.IsDigit(valueTg[0]))
                         {
-                            currentProject.Pages.Last<SchPageData>().PageNumber = Convert.ToInt32(valueTg);
+                            currentProject.Pages.Last().PageNumber = Convert.ToInt32(valueTg);
                             break;
                         }
                         else
                         {
-                            currentProject.Pages.Last<SchPageData>().PageNumber = currentProject.Pages.Count;
+                            currentProject.Pages.Last().PageNumber = currentProject.Pages.Count;
                             break;
                         }
                     }
@@ -2309,21 +2309,21 @@ namespace DranoTro
                     // A mirrored part has its 90/270 rotation flipped back only after all of its
                     // children have been converted. The child transforms above therefore run with
                     // the unflipped angle, and this order must be kept.
-                    if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Mirror)
+                    if (currentProject.Pages.Last().Parts.Last().Mirror)
                     {
-                        if(currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation == 90)
+                        if(currentProject.Pages.Last().Parts.Last().Rotation == 90)
                         {
-                            currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation = 270;
-                        }else if (currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation == 270)
+                            currentProject.Pages.Last().Parts.Last().Rotation = 270;
+                        }else if (currentProject.Pages.Last().Parts.Last().Rotation == 270)
                         {
-                            currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>().Rotation = 90;
+                            currentProject.Pages.Last().Parts.Last().Rotation = 90;
                         }
                     }
                     break;
                 case 45:
                     if (!dict.TryGetValue(("FOOTPRINT"), out val))
                         break;
-                    ((SchPartData)currentProject.Pages.Last<SchPageData>().Parts.Last<PartData>()).Propertys.PCB_Footprint = val;
+                    ((SchPartData)currentProject.Pages.Last().Parts.Last()).Propertys.PCB_Footprint = val;
                     break;
 
                 case 9:

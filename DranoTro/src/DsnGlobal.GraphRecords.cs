@@ -33,7 +33,7 @@ namespace DranoTro
             byteOffset += 2;
             Console.WriteLine(g.cn(-285361865) + pointCount.ToString());
             item = new SchSvgGraph();
-            Project.Pages.Last<SchPageData>().Parts.Add(item);
+            Project.Pages.Last().Parts.Add(item);
             i = 0;
             int firstCoord = 0;
             int secondCoord = 0;
@@ -68,9 +68,9 @@ namespace DranoTro
 
         private static uint ReadSchSvgSubclass(byte[] byteBuffer, uint byteOffset, SchProject Project)
         {
-            if ((byteBuffer[(int)byteOffset] == 0x57) || ((byteBuffer[(int)byteOffset] <= 0x30) && (byteBuffer[(int)byteOffset] >= 40)))
+            if ((byteBuffer[byteOffset] == 0x57) || ((byteBuffer[byteOffset] <= 0x30) && (byteBuffer[byteOffset] >= 40)))
             {
-                byte graphType = byteBuffer[(int)byteOffset];
+                byte graphType = byteBuffer[byteOffset];
                 byteOffset++;
                 byteOffset++;
                 uint length = 0;
@@ -131,7 +131,7 @@ namespace DranoTro
 
         private static uint ReadSchSubgraph(byte[] byteBuffer, uint byteOffset, SchProject Project)
         {
-            if (byteBuffer[(int)byteOffset] != 2)
+            if (byteBuffer[byteOffset] != 2)
             {
                 return byteOffset;
             }
@@ -170,7 +170,7 @@ namespace DranoTro
 
         private static uint ReadProjectString(byte[] byteBuffer, uint byteOffset, SchProject Project)
         {
-            if (byteBuffer[(int)byteOffset] != 0x41)
+            if (byteBuffer[byteOffset] != 0x41)
             {
                 return byteOffset;
             }
@@ -178,13 +178,13 @@ namespace DranoTro
             uint length = ReadLength(byteBuffer, byteOffset, 4);
             byteOffset += 4;
             Console.WriteLine(g.cn(-285361242) + length.ToString());
-            byteOffset = (uint)((byteOffset + length) + 4);
+            byteOffset = byteOffset + length + 4;
             return byteOffset;
         }
 
         private static uint ReadProjectBinInfo(byte[] byteBuffer, uint byteOffset, SchProject Project)
         {
-            if (byteBuffer[(int)byteOffset] != 0x40)
+            if (byteBuffer[byteOffset] != 0x40)
             {
                 return byteOffset;
             }
@@ -192,13 +192,13 @@ namespace DranoTro
             uint length = ReadLength(byteBuffer, byteOffset, 4);
             byteOffset += 4;
             Console.WriteLine(g.cn(-285361250) + length.ToString());
-            byteOffset = (uint)((byteOffset + length) + 4);
+            byteOffset = byteOffset + length + 4;
             return byteOffset;
         }
 
         private static uint ReadSchPinData(byte[] byteBuffer, uint byteOffset)
         {
-            if (byteBuffer[(int)byteOffset] != 0x34)
+            if (byteBuffer[byteOffset] != 0x34)
             {
                 return byteOffset;
             }
@@ -212,7 +212,7 @@ namespace DranoTro
 
         private static uint ReadSchPinGraph(byte[] byteBuffer, uint byteOffset)
         {
-            if (byteBuffer[(int)byteOffset] != 0x35)
+            if (byteBuffer[byteOffset] != 0x35)
             {
                 return byteOffset;
             }
@@ -232,7 +232,7 @@ namespace DranoTro
 
         private static uint ReadSchWireGraph(byte[] byteBuffer, uint byteOffset, SchProject Project)
         {
-            byte wireType = byteBuffer[(int)byteOffset];
+            byte wireType = byteBuffer[byteOffset];
             if ((wireType != 0x14) && (wireType != 0x15))
             {
                 return byteOffset;
@@ -267,7 +267,7 @@ namespace DranoTro
             byteOffset += 4;
             Console.WriteLine(g.cn(-285361744) + endY.ToString());
             SchLineGraph item = new SchLineGraph();
-            Project.Pages.Last<SchPageData>().Parts.Add(item);
+            Project.Pages.Last().Parts.Add(item);
             item.StartPoint = new float[] { (float)startX, (float)startY };
             item.EndPoint = new float[] { (float)endX, (float)endY };
             item.PartType = g.cn(-285363634);
@@ -275,7 +275,7 @@ namespace DranoTro
             item.Rotation = 0;
             item.Mirror = false;
             item.LineWidth = 0;
-            byte junctionFlag = byteBuffer[(int)byteOffset++];
+            byte junctionFlag = byteBuffer[byteOffset++];
             Console.WriteLine(g.cn(-285361215) + junctionFlag.ToString());
             if (junctionFlag != 0)
             {
@@ -294,7 +294,7 @@ namespace DranoTro
                         junction.StartPoint = new float[] { (float)endX, (float)endY };
                         break;
                 }
-                Project.Pages.Last<SchPageData>().Parts.Add(junction);
+                Project.Pages.Last().Parts.Add(junction);
             }
             uint pinCount = ReadLength(byteBuffer, byteOffset, 2);
             byteOffset += 2;
@@ -323,7 +323,7 @@ namespace DranoTro
 
         private static uint ReadSchComponentData(byte[] byteBuffer, uint byteOffset, SchProject Project)
         {
-            if (byteBuffer[(int)byteOffset] != 0x10)
+            if (byteBuffer[byteOffset] != 0x10)
             {
                 return byteOffset;
             }
@@ -362,7 +362,7 @@ namespace DranoTro
 
         private static uint ReadSchGraphicData(byte[] byteBuffer, uint byteOffset, SchProject Project)
         {
-            if (byteBuffer[(int)byteOffset] != 12)
+            if (byteBuffer[byteOffset] != 12)
             {
                 return byteOffset;
             }
@@ -426,11 +426,11 @@ namespace DranoTro
 
         private static uint ReadSchPartData(byte[] byteBuffer, uint byteOffset, SchProject Project)
         {
-            if ((byteBuffer[(int)byteOffset] != 13) && (byteBuffer[(int)byteOffset] != 12))
+            if ((byteBuffer[byteOffset] != 13) && (byteBuffer[byteOffset] != 12))
             {
                 return byteOffset;
             }
-            if (byteBuffer[(int)byteOffset] == 12)
+            if (byteBuffer[byteOffset] == 12)
             {
                 byteOffset = ReadSchGraphicData(byteBuffer, byteOffset, Project);
                 return byteOffset;
@@ -443,7 +443,7 @@ namespace DranoTro
             byteOffset += 0x1c;
             length = ReadLength(byteBuffer, byteOffset, 2);
             byteOffset += 2;
-            SchPageData page = Project.Pages.Last<SchPageData>();
+            SchPageData page = Project.Pages.Last();
             SchPartData item = new SchPartData();
             item.PartType = g.cn(-285362955);
             int propertyIndex = 0;
@@ -499,9 +499,9 @@ namespace DranoTro
             uint posY = ReadLength(byteBuffer, byteOffset, 2);
             byteOffset += 2;
             Console.WriteLine(g.cn(-285360376) + posY.ToString());
-            uint attribute = byteBuffer[(int)byteOffset++];
+            uint attribute = byteBuffer[byteOffset++];
             Console.WriteLine(g.cn(-285360170) + attribute.ToString());
-            uint orientation = byteBuffer[(int)byteOffset++];
+            uint orientation = byteBuffer[byteOffset++];
             Console.WriteLine(g.cn(-285367078) + orientation.ToString());
             byteOffset += 2;
             item.StartPoint = new float[] { (float)posX, (float)posY };
@@ -554,7 +554,7 @@ namespace DranoTro
             Console.WriteLine(g.cn(-285367279) + partValue);
             item.Propertys.Value = partValue;
             List<SchPartLibData> source = new List<SchPartLibData>();
-            byte partIndexByte = byteBuffer[(int)byteOffset++];
+            byte partIndexByte = byteBuffer[byteOffset++];
             item.Propertys.PartIndex = partIndexByte;
             byteOffset += 1;
             source = Project.Libs.Where<SchPartLibData>(lib => lib.PackageName == package).ToList<SchPartLibData>();
@@ -603,7 +603,7 @@ namespace DranoTro
             uint length = ReadLength(byteBuffer, byteOffset, 4);
             byteOffset += 4;
             Console.WriteLine(g.cn(-285360300) + length.ToString());
-            uint endOffset = (uint)((byteOffset + length) + 4);
+            uint endOffset = byteOffset + length + 4;
             byteOffset += 4;
             int posX = (int)ReadLength(byteBuffer, byteOffset, 4);
             byteOffset += 4;
@@ -642,7 +642,7 @@ namespace DranoTro
             {
                 byteOffset = endOffset;
             }
-            SchPartLibData group = Project.Libs.Last<SchPartLibData>();
+            SchPartLibData group = Project.Libs.Last();
             SchTextGraph item = new SchTextGraph();
             item.PartType = g.cn(-285362310);
             item.Text = output;
@@ -658,7 +658,7 @@ namespace DranoTro
         {
             uint length = ReadLength(byteBuffer, byteOffset, 4);
             byteOffset += 4;
-            uint endOffset = (uint)((byteOffset + length) + 4);
+            uint endOffset = byteOffset + length + 4;
             Console.WriteLine(g.cn(-285367296) + length.ToString());
             byteOffset += 4;
             int startX = (int)ReadLength(byteBuffer, byteOffset, 4);
@@ -688,7 +688,7 @@ namespace DranoTro
             {
                 byteOffset = endOffset;
             }
-            SchPartLibData group = Project.Libs.Last<SchPartLibData>();
+            SchPartLibData group = Project.Libs.Last();
             SchLineGraph item = new SchLineGraph();
             group.Datas.Add(item);
             item.PartType = g.cn(-285361974);
@@ -705,7 +705,7 @@ namespace DranoTro
         {
             uint length = ReadLength(byteBuffer, byteOffset, 4);
             byteOffset += 4;
-            uint endOffset = (uint)((byteOffset + length) + 4);
+            uint endOffset = byteOffset + length + 4;
             Console.WriteLine(g.cn(-285362113) + length.ToString());
             byteOffset += 4;
             int startX = (int)ReadLength(byteBuffer, byteOffset, 4);
@@ -741,7 +741,7 @@ namespace DranoTro
             {
                 byteOffset = endOffset;
             }
-            SchPartLibData group = Project.Libs.Last<SchPartLibData>();
+            SchPartLibData group = Project.Libs.Last();
             SchBoxGraph item = new SchBoxGraph();
             item.PartType = g.cn(-285362660);
             item.StartPoint = new float[] { startX, startY };

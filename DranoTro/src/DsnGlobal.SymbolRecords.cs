@@ -83,7 +83,7 @@ namespace DranoTro
             // written into the arc string. When the difference of the two Atan2 results is more
             // than 180 degrees in magnitude, Mirror is 1. Example: rays at +170 and -170 degrees
             // give a difference of 340, so Mirror is 1.
-            if (Math.Abs((float)((double)(Math.Atan2(startY - y_center, startX - x_center) - Math.Atan2(endY - y_center, endX - x_center))
+            if (Math.Abs((float)((Math.Atan2(startY - y_center, startX - x_center) - Math.Atan2(endY - y_center, endX - x_center))
                 * 180.0f / Math.PI)) > 180.0f)
             {
                 Mirror = 1;

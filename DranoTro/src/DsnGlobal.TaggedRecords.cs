@@ -1003,7 +1003,7 @@ namespace DranoTro
             }
 
             // Bit 2 clear means the pin numbers are shown, so a flag of 0x04 hides them.
-            uint v1 = (uint)((unkown1 & 4) >> 2);//00为显示 
+            uint v1 = (unkown1 & 4) >> 2;//00为显示 
             if (v1 == 0)
             {
                 Console.WriteLine("PageOption优化");
