@@ -557,12 +557,12 @@ namespace DranoTro
             byte partIndexByte = byteBuffer[byteOffset++];
             item.Propertys.PartIndex = partIndexByte;
             byteOffset += 1;
-            source = Project.Libs.Where<SchPartLibData>(lib => lib.PackageName == package).ToList<SchPartLibData>();
+            source = Project.Libs.Where(lib => lib.PackageName == package).ToList();
             if ((source != null) && (source.Count > 1))
             {
                 int count = source.Count;
                 int partIndex = source[0].PartIndex;
-                source = Project.Libs.Where<SchPartLibData>(lib => lib.PackageName == package && lib.PartIndex == partIndex).ToList<SchPartLibData>();
+                source = Project.Libs.Where(lib => lib.PackageName == package && lib.PartIndex == partIndex).ToList();
                 if (source.Count == count)
                 {
                     return byteOffset;
