@@ -78,7 +78,7 @@ namespace EDA_Frame.WebSocket
         private async void connectAsync()
         {
             Connection = new HubConnection(serverUrlList[0]);
-            WebSocketMessage webMsg = new WebSocketMessage(Connection, info);
+            new WebSocketMessage(Connection, info);
             Connection.StateChanged += StateChange;
             HubProxy = Connection.CreateHubProxy("WxHubService");
             HubProxy.On<string>("LoginNotice", (msg) =>
